@@ -1,0 +1,34 @@
+namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2019
+{
+    using System;
+    using FluentValidation;
+
+    public class CU_2019_CertificazioneValidator : AbstractValidator<CU_2019_Certificazione>
+    {
+        public CU_2019_CertificazioneValidator()
+        {
+            // IdentificativoInvio and ProgressivoCertificazione are required exactly when
+            // TipoOperazione is set, and must stay blank otherwise.
+            RuleFor(x => x.IdentificativoInvio)
+                .NotEmpty()
+                .When(x => x.TipoOperazione != null);
+            RuleFor(x => x.ProgressivoCertificazione)
+                .NotEmpty()
+                .When(x => x.TipoOperazione != null);
+
+            RuleFor(x => x.IdentificativoInvio)
+                .Must(String.IsNullOrWhiteSpace)
+                .When(x => x.TipoOperazione == null);
+            RuleFor(x => x.ProgressivoCertificazione)
+                .Must(String.IsNullOrWhiteSpace)
+                .When(x => x.TipoOperazione == null);
+
+            // This length check runs with no condition. Whether a null or empty value passes it
+            // depends on how FluentValidation treats Length, not on TipoOperazione.
+            RuleFor(x => x.IdentificativoInvio)
+                .Length(1, 17);
+            RuleFor(x => x.ProgressivoCertificazione)
+                .Length(1, 6);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TormeRa.ConfigModel.Common.Interfaces
+{
+    /// <summary>
+    /// Lets an entity expose its DTO form.
+    /// </summary>
+    public interface IDtoViewable<T>
+    {
+        T GetDto();
+    }
+}

@@ -1,0 +1,17 @@
+using TormeRa.Common;
+using TormeRa.Common.Enums;
+using TormeRa.Model.Condomini.ImpiantiAnagrafica;
+using TormeRa.Model.Gestioni.Manutenzioni;
+using TormeRa.Model.Gestioni.Rate;
+using DevExpress.Xpo;
+
+namespace TormeRa.Model.Condomini.RegistroAnagrafe {
+    /// <summary>
+    /// Errore is 0, the default value.
+    /// </summary>
+    public enum StatoImpianti {
+        Errore,
+        Autocertificazione,
+        Ok
+    }
+}

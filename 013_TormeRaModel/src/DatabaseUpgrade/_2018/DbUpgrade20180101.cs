@@ -1,0 +1,36 @@
+using DevExpress.Xpo;
+using TormeRa.Common.Entities;
+using TormeRa.Common.BusinessLayer;
+using TormeRa.Model.Amministratore;
+using TormeRa.Core.Interfaces.BusinessLogic;
+using TormeRa.Core.Extensions;
+using TormeRa.Model.Condomini;
+using TormeRa.Common.BusinessLayer.Utility;
+using TormeRa.Core.ClientServer;
+using TormeRa.Model.Extensions;
+using DevExpress.Xpo.DB;
+using DevExpress.Data.Filtering;
+using TormeRa.Common.BusinessLayer.Utility.Excel;
+using TormeRa.Employees.Model.EmployeeScheduling;
+using TormeRa.Core.Interfaces;
+
+namespace TormeRa.Model.DatabaseUpgrade._2018
+{
+    public class DbUpgrade20180101 : IDbUpgrade
+    {
+        public double Versione
+        {
+            get
+            {
+                return 20180101;
+            }
+        }
+
+        public void Execute(UnitOfWork uow)
+        {
+            // Replaces NULLs with 0 so the flag always holds a value. There is no try block, so a
+            // failure stops the upgrade.
+            uow.ExecuteNonQuery(@"update CategoriaIntervento set NonVisibileCondomini = 0 where NonVisibileCondomini is null");
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using DevExpress.Xpo;
+using TormeRa.Common.Entities;
+using TormeRa.Common.BusinessLayer;
+using TormeRa.Core.Interfaces.BusinessLogic;
+using TormeRa.Core.Extensions;
+using TormeRa.Model.Condomini;
+using TormeRa.Model.Contabilita;
+using DevExpress.Data.Filtering;
+using TormeRa.Model.Extensions;
+using TormeRa.Core.Common.InventorFramework;
+using TormeRa.Core.Interfaces.Entities;
+using TormeRa.Common.BusinessLayer.Utility;
+
+namespace TormeRa.Model.DatabaseUpgrade._2019
+{
+    public class DbUpgrade20190718 : IDbUpgrade
+    {
+        public double Versione
+        {
+            get
+            {
+                return 20190718;
+            }
+        }
+
+        public void Execute(UnitOfWork uow)
+        {
+            try
+            {
+                // Aut1 becomes nvarchar(3). With no NULL or NOT NULL given, nullability follows
+                // the session's ANSI settings. Values longer than 3 characters make the ALTER
+                // fail, and that error is swallowed.
+                uow.ExecuteNonQuery(@"ALTER TABLE dbo.ContoCorrente ALTER COLUMN Aut1 nvarchar(3) ");
+            }
+            catch(Exception ex)
+            {
+                var s = ex.Message;
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using DevExpress.Xpo;
+using TormeRa.Common.Entities;
+using TormeRa.Common.BusinessLayer;
+using TormeRa.Core.Interfaces.BusinessLogic;
+using TormeRa.Core.Extensions;
+using TormeRa.Model.Condomini;
+using TormeRa.Model.Contabilita;
+using DevExpress.Data.Filtering;
+using TormeRa.Model.Extensions;
+using TormeRa.Core.Common.InventorFramework;
+using TormeRa.Core.Interfaces.Entities;
+using TormeRa.Common.BusinessLayer.Utility;
+
+namespace TormeRa.Model.DatabaseUpgrade._2022
+{
+    public class DbUpgrade20220831 : IDbUpgrade
+    {
+        public double Versione
+        {
+            get
+            {
+                return 20220831;
+            }
+        }
+
+        public void Execute(UnitOfWork uow)
+        {
+            // This widens the same column again, from the nvarchar(2100) set by the 20220714 step
+            // to nvarchar(4000). Because of that, the order of the two steps matters.
+            uow.ExecuteNonQuery(@"ALTER TABLE NotifichePush ALTER COLUMN Messaggio nvarchar(4000) null");
+        }
+    }
+}

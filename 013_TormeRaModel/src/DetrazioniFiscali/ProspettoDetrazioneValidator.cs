@@ -1,0 +1,18 @@
+using TormeRa.Common;
+using TormeRa.Common.Enums;
+using DevExpress.Xpo;
+using FluentValidation;
+using FluentValidation.Attributes;
+using RuleValidatorAttribute = TormeRa.Common.Attributes.RuleValidatorAttribute;
+
+
+namespace TormeRa.Model.DetrazioniFiscali
+{
+    /// <summary>
+    /// Validator bound to ProspettoDetrazione; it defines no rules, so every instance passes.
+    /// </summary>
+    public class ProspettoDetrazioneValidator : AbstractValidator<ProspettoDetrazione>
+    {
+        public ProspettoDetrazioneValidator() { }
+    }
+}

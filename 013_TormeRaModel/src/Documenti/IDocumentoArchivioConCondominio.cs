@@ -1,0 +1,10 @@
+namespace TormeRa.Model.Documenti
+{
+    /// <summary>
+    /// Adds an export folder path that omits the condominium level.
+    /// </summary>
+    public interface IDocumentoArchivioConCondominio : IDocumentoArchivioTemporaneo
+    {
+        string GetCartellaEsportazioneSenzaCondominio();
+    }
+}

@@ -1,0 +1,12 @@
+using FluentValidation;
+
+namespace TormeRa.Model.Gestioni.Avvisi
+{
+    public class GruppoAvvisiPagamentoValidator : AbstractValidator<GruppoAvvisiPagamento>
+    {
+        public GruppoAvvisiPagamentoValidator()
+        {
+
+        }
+    }
+}

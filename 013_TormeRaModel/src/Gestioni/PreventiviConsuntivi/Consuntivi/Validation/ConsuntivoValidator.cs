@@ -1,0 +1,13 @@
+using TormeRa.Model.Common;
+using TormeRa.Model.Gestioni.Condomini.Validation;
+using FluentValidation;
+
+namespace TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi.Validation
+{
+    /// <summary>
+    /// No rules yet. Attaching this validator keeps the type wired for validation.
+    /// </summary>
+    public class ConsuntivoValidator : AbstractValidator<Consuntivo>
+    {
+    }
+}

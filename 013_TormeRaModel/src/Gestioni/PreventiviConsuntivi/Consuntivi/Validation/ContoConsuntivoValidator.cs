@@ -1,0 +1,13 @@
+using TormeRa.Model.Common;
+using TormeRa.Model.Gestioni.Condomini.Validation;
+using FluentValidation;
+
+namespace TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi.Validation
+{
+    /// <summary>
+    /// Empty rule set, used as the declared validator for ContoConsuntivo.
+    /// </summary>
+    public class ContoConsuntivoValidator : AbstractValidator<ContoConsuntivo>
+    {
+    }
+}

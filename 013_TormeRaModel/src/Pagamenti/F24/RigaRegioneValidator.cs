@@ -1,0 +1,15 @@
+using TormeRa.Common.Extensions;
+using FluentValidation;
+
+namespace TormeRa.Model.Pagamenti.F24
+{
+    /// <summary>
+    /// Adds no rules beyond those the generic row validator defines.
+    /// </summary>
+    public class RigaRegioneValidator : RigaGenericaValidator<RigaRegione>
+    {
+        public RigaRegioneValidator() : base()
+        {
+        }
+    }
+}

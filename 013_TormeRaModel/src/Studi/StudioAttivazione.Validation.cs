@@ -1,0 +1,14 @@
+using TormeRa.Common.Validation;
+using FluentValidation.Attributes;
+
+namespace TormeRa.Model.Studi
+{
+    public class StudioAttivazioneValidator : FluentValidation.AbstractValidator<StudioAttivazione>
+    {
+        public StudioAttivazioneValidator()
+        {
+            // An activation must belong to an office. This is the only rule checked.
+            RuleFor(x => x.Studio).NotNull();
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using TormeRa.Model.Gestioni.PreventiviConsuntivi;
+using TormeRa.Reporting.Stampe.Bilanci.Preventivi;
+
+
+namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
+{
+    /// <summary>
+    /// Grouping key for the breakdown; two instances with the same type, category and grouping
+    /// compare equal.
+    /// </summary>
+    public class RipartizioneGruppoPreventivoDS
+    {
+        public TipoRaggruppamentoPreventivoConsuntivo Tipo { get; set; }
+        public string Categoria { get; set; }
+        public string Raggruppamento { get; set; }
+
+
+        /// <summary>
+        /// Hashes the same three fields that Equals compares, so equal keys share a hash; a null
+        /// Raggruppamento or Categoria throws here.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 13;
+                hash = (hash * 7) + Tipo.GetHashCode();
+                hash = (hash * 7) + Raggruppamento.GetHashCode();
+                hash = (hash * 7) + Categoria.GetHashCode();
+
+               return hash;
+            }
+
+
+        }
+        public override bool Equals(object obj)
+        {
+            if (obj == null) return false;
+
+            var other = obj as RipartizioneGruppoPreventivoDS;
+            if (other == null) return false;
+
+            return (Tipo == other.Tipo && Raggruppamento == other.Raggruppamento && Categoria == other.Categoria);
+
+        }
+    }
+}
