@@ -1,0 +1,32 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TormeRa.CoreUI.Logging;
+
+namespace TormeRa.Tests.CoreUILogging
+{
+    public class LogUITests
+    {
+        private static string LogFile => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Gibraltar.Agent.log");
+
+        [Fact]
+        public void LG1_ReportWarningAndConsole()
+        {
+            string id = Guid.NewGuid().ToString("N");
+
+            LogUI.ReportException(new InvalidOperationException("errore " + id), "IMPORTAZIONE " + id);
+            LogUI.TraceWarning(new Exception("importi " + id), "Stampa certificazioni " + id);
+
+            string log = File.ReadAllText(LogFile);
+            Assert.Contains($"ERROR [IMPORTAZIONE {id}] Exception reported (canContinue=True, waitForResponse=True): errore {id}", log);
+            Assert.Contains("System.InvalidOperationException: errore " + id, log);
+            Assert.Contains($"WARNING [Trace] Stampa certificazioni {id}", log);
+            Assert.Contains("System.Exception: importi " + id, log);
+
+            LogUI.ShowConsole();
+            Form viewer = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Gibraltar Live Viewer");
+            Assert.Contains($"Stampa certificazioni {id}", viewer.Controls[0].Text);
+            viewer.Close();
+        }
+    }
+}
