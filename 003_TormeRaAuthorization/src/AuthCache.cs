@@ -19,7 +19,7 @@ namespace TormeRa.Authorization
             {
                 return _claimLevelCache[claim.Id];
             }
-            return ClaimLevel.None;
+            return ClaimLevel.Nessuno;
         }
 
         public void Init(List<SuiteClaim> allClaims)
@@ -27,7 +27,7 @@ namespace TormeRa.Authorization
             _claimLevelCache.Clear();
             foreach (var claim in allClaims)
             {
-                _claimLevelCache.Add(claim.Id, ClaimLevel.None);
+                _claimLevelCache.Add(claim.Id, ClaimLevel.Nessuno);
             }
         }
 
@@ -64,9 +64,9 @@ namespace TormeRa.Authorization
             var claimLevels = new List<string>(_claimLevelCache.Keys);
             foreach (var key in claimLevels)
             {
-                if (_claimLevelCache[key].HasFlag(ClaimLevel.Read))
+                if (_claimLevelCache[key].HasFlag(ClaimLevel.Lettura))
                 {
-                    _claimLevelCache[key] = ClaimLevel.Read;
+                    _claimLevelCache[key] = ClaimLevel.Lettura;
                 }
             }
         }

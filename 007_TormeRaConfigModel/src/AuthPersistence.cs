@@ -87,9 +87,7 @@ namespace TormeRa.ConfigModel
             }
             set
             {
-                // The name passed differs in case and spacing from the property name, so change
-                // notifications carry "valido Dal" rather than "ValidoDal".
-                SetPropertyValue(@"valido Dal", ref _validodal, value);
+                SetPropertyValue(@"ValidoDal", ref _validodal, value);
             }
         }
 
@@ -106,9 +104,7 @@ namespace TormeRa.ConfigModel
             }
             set
             {
-                // As with ValidoDal, the notification name "valido al" does not match the property
-                // name.
-                SetPropertyValue(@"valido al", ref _validoal, value);
+                SetPropertyValue(@"ValidoAl", ref _validoal, value);
             }
         }
 
@@ -196,9 +192,7 @@ namespace TormeRa.ConfigModel
             }
             set
             {
-                // Notifications use the display text "Token Value", not the property name, so
-                // listeners keyed on nameof(TokenValue) will not match.
-                SetPropertyValue(@"Token Value", ref _tokenValue, value);
+                SetPropertyValue(@"TokenValue", ref _tokenValue, value);
             }
         }
 
@@ -214,8 +208,7 @@ namespace TormeRa.ConfigModel
             }
             set
             {
-                // Notification name is the Italian label "Data Creazione", not "CreateDate".
-                SetPropertyValue(@"Data Creazione", ref _createDate, value);
+                SetPropertyValue(@"CreateDate", ref _createDate, value);
             }
         }
 
@@ -231,8 +224,7 @@ namespace TormeRa.ConfigModel
             }
             set
             {
-                // Notification name is "Data Scadenza", not "ExpireDate".
-                SetPropertyValue(@"Data Scadenza", ref _expireDate, value);
+                SetPropertyValue(@"ExpireDate", ref _expireDate, value);
             }
         }
 
@@ -248,8 +240,7 @@ namespace TormeRa.ConfigModel
             }
             set
             {
-                // Notification name is "Token Aggiornato", not "RefreshToken".
-                SetPropertyValue(@"Token Aggiornato", ref _refreshToken, value);
+                SetPropertyValue(@"RefreshToken", ref _refreshToken, value);
             }
         }
 

@@ -1,7 +1,6 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Enums;
-using TormeRa.Model.ConfigModel;
 using DevExpress.Xpo;
 using FluentValidation;
 using FluentValidation.Attributes;

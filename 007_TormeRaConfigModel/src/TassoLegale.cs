@@ -21,7 +21,7 @@ namespace TormeRa.ConfigModel
 
             return new TassoLegaleDto()
             {
-                Id = Oid,
+                Id = Id,
                 Anno = Anno,
                 Tasso = Tasso
             };

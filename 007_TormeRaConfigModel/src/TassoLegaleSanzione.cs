@@ -23,7 +23,7 @@ namespace TormeRa.ConfigModel
 
             return new SanzioneTassoLegaleDto()
             {
-                Id = Oid,
+                Id = Id,
                 Dal = Dal,
                 Al = Al,
                 TassoEntro14gg = TassoEntro14gg,

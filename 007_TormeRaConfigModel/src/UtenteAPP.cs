@@ -7,7 +7,7 @@ using System;
 
 namespace TormeRa.ConfigModel
 {
-    public class UtenteAPPValidator : AbstractValidator<UtenteAPPValidator>
+    public class UtenteAPPValidator : AbstractValidator<UtenteAPP>
     {
         public UtenteAPPValidator()
         {

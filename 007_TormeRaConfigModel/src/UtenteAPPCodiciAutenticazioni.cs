@@ -7,7 +7,7 @@ using System;
 
 namespace TormeRa.ConfigModel
 {
-    public class UtenteAPPCodiciAutenticazioniValidator : AbstractValidator<UtenteAPPCodiciAutenticazioniValidator>
+    public class UtenteAPPCodiciAutenticazioniValidator : AbstractValidator<UtenteAPPCodiciAutenticazioni>
     {
         public UtenteAPPCodiciAutenticazioniValidator()
         {

@@ -6,7 +6,7 @@ using System;
 
 namespace TormeRa.ConfigModel
 {
-    public class UtenteApiValidator : AbstractValidator<UtenteApiValidator>
+    public class UtenteApiValidator : AbstractValidator<UtenteApi>
     {
         public UtenteApiValidator()
         {

@@ -367,7 +367,9 @@ namespace DevExpress.Xpo
                         foreach (var o in _toSave.ToList())
                             if (!o.IsDeleted && saving.Add(o)) { o.CallOnSaving(); more = true; }
                     }
-                    var toSave = _toSave.Where(o => !o.IsDeleted).ToList();
+                    // Objects of non-persistent classes have no table and are not written.
+                    var toSave = _toSave.Where(o => !o.IsDeleted && o.ClassInfo.IsPersistent && o.ClassInfo.KeyProperty != null).ToList();
+                    foreach (var o in _toSave.Except(toSave).ToList()) { _toSave.Remove(o); _toSaveSet.Remove(o); }
                     var toDelete = _toDelete.ToList();
                     var links = _links.ToList();
                     if (toSave.Count == 0 && toDelete.Count == 0 && links.Count == 0) break;
@@ -385,7 +387,7 @@ namespace DevExpress.Xpo
                         foreach (var o in toDelete) DeleteRows(o);
                     });
                     foreach (var o in toSave) { _toSaveSet.Remove(o); _toSave.Remove(o); if (_newSet.Remove(o)) _new.Remove(o); Register(o); }
-                    foreach (var o in toDelete) { _toDelete.Remove(o); if (_identity.TryGetValue(o.ClassInfo.Root, out var map)) map.Remove(NormalizeKey(o.ClassInfo, GetKeyValue(o))); }
+                    foreach (var o in toDelete) { _toDelete.Remove(o); var k = NormalizeKey(o.ClassInfo, GetKeyValue(o)); if (k != null && _identity.TryGetValue(o.ClassInfo.Root, out var map)) map.Remove(k); }
                     _links.RemoveAll(links.Contains);
                     foreach (var o in toSave) o.CallOnSaved();
                 } while (!InTransaction && (_toSave.Count > 0 || _toDelete.Count > 0 || _links.Count > 0));
@@ -397,7 +399,8 @@ namespace DevExpress.Xpo
         {
             var root = o.ClassInfo.Root;
             if (!_identity.TryGetValue(root, out var map)) _identity[root] = map = new Dictionary<object, PersistentBase>();
-            map[NormalizeKey(o.ClassInfo, GetKeyValue(o))] = o;
+            var key = NormalizeKey(o.ClassInfo, GetKeyValue(o));
+            if (key != null) map[key] = o;
         }
 
         void Insert(PersistentBase o, HashSet<PersistentBase> inserted, HashSet<PersistentBase> visiting, List<PersistentBase> toSave)

@@ -41,7 +41,17 @@ namespace DevExpress.Xpo
             }
             public IQueryable<TElement> CreateQuery<TElement>(Expression expression) => new XPQueryResult<TElement>(this, expression);
             public object Execute(Expression expression) => Expression.Lambda(Rewrite(expression)).Compile().DynamicInvoke();
-            public TResult Execute<TResult>(Expression expression) => Expression.Lambda<Func<TResult>>(Rewrite(expression)).Compile()();
+            public TResult Execute<TResult>(Expression expression)
+            {
+                var run = Expression.Lambda<Func<TResult>>(Rewrite(expression)).Compile();
+                try { return run(); }
+                catch (InvalidOperationException) when (expression is MethodCallExpression call && call.Method.DeclaringType == typeof(Queryable)
+                    && (call.Method.Name == "Max" || call.Method.Name == "Min" || call.Method.Name == "Average"))
+                {
+                    // As in SQL, the aggregate of no rows is NULL, read as the type's default value.
+                    return default(TResult);
+                }
+            }
 
             internal IEnumerator<TElement> Enumerate<TElement>(Expression expression) =>
                 Expression.Lambda<Func<IEnumerable<TElement>>>(Rewrite(expression)).Compile()().GetEnumerator();

@@ -1,6 +1,6 @@
 using System;
 
-namespace TormeRa.Common.Attributes.TormeRa.Common.Attributes
+namespace TormeRa.Common.Attributes
 {
   /// <summary>
   /// The namespace repeats itself, so users need the doubled using path.

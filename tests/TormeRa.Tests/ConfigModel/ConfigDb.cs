@@ -1,0 +1,42 @@
+using System.IO;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
+using TormeRa.Common.Utils;
+using TormeRa.ConfigModel;
+
+namespace TormeRa.Tests
+{
+    /// <summary>
+    /// A new configuration database (the 007 model) on a SQLite file in the temp folder, deleted on
+    /// Dispose.
+    /// </summary>
+    internal sealed class ConfigDb : IDisposable
+    {
+        readonly string _path = Path.Combine(Path.GetTempPath(), "config-" + Guid.NewGuid().ToString("N") + ".sqlite");
+
+        public IDataLayer Dl { get; }
+
+        public ConfigDb()
+        {
+            Dl = XpoUtils.CreateDatabaseAndDataLayer(SQLiteConnectionProvider.GetConnectionString(_path), typeof(Installazione).Assembly);
+        }
+
+        /// <summary>
+        /// Installazione.OnSaving numbers a new installation as the highest stored IntId plus one,
+        /// which has no answer on an empty table, so the first one is written with plain SQL.
+        /// </summary>
+        public Guid PrimaInstallazione(string identificativo)
+        {
+            var id = Guid.NewGuid();
+            using (var uow = new UnitOfWork(Dl))
+                uow.ExecuteNonQuery($"INSERT INTO Installazione (Id, IntId, Identificativo) VALUES ('{id}', 1, '{identificativo}')");
+            return id;
+        }
+
+        public void Dispose()
+        {
+            Dl.Dispose();
+            File.Delete(_path);
+        }
+    }
+}
