@@ -1,6 +1,5 @@
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Validation;
-using TormeRa.Utilities;
 using ReactiveUI;
 using YAXLib;
 

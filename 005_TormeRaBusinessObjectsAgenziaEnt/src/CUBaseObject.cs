@@ -1,8 +1,6 @@
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Validation;
 using TormeRa.Core.Logging;
-using TormeRa.Utilities;
-using TormeRa.Utilities.Extensions;
 using ReactiveUI;
 using System;
 using System.Collections.Generic;

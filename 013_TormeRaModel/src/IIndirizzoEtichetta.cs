@@ -2,7 +2,6 @@ using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
-using DevExpress.Xpo.Exceptions;
 using DevExpress.Xpo.Metadata;
 using FluentValidation;
 using FluentValidation.Attributes;

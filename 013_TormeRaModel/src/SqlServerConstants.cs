@@ -10,6 +10,13 @@ namespace TormeRa.Model
         public static readonly DateTime MinSqlDate = new DateTime(1753, 1, 1);
 
         /// <summary>
+        /// Shortest text a required column takes, and the most characters an nvarchar(max) column
+        /// holds (2^30 - 1).
+        /// </summary>
+        public const int MinCharacterLength = 1;
+        public const int MaxCharacterLimit = 1073741823;
+
+        /// <summary>
         /// Raises earlier values, such as DateTime.MinValue, to MinSqlDate; later values pass
         /// through unchanged.
         /// </summary>

@@ -1,4 +1,3 @@
-using TormeRa.BusinessObjects.Utilities;
 using TormeRa.Core;
 using FluentValidation;
 using FluentValidation.Attributes;

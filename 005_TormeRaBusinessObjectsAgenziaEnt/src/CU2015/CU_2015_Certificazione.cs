@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using TormeRa.BusinessObjects.Interfaces;
 using TormeRa.Common.Extensions;
 using FluentValidation;
 using FluentValidation.Attributes;

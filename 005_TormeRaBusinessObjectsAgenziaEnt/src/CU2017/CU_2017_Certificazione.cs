@@ -3,6 +3,7 @@ using FluentValidation.Attributes;
 using System;
 using System.Collections.Generic;
 using YAXLib;
+using ReactiveUI;
 
 namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2017
 {

@@ -1,6 +1,7 @@
 using FluentValidation;
 using FluentValidation.Attributes;
 using YAXLib;
+using ReactiveUI;
 
 namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2017
 {

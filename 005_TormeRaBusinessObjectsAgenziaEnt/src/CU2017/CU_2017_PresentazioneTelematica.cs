@@ -2,6 +2,7 @@ using FluentValidation;
 using FluentValidation.Attributes;
 using System;
 using YAXLib;
+using ReactiveUI;
 
 namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2017
 {

@@ -2,6 +2,7 @@ using TormeRa.Core;
 using FluentValidation;
 using FluentValidation.Attributes;
 using YAXLib;
+using ReactiveUI;
 
 namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2017
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using TormeRa.Common.Extensions;
-using TormeRa.Core.AgenziaEntrate;
 using FluentValidation;
 using FluentValidation.Attributes;
 using ReactiveUI;

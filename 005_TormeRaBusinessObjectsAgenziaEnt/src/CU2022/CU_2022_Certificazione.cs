@@ -1,5 +1,3 @@
-using TormeRa.BusinessObjects.Common;
-using TormeRa.Common.Exceptions;
 using TormeRa.Common.Extensions;
 using FluentValidation;
 using FluentValidation.Attributes;

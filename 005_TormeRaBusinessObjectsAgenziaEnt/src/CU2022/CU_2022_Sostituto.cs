@@ -1,4 +1,3 @@
-using TormeRa.BusinessObjects.Common;
 using FluentValidation;
 using FluentValidation.Attributes;
 using ReactiveUI;

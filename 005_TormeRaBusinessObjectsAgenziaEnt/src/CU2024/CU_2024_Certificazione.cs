@@ -3,7 +3,6 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2024
     using System;
     using System.Collections.Generic;
     using TormeRa.Common.Extensions;
-    using TormeRa.Core.Extensions;
     using FluentValidation;
     using FluentValidation.Attributes;
     using ReactiveUI;

@@ -1,4 +1,3 @@
-using TormeRa.Utilities;
 using FluentValidation;
 using System.Linq;
 
@@ -21,7 +20,7 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2025
             //ANNULLAMENTO/SOSTITUZIONE: i campi《Identificativo invio》, 《Progressivo certificazione》 e 《Tipo operazione》 
             //devono essere valorizzati per tutte le certificazioni
             RuleFor(x => x.Certificazioni)
-                .Must(x => x.All(c => !c.IdentificativoInvio.IsNullOrWhiteSpace() && !c.ProgressivoCertificazione.IsNullOrWhiteSpace() && c.TipoOperazione != null ))
+                .Must(x => x.All(c => !string.IsNullOrWhiteSpace(c.IdentificativoInvio) && !string.IsNullOrWhiteSpace(c.ProgressivoCertificazione) && c.TipoOperazione != null ))
                 .When(x => x.Annullamento || x.Sostituzione)
                 .WithMessage("ANNULLAMENTO/SOSTITUZIONE: i campi Identificativo Invio, Progressivo Certificazione, Tipo Operazione " +
                                  "devono essere valorizzati per tutte le certificazioni");

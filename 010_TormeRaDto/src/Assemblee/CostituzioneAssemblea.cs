@@ -49,7 +49,7 @@ namespace TormeRa.Dto.Assemblee
 
 			// First call needs two thirds and any other call one third. For example, 6 of 9
 			// present gives 0.6667 >= 0.6667 and passes at first call.
-			var soglia = svolgimento == TipoSvolgimento.Prima ? 2.0m / 3.0m : 1.0m / 3.0m;
+			var soglia = svolgimento == TipoSvolgimento.PrimaConvocazione ? 2.0m / 3.0m : 1.0m / 3.0m;
 
 			// Both ratios must reach the threshold. A zero total of people or thousandths always
 			// gives not constituted, and the zero checks come first so the divisions never see a

@@ -118,15 +118,15 @@ namespace TormeRa.Dto.Assemblee
             switch (StatoVotazione)
             {
                 case StatoVotazione.Favorevole:
-                    return EsitoAssembleaVotazioneVoto.Favorevoli;
+                    return EsitoAssembleaVotazioneVoto.Approvato;
                
 
                 case StatoVotazione.Contrario:
-                    return EsitoAssembleaVotazioneVoto.Contrari;
+                    return EsitoAssembleaVotazioneVoto.NonApprovato;
 
                     
                 case StatoVotazione.Astenuto:
-                    return EsitoAssembleaVotazioneVoto.Astenuti;
+                    return EsitoAssembleaVotazioneVoto.Astenuto;
 
             }
             return null;

@@ -16,9 +16,7 @@ using TormeRa.Model.Condomini.Sinistri;
 using FluentValidation.Attributes;
 using FluentValidation;
 using TormeRa.Common.Attributes;
-using TormeRa.Model.Comunicazioni;
 using TormeRa.Model.CRM;
-using TormeRa.Model.Workspaces;
 using TormeRa.Model.Condomini.RegistroAnagrafe;
 
 namespace TormeRa.Model.Anagrafiche {

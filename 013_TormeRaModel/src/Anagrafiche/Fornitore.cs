@@ -29,11 +29,12 @@ using DetrazioniCapitolo = TormeRa.Model.DetrazioniFiscali.ProspettoDetrazioneIm
 using TipoCosto = TormeRa.Model.FattWeb.TipoCosto;
 using FornitoreCondominio = TormeRa.Model.Condomini.FornitoreCondominio;
 using FatturaPassiva = TormeRa.Model.FattWeb.Fatturazione.FatturaPassiva;
-using CondizionePagamento = TormeRa.Model.Fatture.CondizionePagamento;
 
 #endregion
 
 namespace TormeRa.Model.Anagrafiche {
+    using Common = TormeRa.Common;
+    using CondizionePagamento = TormeRa.Model.Fatture.CondizionePagamento;
     [Validator(typeof (FornitoreValidator))]
     public class Fornitore : ConvertedEntity<Guid>, IDestinatarioComunicazione, IIndirizzoEtichetta, IContattiProvider,
         IContoCorrenteProvider, IContattiComunicazioniProvider, IDestinatarioEmail,ILookupItem {
@@ -418,7 +419,7 @@ namespace TormeRa.Model.Anagrafiche {
         public TipoFornitore? Tipologia {
             // An unset value reads as Prestazione, so the getter never returns null even though
             // the type is nullable; IsPortiere relies on this comparison.
-            get { return _tipologia ?? TipoFornitore.Prestazione; }
+            get { return _tipologia ?? TipoFornitore.Nessuno; }
             set { SetPropertyValue(nameof(Tipologia), ref _tipologia, value); }
         }
 
@@ -482,7 +483,7 @@ namespace TormeRa.Model.Anagrafiche {
             IndirizzoFiscale = new Indirizzo(Session);
             AliquotaIva = 22;
             Sesso = Sesso.Nessuno;
-            PubblicazioneWeb = PubblicazioneWeb.Completa;
+            PubblicazioneWeb = Web.PubblicazioneWeb.Completa;
         }
 
         [DisplayName("Sospeso")]
@@ -845,7 +846,7 @@ namespace TormeRa.Model.Anagrafiche {
         }
 
         public string[] IndirizziPec {
-            get { return GetIndirizziEmail(new[] { TipoContatto.Pec }).Select(x => x.Email).ToArray(); }
+            get { return GetIndirizziEmail(new[] { TipoContatto.EmailPec }).Select(x => x.Email).ToArray(); }
         }
 
         public List<IContatto> ElencoContatti {
@@ -885,18 +886,18 @@ namespace TormeRa.Model.Anagrafiche {
         /// </summary>
         public string GetMobilePhone() {
             var contatti = ContattiPerComunicazioni;
-            if (contatti.Any(x => x.Tipologia == TipoContatto.MobilePhone)) {
-                return contatti.First(x => x.Tipologia == TipoContatto.MobilePhone).Riferimento;
+            if (contatti.Any(x => x.Tipologia == TipoContatto.Cellulare)) {
+                return contatti.First(x => x.Tipologia == TipoContatto.Cellulare).Riferimento;
             }
             return null;
         }
         
         public List<Common.Enums.IndirizzoEmail> GetIndirizziEmail() {
             var contatti = ContattiPerComunicazioni;
-            if (contatti.Any(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.Pec)) {
+            if (contatti.Any(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.EmailPec)) {
                 return
-                    contatti.Where(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.Pec)
-                            .Select(x=>new Common.Enums.IndirizzoEmail(x.Riferimento,x.Tipologia == TipoContatto.Pec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Normale))
+                    contatti.Where(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.EmailPec)
+                            .Select(x=>new Common.Enums.IndirizzoEmail(x.Riferimento,x.Tipologia == TipoContatto.EmailPec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Normale))
                             .ToList();
             }
             return new List<Common.Enums.IndirizzoEmail>();
@@ -904,10 +905,10 @@ namespace TormeRa.Model.Anagrafiche {
 
         public List<string> GetMobilePhones() {
             var contatti = ContattiPerComunicazioni;
-            if (contatti.Any(x => x.Tipologia == TipoContatto.MobilePhone))
+            if (contatti.Any(x => x.Tipologia == TipoContatto.Cellulare))
             {
                 return
-                    contatti.Where(x => x.Tipologia == TipoContatto.MobilePhone)
+                    contatti.Where(x => x.Tipologia == TipoContatto.Cellulare)
                             .Select(x => x.Riferimento)
                             .ToList();
             }
@@ -941,7 +942,7 @@ namespace TormeRa.Model.Anagrafiche {
                 return
                     contatti.Where(x => tipiEmail.Contains(x.Tipologia))
                         .Select(x => 
-                            new Common.Enums.IndirizzoEmail(x.Riferimento, x.Tipologia == TipoContatto.Pec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Normale)
+                            new Common.Enums.IndirizzoEmail(x.Riferimento, x.Tipologia == TipoContatto.EmailPec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Normale)
                             )
                                                .ToList();
             }
@@ -970,11 +971,11 @@ namespace TormeRa.Model.Anagrafiche {
         public StatoEmail StatoEmail {
             get {
                 var contatti = ContattiPerComunicazioni;
-                if (contatti.Count == 0 || contatti.Count(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.Pec) == 0) {
+                if (contatti.Count == 0 || contatti.Count(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.EmailPec) == 0) {
                     return StatoEmail.Nessuno;
                 }
                 var numeroEmail = contatti.Count(x => x.Tipologia == TipoContatto.Email);
-                var numeroPec = contatti.Count(x => x.Tipologia == TipoContatto.Pec);
+                var numeroPec = contatti.Count(x => x.Tipologia == TipoContatto.EmailPec);
                 if (numeroEmail > 0 && numeroPec > 0) {
                     return StatoEmail.EmailEPec;
                 }
@@ -1130,7 +1131,7 @@ namespace TormeRa.Model.Anagrafiche {
                             }
                             else
                             {
-                                segnalazioni.Add(new Segnalazione(LivelloSegnalazione.Info, "Sede", "Sede con descrizione " + so.Descrizione + " del fornitore " + fornitore.Denominazione + " è già presente sul fornitore " + Denominazione + " di destinazione."));
+                                segnalazioni.Add(new Segnalazione(LivelloSegnalazione.Informazione, "Sede", "Sede con descrizione " + so.Descrizione + " del fornitore " + fornitore.Denominazione + " è già presente sul fornitore " + Denominazione + " di destinazione."));
                             }
                         }
                         // Runs after branches are merged, so an invoice's branch can be found here

@@ -3,6 +3,7 @@ using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
 using System.ComponentModel.DataAnnotations;
 
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using TormeRa.Common;
 using TormeRa.Model.Fatture;
 using FluentValidation.Attributes;

@@ -75,7 +75,7 @@ namespace TormeRa.Model.Anagrafiche
             // accept any non-empty text.
             RuleFor(x => x.Riferimento)
                 .EmailAddress()
-                .When(x => x.Tipologia == TipoContatto.Mail || x.Tipologia == TipoContatto.MailPEC);
+                .When(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.EmailPec);
         }
     }
 

@@ -5,14 +5,13 @@ using TormeRa.Common.Enums;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.Versamenti;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
+using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Audit;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Attributes;
 using System;
 using TormeRa.Common;
 using TormeRa.Common.Interfaces;
-using TormeRa.Model.Validators;
-using TormeRa.Common.DataModel.Anagrafiche;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Condomini.Pratiche;
 using TormeRa.Model.DetrazioniFiscali;
@@ -40,6 +39,7 @@ using IndirizzoEmail = TormeRa.Common.Enums.IndirizzoEmail;
 
 namespace TormeRa.Model.Anagrafiche
 {
+    using Common = TormeRa.Common;
     [Validator(typeof(SoggettoValidator))]
     public class Soggetto : ConvertedAuditedEntity<Guid>, IIndirizzoEtichetta, IDestinatarioComunicazione, IContattiProvider, IContoCorrenteProvider, IContattiComunicazioniProvider, IDestinatarioEmail, ILookupItem
     {
@@ -130,7 +130,7 @@ namespace TormeRa.Model.Anagrafiche
             //controllo e correggo:
             // - dall'intestatario deleziono i soggetti reali che non corrispondono più al soggetto fittizio
             // - dall'intestatario ridistribuisco le quote tra i soggetti
-            if (Tipo == TipoSoggetto.Fittizio)
+            if (Tipo == TipoSoggetto.Virtuale)
             {
                 // A fictitious subject with no links marked SoggettoReale cannot keep any
                 // real-subject shares, so every share on each of its intestatari is removed.
@@ -394,13 +394,13 @@ namespace TormeRa.Model.Anagrafiche
 
             var lst = ContattiPerComunicazioni;
             // Both Email and Pec contacts are returned, each tagged with its kind.
-            if (lst.Any(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.Pec))
+            if (lst.Any(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.EmailPec))
                 return
-                    lst.Where(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.Pec)
+                    lst.Where(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.EmailPec)
                         .Select(x => new IndirizzoEmail(x.Riferimento,
-                            x.Tipologia == Common.Enums.TipoContatto.Pec
+                            x.Tipologia == Common.Enums.TipoContatto.EmailPec
                                 ? TipoIndirizzoEmail.Pec
-                                : TipoIndirizzoEmail.Email))
+                                : TipoIndirizzoEmail.Normale))
                         .ToList();
 
             return new List<IndirizzoEmail>();
@@ -431,7 +431,7 @@ namespace TormeRa.Model.Anagrafiche
 
         public string[] IndirizziEmail => GetIndirizziEmail(new[] { TipoContatto.Email }).Select(x => x.Email).ToArray();
 
-        public string[] IndirizziPec => GetIndirizziEmail(new[] { TipoContatto.Pec }).Select(x => x.Email).ToArray();
+        public string[] IndirizziPec => GetIndirizziEmail(new[] { TipoContatto.EmailPec }).Select(x => x.Email).ToArray();
 
         /// <summary>
         /// Unlike the overload above, this one does not touch SollecitoAutomatico. It uses whatever
@@ -444,9 +444,9 @@ namespace TormeRa.Model.Anagrafiche
                 return
                     lst.Where(x => tipiEmail.Contains(x.Tipologia))
                         .Select(x => new IndirizzoEmail(x.Riferimento,
-                            x.Tipologia == Common.Enums.TipoContatto.Pec
+                            x.Tipologia == Common.Enums.TipoContatto.EmailPec
                                 ? TipoIndirizzoEmail.Pec
-                                : TipoIndirizzoEmail.Email))
+                                : TipoIndirizzoEmail.Normale))
                         .ToList();
 
             return new List<IndirizzoEmail>();
@@ -487,10 +487,10 @@ namespace TormeRa.Model.Anagrafiche
                 var lst = ContattiPerComunicazioni;
                 // Only communication contacts are counted, so email contacts not flagged for
                 // communications give Nessuno.
-                if (lst.Count == 0 || lst.Count(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.Pec) == 0) return StatoEmail.Nessuno;
+                if (lst.Count == 0 || lst.Count(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.EmailPec) == 0) return StatoEmail.Nessuno;
 
                 int emails = lst.Count(x => x.Tipologia == Common.Enums.TipoContatto.Email);
-                int pec = lst.Count(x => x.Tipologia == Common.Enums.TipoContatto.Pec);
+                int pec = lst.Count(x => x.Tipologia == Common.Enums.TipoContatto.EmailPec);
 
                 if (emails > 0 && pec > 0) return StatoEmail.EmailEPec;
                 if (pec > 0) return StatoEmail.Pec;
@@ -514,7 +514,7 @@ namespace TormeRa.Model.Anagrafiche
                 // and for automatic reminders. Other contact types never enable reminders.
                 return Contatti.Any(x =>
                 {
-                    if (x.UtilizzaPerComunicazioni && (x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.Pec))
+                    if (x.UtilizzaPerComunicazioni && (x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.EmailPec))
                         return x.SollecitoAutomatico;
                     return false;
                 });
@@ -529,10 +529,10 @@ namespace TormeRa.Model.Anagrafiche
                 // UtilizzaPerComunicazioni.
                 var listaContatti = Contatti.Where(c => c.Scadenze).ToList();
 
-                if (listaContatti.Count == 0 || listaContatti.Count(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.Pec) == 0) return StatoAvvisi.Nessuno;
+                if (listaContatti.Count == 0 || listaContatti.Count(x => x.Tipologia == Common.Enums.TipoContatto.Email || x.Tipologia == Common.Enums.TipoContatto.EmailPec) == 0) return StatoAvvisi.Nessuno;
 
                 int emails = listaContatti.Count(x => x.Tipologia == Common.Enums.TipoContatto.Email);
-                int pec = listaContatti.Count(x => x.Tipologia == Common.Enums.TipoContatto.Pec);
+                int pec = listaContatti.Count(x => x.Tipologia == Common.Enums.TipoContatto.EmailPec);
 
                 if (emails > 0 && pec > 0) return StatoAvvisi.EmailEPec;
                 if (pec > 0) return StatoAvvisi.Pec;
@@ -572,7 +572,7 @@ namespace TormeRa.Model.Anagrafiche
             {
                 var l = new List<Soggetto>();
 
-                if (this.Tipo == TipoSoggetto.Fisico)
+                if (this.Tipo == TipoSoggetto.Reale)
                     l.Add(this);
                 if (this.SoggettiCollegati.Any(x => x.SoggettoReale))
                     l.AddRange(this.SoggettiCollegati.Where(x => x.SoggettoReale).Select(x => x.Destinazione).ToList());
@@ -612,7 +612,7 @@ namespace TormeRa.Model.Anagrafiche
 
             // A Fisico subject with no active intestatario of its own is also active through the
             // fictitious subjects it is linked from.
-            if (!check && Tipo == TipoSoggetto.Fisico)
+            if (!check && Tipo == TipoSoggetto.Reale)
                 check = SoggettiOrigine.SelectMany(x => x.Origine.Intestatari.Where(b => gestione == null || b.Gestione.Id == (Guid)gestione)).Any(n => n.IsSoggettoIntestatarioAttivo);
 
             return check;

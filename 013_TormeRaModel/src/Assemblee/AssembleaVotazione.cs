@@ -9,10 +9,18 @@ namespace TormeRa.Model.Assemblee
     using TormeRa.Common;
     using TormeRa.Common.Attributes;
     using System.ComponentModel.DataAnnotations;
+    using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
     using System.Numerics;
     using FluentValidation.Attributes;
     using TormeRa.Model.Gestioni.CriteriRiparto;
     using FluentValidation;
+
+    public class AssembleaVotazioneValidator : AbstractValidator<AssembleaVotazione>
+    {
+        public AssembleaVotazioneValidator()
+        {
+        }
+    }
 
     /// <summary>
     /// A vote on one agenda item within one meeting; it owns its votes, bodies and groupings, which

@@ -11,6 +11,7 @@ namespace TormeRa.Model.Assemblee
     using TormeRa.Common;
     using TormeRa.Common.Attributes;
     using System.ComponentModel.DataAnnotations;
+    using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
     using System.Collections.Generic;
     using System.Linq;
     using System.Numerics;

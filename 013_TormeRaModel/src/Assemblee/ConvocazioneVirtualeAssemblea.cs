@@ -8,6 +8,7 @@ namespace TormeRa.Model.Assemblee
     using TormeRa.Common.Attributes;
     using System.ComponentModel.DataAnnotations;
 
+    using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
     /// <summary>
     /// Details of an online meeting: when it is convened, when invitations go out, and the platform
     /// and access data.

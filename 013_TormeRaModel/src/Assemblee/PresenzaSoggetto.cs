@@ -9,6 +9,7 @@ namespace TormeRa.Model.Assemblee
     using TormeRa.Common;
     using TormeRa.Common.Attributes;
     using System.ComponentModel.DataAnnotations;
+    using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
     using System.Numerics;
     using FluentValidation.Attributes;
     using TormeRa.Model.Anagrafiche;

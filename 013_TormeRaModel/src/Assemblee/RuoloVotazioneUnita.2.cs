@@ -1,12 +1,17 @@
 using TormeRa.Common;
-using DevExpress.Xpo.DB.Helpers;
 using DevExpress.Xpo;
 using TormeRa.Model.Gestioni;
 using System;
 using TormeRa.Model.Condomini;
 using FluentValidation.Attributes;
+using FluentValidation;
 
 namespace TormeRa.Model.Assemblee {
+	public class RuoloVotazioneUnitaValidator : AbstractValidator<RuoloVotazioneUnita> {
+		public RuoloVotazioneUnitaValidator() {
+		}
+	}
+
 	/// <summary>
 	/// Validation rules for this entity live in RuoloVotazioneUnitaValidator and are attached
 	/// through the FluentValidation attribute, not in this class.

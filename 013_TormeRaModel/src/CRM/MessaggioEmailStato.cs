@@ -1,10 +1,7 @@
 using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Comunicazioni;
-using TormeRa.Model.Workspaces;
 using DevExpress.Xpo;
 using MoreLinq;
-using TormeRa.Model.Activities;
 
 namespace TormeRa.Model.CRM {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using System.ComponentModel.DataAnnotations;
 using TormeRa.Model.Anagrafiche;
 using DevExpress.Xpo;

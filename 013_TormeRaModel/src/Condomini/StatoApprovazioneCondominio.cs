@@ -3,12 +3,7 @@ using TormeRa.Common.Attributes;
 using DevExpress.Xpo;
 using System.ComponentModel;
 using TormeRa.Model.DetrazioniFiscali;
-using TormeRa.Model.Gestioni.Prestazioni;
-using TormeRa.Model.Gestioni.Prestazioni.GruppiProfessionali;
-using TormeRa.Model.BancheDati;
 using DevExpress.Data.Filtering;
-using TormeRa.Model.Condomini.Contratti;
-using TormeRa.Model.RouteCondomini;
 using TormeRa.Common.Enums;
 
 namespace TormeRa.Model.Condomini {

@@ -13,7 +13,6 @@ using TormeRa.Model.Gestioni.CriteriRiparto;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Scadenzario.Interventi;
 using TormeRa.Model.Studi;
-using DevExpress.Data.PLinq.Helpers;
 using DevExpress.Xpo;
 using FluentValidation.Attributes;
 using TormeRa.Model.Condomini.Sinistri;

@@ -3,7 +3,6 @@ namespace TormeRa.Model.Condomini
     using System;
     using TormeRa.Common;
     using TormeRa.Common.Attributes;
-    using TormeRa.Common.Enumerations;
     using TormeRa.Common.Interfaces;
     using TormeRa.Model.Documenti;
     using DevExpress.Xpo;

@@ -1,6 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Exceptions;
 using TormeRa.Common.Interfaces;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini.Sinistri;

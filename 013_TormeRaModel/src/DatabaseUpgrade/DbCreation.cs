@@ -2,7 +2,6 @@ using DevExpress.Xpo.DB;
 using DevExpress.Xpo.Metadata;
 using DevExpress.Xpo;
 using TormeRa.Common;
-using TormeRa.Model.Entity;
 
 namespace TormeRa.Model.DatabaseUpgrade
 {

@@ -338,7 +338,7 @@ namespace TormeRa.Model.DetrazioniFiscali
 
                 foreach (var spesaDetrazione in speseAUtilizzo)
                 {
-                    if (spesaDetrazione.Spesa is SpesaFattura && (spesaDetrazione.Spesa as SpesaFattura)?.Fattura?.SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.Nessuno)
+                    if (spesaDetrazione.Spesa is SpesaFattura && (spesaDetrazione.Spesa as SpesaFattura)?.Fattura?.SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.NoSuperbonus)
                     {
                         hasFatturaNoSballo = true;
                     }
@@ -497,7 +497,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                                     AmmontareCreditoCedutoOScontatoBeneficiarioDecimal = decimal.Zero,
                                     CodiceFiscaleCessionarioOFornitoreSconto = cessionario.Key,
                                     DataEsercizioOpzione = cessionario.Value,
-                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.Banca
+                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.TIPO_2
                                 };
                                 document.Beneficiari.Add(beneficiario);
                             }
@@ -661,7 +661,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                                     AmmontareCreditoCedutoOScontatoBeneficiarioDecimal = decimal.Zero,
                                     CodiceFiscaleCessionarioOFornitoreSconto = cessionario.Key,
                                     DataEsercizioOpzione = cessionario.Value,
-                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.Banca
+                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.TIPO_2
                                 };
                                 document.Beneficiari.Add(beneficiario);
                             }
@@ -817,7 +817,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                                     AmmontareCreditoCedutoOScontatoBeneficiarioDecimal = decimal.Zero,
                                     CodiceFiscaleCessionarioOFornitoreSconto = cessionario.Key,
                                     DataEsercizioOpzione = cessionario.Value,
-                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.Banca
+                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.TIPO_2
                                 };
                                 document.Beneficiari.Add(beneficiario);
                             }
@@ -972,7 +972,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                                     AmmontareCreditoCedutoOScontatoBeneficiarioDecimal = decimal.Zero,
                                     CodiceFiscaleCessionarioOFornitoreSconto = cessionario.Key,
                                     DataEsercizioOpzione = cessionario.Value,
-                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.Banca
+                                    TipologiaCessionario = s.TipologiaCessionario ?? TipologiaCessionario.TIPO_2
                                 };
                                 document.Beneficiari.Add(beneficiario);
                             }

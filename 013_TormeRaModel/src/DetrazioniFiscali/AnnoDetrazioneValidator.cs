@@ -1,5 +1,4 @@
 using TormeRa.Common;
-using TormeRa.Common.Interface;
 using DevExpress.Xpo;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;

@@ -1,6 +1,5 @@
 using TormeRa.Common.Extensions;
 using TormeRa.Model.DetrazioniFiscali.CessioneCredito;
-using TormeRa.Model.Enumerators;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Interface;
-using TormeRa.Common.ViewModel;
 using DevExpress.Xpo;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Anagrafiche;

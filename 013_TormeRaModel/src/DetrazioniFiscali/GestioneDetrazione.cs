@@ -1,8 +1,6 @@
 using System;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Interface;
-using TormeRa.Common.ViewModel;
 using DevExpress.Xpo;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Anagrafiche;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Interface;
-using TormeRa.Common.ViewModel;
 using DevExpress.Xpo;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Gestioni;

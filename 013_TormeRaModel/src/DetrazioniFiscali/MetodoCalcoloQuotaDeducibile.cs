@@ -1,7 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Contabilita;
-using TormeRa.Model.Gestioni.Corrispettivi;
 using TormeRa.Model.Gestioni.Rate;
 using DevExpress.Xpo;
 

@@ -1,8 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Interface;
-using TormeRa.Common.Interface.Attributes;
-using TormeRa.Common.Interface.Session;
 using TormeRa.Common.ValueConverters;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PianoDeiConti;

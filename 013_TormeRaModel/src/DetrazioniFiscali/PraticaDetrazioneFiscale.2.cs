@@ -2,8 +2,6 @@ using TormeRa.Common;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
-using TormeRa.Common.Serialization.Yaxle;
-using TormeRa.Common.Utilities;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni;
@@ -566,9 +564,9 @@ namespace TormeRa.Model.DetrazioniFiscali
                 // With no years at all, All is true, so the file is reported as billed. A year
                 // counts as billed when it is billed or propagated; if only some years are, the
                 // status is partial.
-                if (Anni.All(a => a.StatoFatturazione == TipoFatturazione.Fatturata || a.StatoFatturazione == TipoFatturazione.Propagata)) return StatoFatturazioneDetrazioniFiscali.Fatturata;
-                if (Anni.Any(a => a.StatoFatturazione == TipoFatturazione.Fatturata || a.StatoFatturazione == TipoFatturazione.Propagata)) return StatoFatturazioneDetrazioniFiscali.Parziale;
-                return StatoFatturazioneDetrazioniFiscali.NonFatturata;
+                if (Anni.All(a => a.StatoFatturazione == TipoFatturazione.Fatturato || a.StatoFatturazione == TipoFatturazione.Inviato_A_CHA)) return StatoFatturazioneDetrazioniFiscali.Totale;
+                if (Anni.Any(a => a.StatoFatturazione == TipoFatturazione.Fatturato || a.StatoFatturazione == TipoFatturazione.Inviato_A_CHA)) return StatoFatturazioneDetrazioniFiscali.Parziale;
+                return StatoFatturazioneDetrazioniFiscali.Nessuno;
             }
         }
     }

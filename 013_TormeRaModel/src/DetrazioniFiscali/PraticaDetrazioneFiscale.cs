@@ -11,11 +11,8 @@ using TormeRa.Core;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 
-using TormeRa.Model.Enpals;
-using TormeRa.Model.Generali;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
-using TormeRa.Model.Persone;
 using TormeRa.Model.Studi;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
@@ -134,7 +131,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             }
             // A special case is flagged when any prospectus has one or when the subject's fiscal
             // code is a VAT number; the VAT number is then used as the subject's identifier.
-            SituazioniParticolari = (Prospetti.Any(x => x.Prospetto.SituazioniParticolari) || Soggetto.CodiceFiscale.IsPartitaIva()) ? 1 : 0;
+            SituazioniParticolari = (Prospetti.Any(x => x.Prospetto.SituazioniParticolari) || StringUtils.IsPartitaIva(Soggetto.CodiceFiscale)) ? 1 : 0;
             // Keeps the flag as computed before a credit transfer or discount may raise it to 2.
             SituazioneParticolareOriginale = SituazioniParticolariBool;
             SoggettoCf = SituazioniParticolariBool ? Soggetto.PartitaIva.SafeTrim() : Soggetto.CodiceFiscale.SafeTrim();

@@ -1,10 +1,8 @@
 using FluentValidation;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Generali;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using FluentValidation.Attributes;
-using TormeRa.Model.Persone;
 using TormeRa.Model.Studi;
 
 namespace TormeRa.Model.DetrazioniFiscali

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using TormeRa.Common.Interfaces;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Common.Enums;
-using TormeRa.Model.BusinessObjects;
 using TormeRa.Common.ValueConverters;
 using FluentValidation.Attributes;
 using TormeRa.Model.Spese;
@@ -591,7 +590,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             }
 
             if (this.TipologiaCessionario == null)
-                this.TipologiaCessionario = TipologiaCessionario.TIPO_1;
+                this.TipologiaCessionario = DetrazioniFiscali.TipologiaCessionario.TIPO_1;
         }
 
         public void AggiornaQuotaDeducibile(bool forzaImportoCeduto = false, bool utilizzaCache = false)
@@ -703,7 +702,7 @@ namespace TormeRa.Model.DetrazioniFiscali
 
             // TIPO_1 is the default assigned whenever no transferee type is set.
             if (this.TipologiaCessionario == null)
-                this.TipologiaCessionario = TipologiaCessionario.TIPO_1;
+                this.TipologiaCessionario = DetrazioniFiscali.TipologiaCessionario.TIPO_1;
         }
 
         /// <summary>
@@ -844,7 +843,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                 // Guid.Parse throws when a row's reference code is not a Guid, unlike the TryParse
                 // used in the other overloads.
                 var spesaId = Guid.Parse(r.CodiceRiferimento);
-                var ripartizione = unitOfWork.Query<SpesaFattura>().FirstOrDefault(x => x.Spesa.Id == spesaId);
+                var ripartizione = unitOfWork.Query<SpesaFattura>().FirstOrDefault(x => x.Id == spesaId);
                 if (ripartizione?.Fattura?.Fornitore?.CodiceFiscale == cfCessionario)
                     totale += r.Importo;
             }
@@ -936,7 +935,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             foreach (var r in ripartizioni)
             {
                 var spesaId = Guid.Parse(r.CodiceRiferimento);
-                var ripartizione = unitOfWork.Query<SpesaFattura>().FirstOrDefault(x => x.Spesa.Id == spesaId);
+                var ripartizione = unitOfWork.Query<SpesaFattura>().FirstOrDefault(x => x.Id == spesaId);
                 if (ripartizione?.Fattura?.Fornitore?.CodiceFiscale == cfCessionario)
                     sconto += r.ContributoScontoImporto.GetValueOrDefault();
             }
@@ -996,13 +995,13 @@ namespace TormeRa.Model.DetrazioniFiscali
         /// Restituisce l'importo da fatturare a meno che lo stato di fatturazione non è di tipo 'Nessuna Fattura'
         /// </summary>
         /// <returns>null o importo da fatturare</returns>
-        public decimal? FatturazioneImporto => this.StatoFatturazione != TipoFatturazione.NessunaFattura ? (decimal?)this.Anno.FatturazioneImporto : null;
+        public decimal? FatturazioneImporto => this.StatoFatturazione != TipoFatturazione._ ? (decimal?)this.Anno.FatturazioneImporto : null;
 
         /// <summary>
         /// Restituisce la modalità fissa o percentuale se lo stato di fatturazione non è di tipo 'Nessuna Fattura'
         /// </summary>
         /// <returns>null o modalità fatturazione</returns>
-        public FatturazioneModalita? FatturazioneModalita => this.StatoFatturazione != TipoFatturazione.NessunaFattura ? (FatturazioneModalita?)this.Anno.FatturazioneModalita : null;
+        public FatturazioneModalita? FatturazioneModalita => this.StatoFatturazione != TipoFatturazione._ ? (FatturazioneModalita?)this.Anno.FatturazioneModalita : null;
 
         [NonPersistent]
         public Anagrafiche.Soggetto SoggettoVirtualeRiferimentoSC { get; set; }

@@ -3,7 +3,6 @@ using TormeRa.Common.Enums;
 using DevExpress.Xpo;
 using FluentValidation;
 using FluentValidation.Attributes;
-using RuleValidatorAttribute = TormeRa.Common.Attributes.RuleValidatorAttribute;
 
 
 namespace TormeRa.Model.DetrazioniFiscali

@@ -9,7 +9,6 @@ using MoreLinq;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using RuleValidatorAttribute = TormeRa.Common.Attributes.RuleValidatorAttribute;
 using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 
 namespace TormeRa.Model.DetrazioniFiscali
@@ -91,7 +90,7 @@ namespace TormeRa.Model.DetrazioniFiscali
 				    // Default filled before the NONE check so an unset config compares against the
 				    // default, not null.
 				    sf.Fattura.SetSuperbonusDefault();
-                    if (sf == null || sf.Fattura.SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.NONE)
+                    if (sf == null || sf.Fattura.SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.NoSuperbonus)
                     {
                         confSuperbonus = sf.Fattura.SuperbonusConfig?.GetAttribute<DetrazioniFiscaliSuperbonusFatturaConfigAttribute>().Config;
                     }

@@ -1,7 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Enums;
-using TormeRa.Model.Contabilita;
-using TormeRa.Model.Gestioni.Corrispettivi;
 using DevExpress.Xpo;
 using System.ComponentModel;
 

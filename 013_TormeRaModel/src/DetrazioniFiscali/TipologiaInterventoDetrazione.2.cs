@@ -291,6 +291,23 @@ namespace TormeRa.Model.DetrazioniFiscali
         [TipologiaInterventoDetrazioneConfig(true, true, true, true, 37)]
         TIPO_0 = 51,
 
+        // Types named only by the PROG_INTERVENTO_UNICO lists of the 2021 and 2023 file writers (018);
+        // no current code corresponds to them, so they are kept as disabled entries.
+        [Description("DISABILITATO - Conto termico / incentivi fuori effetto")]
+        ContoTermicoIncentiviFuorieffetto = 61,
+        [Description("DISABILITATO - Sismabonus in forma di perizia")]
+        SismabonusInformePerizia = 62,
+        [Description("DISABILITATO - Recupero storico")]
+        RecuperoSatorito = 63,
+        [Description("DISABILITATO - Acquisto abitazioni IACP")]
+        AcquistoAbitazioniIACP = 64,
+        [Description("DISABILITATO - Superbonus")]
+        Superbonus = 65,
+        [Description("DISABILITATO - Lavori condominiali su parti comuni (65 %)")]
+        LAV_COND_PARTI_COMUNI_65 = 66,
+        [Description("DISABILITATO - Lavori su parti comuni del condominio in zona sismica (superbonus)")]
+        LAV_PARTI_COMUNI_CONDOMINIO_ZONA_SISMICA_SUPERABONUS = 67,
+
         /// <summary>
         /// Value 99 equals the XML code and lies above every other value, leaving room below for
         /// new codes.

@@ -7,10 +7,7 @@ using TormeRa.Model.Studi;
 using TormeRa.Model.Anagrafiche;
 using FluentValidation;
 using FluentValidation.Attributes;
-using TormeRa.Model.Codifiche;
 using TormeRa.Model.Movimenti;
-using TormeRa.Model.Printing;
-using TormeRa.Model.Variabili;
 
 namespace TormeRa.Model.FattWeb {
     /// <summary>

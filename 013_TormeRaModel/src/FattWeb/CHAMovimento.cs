@@ -1,8 +1,6 @@
 namespace TormeRa.Model.FattWeb
 {
     using TormeRa.Common;
-    using TormeRa.Common.Base;
-    using TormeRa.Common.Enum;
     using TormeRa.Model.Anagrafiche;
     using TormeRa.Model.Condomini;
     using TormeRa.Model.Condomini.Fondi;

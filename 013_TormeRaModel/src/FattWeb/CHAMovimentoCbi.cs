@@ -6,7 +6,6 @@ namespace TormeRa.Model.FattWeb
     using TormeRa.Model.Movimenti;
     using FluentValidation.Attributes;
     using DevExpress.Xpo;
-    using TormeRa.Common.Enum;
     using TormeRa.Model.Anagrafiche;
     using TormeRa.Common.Interfaces;
     using System;

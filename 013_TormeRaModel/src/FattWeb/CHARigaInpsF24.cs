@@ -5,7 +5,6 @@ using FluentValidation.Attributes;
 using FluentValidation;
 using TormeRa.Model.Pagamenti;
 using TormeRa.Model.Fornitori;
-using TormeRa.Model.Commesse;
 using TormeRa.Core;
 using TormeRa.Model.Common;
 using TormeRa.Model.Anagrafiche;

@@ -6,11 +6,7 @@ using TormeRa.Core;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Fatture;
 using TormeRa.Model.Fornitori;
-using TormeRa.Model.Fiscale.Quadri;
 using TormeRa.Model.Studi;
-using TormeRa.Model.Studi.Quadri;
-using TormeRa.Model.Amministrazioni;
-using TormeRa.Model.Fiscale;
 
 
 namespace TormeRa.Model.FattWeb

@@ -1,9 +1,7 @@
 namespace TormeRa.Model.FattWeb
 {
     using TormeRa.Common;
-    using TormeRa.Common.Enum;
     using TormeRa.Model.Condomini.Fondi;
-    using TormeRa.Model.Dizionario;
     using TormeRa.Model.Movimenti;
     using TormeRa.Model.Pagamenti;
     using TormeRa.Model.Studi;

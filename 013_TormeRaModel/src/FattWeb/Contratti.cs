@@ -79,9 +79,9 @@ namespace TormeRa.Model.FattWeb
         [Size(100), DisplayName("DataDisdetta")]
         public DateTime? DataDisdetta { get => _ddisdetta; set => SetPropertyValue("DataDisdetta", ref _ddisdetta, value); }
 
-        private CondizionePagamento _condizionipag;
+        private Fatture.CondizionePagamento _condizionipag;
         [DisplayName("CondizionePagamento")]
-        public CondizionePagamento CondizionePagamento { get => _condizionipag; set => SetPropertyValue("CondizionePagamento", ref _condizionipag, value); }
+        public Fatture.CondizionePagamento CondizionePagamento { get => _condizionipag; set => SetPropertyValue("CondizionePagamento", ref _condizionipag, value); }
 
         /// <summary>
         /// A free-text payment condition kept alongside the CondizionePagamento reference.

@@ -2,16 +2,9 @@ namespace TormeRa.Model.FattWeb
 {
     using System;
     using TormeRa.Common;
-    using TormeRa.Common.Interface;
     using TormeRa.Core;
-    using TormeRa.Core.Configs;
-    using TormeRa.Core.Interface;
-    using TormeRa.Core.Fluent;
-    using TormeRa.Model.ClientiFornitori;
     using TormeRa.Model.Condomini;
-    using TormeRa.Model.Ricavi;
     using TormeRa.Model.Studi;
-    using TormeRa.Model.Support;
     using DevExpress.Xpo;
     using FluentValidation.Attributes;
 

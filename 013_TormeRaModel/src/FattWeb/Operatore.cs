@@ -6,7 +6,6 @@ using FluentValidation.Attributes;
 using TormeRa.Common.Utils;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Studi;
-using TormeRa.Model.Utils;
 
 
 namespace TormeRa.Model.FattWeb {

@@ -2,7 +2,6 @@ using System;
 using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Enumerable;
 using TormeRa.Model.Fatture;
 using TormeRa.Model.FattWeb.Fatturazione;
 using TormeRa.Model.Studi;

@@ -1,6 +1,5 @@
 using System;
 using TormeRa.Common;
-using TormeRa.Common.Common;
 using DevExpress.Xpo;
 using FluentValidation.Attributes;
 

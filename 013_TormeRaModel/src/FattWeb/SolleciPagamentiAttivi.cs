@@ -1,13 +1,10 @@
 using System;
 using TormeRa.Common;
-using TormeRa.Common.Common.Modified;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Enumerable;
 using TormeRa.Model.Fatture;
 using TormeRa.Model.Studi;
 using DevExpress.Xpo;
-using DevExpress.Xpo.Helpers;
 using FluentValidation;
 using FluentValidation.Attributes;
 

@@ -15,7 +15,7 @@ namespace TormeRa.Model.Fatture
     /// attribute ties it to CertificazioneRitenuteValidator, so rules on the fields live there.
     /// </summary>
     [Validator(typeof(CertificazioneRitenuteValidator))]
-    public class CertificazioneRitenute : Common.TrackedEntity<Guid>
+    public class CertificazioneRitenute : TormeRa.Common.TrackedEntity<Guid>
     {
         /// <summary>
         /// Parameterless constructor beside the Session one; persistence through XPO goes through

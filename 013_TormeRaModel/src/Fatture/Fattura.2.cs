@@ -41,7 +41,7 @@ using TormeRa.Common.Enums;
             // A superbonus setting other than Nessuno requires the deduction flag to be set.
             RuleFor(x => x.Detrazione)
                 .Must(x => x == true)
-                .When(x => x.SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.Nessuno)
+                .When(x => x.SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.NoSuperbonus)
                 .WithMessage("Detrazione fiscale obbligatoria");
         }
 

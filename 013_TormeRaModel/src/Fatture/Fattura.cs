@@ -1,7 +1,6 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Extensions;
-using TormeRa.Common.Utilities;
 using TormeRa.Common.ValueConverters;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
@@ -9,7 +8,6 @@ using TormeRa.Model.Condomini.Pratiche;
 using TormeRa.Model.Condomini.Sinistri;
 using TormeRa.Model.Documenti;
 using TormeRa.Model.DetrazioniFiscali;
-using TormeRa.Model.Indirizzi;
 using TormeRa.Model.Spese;
 using DevExpress.Xpo;
 using System;
@@ -130,12 +128,12 @@ namespace TormeRa.Model.Fatture
 				switch (Condominio?.Studio?.FatturaFilenameExport)
 				{
 					default:
-					case ExportFilenameFattura.IdDoc:
+					case ExportFilenameFattura.AnnoNumeroProtocollo:
                         return($"{AnnoProtocollo}-{NumeroProtocollo:00000}.xml").SafeRemoveFileNameInvalidChars();
 
 					// The descriptive name reads Fornitore.Denominazione, so this branch needs a
 					// Fornitore.
-					case ExportFilenameFattura.Descrittivo:
+					case ExportFilenameFattura.DataNumeroFatturaNomeFornitore:
                         return $"{NumeroFattura}-{DataFattura:yyyy MM dd}-{Fornitore.Denominazione}.xml".SafeRemoveFileNameInvalidChars();
 				}
 
@@ -146,10 +144,10 @@ namespace TormeRa.Model.Fatture
 				switch (Condominio?.Studio?.FatturaFilenameExport)
 				{
 					default:
-					case ExportFilenameFattura.IdDoc:
+					case ExportFilenameFattura.AnnoNumeroProtocollo:
 						return $"{AnnoProtocollo}-{NumeroProtocollo:00000}{EstensioneFile}".SafeRemoveFileNameInvalidChars();
 
-					case ExportFilenameFattura.Descrittivo:
+					case ExportFilenameFattura.DataNumeroFatturaNomeFornitore:
 						return $"{NumeroFattura}-{DataFattura:yyyy MM dd}-{Fornitore.Denominazione}{EstensioneFile}".SafeRemoveFileNameInvalidChars();
 				}
 			}
@@ -304,7 +302,7 @@ namespace TormeRa.Model.Fatture
 					Fattura = this,
 					NumeroRata = i,
 					DataScadenza = scadenze[i - 1],
-					TipoScadenza = i == scadenze.Count ? TipoScadenzaFattura.Saldo : TipoScadenzaFattura.Normale,
+					TipoScadenza = i == scadenze.Count ? TipoScadenzaFattura.Saldo : TipoScadenzaFattura.Acconto,
 					Importo = ((NettoAPagare - (sommaImportoNormale + importoNormaleRata)) > 0.01M ?
 								importoNormaleRata
 								: NettoAPagare - sommaImportoNormale).Round(),
@@ -449,6 +447,11 @@ namespace TormeRa.Model.Fatture
 		#region Detrazioni Fiscali
 
 		/// <summary>
+		/// The first tax-deduction year that locks one of the invoice's expenses, or null.
+		/// </summary>
+		public AnnoDetrazione AnnoDetrazioneLocking => Spese.Select(x => x.AnnoDetrazioneLocking).FirstOrDefault(x => x != null);
+
+		/// <summary>
 		/// The invoice is locked as soon as any tax-deduction year locks it.
 		/// </summary>
 		public bool IsLockedByAnnoDetrazione
@@ -483,8 +486,8 @@ namespace TormeRa.Model.Fatture
 		{
 			if (SuperbonusConfig != null) return;
 
-			if (Superbonus == true) SuperbonusConfig = DetrazioniFiscaliSuperbonusFattura.Generico;
-			else SuperbonusConfig = DetrazioniFiscaliSuperbonusFattura.Nessuno;
+			if (Superbonus == true) SuperbonusConfig = DetrazioniFiscaliSuperbonusFattura.Superbonus110;
+			else SuperbonusConfig = DetrazioniFiscaliSuperbonusFattura.NoSuperbonus;
 		}
 
 		public Fattura() { }
@@ -682,7 +685,7 @@ namespace TormeRa.Model.Fatture
 		/// A null SuperbonusConfig also counts as superbonus here, because null differs from
 		/// Nessuno. Call SetSuperbonusDefault first to get a definite answer.
 		/// </summary>
-		public bool IsSuperbonus => SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.Nessuno;
+		public bool IsSuperbonus => SuperbonusConfig != DetrazioniFiscaliSuperbonusFattura.NoSuperbonus;
 		[DisplayName(nameof(SuperbonusConfig)), Nullable(true)]
 		public DetrazioniFiscaliSuperbonusFattura? SuperbonusConfig
 		{

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using TormeRa.Common;
-using TormeRa.Common.Annotations;
 using TormeRa.Common.Attributes;
+using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
 using TormeRa.Common.Utils;
 using TormeRa.Common.ValueConverters;

@@ -10,12 +10,11 @@ using TormeRa.Model.Assemblee;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.CertificazioniBeniImmobili;
 using TormeRa.Model.DetrazioniFiscali;
-using TormeRa.Model.Fascicolo;
 using TormeRa.Model.Gestioni.CriteriRiparto;
-using TormeRa.Model.Gestioni.Helpers;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.Letture;
 using TormeRa.Model.Gestioni.PianoDeiConti;
+using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Gestioni.Rate;
@@ -129,9 +128,9 @@ namespace TormeRa.Model.Gestioni
             {
                 switch (consuntivo.Value)
                 {
-                    case TormeRa.Common.Enums.StatoConsuntivo.BozzaApertura: break;
+                    case TormeRa.Common.Enums.StatoConsuntivo.Aperto: break;
                     case TormeRa.Common.Enums.StatoConsuntivo.Confermato:break;
-                    case TormeRa.Common.Enums.StatoConsuntivo.InApprovazioneApprovato:
+                    case TormeRa.Common.Enums.StatoConsuntivo.InAttesaApprovazione:
                         if(this.Stato==StatoGestione.Aperta)
                             return StatoGestioneEstesa.InAttesaDiApprovazioneAperta;
                         return StatoGestioneEstesa.InAttesaDiApprovazioneChiusa;

@@ -1,7 +1,7 @@
 using System;
 using DevExpress.Xpo;
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using System.ComponentModel.DataAnnotations;
-using TormeRa.Common.Abstraction;
 using TormeRa.Common;
 using FluentValidation.Attributes;
 using ValidationResult = FluentValidation.Results.ValidationResult;

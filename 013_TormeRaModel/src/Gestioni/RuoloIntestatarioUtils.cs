@@ -41,7 +41,7 @@ namespace TormeRa.Model.Gestioni
       {
         return RuoloIntestatario.Nessuno;
       }
-      return elenco.MaxBy(RuoloIntestatarioUtils.GetValoreRuolo);
+      return elenco.MaxBy(RuoloIntestatarioUtils.GetValoreRuolo).FirstOrDefault();
     }
   }
 }

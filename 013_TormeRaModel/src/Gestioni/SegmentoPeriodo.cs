@@ -1,10 +1,10 @@
 using System;
 using DevExpress.Xpo;
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using System.ComponentModel.DataAnnotations;
 using TormeRa.Common;
 using TormeRa.Common.ValueConverters;
 using TormeRa.Model.Gestioni.PianoDeiConti;
-using TormeRa.Model.Management;
 using FluentValidation.Attributes;
 
 namespace TormeRa.Model.Gestioni

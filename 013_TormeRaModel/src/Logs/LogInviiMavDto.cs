@@ -1,5 +1,3 @@
-using TormeRa.Core.Xpo;
-using TormeRa.Model.Gestioni.Condomini;
 using TormeRa.Model.Gestioni.Versamenti;
 using MoreLinq;
 using System.Collections.ObjectModel;

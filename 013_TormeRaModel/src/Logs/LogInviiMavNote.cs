@@ -1,6 +1,4 @@
 using TormeRa.Common;
-using TormeRa.Common.Util;
-using TormeRa.Core.Xpo.Base;
 using DevExpress.Xpo;
 using System;
 

@@ -1,4 +1,3 @@
-using TormeRa.Common.Util;
 using TormeRa.Model.Logs;
 using System;
 

@@ -1,6 +1,4 @@
 using TormeRa.Common;
-using TormeRa.Core.Xpo.Base;
-using TormeRa.Model.Imports;
 using DevExpress.Xpo;
 using System;
 

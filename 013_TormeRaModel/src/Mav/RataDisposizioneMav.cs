@@ -11,7 +11,7 @@ namespace TormeRa.Model.Mav
     /// instalments and an instalment can appear in several slips.
     /// </summary>
     [Validator(typeof(RataDisposizioneMavValidator))]
-    public class RataDisposizioneMav : Common.TrackedEntity<Guid>
+    public class RataDisposizioneMav : TormeRa.Common.TrackedEntity<Guid>
     {
         #region Variabili private
 

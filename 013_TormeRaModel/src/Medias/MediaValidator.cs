@@ -6,7 +6,6 @@ using DevExpress.Xpo.Metadata.Helpers;
 using FluentValidation;
 using FluentValidation.Attributes;
 using MoreLinq;
-using YAXLib.Attributes;
 
 namespace TormeRa.Model.Medias
 {

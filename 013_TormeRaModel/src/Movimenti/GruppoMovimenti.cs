@@ -2,7 +2,6 @@ using TormeRa.Common.Attributes;
 using TormeRa.Common.ValueConverters;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Pagamenti;
-using TormeRa.Model.Validators;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using FluentValidation;

@@ -262,9 +262,9 @@ namespace TormeRa.Model.Movimenti
 		{
 			get
 			{
-				// Movements of type MovimentoAnagrafica always count as reconciled, whatever the
+				// Movements of type Saldo (balance lines) always count as reconciled, whatever the
 				// amounts.
-				if (Tipo == TipoMovimento.MovimentoAnagrafica)
+				if (Tipo == TipoMovimento.Saldo)
 					return Model.Movimenti.StatoRiconciliazione.Ok;
 
 				// A nonzero movement with no reconciliation rows is Nessuno; a zero-amount

@@ -4,10 +4,10 @@ namespace TormeRa.Model.Pagamenti
 {
     using System;
     using System.Linq;
-    using Common;
-    using Common.Attributes;
-    using Common.Extensions;
-    using Common.ValueConverters;
+    using TormeRa.Common;
+    using TormeRa.Common.Attributes;
+    using TormeRa.Common.Extensions;
+    using TormeRa.Common.ValueConverters;
     using Condomini;
     using Condomini.Fondi;
     using DevExpress.Xpo;

@@ -1,7 +1,5 @@
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Enums;
-using TormeRa.Common.Helpers;
-using TormeRa.Common.Logic.Excel;
 using TormeRa.Model.Studi;
 using DevExpress.Xpo;
 using FluentValidation;

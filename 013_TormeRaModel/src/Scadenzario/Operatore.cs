@@ -1,6 +1,5 @@
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Contabilita;
 using TormeRa.Model.CRM;
 using TormeRa.Model.Studi;
 using DevExpress.Xpo;
@@ -16,7 +15,6 @@ using TormeRa.Common.Interfaces;
 using TormeRa.Common.Validation;
 using TormeRa.Model.Scadenzario.Interventi;
 using TormeRa.Model.Scadenzario.Scadenze;
-using TormeRa.Model.Utility;
 using IndirizzoEmail = TormeRa.Common.Enums.IndirizzoEmail;
 
 namespace TormeRa.Model.Scadenzario
@@ -268,19 +266,19 @@ namespace TormeRa.Model.Scadenzario
             List<IndirizzoEmail> indirizzi = new List<IndirizzoEmail>();
             if (tipiEmail.Contains(TipoContatto.Email) && IndirizziEmail != null)
             {
-                indirizzi = IndirizziEmail.Select(i => new IndirizzoEmail { Email = i, Tipo = TipoIndirizzoEmail.Normale, Abilitazioni = AbilitazioniIndirizzoEmail.Invio }).ToList();
+                indirizzi = IndirizziEmail.Select(i => new IndirizzoEmail { Email = i, Tipo = TipoIndirizzoEmail.Normale, Abilitazioni = AbilitazioniIndirizzoEmail.Comunicazioni }).ToList();
             }
 
-            if (tipiEmail.Contains(TipoContatto.PEC) && IndirizziPec != null)
+            if (tipiEmail.Contains(TipoContatto.EmailPec) && IndirizziPec != null)
             {
-                indirizzi.AddRange(IndirizziPec.Select(i => new IndirizzoEmail { Email = i, Tipo = TipoIndirizzoEmail.PEC, Abilitazioni = AbilitazioniIndirizzoEmail.Invio }).ToList());
+                indirizzi.AddRange(IndirizziPec.Select(i => new IndirizzoEmail { Email = i, Tipo = TipoIndirizzoEmail.Pec, Abilitazioni = AbilitazioniIndirizzoEmail.Comunicazioni }).ToList());
             }
 
             return indirizzi;
         }
         #endregion IDestinatarioEmail
 
-        public bool NotificheMailAbilitate => NotificheInterventiConfigurazione == null || NotificheInterventiConfigurazione == NotificheInterventiConfigurazione.SoloEmail || NotificheInterventiConfigurazione == NotificheInterventiConfigurazione.Tutte;
+        public bool NotificheMailAbilitate => NotificheInterventiConfigurazione == null || NotificheInterventiConfigurazione == TormeRa.Common.Enums.NotificheInterventiConfigurazione.Mail || NotificheInterventiConfigurazione == TormeRa.Common.Enums.NotificheInterventiConfigurazione.MailPush;
 
         public Operatore() : base() { }
         public Operatore(Session session) : base(session) { }

@@ -1,4 +1,3 @@
-using TormeRa.Model.Ticket.Grids;
 using System.ComponentModel;
 
 namespace TormeRa.Model.Scadenzario {

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using DevExpress.Xpo;
 using TormeRa.Common;
-using TormeRa.Model.Mandati;
-using static TormeRa.Model.FinanzaStrumento.modHelper;
 using TormeRa.Common.Attributes;
 using MoreLinq;
 using TormeRa.Model.Movimenti;

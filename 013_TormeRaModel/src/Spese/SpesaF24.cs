@@ -144,7 +144,7 @@ namespace TormeRa.Model.Spese
                     // minus withholdings). For example, a payment of 100 with net 400 and a period
                     // share of 300 gives 75.00. The result is capped at the period's share when
                     // rounding pushes it past, with the sign taken into account.
-                    if (Importo - ImportoRitenute != 0 && pagamentoSpesa.Pagamento.Tipo == TipoPagamento.Importo)
+                    if (Importo - ImportoRitenute != 0 && pagamentoSpesa.Pagamento.Tipo == TipoPagamento.Normale)
                     {
                         ripartizione.Importo = Math.Round(importoResiduo * speseGestione.Importo / (Importo - ImportoRitenute), 2);
                         if ((speseGestione.Importo > 0 && importoResiduo > 0 && ripartizione.Importo > speseGestione.Importo)

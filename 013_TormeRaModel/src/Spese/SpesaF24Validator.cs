@@ -2,6 +2,7 @@ using TormeRa.Common.Validation;
 using TormeRa.Core;
 using TormeRa.Model.Pagamenti.F24;
 using DevExpress.Xpo;
+using FluentValidation;
 
 namespace TormeRa.Model.Spese
 {

@@ -147,7 +147,7 @@ namespace TormeRa.Model.Spese {
         /// <summary>
         /// The allocations are aggregated, so they are deleted together with this row.
         /// </summary>
-        [DevExpress.Xpo.Aggregated, Association("SpesaGestione-RipartizioneSpesaGestione"), Common.Attributes.DeleteOnRemove]
+        [DevExpress.Xpo.Aggregated, Association("SpesaGestione-RipartizioneSpesaGestione"), TormeRa.Common.Attributes.DeleteOnRemove]
         public XPCollection<RipartizioneSpesaGestione> Ripartizioni {
             get {
                 return GetCollection<RipartizioneSpesaGestione>("Ripartizioni");

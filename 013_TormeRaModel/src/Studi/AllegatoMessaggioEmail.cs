@@ -32,6 +32,9 @@ namespace TormeRa.Model.Studi
     [Obsolete("Fare riferimento alla tabella sul database CHCMail")]
     public partial class AllegatoMessaggioEmail : ConvertedEntity<Guid>, ILookupItem 
     {
+        /// <summary>Text shown for the item in lookups (ILookupItem).</summary>
+        public string DescrizioneLookup => NomeFile;
+
         public AllegatoMessaggioEmail() { }
 
         public AllegatoMessaggioEmail(Session session) : base(session) { }

@@ -13,6 +13,7 @@ using FluentValidation.Attributes;
 using MoreLinq;
 using System;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using System.Drawing;
 
 namespace TormeRa.Model.Studi

@@ -33,6 +33,9 @@ namespace TormeRa.Model.Studi
     [Validator(typeof(CartellaEmailValidator))]
     public partial class CartellaEmail : ConvertedEntity<Guid>, ILookupItem 
     {
+        /// <summary>Text shown for the item in lookups (ILookupItem).</summary>
+        public string DescrizioneLookup => NomeCartella;
+
         public CartellaEmail() { }
 
         public CartellaEmail(Session session) : base(session) { }

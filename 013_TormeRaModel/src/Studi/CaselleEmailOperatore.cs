@@ -31,6 +31,9 @@ namespace TormeRa.Model.Studi
     [Validator(typeof(CaselleEmailOperatoreValidator))]
     public partial class CaselleEmailOperatore : ConvertedEntity<Guid>, ILookupItem 
     {
+        /// <summary>Text shown for the item in lookups (ILookupItem).</summary>
+        public string DescrizioneLookup => Indirizzo;
+
         public CaselleEmailOperatore() { }
 
         public CaselleEmailOperatore(Session session) : base(session) { }

@@ -1,5 +1,6 @@
 using DevExpress.Xpo;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Interfaces;

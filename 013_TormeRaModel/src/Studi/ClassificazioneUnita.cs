@@ -2,6 +2,7 @@ using TormeRa.Common.Interfaces;
 using System;
 using DevExpress.Xpo;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using DevExpress.Data.Filtering;
 using TormeRa.Core;
 using FluentValidation;

@@ -35,6 +35,9 @@ namespace TormeRa.Model.Studi
     [Validator(typeof(IndirizzoEmailValidator))]
     public partial class IndirizzoEmail : ConvertedEntity<Guid>, ILookupItem 
     {
+        /// <summary>Text shown for the item in lookups (ILookupItem).</summary>
+        public string DescrizioneLookup => string.IsNullOrWhiteSpace(Nome) ? Email : $"{Nome} <{Email}>";
+
         public IndirizzoEmail() { }
         public IndirizzoEmail(Session session) : base(session) { }
 

@@ -1,6 +1,7 @@
 using System;
 using DevExpress.Xpo;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using TormeRa.Common;
 using TormeRa.Core;
 using TormeRa.Common.Attributes;

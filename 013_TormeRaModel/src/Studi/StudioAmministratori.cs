@@ -6,12 +6,12 @@ using System.Text;
 using System.Web.UI.WebControls;
 using DevExpress.Xpo;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using TormeRa.Common.Attributes;
 using TormeRa.Model.Gestioni.Solleciti;
 using FluentValidation.Attributes;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Collections;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
@@ -254,7 +254,7 @@ namespace TormeRa.Model.Studi
         {
             switch (this.ZoomApiAuthenticationType)
             {
-                case ZoomAuthenticationTypes.OAuth:
+                case ZoomAuthenticationTypes.SERVER_TO_SERVER:
                     // Per l'autorizzazione OAuth gli attributi necessari sono:
                     // - ZoomApiApplicationID
                     // - ZoomApiClientID

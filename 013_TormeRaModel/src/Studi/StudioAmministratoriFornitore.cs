@@ -2,6 +2,7 @@ using TormeRa.Common;
 using TormeRa.Common.Validation;
 using TormeRa.Model.Anagrafiche;
 using DevExpress.Xpo;
+using FluentValidation;
 using FluentValidation.Attributes;
 using System;
 

@@ -1,4 +1,5 @@
 using TormeRa.Common.Validation;
+using FluentValidation;
 using FluentValidation.Attributes;
 
 namespace TormeRa.Model.Studi

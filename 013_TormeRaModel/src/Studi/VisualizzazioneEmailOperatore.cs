@@ -33,6 +33,9 @@ namespace TormeRa.Model.Studi
     [Validator(typeof(VisualizzazioneEmailOperatoreValidator))]
     public partial class VisualizzazioneEmailOperatore : ConvertedEntity<Guid>, ILookupItem 
     {
+        /// <summary>Text shown for the item in lookups (ILookupItem).</summary>
+        public string DescrizioneLookup => Operatore?.DescrizioneLookup;
+
         public VisualizzazioneEmailOperatore() { }
 
         public VisualizzazioneEmailOperatore(Session session) : base(session) { }

@@ -8,15 +8,15 @@ namespace TormeRa.Model.Studi {
     [TypeConverter(typeof(SectionTitleConverter))]
     public interface section {
         [DisplayName("Titolo")]
-        [Common.Attributes.PropertyOrder(1)]
+        [TormeRa.Common.Attributes.PropertyOrder(1)]
         [Description("Titolo della sezione")]
         string Titolo { get; set; }
         [DisplayName("A debito")]
-        [Common.Attributes.PropertyOrder(1)]
+        [TormeRa.Common.Attributes.PropertyOrder(1)]
         [Description("Titolo colonna dare")]
         string VoceaDebito { get; set; }
         [DisplayName("A credito")]
-        [Common.Attributes.PropertyOrder(1)]
+        [TormeRa.Common.Attributes.PropertyOrder(1)]
         [Description("Titolo colonna avere")]
         string VoceaCredito { get; set; }
     }

@@ -6,11 +6,8 @@ using TormeRa.Common.Attributes;
 using TormeRa.Model.Condomini;
 using DevExpress.Data.Filtering;
 using System.Diagnostics.Eventing.Reader;
-using TormeRa.Model.Utility;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Gestioni.Versamenti;
-using TormeRa.Model.ModuliPagamento_Associazione_F24;
-using TormeRa.Model.Anagrafiche.RiferimentiNormativi;
 using FluentValidation;
 using FluentValidation.Attributes;
 

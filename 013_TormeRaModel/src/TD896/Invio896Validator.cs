@@ -2,7 +2,6 @@ using TormeRa.Common;
 using TormeRa.Model.Condomini;
 using DevExpress.Xpo;
 using TormeRa.Model.Gestioni;
-using TormeRa.Model.Utility;
 using TormeRa.Common.Attributes;
 using FluentValidation;
 using FluentValidation.Attributes;

@@ -122,32 +122,32 @@ namespace TormeRa.Model.Web
         /// its attachments and link rows, and removing an item from a collection deletes that row
         /// instead of just unlinking it.
         /// </summary>
-        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-AllegatoComunicazioneWeb"), Common.Attributes.DeleteOnRemove]
+        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-AllegatoComunicazioneWeb"), TormeRa.Common.Attributes.DeleteOnRemove]
         public DevExpress.Xpo.XPCollection<Documenti.AllegatoComunicazioneWeb> Allegati
         {
             get { return GetCollection<Documenti.AllegatoComunicazioneWeb>(nameof(Allegati)); }
         }
 
-        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebStudio"), Common.Attributes.DeleteOnRemove]
+        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebStudio"), TormeRa.Common.Attributes.DeleteOnRemove]
         public DevExpress.Xpo.XPCollection<ComunicazioneWebStudio> Studi
         {
             get { return GetCollection<ComunicazioneWebStudio>(nameof(Studi)); }
         }
 
-        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebCondominio"), Common.Attributes.DeleteOnRemove]
+        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebCondominio"), TormeRa.Common.Attributes.DeleteOnRemove]
         public DevExpress.Xpo.XPCollection<ComunicazioneWebCondominio> Condomini
         {
             get { return GetCollection<ComunicazioneWebCondominio>(nameof(Condomini)); }
         }
 
 
-        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebConsigliere"), Common.Attributes.DeleteOnRemove]
+        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebConsigliere"), TormeRa.Common.Attributes.DeleteOnRemove]
         public DevExpress.Xpo.XPCollection<ComunicazioneWebConsigliere> Consiglieri
         {
             get { return GetCollection<ComunicazioneWebConsigliere>(nameof(Consiglieri)); }
         }
 
-        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebSoggetto"), Common.Attributes.DeleteOnRemove]
+        [DevExpress.Xpo.Aggregated, DevExpress.Xpo.Association("ComunicazioneWeb-ComunicazioneWebSoggetto"), TormeRa.Common.Attributes.DeleteOnRemove]
         public DevExpress.Xpo.XPCollection<ComunicazioneWebSoggetto> Soggetti
         {
             get { return GetCollection<ComunicazioneWebSoggetto>(nameof(Soggetti)); }

@@ -4,8 +4,6 @@ using TormeRa.Common.Attributes;
 using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
 using System.Web.UI;
-using TormeRa.Model.TicketSimple.Grids;
-using TormeRa.Model.Workflow;
 using TormeRa.Model.Medias;
 using System.Linq.Expressions;
 using FluentValidation;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using TormeRa.Common.Extensions;
-using TormeRa.Core.IO;
 using TormeRa.Core.Logging;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Tracciati.Converters;
@@ -427,7 +426,7 @@ namespace TormeRa.Tracciati.Estrattoconto
                 }
                 catch (Exception ex)
                 {
-                    LogUI.ReportException(ex, "Errore Lettura Tracciato e/c", suppressStackTrace: true, suppressLog: true);
+                    LogUI.ReportException(ex, "Errore Lettura Tracciato e/c");
                 }
             }
 
@@ -460,7 +459,7 @@ namespace TormeRa.Tracciati.Estrattoconto
 
             // Bad lines are collected instead of thrown, so one malformed record does not stop the
             // file. They are logged after the read.
-            engine.ErrorManager.ErrorMode = ErrorMode.ContinueAndSave;
+            engine.ErrorManager.ErrorMode = ErrorMode.SaveAndContinue;
             engine.BeforeReadRecord += (e, args) =>
             {
                 // Every record layout is exactly 120 characters, so lines are cut or space-padded

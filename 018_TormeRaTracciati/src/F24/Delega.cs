@@ -4,6 +4,7 @@ using System.Linq;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Pagamenti.F24;
 using TormeRa.Model.Pagamenti;
+using TormeRa.Model.FattWeb.Tracciati.F24;
 
 namespace TormeRa.Tracciati.F24
 {
@@ -17,15 +18,15 @@ namespace TormeRa.Tracciati.F24
         public Record10 DatiContribuente { get; set; }
         public Record20 DomicilioFiscale { get; set; }
         public List<Record4001> RigheErario { get; set; }
-        public Record4002 SaldoErario { get; set; }
+        public CHARecord4002 SaldoErario { get; set; }
         public List<Record4003> RigheInps { get; set; }
-        public Record4004 SaldoInps { get; set; }
+        public CHARecord4004 SaldoInps { get; set; }
         public List<Record4005> RigheRegione { get; set; }
-        public Record4006 SaldoRegione { get; set; }
+        public CHARecord4006 SaldoRegione { get; set; }
         public List<Record4007> RigheIci { get; set; }
-        public Record4008 SaldoIci { get; set; }
+        public CHARecord4008 SaldoIci { get; set; }
         public List<Record4009> RigheInail { get; set; }
-        public Record4010 SaldoInail { get; set; }
+        public CHARecord4010 SaldoInail { get; set; }
         public List<Record4011> RigheAltriEnti { get; set; }
         public Record4012 SaldoAltriEnti { get; set; }
         public Record5001 Pagamento { get; set; }
@@ -104,7 +105,7 @@ namespace TormeRa.Tracciati.F24
             if (modello.RigheErario.Count > 0)
             {
                 RigheErario = new List<Record4001>();
-                SaldoErario = new Record4002();
+                SaldoErario = new CHARecord4002();
                 // Tax rows with the same tributo code, reference year and instalment are merged
                 // into one line with summed debit and credit, so this section can hold fewer lines
                 // than the form has rows, unlike the other sections.
@@ -140,7 +141,7 @@ namespace TormeRa.Tracciati.F24
             if (modello.RigheInps.Count > 0)
             {
                 RigheInps = new List<Record4003>();
-                SaldoInps = new Record4004();
+                SaldoInps = new CHARecord4004();
 
                 var cnt = 1;
                 foreach (var righ in modello.RigheInps)
@@ -172,7 +173,7 @@ namespace TormeRa.Tracciati.F24
             if (modello.RigheRegione.Count > 0)
             {
                 RigheRegione = new List<Record4005>();
-                SaldoRegione = new Record4006();
+                SaldoRegione = new CHARecord4006();
 
                 var cnt = 1;
                 foreach (var righ in modello.RigheRegione)
@@ -200,7 +201,7 @@ namespace TormeRa.Tracciati.F24
             if (modello.RigheIci.Count > 0)
             {
                 RigheIci = new List<Record4007>();
-                SaldoIci = new Record4008();
+                SaldoIci = new CHARecord4008();
 
                 var cnt = 1;
                 foreach (var righ in modello.RigheIci)
@@ -236,7 +237,7 @@ namespace TormeRa.Tracciati.F24
             if (modello.RigheInail.Count > 0)
             {
                 RigheInail = new List<Record4009>();
-                SaldoInail = new Record4010();
+                SaldoInail = new CHARecord4010();
 
                 var cnt = 1;
                 foreach (var righ in modello.RigheInail)
@@ -316,10 +317,10 @@ namespace TormeRa.Tracciati.F24
             {
                 switch (modello.Condominio.TitolarePagamentoF24)
                 {
-                    case Model.Condomini.TitolarePagamentoF24.Condominio:
+                    case Model.Condomini.TitolarePagamentoF24.Contribuente:
                         this.Pagamento.TitolarePagamento = "2";
                         break;
-                    case Model.Condomini.TitolarePagamentoF24.Amministratore:
+                    case Model.Condomini.TitolarePagamentoF24.Mittente:
                         this.Pagamento.TitolarePagamento = "3";
                         break;
                 }

@@ -5,9 +5,9 @@ using DevExpress.Xpo;
 using TormeRa.Model.Documenti;
 using FluentValidation.Attributes;
 using FluentValidation;
-using TormeRa.Model.Tabelle;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Extensions;
+using Enums = TormeRa.Common.Enums;
 
 namespace TormeRa.Model.AgenziaEntrate.AC
 {

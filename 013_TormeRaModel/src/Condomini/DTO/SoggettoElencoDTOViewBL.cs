@@ -238,7 +238,7 @@ namespace TormeRa.Model.Condomini.DTO
         /// </summary>
         public bool IsSoggettoAttivo()
         {
-            if(!FiltroSoggettiAttiviAdOggi && Tipo == TipoSoggettoCondominio.CondominoDipendenteDelegato)
+            if(!FiltroSoggettiAttiviAdOggi && Tipo == TipoSoggetto.Virtuale)
             {
                 return FiltroSoggettiOrigineAttiviAdOggi;
             }

@@ -69,9 +69,9 @@ namespace TormeRa.Model.Condomini.DTO
                                     WHERE CS.Soggetto = S.Id and xpo.TypeName = '{typeof(ContattoSoggetto).FullName}'
                              FOR XML PATH(''),TYPE).value('text()[1]','nvarchar(max)'),1,3,N'')) AS ContattiGrigliaStuffed
 
-                    ,({GetNumeroContattiAvvisi(TipoContatto.EmailCertificata)}) AS NumeroContattiEmailStatoAvvisi
-                    ,({GetNumeroContattiAvvisi(TipoContatto.Pec)}) AS NumeroContattiPecStatoAvvisi
-                    ,({GetNumeroContattiAvvisi(TipoContatto.Sms)}) AS NumeroContattiSmsStatoAvvisi
+                    ,({GetNumeroContattiAvvisi(TipoContatto.Email)}) AS NumeroContattiEmailStatoAvvisi
+                    ,({GetNumeroContattiAvvisi(TipoContatto.EmailPec)}) AS NumeroContattiPecStatoAvvisi
+                    ,({GetNumeroContattiAvvisi(TipoContatto.Cellulare)}) AS NumeroContattiSmsStatoAvvisi
                     ,({GetNumeroContattiEmail()}) AS NumeroContattiEmail
                     ,({GetNumeroContattiPec()}) AS NumeroContattiPec
                     ,({GetNumeroSollecitiAbilitati()}) AS NumeroContattiSolleciti
@@ -237,20 +237,20 @@ namespace TormeRa.Model.Condomini.DTO
         static string GetNumeroContattiEmail()
         {
             return $@"SELECT Count(Id)
-                      FROM ({GetContatti($"'{(int)TipoContatto.EmailCertificata}'")}) ContattoSoggetto";
+                      FROM ({GetContatti($"'{(int)TipoContatto.Email}'")}) ContattoSoggetto";
         }
 
         static string GetNumeroContattiPec()
         {
             return $@"SELECT Count(Id)
-                      FROM ({GetContatti($"'{(int)TipoContatto.Pec}'")}) ContattoSoggetto";
+                      FROM ({GetContatti($"'{(int)TipoContatto.EmailPec}'")}) ContattoSoggetto";
         }
 
         static string GetNumeroSollecitiAbilitati()
         {
             // Automatic reminders are counted over PEC and certified-email contacts together.
             return $@"SELECT Count(ContattoSoggetto.Id)
-                      FROM ({GetContatti($"'{(int)TipoContatto.Pec}','{(int)TipoContatto.EmailCertificata}'")}) ContattoSoggetto
+                      FROM ({GetContatti($"'{(int)TipoContatto.EmailPec}','{(int)TipoContatto.Email}'")}) ContattoSoggetto
                       WHERE ISNULL(ContattoSoggetto.SollecitoAutomatico, 0) = 1";
         }
 

@@ -1,22 +1,15 @@
 using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Comunicazioni;
-using TormeRa.Model.Contabilita;
 using TormeRa.Model.Documenti;
-using TormeRa.Model.Workspaces;
 using DevExpress.Xpo;
 using System.ComponentModel;
 using MoreLinq;
-using TormeRa.Model.Condomini.Amministratori;
-using TormeRa.Model.Condomini.Fornitori;
 using TormeRa.Model.CRM;
 using FluentValidation.Attributes;
 using FluentValidation;
-using TormeRa.Model.Extensions;
 using DevExpress.Xpo.Metadata;
 using System.Runtime.CompilerServices;
 using DevExpress.Data.Filtering;
-using TormeRa.Model.Common.Validation;
 using Newtonsoft.Json;
 using Itenso.TimePeriod;
 

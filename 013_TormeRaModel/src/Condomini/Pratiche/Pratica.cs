@@ -9,10 +9,10 @@ using FluentValidation.Attributes;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using EnumExtensions = TormeRa.Common.Extensions.EnumExtensions;
 
 namespace TormeRa.Model.Condomini.Pratiche
 {
+    using EnumExtensions = TormeRa.Common.Extensions.EnumExtensions;
     /// <summary>
     /// Validated by PraticaValidator, which allows linked instalments only on Decreto and
     /// MessaInMora cases.

@@ -51,7 +51,7 @@ namespace TormeRa.Model.Condomini.RegistroAnagrafe
                         // A natural person with no real-subject quotas gets a row of their own.
                         // Otherwise the rows go to the listed real subjects, so a holder with no
                         // quotas who is not a natural person adds no row.
-                        if (soggetto.Soggetto.Tipo == TipoSoggetto.Fisico && registro.Intestatario.QuoteSoggettiReali.Count == 0)
+                        if (soggetto.Soggetto.Tipo == TipoSoggetto.Reale && registro.Intestatario.QuoteSoggettiReali.Count == 0)
                         {
                             CreaRiga(soggetto.Soggetto, registro.DataRiferimento, registro.Ruolo, registro.TipoRuolo, registro.Intestatario?.SubentroUscita);
                         }

@@ -1,7 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Enums;
-using TormeRa.Model.Condomini.ImpiantiAnagrafica;
-using TormeRa.Model.Gestioni.Manutenzioni;
 using TormeRa.Model.Gestioni.Rate;
 using DevExpress.Xpo;
 

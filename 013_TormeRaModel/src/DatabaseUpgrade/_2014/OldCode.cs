@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using TormeRa.Common.Utils;
+using TormeRa.Common.Enums;
 using TormeRa.Core.Logging;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Assemblee;
@@ -69,7 +70,7 @@ namespace TormeRa.Model.DatabaseUpgrade._2014
 
             //elimino eventuali spazi nel riferimento
             var contatti =
-                uow.Query<Contatto>().Where(c => c.Tipologia == TipologiaContatto.Email || c.Tipologia == TipologiaContatto.PecCertificata).ToList();
+                uow.Query<Contatto>().Where(c => c.Tipologia == TipoContatto.Email || c.Tipologia == TipoContatto.EmailPec).ToList();
 
             foreach (var c in contatti)
             {

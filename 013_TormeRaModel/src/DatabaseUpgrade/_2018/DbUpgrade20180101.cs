@@ -1,18 +1,7 @@
 using DevExpress.Xpo;
-using TormeRa.Common.Entities;
-using TormeRa.Common.BusinessLayer;
-using TormeRa.Model.Amministratore;
-using TormeRa.Core.Interfaces.BusinessLogic;
-using TormeRa.Core.Extensions;
 using TormeRa.Model.Condomini;
-using TormeRa.Common.BusinessLayer.Utility;
-using TormeRa.Core.ClientServer;
-using TormeRa.Model.Extensions;
 using DevExpress.Xpo.DB;
 using DevExpress.Data.Filtering;
-using TormeRa.Common.BusinessLayer.Utility.Excel;
-using TormeRa.Employees.Model.EmployeeScheduling;
-using TormeRa.Core.Interfaces;
 
 namespace TormeRa.Model.DatabaseUpgrade._2018
 {

@@ -1,10 +1,7 @@
-using TormeRa.Common.Entities;
-using TormeRa.Common.BusinessLayer;
 using DevExpress.Xpo;
 using System;
 
 using DevExpress.Data.Filtering;
-using TormeRa.Common.BusinessLayer.Utility;
 
 namespace TormeRa.Model.DatabaseUpgrade._2019
 {

@@ -1,15 +1,6 @@
 using DevExpress.Xpo;
-using TormeRa.Common.Entities;
-using TormeRa.Common.BusinessLayer;
-using TormeRa.Core.Interfaces.BusinessLogic;
-using TormeRa.Core.Extensions;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Contabilita;
 using DevExpress.Data.Filtering;
-using TormeRa.Model.Extensions;
-using TormeRa.Core.Common.InventorFramework;
-using TormeRa.Core.Interfaces.Entities;
-using TormeRa.Common.BusinessLayer.Utility;
 
 namespace TormeRa.Model.DatabaseUpgrade._2023
 {

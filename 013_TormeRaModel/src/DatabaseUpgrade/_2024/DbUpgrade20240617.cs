@@ -1,11 +1,3 @@
-using TormeRa.Common.BusinessLayer;
-using TormeRa.Common.BusinessLayer.Utility;
-using TormeRa.Common.Entities;
-using TormeRa.Core.Common.InventorFramework;
-using TormeRa.Core.Interfaces.BusinessLogic;
-using TormeRa.Core.Interfaces.Entities;
-using TormeRa.Model.Extensions;
-using TormeRa.Model.Pratiche.Sharing;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 

@@ -3,13 +3,10 @@ using TormeRa.Common;
 using DevExpress.Xpo;
 using TormeRa.Core;
 using TormeRa.Common.Extensions;
-using TormeRa.Core.Extensions;
-using TormeRa.Core.Interfaces.Migration;
 using TormeRa.Model.Studi;
 using DevExpress.Xpo.Metadata;
 using FluentValidation;
 using FluentValidation.Attributes;
-using TormeRa.Common.Results;
 
 namespace TormeRa.Model.FattWeb.Fatturazione
 {

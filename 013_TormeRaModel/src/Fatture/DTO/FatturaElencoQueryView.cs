@@ -3,6 +3,8 @@ using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.DetrazioniFiscali;
 using TormeRa.Model.Fatture.Dilazione;
+using TormeRa.Model.Pagamenti;
+using TormeRa.Model.Studi;
 using TormeRa.Model.Spese;
 using TormeRa.Model.Spese.AutomatismiSuddivisione;
 using DevExpress.Xpo;
@@ -250,7 +252,7 @@ namespace TormeRa.Model.Fatture.DTO
         {
             return $@"SELECT MAX(pag.DataPagamento)
                       FROM [dbo].[" + nameof(PagamentoScadenzaFattura) + $@"] pagscadfat WITH (NOLOCK)
-                      INNER JOIN [dbo].[" + nameof(Pagamento) + $@"] pag WITH (NOLOCK) ON pag.Id = pagscadfat.Pagamento AND pag.Tipo = {(int)TipoPagamento.NormalePerFornitore}
+                      INNER JOIN [dbo].[" + nameof(Pagamento) + $@"] pag WITH (NOLOCK) ON pag.Id = pagscadfat.Pagamento AND pag.Tipo = {(int)TipoPagamento.Normale}
                       WHERE scadfat.Id = pagscadfat.Scadenza";
         }
 
@@ -326,7 +328,7 @@ namespace TormeRa.Model.Fatture.DTO
             return $@"SELECT MAX(pag.DataPagamento)
                       FROM [dbo].[" + nameof(ScadenzaFattura) + $@"] scadfat WITH (NOLOCK)
                       INNER JOIN [dbo].[" + nameof(PagamentoScadenzaFattura) + $@"] pagscatfat WITH (NOLOCK) ON pagscatfat.Scadenza = scadfat.Id
-                      INNER JOIN [dbo].[" + nameof(Pagamento) + $@"] pag WITH (NOLOCK) ON pagscatfat.Pagamento = pag.Id AND pag.Tipo = {(int)TipoPagamento.NormalePerFornitore}
+                      INNER JOIN [dbo].[" + nameof(Pagamento) + $@"] pag WITH (NOLOCK) ON pagscatfat.Pagamento = pag.Id AND pag.Tipo = {(int)TipoPagamento.Normale}
                       WHERE scadfat.Fattura = f.Id";
         }
 
@@ -339,7 +341,7 @@ namespace TormeRa.Model.Fatture.DTO
             return $@"SELECT MAX(pag.DataPagamento)
                       FROM [dbo].[" + nameof(ScadenzaFattura) + $@"] scadfat WITH (NOLOCK)
                       INNER JOIN [dbo].[" + nameof(PagamentoScadenzaFattura) + $@"] pagscatfat WITH (NOLOCK) ON pagscatfat.Scadenza = scadfat.Id
-                      INNER JOIN [dbo].[" + nameof(Pagamento) + $@"] pag WITH (NOLOCK) ON pagscatfat.Pagamento = pag.Id AND pag.Tipo = {(int)TipoPagamento.RitenutaFiscale}
+                      INNER JOIN [dbo].[" + nameof(Pagamento) + $@"] pag WITH (NOLOCK) ON pagscatfat.Pagamento = pag.Id AND pag.Tipo = {(int)TipoPagamento.Ritenute}
                       WHERE scadfat.Fattura = f.Id";
         }
     }

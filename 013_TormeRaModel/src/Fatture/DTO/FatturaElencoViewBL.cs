@@ -1,6 +1,5 @@
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
-using TormeRa.Common.Models;
 using TormeRa.Model.Assemblee;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Documenti;
@@ -131,7 +130,7 @@ namespace TormeRa.Model.Fatture.DTO
                 {
                     default:
                         return $"{AnnoProtocollo}-{NumeroProtocollo:00000}{EstensioneFile}".SafeRemoveFileNameInvalidChars();
-                    case ExportFilenameFattura.NumeroFattura:
+                    case ExportFilenameFattura.DataNumeroFatturaNomeFornitore:
                         return $"{NumeroFattura}-{DataFattura:yyyy MM dd}-{FornitoreDenominazione}{EstensioneFile}".SafeRemoveFileNameInvalidChars();
                 }
             }
@@ -166,7 +165,7 @@ namespace TormeRa.Model.Fatture.DTO
                 {
                     default:
                         return $"{AnnoProtocollo}-{NumeroProtocollo:00000}.xml".SafeRemoveFileNameInvalidChars();
-                    case ExportFilenameFattura.NumeroFattura:
+                    case ExportFilenameFattura.DataNumeroFatturaNomeFornitore:
                         return $"{NumeroFattura}-{DataFattura:yyyy MM dd}-{FornitoreDenominazione}.xml".SafeRemoveFileNameInvalidChars();
                 }
             }
@@ -275,19 +274,19 @@ namespace TormeRa.Model.Fatture.DTO
 
                 if (toCheck.SospendiRegistrazioneSpesa)
                 {
-                    return StatoGenerico.SospeseManualmente;
+                    return StatoGenerico.Speciale;
                 }
 
                 if (toCheck.NumeroSpese == 0)
                 {
-                    return StatoGenerico.NonRegistrate;
+                    return StatoGenerico.Nessuno;
                 }
                 // Both the gross total and the withholdings must match exactly; one of them alone
                 // is not enough.
                 if (toCheck.TotaleImportoLordo == toCheck.SpeseRegistrateImporto &&
                     toCheck.Ritenute == SpeseRegistrateRitenute)
                 {
-                    return StatoGenerico.Corrette;
+                    return StatoGenerico.Ok;
                 }
                 // Magnitudes are compared so credit notes with negative amounts follow the same
                 // rule. Booking more than the invoice in either amount is an error; booking less
@@ -295,10 +294,10 @@ namespace TormeRa.Model.Fatture.DTO
                 if (Math.Abs(toCheck.SpeseRegistrateImporto) > Math.Abs(toCheck.TotaleImportoLordo) ||
                     Math.Abs(toCheck.SpeseRegistrateRitenute) > Math.Abs(toCheck.Ritenute))
                 {
-                    return StatoGenerico.Squadrate;
+                    return StatoGenerico.Errore;
                 }
 
-                return StatoGenerico.Sospese;
+                return StatoGenerico.Attenzione;
             }
         }
 

@@ -8,8 +8,8 @@ namespace TormeRa.Model.Fatture.Dilazione
     using DevExpress.Xpo;
     using FluentValidation;
     using FluentValidation.Attributes;
-using Common.Interfaces;
-using Common.Enums;
+using TormeRa.Common.Interfaces;
+using TormeRa.Common.Enums;
 using Condomini;
 using Anagrafiche;
 

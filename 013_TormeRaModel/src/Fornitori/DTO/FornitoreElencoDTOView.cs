@@ -379,10 +379,10 @@ namespace TormeRa.Model.Fornitori.DTO
             Created = item.Created;
             Updated = item.Updated;
             ContattiGrigliaStuffed = item.ContattiGrigliaStuffed;
-            LastMyRaldaVikLogin = item.LastMyRaldaVikLogin;
-            MyRaldaVikLoginNumber = item.MyRaldaVikLoginNumber;
+            LastMyRaldaVikLogin = item.LastElneNorHouseLogin;
+            MyRaldaVikLoginNumber = item.ElneNorHouseLoginNumber;
             ElencoSettoriAttivita = item.ElencoSettoriAttivita;
-            MyRaldaVikPushEnabled = item.MyRaldaVikPushEnabled;
+            MyRaldaVikPushEnabled = item.ElneNorHousePushEnabled;
             IsPortiere = item.IsPortiere;
             SoggettoRegimeMinimiOLDART27NotNull = item.SoggettoRegimeMinimiOLDART27NotNull;
             LimiteInterventi = item.LimiteInterventi;

@@ -1,6 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Base;
 using TormeRa.Common.Enums;
 using TormeRa.Model.Anagrafiche;
 using DevExpress.Xpo;

@@ -1,5 +1,4 @@
 using TormeRa.Common;
-using TormeRa.Common.Base;
 using TormeRa.Model.Gestioni.Rate;
 using DevExpress.Xpo;
 using FluentValidation;

@@ -1,6 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Base;
 using TormeRa.Model.Condomini;
 using DevExpress.Xpo;
 using FluentValidation.Attributes;

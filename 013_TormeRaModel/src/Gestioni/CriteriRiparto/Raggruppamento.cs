@@ -4,7 +4,6 @@ using TormeRa.Common;
 using TormeRa.Common.Interfaces;
 using FluentValidation;
 using FluentValidation.Attributes;
-using TormeRa.Model.Gestioni.Financial;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PianoDeiConti;
 using TormeRa.Model.Condomini;

@@ -10,7 +10,6 @@ using TormeRa.Common.Utils;
 using TormeRa.Model.Gestioni.Intestatari;
 using System.Collections.Generic;
 using FluentValidation.Validators;
-using TormeRa.Common.Exceptions;
 
 namespace TormeRa.Model.Gestioni.CriteriRiparto
 {

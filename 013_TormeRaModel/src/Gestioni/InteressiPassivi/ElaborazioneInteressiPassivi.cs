@@ -7,7 +7,6 @@ using TormeRa.Common.Attributes;
 using TormeRa.Common.ValueConverters;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.Protocollo;
 
 namespace TormeRa.Model.Gestioni.InteressiPassivi
 {

@@ -1,6 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Core.Auth;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
@@ -147,7 +146,7 @@ namespace TormeRa.Model.Gestioni.Intestatari
                 return;
             }
             //Il soggetto o è nullo o non ha soggetti collegati
-            if (Soggetto == null || Soggetto.Tipo == TipoSoggetto.Fisico && Soggetto.SoggettiCollegati.All(x => !x.SoggettoReale))
+            if (Soggetto == null || Soggetto.Tipo == TipoSoggetto.Reale && Soggetto.SoggettiCollegati.All(x => !x.SoggettoReale))
             {
                 RimuoviRelazione(QuoteSoggettiReali);
             }
@@ -583,7 +582,7 @@ namespace TormeRa.Model.Gestioni.Intestatari
 
             // The row in effect at a date is the one with the latest date not after it, and the
             // highest row number among rows on that same date.
-            var lista = elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga);
+            var lista = elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga).FirstOrDefault();
             return lista.TipoRuolo;
         }
 
@@ -600,7 +599,7 @@ namespace TormeRa.Model.Gestioni.Intestatari
                 return RuoloIntestatario.Nessuno;
             }
 
-            var lista = elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga);
+            var lista = elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga).FirstOrDefault();
             return lista.TipoRuolo;
         }
 
@@ -613,7 +612,7 @@ namespace TormeRa.Model.Gestioni.Intestatari
                 return new QuoteData(dataRiferimento, 0, 0, 0, 0, 0, RuoloIntestatario.Nessuno);
             }
 
-            var riga = elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga);
+            var riga = elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga).FirstOrDefault();
             return new QuoteData(riga.DataRiferimento, riga.Conduzione, riga.Proprieta, riga.Usufrutto, riga.NudaProprieta, riga.Ruolo, riga.TipoRuolo);
         }
 
@@ -836,7 +835,7 @@ namespace TormeRa.Model.Gestioni.Intestatari
                 return null;
             }
 
-            return elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga);
+            return elenco.Where(x => x.DataRiferimento == elenco.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga).FirstOrDefault();
         }
 
         private RegistroPercentuali GetUltimoRegistroPercentuali()
@@ -847,7 +846,7 @@ namespace TormeRa.Model.Gestioni.Intestatari
             }
             // The last row is chosen by date and then row number, whatever order the collection is
             // in.
-            return RegistriPercentuali.Where(x => x.DataRiferimento == RegistriPercentuali.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga);
+            return RegistriPercentuali.Where(x => x.DataRiferimento == RegistriPercentuali.Max(y => y.DataRiferimento)).MaxBy(x => x.NumeroRiga).FirstOrDefault();
         }
 
         private List<RegistroPercentuali> GetRegistriPercentuali()

@@ -2,10 +2,7 @@ using DevExpress.Xpo;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.CoreClasses;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Protocollo;
-using TormeRa.Model.Annotations;
 using FluentValidation;
 using FluentValidation.Attributes;
 

@@ -3,7 +3,6 @@ using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
 using System.ComponentModel;
 using TormeRa.Common;
-using TormeRa.Model.CoreClasses;
 using FluentValidation;
 using FluentValidation.Attributes;
 

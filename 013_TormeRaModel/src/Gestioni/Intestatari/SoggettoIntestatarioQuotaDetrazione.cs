@@ -4,7 +4,6 @@ using DevExpress.Data.Filtering;
 using System.ComponentModel;
 using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.CoreClasses;
 using FluentValidation;
 using FluentValidation.Attributes;
 

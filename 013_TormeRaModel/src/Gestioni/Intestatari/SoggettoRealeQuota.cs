@@ -5,7 +5,6 @@ using DevExpress.Xpo.Metadata;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.CoreClasses;
 using FluentValidation;
 using FluentValidation.Attributes;
 

@@ -7,9 +7,7 @@ using DevExpress.Xpo.Metadata;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Model.Gestioni.PianoDeiConti;
-using TormeRa.Model.CoreClasses;
 using MoreLinq;
-using DevExpress.Utils;
 using FluentValidation;
 using FluentValidation.Attributes;
 

@@ -3,7 +3,6 @@ using DevExpress.Xpo;
 using System.ComponentModel;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Model.CoreClasses;
 using FluentValidation;
 using FluentValidation.Attributes;
 

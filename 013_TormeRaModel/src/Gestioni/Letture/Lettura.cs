@@ -233,20 +233,20 @@ namespace TormeRa.Model.Gestioni.Letture
                     if (xmlvoce.Attribute("filtroResidenti") != null)
                     {
                         FiltroResidenti filtro;
-                        // An unknown filter name falls back to None instead of failing the whole
+                        // An unknown filter name falls back to Tutti instead of failing the whole
                         // load.
-                        lettura.FiltroResidenti = Enum.TryParse(xmlvoce.Attribute("filtroResidenti").Value, out filtro) ? filtro : FiltroResidenti.None;
+                        lettura.FiltroResidenti = Enum.TryParse(xmlvoce.Attribute("filtroResidenti").Value, out filtro) ? filtro : FiltroResidenti.Tutti;
                     }
                     if (xmlvoce.Attribute("filtroUtilizzoUnita") != null)
                     {
                         FiltroUtilizzoUnita filtro;
-                        lettura.FiltroUtilizzoUnita = Enum.TryParse(xmlvoce.Attribute("filtroUtilizzoUnita").Value, out filtro) ? filtro : FiltroUtilizzoUnita.None;
+                        lettura.FiltroUtilizzoUnita = Enum.TryParse(xmlvoce.Attribute("filtroUtilizzoUnita").Value, out filtro) ? filtro : FiltroUtilizzoUnita.Tutti;
                     }
 
                     lettura.ValoreIntermedio = bool.Parse(xmlvoce.Attribute("valoreIntermedio").Value);
-                    // An unknown type falls back to Manuale; a role code that does not parse is
+                    // An unknown type falls back to Normale; a role code that does not parse is
                     // skipped rather than failing.
-                    lettura.Tipo = Enum.TryParse(xmlvoce.Attribute("tipo").Value, out TipoVoceLettura tipo) ? tipo : TipoVoceLettura.Manuale;
+                    lettura.Tipo = Enum.TryParse(xmlvoce.Attribute("tipo").Value, out TipoVoceLettura tipo) ? tipo : TipoVoceLettura.Normale;
 
                     foreach (XElement xmlRuolo in xmlvoce.Elements("ruolo"))
                     {

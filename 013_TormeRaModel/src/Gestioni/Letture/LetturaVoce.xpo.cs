@@ -252,7 +252,7 @@ namespace TormeRa.Model.Gestioni.Letture {
 				// by step.
 				var letture = Lettura.Intestatari.Where(x => x.Attivo).ToList();
 				
-				if (FiltroResidenti != FiltroResidenti.Nessuno)
+				if (FiltroResidenti != FiltroResidenti.Tutti)
 				{
 					// Residenti keeps residents only; any other value except Nessuno keeps
 					// non-residents.
@@ -260,7 +260,7 @@ namespace TormeRa.Model.Gestioni.Letture {
 					else letture = letture.Where(x => !x.Intestatario.Residente).ToList();
 				}
 				
-				if (FiltroUtilizzoUnita != FiltroUtilizzoUnita.Nessuno)
+				if (FiltroUtilizzoUnita != FiltroUtilizzoUnita.Tutti)
 				{
 					// Abitativo keeps residential units; any other value except Nessuno keeps
 					// commercial units only.

@@ -17,6 +17,7 @@ using TormeRa.Model.Gestioni.Subentri;
 using TormeRa.Model.Spese;
 using TormeRa.Model.Spese.AutomatismiSuddivisione;
 using DevExpress.Xpo;
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using FluentValidation;
 using FluentValidation.Attributes;
 using FluentValidation.Validators;

@@ -1,4 +1,3 @@
-using TormeRa.Model.Interfaces;
 using DevExpress.Xpo;
 
 namespace TormeRa.Model.Gestioni.PianoDeiConti {

@@ -1,3 +1,7 @@
+using DevExpress.Xpo;
+using FluentValidation;
+using TormeRa.Common;
+
 namespace TormeRa.Model.Gestioni.PreventiviConsuntivi;
 
 [FluentValidation.Attributes.ValidatorAttribute(typeof(DettaglioRipartizioneValidator))]

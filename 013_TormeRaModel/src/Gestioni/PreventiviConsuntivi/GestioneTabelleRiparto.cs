@@ -2,7 +2,6 @@ using TormeRa.Common.Extensions;
 using TormeRa.Model.Gestioni.CriteriRiparto;
 using TormeRa.Model.Gestioni.Letture;
 using TormeRa.Model.Gestioni.PianoDeiConti;
-using TormeRa.Model.Utility.EF.Uniche;
 using DevExpress.Xpo;
 using System;
 using System.Collections.Generic;
@@ -235,7 +234,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
         private static void CheckTabellePeriodo(IElaborazionePreventivoConsuntivo item, Gestione gestione)
         {
             // creo tabelle periodo mancanti
-            foreach (Mastro mastro in gestione.Mastri.Where(m => m.CriterioRiparto == CriterioRiparto.TabellaMillesimale && m.Periodo != null && m.Tabella != null))
+            foreach (Mastro mastro in gestione.Mastri.Where(m => m.CriterioRiparto == CriterioRiparto.Quote && m.Periodo != null && m.Tabella != null))
             {
                 // One period table per share table and period pair: two accounts with the same
                 // pair produce a single table.

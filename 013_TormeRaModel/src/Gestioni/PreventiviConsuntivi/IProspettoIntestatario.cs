@@ -1,7 +1,6 @@
 using TormeRa.Model.Gestioni.Intestatari;
 using System;
 using System.Collections.Generic;
-using TormeRa.Model.Rate;
 
 namespace TormeRa.Model.Gestioni.PreventiviConsuntivi {
     /// <summary>

@@ -1,5 +1,4 @@
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.Rate;
 namespace TormeRa.Model.Gestioni.PreventiviConsuntivi {
     /// <summary>
     /// One balance of an owner's summary, per balance type and management period. IsTrasferimento

@@ -610,7 +610,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
 
             // Only holders whose current share differs from the one recomputed from the source are
             // returned. An empty list means the table matches its source.
-            return ret.Where(x => x.Risultato != RisultatoVerficaEnum.IdenticheOriginali).ToList();
+            return ret.Where(x => x.Risultato != TipoRusiltatoVerifica.Ok).ToList();
         }
 
         private void VerificaLettura(List<RisultatoVerifica> ret)

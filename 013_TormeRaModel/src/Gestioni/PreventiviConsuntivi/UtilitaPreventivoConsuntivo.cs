@@ -3,8 +3,6 @@ using System.Linq;
 using TormeRa.Common.Interfaces;
 using TormeRa.Common.Segnalazioni;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.Impostazioni;
-using DevExpress.Utils.Serializing;
 using DevExpress.Xpo;
 using FileHelpers;
 using FileHelpers.Events;
@@ -47,7 +45,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
                         { 
                             if (runner != null)
                             {
-                                runner.AddSegnalazione(LivelloSegnalazione.WARNING, "Criterio Riparto","lettura di riferimento non indicata per {0}",mastro.Mastro.Descrizione);
+                                runner.AddSegnalazione(LivelloSegnalazione.Warning, "Criterio Riparto","lettura di riferimento non indicata per {0}",mastro.Mastro.Descrizione);
                             }
                              return null;
                         }
@@ -63,7 +61,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
                         {
                             if (runner != null)
                             {
-                                runner.AddSegnalazione(LivelloSegnalazione.WARNING, "Criterio Riparto", "tabella millesimale non indicata per {0}", mastro.Mastro.Descrizione);
+                                runner.AddSegnalazione(LivelloSegnalazione.Warning, "Criterio Riparto", "tabella millesimale non indicata per {0}", mastro.Mastro.Descrizione);
                             }
                             return null;
                         }
@@ -74,12 +72,12 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
                         // period id must equal the ledger's. A period-less table is used only when
                         // the ledger has no period.
                         return elaborato.TabelleRiparto.FirstOrDefault(t => t.TipoRiparto == TipoTabellaRiparto.TabellaMillesimalePeriodo && t.TabellaMillesimale != null && t.TabellaMillesimale.Id == mastro.Mastro.Tabella.Id && t.Periodo != null && t.Periodo.Id == mastro.Mastro.Periodo.Id);
-                // Unhandled or unset criteria are reported as CRITICAL rather than WARNING,
+                // Unhandled or unset criteria are reported as Errore rather than Warning,
                 // because the ledger cannot be allocated at all.
                 default:
                     if (runner != null)
                     {
-                        runner.AddSegnalazione(LivelloSegnalazione.CRITICAL, "Criterio Riparto", "criterio riparto non indicato per {0}", mastro.Mastro.Descrizione);
+                        runner.AddSegnalazione(LivelloSegnalazione.Errore, "Criterio Riparto", "criterio riparto non indicato per {0}", mastro.Mastro.Descrizione);
                     }
                     return null;
             }
@@ -161,7 +159,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
     /// ownership and single quotas. The ledger decides which of these values is used.
     /// </summary>
     [Validator(typeof(QuotaIntestatarioValidator))]
-    public class QuotaIntestatario : Common.ConvertedEntity<Guid>
+    public class QuotaIntestatario : TormeRa.Common.ConvertedEntity<Guid>
     {
         public QuotaIntestatario()
         {

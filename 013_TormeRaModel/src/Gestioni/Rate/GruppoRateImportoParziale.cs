@@ -1,6 +1,5 @@
 using TormeRa.Common;
 using DevExpress.Xpo;
-using TormeRa.Common.AttributiTabelle;
 using TormeRa.Common.Attributes;
 using System;
 using System.Drawing;

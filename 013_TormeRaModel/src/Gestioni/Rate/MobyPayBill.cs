@@ -1,4 +1,5 @@
 using DevExpress.Xpo;
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using System;
 using System.ComponentModel.DataAnnotations;
 using TormeRa.Common;

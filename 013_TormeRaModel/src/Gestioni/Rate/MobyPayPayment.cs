@@ -1,5 +1,6 @@
 using System;
 using DevExpress.Xpo;
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
 using TormeRa.Common;

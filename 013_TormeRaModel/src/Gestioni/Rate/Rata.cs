@@ -239,11 +239,11 @@ namespace TormeRa.Model.Gestioni.Rate
             // it gets its own set of states.
             if (this.TotaleRata < 0)
             {
-                if (this.Residuo == 0) return StatoPagamentoRata.Ripartito;
+                if (this.Residuo == 0) return StatoPagamentoRata.CreditoFinito;
                 // For a credit, a balance above the total means only part has been shared out; a
-                // balance at or below the total is reported as partly shared.
-                if (this.Residuo > this.TotaleRata) return StatoPagamentoRata.Accreditato;
-                return StatoPagamentoRata.ParzialmenteRipartito;
+                // balance at or below the total is still available in full.
+                if (this.Residuo > this.TotaleRata) return StatoPagamentoRata.CreditoDisponibileParziale;
+                return StatoPagamentoRata.CreditoDisponibile;
             }
             else
             {
@@ -265,6 +265,17 @@ namespace TormeRa.Model.Gestioni.Rate
         /// </summary>
         [NonPersistent]
         public decimal Morosita { get; set; }
+
+        /// <summary>
+        /// Valori non persistenti (come Morosita), per contenere carico bloccato, mora e interessi
+        /// legali residui della rata calcolati da chi li usa (RataCollection li somma).
+        /// </summary>
+        [NonPersistent]
+        public decimal ImportoCaricoBloccato { get; set; }
+        [NonPersistent]
+        public decimal ImportoMoraRimanente { get; set; }
+        [NonPersistent]
+        public decimal ImportoInteressiLegaleRimanente { get; set; }
 
         public Rata() : base() { }
         public Rata(Session session) : base(session) { }

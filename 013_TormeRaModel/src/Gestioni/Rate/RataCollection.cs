@@ -45,7 +45,7 @@ namespace TormeRa.Model.Gestioni.Rate
 
                 foreach (var current in this)
                 {
-                    result += current.ImportoRimanente;
+                    result += current.Residuo;
                 }
 
                 return result;

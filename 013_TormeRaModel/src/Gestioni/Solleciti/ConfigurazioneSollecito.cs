@@ -7,7 +7,6 @@ using TormeRa.Common.Enums;
 using FluentValidation;
 using FluentValidation.Attributes;
 using DevExpress.Data.Filtering;
-using TormeRa.Model.Amministrazioni;
 
 namespace TormeRa.Model.Gestioni.Solleciti
 {

@@ -296,7 +296,7 @@ namespace TormeRa.Model.Gestioni.Subentri
             // longer considered future.
             DateTime oggi = DateTime.Now;
 
-            return Intestatario.Soggetto.GetConvocazioni(dataDa: oggi);
+            return Intestatario.Soggetto.GetConvocazioni(da: oggi);
         }
 
         public List<Assemblea> GetAssembleeFuture()

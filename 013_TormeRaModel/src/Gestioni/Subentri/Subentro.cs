@@ -1,6 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.ValueConverters;
-using TormeRa.Model.Extensions;
 using TormeRa.Model.Gestioni.CriteriRiparto;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;

@@ -16,9 +16,6 @@ using TormeRa.Model.Gestioni.Rate;
 using TormeRa.Model.Gestioni.Rate.Dilazione;
 using FluentValidation.Attributes;
 using FluentValidation;
-using TormeRa.Model.Gestioni.Movimenti;
-using TormeRa.Model.MAV;
-using TormeRa.Common.Helpers.Calendari;
 
 namespace TormeRa.Model.Gestioni.Versamenti
 {
@@ -458,7 +455,7 @@ namespace TormeRa.Model.Gestioni.Versamenti
                 if (_sospendiRiconciliazione && Riconciliazioni.Count == 0)
                     return StatoRiconciliazioneEsteso.Sospesa;
                 else 
-                    return this.StatoRiconciliazione.GetStatoEsteso();
+                    return StatoRiconciliazioneUtils.GetStatoEsteso(this.StatoRiconciliazione);
             }
         }
 

@@ -3,8 +3,6 @@ using TormeRa.Common.Attributes;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Utils;
 using TormeRa.Common.Validation;
-using TormeRa.Core.Constants;
-using TormeRa.Core.Interfaces;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Fatture;

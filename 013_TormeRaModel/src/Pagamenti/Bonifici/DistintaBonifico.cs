@@ -2,7 +2,6 @@ using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Validation;
-using TormeRa.Core.Interfaces;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Fatture;

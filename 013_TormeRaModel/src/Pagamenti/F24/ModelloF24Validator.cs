@@ -1,4 +1,3 @@
-using TormeRa.BusinessObjects.Extensions;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Condomini;
 using FluentValidation;

@@ -9,8 +9,6 @@ using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Extensions;
 using DevExpress.Data.Filtering;
-using DevExpress.Data.Linq;
-using TormeRa.BusinessObjects.UtenteGruppo;
 using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 
 namespace TormeRa.Model.Scadenzario.Interventi

@@ -32,11 +32,11 @@ namespace TormeRa.Model.Scadenzario.Interventi
         public List<IndirizzoEmail> GetIndirizziEmail(IEnumerable<TipoContatto> tipiEmail)
         {
             var emailCollection = new List<IndirizzoEmail>();
-            // Each plain address becomes a user-type entry that is enabled for notices only.
-            if (tipiEmail.Contains(TipoContatto.PEO) && IndirizziEmail != null)
-                emailCollection = IndirizziEmail.Select((i) => { return new IndirizzoEmail() { Email = i, Tipo = TipoIndirizzoEmail.Utente, Abilitazioni = AbilitazioniIndirizzoEmail.Notifiche }; }).ToList();
-            if (tipiEmail.Contains(TipoContatto.PEC) && IndirizziPec != null)
-                emailCollection.AddRange(IndirizziEmail.Select((i) => { return new IndirizzoEmail() { Email = i, Tipo = TipoIndirizzoEmail.Pec, Abilitazioni = AbilitazioniIndirizzoEmail.Notifiche }; }).ToList());
+            // Each plain address becomes a normal-type entry that is enabled for communications only.
+            if (tipiEmail.Contains(TipoContatto.Email) && IndirizziEmail != null)
+                emailCollection = IndirizziEmail.Select((i) => { return new IndirizzoEmail() { Email = i, Tipo = TipoIndirizzoEmail.Normale, Abilitazioni = AbilitazioniIndirizzoEmail.Comunicazioni }; }).ToList();
+            if (tipiEmail.Contains(TipoContatto.EmailPec) && IndirizziPec != null)
+                emailCollection.AddRange(IndirizziEmail.Select((i) => { return new IndirizzoEmail() { Email = i, Tipo = TipoIndirizzoEmail.Pec, Abilitazioni = AbilitazioniIndirizzoEmail.Comunicazioni }; }).ToList());
             return emailCollection;
         }
     }

@@ -2,14 +2,12 @@ using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Interfaces;
-using TormeRa.Common.Logic.Excel;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Common;
 using TormeRa.Model.Condomini;
 using FluentValidation;
 using FluentValidation.Attributes;
 using YAXLib;
-using YAXLib.Attributes;
 
 namespace TormeRa.Model.Scadenzario.Interventi
 {

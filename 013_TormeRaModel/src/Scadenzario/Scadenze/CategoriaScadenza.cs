@@ -8,8 +8,6 @@ using System.ComponentModel;
 using TormeRa.Common;
 using TormeRa.Common.Extensions;
 using DevExpress.Data.Filtering;
-using DevExpress.Data.Linq;
-using TormeRa.BusinessObjects.UtenteGruppo;
 using System.Linq;
 using TormeRa.Common.ValueConverters;
 using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;

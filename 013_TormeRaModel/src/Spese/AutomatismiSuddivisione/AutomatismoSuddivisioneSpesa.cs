@@ -2,7 +2,6 @@ using TormeRa.Common;
 using TormeRa.Common.Interfaces;
 using TormeRa.Common.Validation;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Attachments;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PianoDeiConti;
 using TormeRa.Model.Movimenti;

@@ -15,7 +15,7 @@ namespace TormeRa.Model.Spese.AutomatismiSuddivisione
     /// No rules are declared, so every instance passes. The parent validator still runs this one on
     /// each entry of ConfigurazioniDescrizione.
     /// </summary>
-    public class AutomatismoSuddivisioneSpesaConfigDescrizioneValidator : AbstractValidator<AutomatismoSuddivisioneSpesaConfigDescrizione>
+    public partial class AutomatismoSuddivisioneSpesaConfigDescrizioneValidator : AbstractValidator<AutomatismoSuddivisioneSpesaConfigDescrizione>
     {
 
     }

@@ -7,7 +7,7 @@ namespace TormeRa.Model.Spese.AutomatismiSuddivisione {
     /// Both rules apply only when Abilitato is set, so a disabled configuration passes whatever its
     /// values.
     /// </summary>
-    public class AutomatismoSuddivisioneSpesaConfigDescrizioneValidator : AbstractValidator<AutomatismoSuddivisioneSpesaConfigDescrizione> {
+    public partial class AutomatismoSuddivisioneSpesaConfigDescrizioneValidator : AbstractValidator<AutomatismoSuddivisioneSpesaConfigDescrizione> {
         public AutomatismoSuddivisioneSpesaConfigDescrizioneValidator() {
             RuleFor(x => x).Custom((item, context) => {
                 if (item.Abilitato && string.IsNullOrWhiteSpace(item.TermineDiRicerca)) {

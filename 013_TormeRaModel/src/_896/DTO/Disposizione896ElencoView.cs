@@ -1,20 +1,15 @@
 using System;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Resilienza;
 using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
-using TormeRa.Model.Esportazioni;
 using TormeRa.Common;
 using TormeRa.Common.Utils;
 using TormeRa.Common.Extensions;
 using FluentValidation;
 using FluentValidation.Attributes;
 using TormeRa.Model.Documenti;
-using TormeRa.Model.F24;
-using TormeRa.Model.Properties;
 using System.Diagnostics.Eventing.Reader;
 using TormeRa.Model.TD896;
-using TormeRa.Model.Utility;
 
 namespace TormeRa.Model._896.DTO
 {

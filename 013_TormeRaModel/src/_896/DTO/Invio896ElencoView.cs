@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Resilienza;
 using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
-using TormeRa.Model.Esportazioni;
 using TormeRa.Common;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Utils;
 using FluentValidation;
 using FluentValidation.Attributes;
 using TormeRa.Model.Documenti;
-using TormeRa.Model.F24;
-using TormeRa.Model.Properties;
 using System.Diagnostics.Eventing.Reader;
 using TormeRa.Model.TD896;
 
@@ -57,7 +53,7 @@ namespace TormeRa.Model._896.DTO
         public bool DisposizionePreparata { get; set; }
         public string NomeSupporto { get; set; }
         public bool InvioConfermato { get; set; }
-        public Enums.TipoFatturazione StatoFatturazione { get; set; }
+        public TormeRa.Common.Enums.TipoFatturazione StatoFatturazione { get; set; }
         public string NumeroFattura { get; set; }
     }
 
@@ -75,7 +71,7 @@ namespace TormeRa.Model._896.DTO
         public bool DisposizionePreparata { get; set; }
         public string NomeSupporto { get; set; }
         public bool InvioConfermato { get; set; }
-        public Enums.TipoFatturazione StatoFatturazione { get; set; }
+        public TormeRa.Common.Enums.TipoFatturazione StatoFatturazione { get; set; }
         public string NumeroFattura { get; set; }
     }
 

@@ -1,4 +1,5 @@
 using TormeRa.Common.Extensions;
+using TormeRa.Common.Utils;
 using TormeRa.Model.Pagamenti.F24;
 using FileHelpers;
 using System;
@@ -52,7 +53,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.F24
             RecordM.NomeVersante = CbiUtils.RimuoviCaratteriNonConsigliati(m.Amministratore.Nome).SafeUpper();
             // A missing sex on the administrator defaults to male, so only an explicit non-male
             // value writes "F".
-            RecordM.SessoVersante = m.Amministratore.Sesso.GetValueOrDefault(Model.Anagrafiche.Sesso.Maschile) == Model.Anagrafiche.Sesso.Maschile ? "M" : "F";
+            RecordM.SessoVersante = m.Amministratore.Sesso.GetValueOrDefault(Model.Anagrafiche.Sesso.Maschio) == Model.Anagrafiche.Sesso.Maschio ? "M" : "F";
             // The birth date is written as day, month and four-digit year with no separators, so 5
             // March 1970 becomes "05031970". A missing date writes an empty string.
             RecordM.DataNascitaVersante = m.Amministratore.DataNascita.HasValue ? $"{m.Amministratore.DataNascita:ddMMyyyy}" : "";

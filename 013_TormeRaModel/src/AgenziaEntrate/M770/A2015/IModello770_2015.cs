@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using DevExpress.Xpo;
-using TormeRa.Model.Utilities;
 using TormeRa.Model.AgenziaEntrate.M770.A2015;
 using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 

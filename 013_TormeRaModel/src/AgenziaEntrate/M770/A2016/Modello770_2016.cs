@@ -1,10 +1,10 @@
 using System;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using System.Linq;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Model;
-using TormeRa.Model.Sconto770;
 using DevExpress.Xpo;
 using FluentValidation.Attributes;
 using FluentValidation.Results;

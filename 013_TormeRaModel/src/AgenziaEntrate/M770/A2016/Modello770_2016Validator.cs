@@ -1,6 +1,5 @@
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Core;
-using TormeRa.Common.Validators;
 using FluentValidation;
 
 namespace TormeRa.Model.AgenziaEntrate.M770.A2016

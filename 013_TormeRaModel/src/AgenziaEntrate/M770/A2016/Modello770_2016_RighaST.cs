@@ -6,7 +6,9 @@ using FluentValidation.Attributes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using System.ComponentModel.DataAnnotations;
+using AssociationAttribute = DevExpress.Xpo.AssociationAttribute;
 using System.Xml.Serialization;
 
 namespace TormeRa.Model.AgenziaEntrate.M770.A2016

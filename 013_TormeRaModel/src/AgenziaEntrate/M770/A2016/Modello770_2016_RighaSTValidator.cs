@@ -1,7 +1,4 @@
 using TormeRa.Common;
-using TormeRa.Common.Framework.Validation;
-using TormeRa.Model.Attributes;
-using TormeRa.Model.Sconto770;
 using DevExpress.Xpo;
 using FluentValidation;
 

@@ -1,12 +1,12 @@
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Model.Sconto770;
 using DevExpress.Xpo;
 using FluentValidation;
 using FluentValidation.Attributes;
 using System;
 using System.ComponentModel;
 
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 namespace TormeRa.Model.AgenziaEntrate.M770.A2016
 {
     /// <summary>

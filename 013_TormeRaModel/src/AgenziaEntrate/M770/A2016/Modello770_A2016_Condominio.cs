@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
-using TormeRa.Model.Sconto770;
 using DevExpress.Xpo;
 using FluentValidation;
 using FluentValidation.Attributes;

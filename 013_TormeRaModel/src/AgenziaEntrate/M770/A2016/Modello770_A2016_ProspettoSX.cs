@@ -1,10 +1,10 @@
 using TormeRa.Common;
-using TormeRa.Model.Sconto770;
 using DevExpress.Xpo;
 using FluentValidation;
 using FluentValidation.Attributes;
 using System;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using System.Linq;
 
 namespace TormeRa.Model.AgenziaEntrate.M770.A2016

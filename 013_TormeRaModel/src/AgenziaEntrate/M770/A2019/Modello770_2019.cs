@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using MoreLinq;
 using TormeRa.Model.Fornitori;
 using FileHelpers;
-using TormeRa.Model.Rubrica;
 using YAXLib;
 using TormeRa.Model.Fatture;
 using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;

@@ -4,6 +4,7 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2020
 {
     using System;
     using System.ComponentModel;
+    using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
     using System.Linq;
     using TormeRa.Common;
     using TormeRa.Common.Attributes;

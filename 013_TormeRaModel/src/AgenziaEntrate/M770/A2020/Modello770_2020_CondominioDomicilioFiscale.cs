@@ -2,6 +2,7 @@ using System;
 using DevExpress.Xpo;
 using TormeRa.Common;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using FluentValidation;
 using FluentValidation.Attributes;
 using MoreLinq;

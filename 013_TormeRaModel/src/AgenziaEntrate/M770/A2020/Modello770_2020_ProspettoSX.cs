@@ -3,6 +3,7 @@ using System.Linq;
 using DevExpress.Xpo;
 using TormeRa.Common;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using FluentValidation;
 using FluentValidation.Attributes;
 using MoreLinq;

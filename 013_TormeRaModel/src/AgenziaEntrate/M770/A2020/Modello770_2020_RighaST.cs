@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 namespace TormeRa.Model.AgenziaEntrate.M770.A2020
 {
     /// <summary>

@@ -5,6 +5,7 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2021
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
     using System.Linq;
     using TormeRa.Common;
     using TormeRa.Model.Fatture;

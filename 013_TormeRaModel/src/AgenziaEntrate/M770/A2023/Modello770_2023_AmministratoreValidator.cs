@@ -7,6 +7,7 @@ using DevExpress.Xpo;
 using TormeRa.Common.Attributes;
 using System.ComponentModel;
 
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 namespace TormeRa.Model.AgenziaEntrate.M770.A2023
 {
     /// <summary>

@@ -2,20 +2,17 @@ using System;
 using System.Linq;
 
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using DevExpress.Xpo;
 using MoreLinq;
 using DevExpress.Xpo.DB;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Utilities.Time;
 using TormeRa.Common.Extensions;
-using TormeRa.Utilities.Modelli;
 using TormeRa.Model.Fatture;
-using TormeRa.Model.Causali;
 using FluentValidation;
 using FluentValidation.Attributes;
-using TormeRa.Common.Utilities;
 
 namespace TormeRa.Model.AgenziaEntrate.M770.A2024
 {

@@ -5,6 +5,7 @@ using FluentValidation;
 using FluentValidation.Attributes;
 using System;
 using System.ComponentModel;
+using DisplayNameAttribute = System.ComponentModel.DisplayNameAttribute;
 using System.Linq;
 
 namespace TormeRa.Model.AgenziaEntrate.M770.A2024

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using TormeRa.Tracciati.F24;
 
 namespace TormeRa.Model.FattWeb.Tracciati.F24
 {
@@ -22,8 +23,8 @@ namespace TormeRa.Model.FattWeb.Tracciati.F24
         public List<CHARecord4011> RigheAltriEnti { get; set; }
         public CHARecord4012 SaldoAltriEnti { get; set; }
         public CHARecord5001 Pagamento { get; set; }
-        public CHARecord5002 AttestazionePagamento { get; set; }
-        public CHARecord5003 InformazioniAggiuntive { get; set; }
+        public Record5002 AttestazionePagamento { get; set; }
+        public Record5003 InformazioniAggiuntive { get; set; }
 
         /// <summary>
         /// Counts the records this delegation writes: the five always built here (10, 20, 5001,
@@ -68,13 +69,13 @@ namespace TormeRa.Model.FattWeb.Tracciati.F24
         /// dereferenced without checks, and modello.RigheErario must not be null; a null in any of
         /// them throws here.
         /// </summary>
-        public CHADelega(CHAModelloF24 modello, int progressivo, CHARecordF4 testata)
+        public CHADelega(CHAModelloF24 modello, int progressivo, RecordF4 testata)
         {
             DatiContribuente = new CHARecord10();
             DomicilioFiscale = new CHARecord20();
             Pagamento = new CHARecord5001();
-            AttestazionePagamento = new CHARecord5002();
-            InformazioniAggiuntive = new CHARecord5003();
+            AttestazionePagamento = new Record5002();
+            InformazioniAggiuntive = new Record5003();
 
             //Valori comuni
             DatiContribuente.ProgressivoDelega = progressivo;

@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
 using TormeRa.Common.Extensions;
+using TormeRa.Common.Utils;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.FattWeb.Tracciati.F24;
+using TormeRa.Tracciati.AgenziaEntrate.F24;
 
 namespace TormeRa.Model.FattWeb.Tracciati.F24
 {
@@ -207,22 +209,22 @@ namespace TormeRa.Model.FattWeb.Tracciati.F24
         public void GeneraFile(string nomeFile)
         {
             // RECORD A
-            var engineA = new FileHelpers.FixedFileEngine(typeof(CHARecordA));
+            var engineA = new FileHelpers.FixedFileEngine(typeof(RecordA));
             // WriteFile creates or overwrites the file, so record A must come first and the other
             // records must append. Using AppendToFile here would keep whatever the file already
             // held.
             engineA.WriteFile(nomeFile, new[] { RecordA });
 
             // RECORD M
-            var engineM = new FileHelpers.FixedFileEngine(typeof(CHARecordM));
+            var engineM = new FileHelpers.FixedFileEngine(typeof(RecordM));
             engineM.AppendToFile(nomeFile, new[] { RecordM });
 
             // RECORD V
-            var engineV = new FileHelpers.FixedFileEngine(typeof(CHARecordV));
+            var engineV = new FileHelpers.FixedFileEngine(typeof(RecordV));
             engineV.AppendToFile(nomeFile, new[] { RecordV });
 
             // RECORD Z
-            var engineZ = new FileHelpers.FixedFileEngine(typeof(CHARecordZ));
+            var engineZ = new FileHelpers.FixedFileEngine(typeof(RecordZ));
             engineZ.AppendToFile(nomeFile, new[] { RecordZ });
         }
 
@@ -230,10 +232,10 @@ namespace TormeRa.Model.FattWeb.Tracciati.F24
         /// The record instances are created once and filled in place by CreaF24. GeneraFile writes
         /// whatever they hold at that moment.
         /// </summary>
-        public CHARecordA RecordA { get; set; } = new CHARecordA();
-        public CHARecordM RecordM { get; set; } = new CHARecordM();
-        public CHARecordV RecordV { get; set; } = new CHARecordV();
-        public CHARecordZ RecordZ { get; set; } = new CHARecordZ();
+        public RecordA RecordA { get; set; } = new RecordA();
+        public RecordM RecordM { get; set; } = new RecordM();
+        public RecordV RecordV { get; set; } = new RecordV();
+        public RecordZ RecordZ { get; set; } = new RecordZ();
 
     }
 

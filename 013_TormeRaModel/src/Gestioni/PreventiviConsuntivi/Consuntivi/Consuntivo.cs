@@ -2,18 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.BusinessObjects.Gestioni;
-using TormeRa.BusinessObjects.Gestioni.PianoDeiConti;
 using TormeRa.Common;
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
-using TormeRa.Model.Exceptions;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PianoDeiConti;
-using TormeRa.Model.Gestioni.Preventivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi.Validation;
-using TormeRa.Model.Gestioni.SpeseGenerali;
 using DevExpress.Xpo;
 using FluentValidation.Attributes;
 
@@ -251,7 +246,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi
                 if (IsConfirmed)
                     return StatoConsuntivo.Confermato;
                 if (IsWaitingForApproval)
-                    return StatoConsuntivo.InAttesaDiApprovazione;
+                    return StatoConsuntivo.InAttesaApprovazione;
                 return StatoConsuntivo.Aperto;
             }
         }
@@ -262,7 +257,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi
         private static string GetStatoConsuntivoLabel(StatoConsuntivo stato)
         {
             var color = stato == StatoConsuntivo.Confermato ? "204,76,51" : "234,183,102";
-            var label = stato == StatoConsuntivo.Confermato ? " - CONFERMATO" : (stato == StatoConsuntivo.InAttesaDiApprovazione ? " - IN ATTESA DI APPROVAZIONE" : string.Empty);
+            var label = stato == StatoConsuntivo.Confermato ? " - CONFERMATO" : (stato == StatoConsuntivo.InAttesaApprovazione ? " - IN ATTESA DI APPROVAZIONE" : string.Empty);
             return "<color=" + color + "><b>" + label + "</b></color>";
         }
 

@@ -1,5 +1,4 @@
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.WorkflowModel;
 using DevExpress.Xpo;
 using System.ComponentModel;
 

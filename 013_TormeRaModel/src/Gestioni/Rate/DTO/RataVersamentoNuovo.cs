@@ -1,3 +1,4 @@
+using DevExpress.Xpo;
 using TormeRa.Common.Enums;
 
 namespace TormeRa.Model.Gestioni.Rate.DTO;
@@ -48,10 +49,10 @@ public class RataVersamentoNuovo : XPLiteObject
     {
         switch (StatoConsuntivo)
         {
-            case Common.Enums.StatoConsuntivo.Incompleto:
-            case Common.Enums.StatoConsuntivo.Approvato:
+            case TormeRa.Common.Enums.StatoConsuntivo.Aperto:
+            case TormeRa.Common.Enums.StatoConsuntivo.Confermato:
                 break;
-            case Common.Enums.StatoConsuntivo.DaApprovare:
+            case TormeRa.Common.Enums.StatoConsuntivo.InAttesaApprovazione:
                 if (StatoGestione == Gestioni.StatoGestione.Aperta)
                     return StatoGestioneEstesa.InAttesaDiApprovazioneAperta;
                 else

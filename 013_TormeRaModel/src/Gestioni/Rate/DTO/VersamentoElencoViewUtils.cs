@@ -4,7 +4,6 @@ using TormeRa.Model.Gestioni.Versamenti;
 using TormeRa.Model.Condomini.Pratiche;
 using System;
 using System.Linq;
-using TormeRa.Model.Commons;
 using System.Collections.Generic;
 
 namespace TormeRa.Model.Gestioni.Rate.DTO

@@ -1,3 +1,12 @@
+using DevExpress.Xpo;
+using FluentValidation;
+using System.Linq;
+using TormeRa.Common;
+using TormeRa.Common.Attributes;
+using TormeRa.Common.Enums;
+using TormeRa.Model.Anagrafiche;
+using TormeRa.Model.Condomini;
+
 namespace TormeRa.Model.Gestioni.Rate.Dilazione;
 
 /// <summary>
@@ -80,7 +89,7 @@ public class DilazioneRateCondomino : TrackedEntity<System.Guid>
     }
 
     private DateTime _dataRiferimento;
-    [ValueConverter(typeof(Common.ValueConverters.StripTimeConverter))]
+    [ValueConverter(typeof(TormeRa.Common.ValueConverters.StripTimeConverter))]
     public DateTime DataRiferimento
     {
         get { return _dataRiferimento; }
@@ -88,7 +97,7 @@ public class DilazioneRateCondomino : TrackedEntity<System.Guid>
     }
 
     private DateTime? _dataConferma;
-    [ValueConverter(typeof(Common.ValueConverters.StripTimeConverter))]
+    [ValueConverter(typeof(TormeRa.Common.ValueConverters.StripTimeConverter))]
     public DateTime? DataConferma
     {
         get { return _dataConferma; }
@@ -130,7 +139,7 @@ public class DilazioneRateCondomino : TrackedEntity<System.Guid>
     }
 
     private DateTime _dataPrimaRata;
-    [ValueConverter(typeof(Common.ValueConverters.StripTimeConverter))]
+    [ValueConverter(typeof(TormeRa.Common.ValueConverters.StripTimeConverter))]
     public DateTime DataPrimaRata
     {
         get { return _dataPrimaRata; }

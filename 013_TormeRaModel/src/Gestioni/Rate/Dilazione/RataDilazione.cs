@@ -1,3 +1,7 @@
+using DevExpress.Xpo;
+using FluentValidation;
+using TormeRa.Common;
+
 namespace TormeRa.Model.Gestioni.Rate.Dilazione;
 
 /// <summary>
@@ -32,7 +36,7 @@ public class RataDilazione : TrackedEntity<System.Guid>
     }
 
     private DateTime _dataScadenza;
-    [ValueConverter(typeof(Common.ValueConverters.StripTimeConverter))]
+    [ValueConverter(typeof(TormeRa.Common.ValueConverters.StripTimeConverter))]
     public DateTime DataScadenza
     {
         get { return _dataScadenza; }

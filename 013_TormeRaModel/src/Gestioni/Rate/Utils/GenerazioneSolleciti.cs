@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.BusinessObjects.Gestioni.Solleciti;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Anagrafiche;
@@ -112,7 +111,7 @@ public class GenerazioneSolleciti
                 VersamentiAl = DataVersamenti.GetValueOrDefault(DateTime.Today),
                 RateAl = DataRate.GetValueOrDefault(DateTime.Today),
                 Note = Note,
-                StatoFatturazione = TipoFatturazione.DaFatturare
+                StatoFatturazione = TipoFatturazione.Da_Fatturare
             };
 
             foreach (var r in x.Rate)

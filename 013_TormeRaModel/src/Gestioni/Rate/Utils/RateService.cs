@@ -1,7 +1,6 @@
 using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Condomini.Contabilita;
 using TormeRa.Model.Condomini.Pratiche;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.Solleciti;
@@ -64,11 +63,11 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
                 xpstratificazioneIntestatari = xpstratificazioneIntestatari.Where(x => intestatariDaRigenerare.Contains(x)).ToList();
             }
             // Without the option, a unit is kept only when its person has a contact flagged for
-            // automatic reminders of type Fisso or Ufficio.
+            // automatic reminders of type Telefono (fixed line, home or office).
             if (!attivaSollecitoUtenteSenzaContattoValido)
             {
                 //Prendo solo gli utenti che possiedono un contatto valido
-                xpstratificazioneIntestatari = xpstratificazioneIntestatari.Where(x => x.Soggetto.Contatti.Any(xContatto => xContatto.SollecitoAutomatico && (xContatto.Tipologia == Common.Enums.TipoContatto.Fisso || xContatto.Tipologia == Common.Enums.TipoContatto.Ufficio))).ToList();
+                xpstratificazioneIntestatari = xpstratificazioneIntestatari.Where(x => x.Soggetto.Contatti.Any(xContatto => xContatto.SollecitoAutomatico && xContatto.Tipologia == TormeRa.Common.Enums.TipoContatto.Telefono)).ToList();
             }
             var rate = GetQueryRate(gestioni).ToList();
             // Payments are counted up to today, including those dated today.
@@ -235,7 +234,7 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
 
             // With Nessuna, reminders already sent are not checked and the in-mora and decreto
             // states are never assigned.
-            if (configurazione.ModalitaInclusioneSollecito != Common.Enums.ModalitaInclusioneSollecito.Nessuna)
+            if (configurazione.ModalitaInclusioneSollecito != TormeRa.Common.Enums.ModalitaInclusioneSollecito.SEMPRE)
             {
                 //Verifica se ci sono soggetti che hanno avuto sollecito spediti da escludere
                 var soggettiDaEscludere = new List<Guid>();
@@ -249,7 +248,7 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
                         // In SoloNuoveRate mode a person is dropped only when every rata was
                         // already reminded; in EscludiSoggetto mode any earlier reminder drops the
                         // person.
-                        if ((!soggettiDaVerificare.RateDaSollecitare.Any() || configurazione.ModalitaInclusioneSollecito == Common.Enums.ModalitaInclusioneSollecito.EscludiSoggetto))
+                        if ((!soggettiDaVerificare.RateDaSollecitare.Any() || configurazione.ModalitaInclusioneSollecito == TormeRa.Common.Enums.ModalitaInclusioneSollecito.ESCLUDI_SOGGETTO_INTERO))
                         {
                             soggettiDaEscludere.Add(soggettiDaVerificare.IdSoggetto);
                         }                        
@@ -316,7 +315,7 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
             }
 
             //Verifico che delle rate sollecitate ne sia rimasta qualcuna
-            if (sollecitiUtente != null && sollecitiUtente.Any() && configurazione.ModalitaInclusioneSollecito == Common.Enums.ModalitaInclusioneSollecito.SoloNuoveRate)
+            if (sollecitiUtente != null && sollecitiUtente.Any() && configurazione.ModalitaInclusioneSollecito == TormeRa.Common.Enums.ModalitaInclusioneSollecito.ESCLUDI_RATA_SINGOLA)
             {
                 //raccolgo tutte le rate dei solleciti in base a questo soggetto, se non ci entra nessuna delle rate di partenza allora non faccio alcuna modifica
                 var rateDaEscludere = sollecitiUtente.SelectMany(s => s.Rate.Select(r => r.Rata.Id));
@@ -387,7 +386,7 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
             if (FiltroCondominio != null)
             {
                 
-                return new XPQuery<Gestione>(uow).Where(g => g.Stato!=1 && g.Iniziale!=true &&  g.Condominio.Id == FiltroCondominio.Id ).OrderBy(g => g.Descrizione).ToList();
+                return new XPQuery<Gestione>(uow).Where(g => g.Stato != StatoGestione.Chiusa && g.Iniziale!=true &&  g.Condominio.Id == FiltroCondominio.Id ).OrderBy(g => g.Descrizione).ToList();
             }
             else
             {
@@ -401,7 +400,7 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
                 {
                     elenco = FiltroStudio.Condomini.Select(x => x.Id).ToList();
                 }
-                return new XPQuery<Gestione>(uow).Where(g => g.Stato != 1 && g.Iniziale != true && elenco.Contains(g.Condominio.Id)).OrderBy(g => g.Descrizione).ToList();
+                return new XPQuery<Gestione>(uow).Where(g => g.Stato != StatoGestione.Chiusa && g.Iniziale != true && elenco.Contains(g.Condominio.Id)).OrderBy(g => g.Descrizione).ToList();
             }
         }
 

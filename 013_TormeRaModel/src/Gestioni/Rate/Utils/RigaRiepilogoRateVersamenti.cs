@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Commons;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Model.Gestioni.Versamenti;

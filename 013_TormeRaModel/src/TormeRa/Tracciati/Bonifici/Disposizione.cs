@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using TormeRa.Common.Enum;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Utils;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.FattWeb;
+using TormeRa.Model.Pagamenti.Bonifici;
 using TormeRa.Tracciati.Converters;
 using FileHelpers;
 
@@ -131,8 +131,8 @@ namespace TormeRa.Tracciati.Bonifici
             }
             
             //Record70
-            Record70.FlagRichiesta = distinta.TipoEsito != TipoEsito.None ? ((int)distinta.TipoEsito).ToString() : "";
-            if (distinta.TipoEsito != TipoEsito.None)
+            Record70.FlagRichiesta = distinta.TipoEsito != TipoEsito.ComeDaAccordi ? ((int)distinta.TipoEsito).ToString() : "";
+            if (distinta.TipoEsito != TipoEsito.ComeDaAccordi)
             {
                 Record70.CodiceUnivoco = StringUtils.GetUniqueKey(30);
             }

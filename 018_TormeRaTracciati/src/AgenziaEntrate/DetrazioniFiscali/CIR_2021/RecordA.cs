@@ -5,7 +5,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
     /// FileHelpers lays fields out in declaration order, and the widths add up to 1898 characters
     /// per record, so reordering or resizing a field shifts every later position.
     /// </summary>
-    [FixedLengthRecord(FixedMode.FixedLength)]
+    [FixedLengthRecord(FixedMode.ExactLength)]
     public class RecordA
     {
         #region "Campi Dati"

@@ -6,7 +6,6 @@ using TormeRa.Common.Segnalazioni;
 using TormeRa.Common.Utils;
 using TormeRa.Model.DetrazioniFiscali;
 using TormeRa.Tracciati.SerializerSettings;
-using TormeRa.Tracciati.Utils;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

@@ -10,10 +10,7 @@ using TormeRa.Model.Condomini;
 using TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model;
-using TormeRa.Tracciati.Shared;
-using TormeRa.Tracciati.FileHelpers;
 using TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._v0;
-using TormeRa.Tracciati.AgenziaEntrate.XML_2021;
 
 namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2021
 {
@@ -27,9 +24,9 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2021
         TipologiaInterventoDetrazione.RecuperoSatorito,
         TipologiaInterventoDetrazione.AcquistoAbitazioniIACP,
         TipologiaInterventoDetrazione.Superbonus,
-        TipologiaInterventoDetrazione.Sisma50,
-        TipologiaInterventoDetrazione.FotovoltaicoInclusoInAnte,
-        TipologiaInterventoDetrazione.BarriereArchitettoniche};
+        TipologiaInterventoDetrazione.TIPO_13,
+        TipologiaInterventoDetrazione.TIPO_19,
+        TipologiaInterventoDetrazione.TIPO_28_2022};
 
         private Dictionary<UnitaImmobiliare, decimal> _speseUi = new Dictionary<UnitaImmobiliare, decimal>();
 

@@ -1,4 +1,3 @@
-using TormeRa.Common.Collections;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.DetrazioniFiscali;
@@ -56,7 +55,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2022
         /// A cessionario counts as a supplier when it matches either the supplier's PartitaIva or
         /// its CodiceFiscale.
         /// </summary>
-        private string DeterminaCreditoCeduto(List<CodiceFiscaleFornitore> cfFornitori, List<string> cfCessionari, 
+        private string DeterminaCreditoCeduto(List<_2024.CodiceFiscaleFornitore> cfFornitori, List<string> cfCessionari, 
             bool almenoUnProspettoHaSconto)
         {
             // A discount on any prospetto counts as credit ceded to suppliers even when no

@@ -9,7 +9,6 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2023
     using TormeRa.Model.DetrazioniFiscali;
     using TormeRa.Model.Gestioni;
     using TormeRa.Model.Gestioni.PreventiviConsuntivi;
-    using TormeRa.Tracciati.Extensions;
     using FileHelpers;
     using static Model.DetrazioniFiscali.SpesaDetrazione;
     using _v0 = TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._v0;
@@ -24,7 +23,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2023
         { '.', '\'', '-' };
         private TipologiaInterventoDetrazione[] PROG_INTERVENTO_UNICO =
         {
-            TipologiaInterventoDetrazione.LAV_COND_PARTI_COMUNI_50,
+            TipologiaInterventoDetrazione.TIPO_17,
             TipologiaInterventoDetrazione.LAV_COND_PARTI_COMUNI_65,
             TipologiaInterventoDetrazione.LAV_PARTI_COMUNI_CONDOMINIO_ZONA_SISMICA_SUPERABONUS,
         };

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.BusinessLogic.Forms;
-using TormeRa.BusinessObjects.DettaglioRipartizioneManager.Queries;
-using TormeRa.BusinessObjects.Queries;
-using TormeRa.Common.DataAccess;
 using TormeRa.Core;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;

@@ -7,13 +7,13 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2024
     public static partial class TracciatoExtensions
     {
         /// <summary>
-        /// Copies the unit data, and the subject's tax code becomes the target's CodiceFiscale.
+        /// Copies the unit data, and the subject's tax code (SoggettoCf).
         /// </summary>
         public static void AccettaDatiSoggetto(this DTSoggetto DTSoggetto2024Native, DTSoggetto target)
         {
             target.DatiCatastaliPresenti = DTSoggetto2024Native.DatiCatastaliPresenti;
             target.CodiceUnita = DTSoggetto2024Native.CodiceUnita;
-            target.CodiceFiscale = DTSoggetto2024Native.SoggettoCf;
+            target.SoggettoCf = DTSoggetto2024Native.SoggettoCf;
         }
     }
 }

@@ -65,7 +65,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.M770.M770_2015 {
             RecordB.Situazione = mod770.Condominio.Situazione.SafeUpper();
             // Code "4" also carries the fiscal code of the other party filing the return. Any
             // other type gets code "1" and leaves CodiceFiscalePresentatario unset.
-            if (mod770.TipoDichiarazione == Model.AgenziaEntrate.M770.TipoDichiarazione770.Associazione) {
+            if (mod770.TipoDichiarazione == Model.AgenziaEntrate.M770.TipoDichiarazione770.LAVORO_AUTONOMO) {
                 RecordB.RedazioneDellaDichiarazione = "4";
                 RecordB.CodiceFiscalePresentatario = mod770.CodiceFiscaleAltroSoggetto;
             } else

@@ -1,5 +1,4 @@
 using TormeRa.Model.Common;
-using TormeRa.Model.Gestioni.Condomini.Validation;
 using FluentValidation;
 
 namespace TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi.Validation
