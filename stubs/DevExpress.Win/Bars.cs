@@ -467,6 +467,7 @@ namespace DevExpress.XtraBars.Ribbon
         internal RibbonPageGroupCollection(RibbonPage page) { this.page = page; }
         public void AddRange(RibbonPageGroup[] groups) { foreach (var g in groups) Add(g); }
         public RibbonPageGroup GetGroupByName(string name) => this.FirstOrDefault(g => g.Name == name);
+        public new int Add(RibbonPageGroup group) { base.Add(group); return Count - 1; }
         protected override void InsertItem(int index, RibbonPageGroup item) { item.Page = page; base.InsertItem(index, item); page.Ribbon?.Rebuild(); }
         protected override void RemoveItem(int index) { base.RemoveItem(index); page.Ribbon?.Rebuild(); }
     }

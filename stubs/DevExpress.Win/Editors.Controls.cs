@@ -127,7 +127,16 @@ namespace DevExpress.XtraEditors.Controls
             foreach (ImageComboBoxItem i in List) if (Equals(i.Value, value)) return i;
             return null;
         }
-        public void AddEnum(Type enumType) { foreach (var v in Enum.GetValues(enumType)) Add(new ImageComboBoxItem(v.ToString(), v)); }
+        public void AddEnum(Type enumType)
+        {
+            // The item text is the member's [Description] when it has one, else its name.
+            foreach (var v in Enum.GetValues(enumType))
+            {
+                var d = (System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(enumType.GetField(v.ToString()), typeof(System.ComponentModel.DescriptionAttribute));
+                Add(new ImageComboBoxItem(d?.Description ?? v.ToString(), v));
+            }
+        }
+        public void AddEnum<TEnum>() => AddEnum(typeof(TEnum));
     }
 
     public class CheckedListBoxItem
