@@ -26,7 +26,7 @@ namespace TormeRa {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("TormeRa.IconsLettere", typeof(IconsLettere).Assembly);
+                    global::System.Resources.ResourceManager temp = new BlankImageResourceManager(); // the .resx images are not in the tree: blank placeholders
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using PdfSharp.Drawing;
 using PdfSharp.Pdf.AcroForms;
 using PdfSharp.Pdf.IO;
 using Sharp = PdfSharp.Pdf;
@@ -75,6 +76,10 @@ namespace BitMiracle.Docotic.Pdf
         }
 
         public PdfFont AddFont(string fontName) => new PdfFont(fontName);
+
+        public PdfFont AddFont(string fontName, bool bold, bool italic, bool strikethrough, bool underline) =>
+            new PdfFont(fontName, (bold ? XFontStyleEx.Bold : 0) | (italic ? XFontStyleEx.Italic : 0)
+                | (strikethrough ? XFontStyleEx.Strikeout : 0) | (underline ? XFontStyleEx.Underline : 0));
 
         public PdfFont AddFont(PdfBuiltInFont font) => new PdfFont(font.ToString());
 

@@ -14,15 +14,17 @@ namespace BitMiracle.Docotic.Pdf
     public sealed class PdfFont
     {
         private readonly string _family;
+        private readonly XFontStyleEx _style;
 
-        internal PdfFont(string family)
+        internal PdfFont(string family, XFontStyleEx style = XFontStyleEx.Regular)
         {
-            if (FontResolver.Files(family, false, false) == null)
+            if (FontResolver.Files(family, (style & XFontStyleEx.Bold) != 0, (style & XFontStyleEx.Italic) != 0) == null)
                 throw new ArgumentException($"Font '{family}' not found (install the Debian package fonts-liberation).", nameof(family));
             _family = family;
+            _style = style;
         }
 
-        internal XFont ToXFont(double size) => new XFont(_family, size, XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
+        internal XFont ToXFont(double size) => new XFont(_family, size, _style, new XPdfFontOptions(PdfFontEncoding.Unicode));
     }
 
     public enum PdfBuiltInFont

@@ -631,6 +631,8 @@ namespace DevExpress.Xpo
     {
         public UnitOfWork() : base() { SetInTransaction(true); }
         public UnitOfWork(IDataLayer layer, params IDisposable[] disposeOnDisconnect) : base(layer, disposeOnDisconnect) { SetInTransaction(true); }
+        /// <summary>The designer's form: a unit of work on XpoDefault.DataLayer (the container is not kept).</summary>
+        public UnitOfWork(System.ComponentModel.IContainer container) : this() { }
 
         public void CommitChanges()
         {

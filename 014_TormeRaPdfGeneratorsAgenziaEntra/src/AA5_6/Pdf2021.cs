@@ -139,9 +139,9 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AA5_6
                 var yTipoPre = 0f;
                 switch (mod.TipoPredisposizione)
                 {
-                    case TormeRa.Model.AgenziaEntrate.AA5_6.TipoPredisposizione.SoloModello:
+                    case TormeRa.Model.AgenziaEntrate.AA5_6.TipoPredisposizione.Contribuente:
                         yTipoPre = 381.5f; break;
-                    case TormeRa.Model.AgenziaEntrate.AA5_6.TipoPredisposizione.Modello_e_Impegno:
+                    case TormeRa.Model.AgenziaEntrate.AA5_6.TipoPredisposizione.Soggetto_che_trasmette:
                         yTipoPre = 406.5f; ; break;
                 }
                 WriteChar(471, yTipoPre + offset, "X", 14.5, 0, true);

@@ -22,11 +22,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.PersoneFisiche:
+                case ModelloAcTipoPdf.PF:
                     return P01_PF;
-                case ModelloAcTipoPdf.Soggetti:
+                case ModelloAcTipoPdf.SC:
                     return P01_SC;
-                case ModelloAcTipoPdf.Sintetico:
+                case ModelloAcTipoPdf.SP:
                     return P01_SP;
                 default:
                     return P01_PF;
@@ -40,11 +40,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.PersoneFisiche:
+                case ModelloAcTipoPdf.PF:
                     return 12;
-                case ModelloAcTipoPdf.Soggetti:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Sintetico:
+                case ModelloAcTipoPdf.SP:
                     return 0;
                 default:
                     return 12;
@@ -58,11 +58,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.PersoneFisiche:
+                case ModelloAcTipoPdf.PF:
                     return 72;
-                case ModelloAcTipoPdf.Soggetti:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Sintetico:
+                case ModelloAcTipoPdf.SP:
                     return 0;
                 default:
                     return 72;
@@ -77,11 +77,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.PersoneFisiche:
+                case ModelloAcTipoPdf.PF:
                     return 6;
-                case ModelloAcTipoPdf.Soggetti:
+                case ModelloAcTipoPdf.SC:
                     return 7;
-                case ModelloAcTipoPdf.Sintetico:
+                case ModelloAcTipoPdf.SP:
                     return 5;
                 default:
                     return 6;
@@ -95,11 +95,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.PersoneFisiche:
+                case ModelloAcTipoPdf.PF:
                     return StringUtils.FirstNotNullNotEmpty(mod.Condominio.Amministratore?.CodiceFiscale, mod.Condominio.Studio.CodiceFiscale, mod.Condominio.Studio.PartitaIva);
-                case ModelloAcTipoPdf.Soggetti:
+                case ModelloAcTipoPdf.SC:
                     return mod.Condominio.Studio.PartitaIva;
-                case ModelloAcTipoPdf.Sintetico:
+                case ModelloAcTipoPdf.SP:
                     return mod.Condominio.Studio.PartitaIva;
                 default:
                     return StringUtils.FirstNotNullNotEmpty(mod.Condominio.Amministratore?.CodiceFiscale, mod.Condominio.Studio.CodiceFiscale, mod.Condominio.Studio.PartitaIva);
@@ -182,7 +182,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(130, 281, StringUtils.FirstNotNullNotEmpty(riga.CodiceFiscale, riga.PartitaIva), true);
                         WriteText(270, 281, riga.CognomeDenominazione, true);
                         WriteText(130, 317, riga.Nome, true);
-                        WriteText(270, 317, riga.Sesso == Anagrafiche.Sesso.Maschile ? "M" : "F", riga.Sesso != Anagrafiche.Sesso.None);
+                        WriteText(270, 317, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, 317, $"{riga.DataNascita:dd}", riga.DataNascita != null);
                         WriteText(310, 317, $"{riga.DataNascita:MM}", riga.DataNascita != null);
                         WriteText(335, 317, $"{riga.DataNascita:yyyy}", riga.DataNascita != null);
@@ -202,7 +202,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(270, row, riga.CognomeDenominazione, true);
                         WriteText(130, row + 25, riga.Nome, true);
 
-                        WriteText(270, row + 25, riga.Sesso == Anagrafiche.Sesso.Maschile ? "M" : "F", riga.Sesso != Anagrafiche.Sesso.None);
+                        WriteText(270, row + 25, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Nessuno);
 
                         WriteText(290, row + 25, $"{riga.DataNascita:dd}", riga.DataNascita != null);
                         WriteText(310, row + 25, $"{riga.DataNascita:MM}", riga.DataNascita != null);

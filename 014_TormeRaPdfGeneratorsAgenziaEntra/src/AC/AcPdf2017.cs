@@ -190,7 +190,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(130, 281, StringUtils.FirstNotNullNotEmpty(riga.CodiceFiscale, riga.PartitaIva), true);
                         WriteText(270, 281, riga.CognomeDenominazione, true);
                         WriteText(130, 317, riga.Nome, true);
-                        WriteText(270, 317, riga.Sesso == Sesso.Maschio ? "M" : "F", riga.Sesso != Sesso.NonDefinito);
+                        WriteText(270, 317, riga.Sesso == Sesso.Maschio ? "M" : "F", riga.Sesso != Sesso.Nessuno);
                         WriteText(290, 317, string.Format("{0:dd}", riga.DataNascita), riga.DataNascita.HasValue);
                         WriteText(310, 317, string.Format("{0:MM}", riga.DataNascita), riga.DataNascita.HasValue);
                         WriteText(335, 317, string.Format("{0:yyyy}", riga.DataNascita), riga.DataNascita.HasValue);
@@ -209,7 +209,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(130, op, StringUtils.FirstNotNullNotEmpty(riga.CodiceFiscale, riga.PartitaIva), true);
                         WriteText(270, op, riga.CognomeDenominazione, true);
                         WriteText(130, op+25, riga.Nome, true);
-                        WriteText(270, op+25, riga.Sesso == Sesso.Maschio ? "M" : "F", riga.Sesso != Sesso.NonDefinito);
+                        WriteText(270, op+25, riga.Sesso == Sesso.Maschio ? "M" : "F", riga.Sesso != Sesso.Nessuno);
                         WriteText(290, op+25, string.Format("{0:dd}", riga.DataNascita), riga.DataNascita.HasValue);
                         WriteText(310, op+25, string.Format("{0:MM}", riga.DataNascita), riga.DataNascita.HasValue);
                         WriteText(335, op+25, string.Format("{0:yyyy}", riga.DataNascita), riga.DataNascita.HasValue);

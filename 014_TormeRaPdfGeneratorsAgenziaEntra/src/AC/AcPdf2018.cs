@@ -24,11 +24,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return P01_PF;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return P01_SC;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return P01_SP;
             }
             return P01_PF;
@@ -42,11 +42,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return 12;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return 0;
             }
             return 12;
@@ -59,11 +59,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return 72;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return 0;
             }
             return 72;
@@ -75,11 +75,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return 6;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return 7;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return 5;
             }
             return 6;
@@ -94,11 +94,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return StringUtils.FirstNotNullNotEmpty(mod.Condominio.Amministratore?.CodiceFiscale, mod.Condominio.Studio.CodiceFiscale, mod.Condominio.Studio.PartitaIva);
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return mod.Condominio.Studio.PartitaIva;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return mod.Condominio.Studio.PartitaIva;
             }
             return StringUtils.FirstNotNullNotEmpty(mod.Condominio.Amministratore?.CodiceFiscale, mod.Condominio.Studio.CodiceFiscale, mod.Condominio.Studio.PartitaIva);
@@ -115,7 +115,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
             // An empty row list still produces one page with the header and building data.
             if (mod.Righe.Count == 0)
             {
-                WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, size: 14.5, rotate: 0, true);
+                WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, 14.5, 0, true);
 
                 WriteText(130, 170, mod.CodiceFiscale);
                 WriteText(270, 170, mod.Denominazione);
@@ -158,7 +158,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
 
                         // The header block is rewritten on each page so that every sheet stands
                         // alone.
-                        WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, size: 14.5, rotate: 0, true);
+                        WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, 14.5, 0, true);
 
                         WriteText(130, 170, mod.CodiceFiscale);
                         WriteText(270, 170, mod.Denominazione);
@@ -186,7 +186,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(130, 317, riga.Nome);
                         // An unknown sex leaves the box empty; anything other than Maschio prints
                         // F.
-                        WriteText(270, 317, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Sconosciuto);
+                        WriteText(270, 317, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, 317, $"{riga.DataNascita:dd}", riga.DataNascita.HasValue);
                         WriteText(310, 317, $"{riga.DataNascita:MM}", riga.DataNascita.HasValue);
                         WriteText(335, 317, $"{riga.DataNascita:yyyy}", riga.DataNascita.HasValue);
@@ -206,7 +206,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(270, firstLine, riga.CognomeDenominazione);
 
                         WriteText(130, firstLine + 25, riga.Nome);
-                        WriteText(270, firstLine + 25, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Sconosciuto);
+                        WriteText(270, firstLine + 25, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, firstLine + 25, $"{riga.DataNascita:dd}", riga.DataNascita.HasValue);
                         WriteText(310, firstLine + 25, $"{riga.DataNascita:MM}", riga.DataNascita.HasValue);
                         WriteText(335, firstLine + 25, $"{riga.DataNascita:yyyy}", riga.DataNascita.HasValue);

@@ -24,11 +24,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return P01_PF;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return P01_SC;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return P01_SP;
             }
             return P01_PF;
@@ -42,11 +42,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return 12;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return 0;
             }
             return 12;
@@ -59,11 +59,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return 72;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return 0;
             }
             return 72;
@@ -76,11 +76,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return 6;
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return 7;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return 5;
             }
             return 6;
@@ -95,11 +95,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             switch (tipoPdf)
             {
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.PF:
                     return StringUtils.FirstNotNullNotEmpty(mod.Condominio.Amministratore?.CodiceFiscale, mod.Condominio.Studio.CodiceFiscale, mod.Condominio.Studio.PartitaIva);
-                case ModelloAcTipoPdf.Studio:
+                case ModelloAcTipoPdf.SC:
                     return mod.Condominio.Studio.PartitaIva;
-                case ModelloAcTipoPdf.Dichiarante:
+                case ModelloAcTipoPdf.SP:
                     return mod.Condominio.Studio.PartitaIva;
             }
             return StringUtils.FirstNotNullNotEmpty(mod.Condominio.Amministratore?.CodiceFiscale, mod.Condominio.Studio.CodiceFiscale, mod.Condominio.Studio.PartitaIva);
@@ -117,7 +117,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
             // that an empty declaration is produced.
             if (mod.Righe.Count == 0)
             {
-                WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, size: 14.5, rotate: 0, true);
+                WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, 14.5, 0, true);
 
                 WriteText(130, 170, mod.CodiceFiscale);
                 WriteText(270, 170, mod.Denominazione);
@@ -160,7 +160,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
 
                         // The header is repeated on every page because each page is a complete
                         // form.
-                        WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, size: 14.5, rotate: 0, true);
+                        WriteChar(328 - GetOffsetCf(tipoPdf), 75, cf, 14.5, 0, true);
 
                         WriteText(130, 170, mod.CodiceFiscale);
                         WriteText(270, 170, mod.Denominazione);
@@ -188,7 +188,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(130, 317, riga.Nome);
                         // Sex is written only when known; any known value other than Maschio
                         // prints F.
-                        WriteText(270, 317, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Sconosciuto);
+                        WriteText(270, 317, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, 317, $"{riga.DataNascita:dd}", riga.DataNascita.HasValue);
                         WriteText(310, 317, $"{riga.DataNascita:MM}", riga.DataNascita.HasValue);
                         WriteText(335, 317, $"{riga.DataNascita:yyyy}", riga.DataNascita.HasValue);
@@ -209,7 +209,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
                         WriteText(270, firstLine, riga.CognomeDenominazione);
 
                         WriteText(130, firstLine + 25, riga.Nome);
-                        WriteText(270, firstLine + 25, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Sconosciuto);
+                        WriteText(270, firstLine + 25, riga.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", riga.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, firstLine + 25, $"{riga.DataNascita:dd}", riga.DataNascita.HasValue);
                         WriteText(310, firstLine + 25, $"{riga.DataNascita:MM}", riga.DataNascita.HasValue);
                         WriteText(335, firstLine + 25, $"{riga.DataNascita:yyyy}", riga.DataNascita.HasValue);

@@ -6,7 +6,6 @@ using TormeRa.Model.Condomini;
 using System.IO;
 using System.Linq;
 
-using static BitMiracle.Docotic.Pdf.Utility;
 using Condominio = TormeRa.Model.Condomini.Condominio;
 
 namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
@@ -35,11 +34,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
         /// </summary>
         private string GetImage(ModelloAcTipoPdf tipoPdf) {
             switch (tipoPdf) {
-                case ModelloAcTipoPdf.PartiComuni:
+                case ModelloAcTipoPdf.PF:
                     return P01_PF;
-                case ModelloAcTipoPdf.Condomini:
+                case ModelloAcTipoPdf.SC:
                     return P01_SC;
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.SP:
                     return P01_SP;
                 default:
                     return P01_PF;
@@ -52,11 +51,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
         /// </summary>
         private int GetOffset(ModelloAcTipoPdf tipoPdf) {
             switch (tipoPdf) {
-                case ModelloAcTipoPdf.PartiComuni:
+                case ModelloAcTipoPdf.PF:
                     return 12;
-                case ModelloAcTipoPdf.Condomini:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.SP:
                     return 0;
                 default:
                     return 12;
@@ -68,11 +67,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
         /// </summary>
         private int GetOffsetCf(ModelloAcTipoPdf tipoPdf) {
             switch (tipoPdf) {
-                case ModelloAcTipoPdf.PartiComuni:
+                case ModelloAcTipoPdf.PF:
                     return 72;
-                case ModelloAcTipoPdf.Condomini:
+                case ModelloAcTipoPdf.SC:
                     return 0;
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.SP:
                     return 0;
                 default:
                     return 72;
@@ -84,11 +83,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
         /// </summary>
         private int GetRows(ModelloAcTipoPdf tipoPdf) {
             switch (tipoPdf) {
-                case ModelloAcTipoPdf.PartiComuni:
+                case ModelloAcTipoPdf.PF:
                     return 6;
-                case ModelloAcTipoPdf.Condomini:
+                case ModelloAcTipoPdf.SC:
                     return 7;
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.SP:
                     return 5;
                 default:
                     return 6;
@@ -101,15 +100,15 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
         /// </summary>
         private string GetCf(ModelloAcTipoPdf tipoPdf, ModelloAc mod) {
             switch (tipoPdf) {
-                case ModelloAcTipoPdf.PartiComuni:
+                case ModelloAcTipoPdf.PF:
                     return
                         StringUtils.FirstNotNullNotEmpty(
                             mod.Condominio.Amministratore?.CodiceFiscale,
                             mod.Condominio.Studio.CodiceFiscale,
                             mod.Condominio.Studio.PartitaIva);
-                case ModelloAcTipoPdf.Condomini:
+                case ModelloAcTipoPdf.SC:
                     return mod.Condominio.Studio.PartitaIva;
-                case ModelloAcTipoPdf.Amministratori:
+                case ModelloAcTipoPdf.SP:
                     return mod.Condominio.Studio.PartitaIva;
                 default:
                     return 
@@ -198,7 +197,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
                         WriteText(130, 317, m.Nome);
                         // Sex is printed only when specified. Any value other than Maschio prints
                         // "F".
-                        WriteText(270, 317, (m.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F"), m.Sesso != Model.Anagrafiche.Sesso.NonSpecificato);
+                        WriteText(270, 317, (m.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F"), m.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, 317, "{0:dd}".With(m.DataNascita), m.DataNascita != null);
                         WriteText(310, 317, "{0:MM}".With(m.DataNascita), m.DataNascita != null);
                         WriteText(335, 317, "{0:yyyy}".With(m.DataNascita), m.DataNascita != null);
@@ -218,7 +217,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC {
                         WriteText(270, roffset, m.CognomeDenominazione);
 
                         WriteText(130, roffset + 25, m.Nome);
-                        WriteText(270, roffset + 25, m.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", m.Sesso != Model.Anagrafiche.Sesso.NonSpecificato);
+                        WriteText(270, roffset + 25, m.Sesso == Model.Anagrafiche.Sesso.Maschio ? "M" : "F", m.Sesso != Model.Anagrafiche.Sesso.Nessuno);
                         WriteText(290, roffset + 25, "{0:dd}".With(m.DataNascita), m.DataNascita != null);
                         WriteText(310, roffset + 25, "{0:MM}".With(m.DataNascita), m.DataNascita != null);
                         WriteText(335, roffset + 25, "{0:yyyy}".With(m.DataNascita), m.DataNascita != null);

@@ -1,14 +1,11 @@
 using BitMiracle.Docotic.Pdf;
 using TormeRa.BusinessObjects;
 using TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2016;
-using TormeRa.BusinessObjects.Condomini;
 using TormeRa.Common;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
 using TormeRa.Model.AgenziaEntrate.CU;
-using TormeRa.Model.Core;
 using TormeRa.Model.Studi;
-using TormeRa.SYLEDOR;
 using TormeRa.Utils;
 using DevExpress.Xpo;
 using System;

@@ -1,7 +1,6 @@
 using TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2019;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
-using TormeRa.Common.Minimal.Utils;
 using TormeRa.Model.AgenziaEntrate.CU;
 using TormeRa.Model.Studi;
 using TormeRa.Utils;

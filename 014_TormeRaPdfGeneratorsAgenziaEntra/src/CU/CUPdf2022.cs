@@ -4,7 +4,6 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU {
     using System.Drawing;
     using System.IO;
     using System.Linq;
-    using BitMiracle.Docotic.Pdf;
     using TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2022;
     using TormeRa.Common.Extensions;
     using TormeRa.Common.Interfaces;

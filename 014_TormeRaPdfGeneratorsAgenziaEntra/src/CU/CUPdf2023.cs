@@ -106,35 +106,35 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
             AddBackgroundImage(FRONTESPIZIO);
 
             // SOSTITUTO
-            WriteChar(332, 123, mod.Sostituto.CodiceFiscale, fontSize: 14.5, letterSpacing: 0, setBold: true);
+            WriteChar(332, 123, mod.Sostituto.CodiceFiscale, 14.5, 0, bold: true);
             // The mark is drawn only when the flag is set, so a false value leaves the box blank.
-            WriteText(181, 157, "X", align: PdfTextAlign.Center, condition: mod.Annullamento);
-            WriteText(361, 157, "X", align: PdfTextAlign.Center, condition: mod.Sostituzione);
-            WriteText(117, 195, mod.Sostituto.CodiceFiscale, setBold: true);
-            WriteText(117, 230, mod.Sostituto.Denominazione, setBold: true);
-            WriteText(117, 268, $"{mod.Sostituto.TipoTelefono.GetDescrizioneBreve()}{mod.Sostituto.Telefono}", condition: !String.IsNullOrWhiteSpace(mod.Sostituto.Telefono));
-            WriteText(247, 268, mod.Sostituto.Email, setBold: true);
+            WriteText(181, 157, "X", align: PdfTextAlign.Center, test: mod.Annullamento);
+            WriteText(361, 157, "X", align: PdfTextAlign.Center, test: mod.Sostituzione);
+            WriteText(117, 195, mod.Sostituto.CodiceFiscale, bold: true);
+            WriteText(117, 230, mod.Sostituto.Denominazione, bold: true);
+            WriteText(117, 268, $"{mod.Sostituto.TipoTelefono.GetDescrizioneBreve()}{mod.Sostituto.Telefono}", test: !String.IsNullOrWhiteSpace(mod.Sostituto.Telefono));
+            WriteText(247, 268, mod.Sostituto.Email, bold: true);
 
             // FIRMATARIO
-            WriteText(117, 303, mod.Firmatario.CodiceFiscale, setBold: true);
-            WriteText(335, 303, mod.Firmatario.CodiceCarica, setBold: true);
-            WriteChar(405, 303, mod.Firmatario.CodiceFiscaleSocieta, fontSize: 14.5, letterSpacing: 0, setBold: true);
+            WriteText(117, 303, mod.Firmatario.CodiceFiscale, bold: true);
+            WriteText(335, 303, mod.Firmatario.CodiceCarica, bold: true);
+            WriteChar(405, 303, mod.Firmatario.CodiceFiscaleSocieta, 14.5, 0, bold: true);
 
             // A blank string is written when the special-case flag is off.
-            WriteText(54, 337, mod.Firmatario.CasiParticolari ? "X" : "", setBold: true);
-            WriteText(117, 337, mod.Firmatario.Cognome, setBold: true);
-            WriteText(354, 337, mod.Firmatario.Nome, setBold: true);
+            WriteText(54, 337, mod.Firmatario.CasiParticolari ? "X" : "", bold: true);
+            WriteText(117, 337, mod.Firmatario.Cognome, bold: true);
+            WriteText(354, 337, mod.Firmatario.Nome, bold: true);
 
             // FRONTESPIZIO
-            WriteText(155, 373, $"{mod.Certificazioni.Count}", align: PdfTextAlign.Center, setBold: true);
-            WriteText(370, 373, $"{mod.Firmatario.Cognome} {mod.Firmatario.Nome}", setBold: true);
-            WriteText(218, 409, mod.PresentazioneTelematica.CodiceFiscaleIntermediario, setBold: true);
-            WriteText(549, 434, $"{mod.PresentazioneTelematica.Impegno}", align: PdfTextAlign.Center, setBold: true);
+            WriteText(155, 373, $"{mod.Certificazioni.Count}", align: PdfTextAlign.Center, bold: true);
+            WriteText(370, 373, $"{mod.Firmatario.Cognome} {mod.Firmatario.Nome}", bold: true);
+            WriteText(218, 409, mod.PresentazioneTelematica.CodiceFiscaleIntermediario, bold: true);
+            WriteText(549, 434, $"{mod.PresentazioneTelematica.Impegno}", align: PdfTextAlign.Center, bold: true);
             // Day, month and year go into separate boxes of the date field.
-            WriteText(174, 460, $"{mod.PresentazioneTelematica.DataImpegno:dd}", setBold: true);
-            WriteText(197, 460, $"{mod.PresentazioneTelematica.DataImpegno:MM}", setBold: true);
-            WriteText(218, 460, $"{mod.PresentazioneTelematica.DataImpegno:yyyy}", setBold: true);
-            WriteText(371, 458, mod.PresentazioneTelematica.FirmaIntermediario, setBold: true);
+            WriteText(174, 460, $"{mod.PresentazioneTelematica.DataImpegno:dd}", bold: true);
+            WriteText(197, 460, $"{mod.PresentazioneTelematica.DataImpegno:MM}", bold: true);
+            WriteText(218, 460, $"{mod.PresentazioneTelematica.DataImpegno:yyyy}", bold: true);
+            WriteText(371, 458, mod.PresentazioneTelematica.FirmaIntermediario, bold: true);
 
             // Sorted by surname, then first name, so page order matches the per-supplier output.
             foreach (var cf in mod.Certificazioni.OrderBy(x => x.Cognome).ThenBy(x => x.Nome))
@@ -143,40 +143,40 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 // field call must not move before AddPage.
                 AddPage();
                 AddBackgroundImage(CERTIFICAZIONE);
-                WriteText(492, 87, $"{mod.AnnoRiferimento}", align: PdfTextAlign.Center, setBold: true);
+                WriteText(492, 87, $"{mod.AnnoRiferimento}", align: PdfTextAlign.Center, bold: true);
 
                 // SOSTITUTO
-                WriteText(125, 170, mod.Sostituto.CodiceFiscale, setBold: true);
-                WriteText(268, 170, mod.Sostituto.Denominazione, setBold: true);
-                WriteText(125, 206, mod.Sostituto.Comune, setBold: true);
-                WriteText(326, 206, mod.Sostituto.Provincia, align: PdfTextAlign.Center, setBold: true);
-                WriteText(365, 206, mod.Sostituto.Cap, align: PdfTextAlign.Center, setBold: true);
-                WriteText(397, 206, mod.Sostituto.Indirizzo, setBold: true);
-                WriteText(125, 245, $"{mod.Sostituto.TipoTelefono.GetDescrizioneBreve()}{mod.Sostituto.Telefono}", condition: !String.IsNullOrWhiteSpace(mod.Sostituto.Telefono));
-                WriteText(268, 245, mod.Sostituto.Email, setBold: true);
+                WriteText(125, 170, mod.Sostituto.CodiceFiscale, bold: true);
+                WriteText(268, 170, mod.Sostituto.Denominazione, bold: true);
+                WriteText(125, 206, mod.Sostituto.Comune, bold: true);
+                WriteText(326, 206, mod.Sostituto.Provincia, align: PdfTextAlign.Center, bold: true);
+                WriteText(365, 206, mod.Sostituto.Cap, align: PdfTextAlign.Center, bold: true);
+                WriteText(397, 206, mod.Sostituto.Indirizzo, bold: true);
+                WriteText(125, 245, $"{mod.Sostituto.TipoTelefono.GetDescrizioneBreve()}{mod.Sostituto.Telefono}", test: !String.IsNullOrWhiteSpace(mod.Sostituto.Telefono));
+                WriteText(268, 245, mod.Sostituto.Email, bold: true);
                 // Dots are removed from the activity code before it is printed.
-                WriteText(489, 245, mod.Sostituto.CodiceAttivita.SafeReplace(".", ""), setBold: true, align: PdfTextAlign.Center);
+                WriteText(489, 245, mod.Sostituto.CodiceAttivita.SafeReplace(".", ""), bold: true, align: PdfTextAlign.Center);
 
                 // PERCIPIENTE
-                WriteText(125, 314, cf.CodiceFiscale, setBold: true);
-                WriteText(268, 314, cf.Cognome, setBold: true);
-                WriteText(441, 314, cf.Nome, setBold: true);
-                WriteText(127, 352, cf.Sesso, setBold: true, align: PdfTextAlign.Center);
+                WriteText(125, 314, cf.CodiceFiscale, bold: true);
+                WriteText(268, 314, cf.Cognome, bold: true);
+                WriteText(441, 314, cf.Nome, bold: true);
+                WriteText(127, 352, cf.Sesso, bold: true, align: PdfTextAlign.Center);
                 // Birth date parts are printed only when a date exists.
-                WriteText(152, 352, $"{cf.DataNascita:dd}", condition: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
-                WriteText(174, 352, $"{cf.DataNascita:MM}", condition: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
-                WriteText(203, 352, $"{cf.DataNascita:yyyy}", condition: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
-                WriteText(233, 352, cf.ComuneNascita, setBold: true);
-                WriteText(372, 352, cf.ProvinciaNascita, setBold: true, align: PdfTextAlign.Center);
+                WriteText(152, 352, $"{cf.DataNascita:dd}", test: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
+                WriteText(174, 352, $"{cf.DataNascita:MM}", test: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
+                WriteText(203, 352, $"{cf.DataNascita:yyyy}", test: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
+                WriteText(233, 352, cf.ComuneNascita, bold: true);
+                WriteText(372, 352, cf.ProvinciaNascita, bold: true, align: PdfTextAlign.Center);
 
                 // SOGGETTO
-                WriteText(125, 460, cf.CodiceFiscaleRappresentante, setBold: true);
+                WriteText(125, 460, cf.CodiceFiscaleRappresentante, bold: true);
 
                 // FIRMA
-                WriteText(133, 570, $"{mod.DataCertificazione:dd}", setBold: true, align: PdfTextAlign.Center);
-                WriteText(156, 570, $"{mod.DataCertificazione:MM}", setBold: true, align: PdfTextAlign.Center);
-                WriteText(183, 570, $"{mod.DataCertificazione:yyyy}", setBold: true, align: PdfTextAlign.Center);
-                WriteText(376, 570, $"{mod.Firmatario.Cognome} {mod.Firmatario.Nome}", setBold: true, align: PdfTextAlign.Center);
+                WriteText(133, 570, $"{mod.DataCertificazione:dd}", bold: true, align: PdfTextAlign.Center);
+                WriteText(156, 570, $"{mod.DataCertificazione:MM}", bold: true, align: PdfTextAlign.Center);
+                WriteText(183, 570, $"{mod.DataCertificazione:yyyy}", bold: true, align: PdfTextAlign.Center);
+                WriteText(376, 570, $"{mod.Firmatario.Cognome} {mod.Firmatario.Nome}", bold: true, align: PdfTextAlign.Center);
                 
                 // firmaDigitale stays null whenever no administrator or image was found, so this
                 // check also covers that case.
@@ -198,44 +198,44 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                     AddPage();
                     AddBackgroundImage(LAVORO_AUTONOMO);
 
-                    WriteText(125, 39, cf.CodiceFiscale, setBold: true);
+                    WriteText(125, 39, cf.CodiceFiscale, bold: true);
                     // Module number printed on every self-employment page.
-                    WriteChar(542, 39, "01", fontSize: 14.5, letterSpacing: 0, setBold: true);
+                    WriteChar(542, 39, "01", 14.5, 0, bold: true);
 
                     // tipo reddito
-                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, setBold: true);
+                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, bold: true);
 
                     // anno
-                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, condition: cf.AnnoRiferimento.GetValueOrDefault() != 0);
+                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, test: cf.AnnoRiferimento.GetValueOrDefault() != 0);
 
                     // anticipazione
-                    WriteText(225, 145, "x", condition: cf.Anticipazione, align: PdfTextAlign.Center);
+                    WriteText(225, 145, "x", test: cf.Anticipazione, align: PdfTextAlign.Center);
 
-                    WriteText(405, 145, TruncAndFormat(cf.AmmontareLordoCorrisposto), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 145, TruncAndFormat(cf.SommeNSRRegimeConvenzionale), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(405, 145, TruncAndFormat(cf.AmmontareLordoCorrisposto), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 145, TruncAndFormat(cf.SommeNSRRegimeConvenzionale), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(134, 180, text: $"{cf.AltreSommeNSRCodice}", align: PdfTextAlign.Center, condition: cf.AltreSommeNSR != 0);
-                    WriteText(260, 180, TruncAndFormat(cf.AltreSommeNSR), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 180, TruncAndFormat(cf.Imponibile), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 180, TruncAndFormat(cf.RitenuteAcconto), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(134, 180, text: $"{cf.AltreSommeNSRCodice}", align: PdfTextAlign.Center, test: cf.AltreSommeNSR != 0);
+                    WriteText(260, 180, TruncAndFormat(cf.AltreSommeNSR), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 180, TruncAndFormat(cf.Imponibile), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 180, TruncAndFormat(cf.RitenuteAcconto), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 217, TruncAndFormat(cf.RitenuteImposta), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 217, TruncAndFormat(cf.RitenuteSospese), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 217, TruncAndFormat(cf.AddRegAcconto), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 217, TruncAndFormat(cf.RitenuteImposta), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 217, TruncAndFormat(cf.RitenuteSospese), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 217, TruncAndFormat(cf.AddRegAcconto), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 254, TruncAndFormat(cf.AddRegImposta), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 254, TruncAndFormat(cf.AddRegSospesa), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 254, TruncAndFormat(cf.AddComAcconto), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 254, TruncAndFormat(cf.AddRegImposta), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 254, TruncAndFormat(cf.AddRegSospesa), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 254, TruncAndFormat(cf.AddComAcconto), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 289, TruncAndFormat(cf.AddComImposta), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 289, TruncAndFormat(cf.AddComSospesa), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 289, TruncAndFormat(cf.ImponibileAnniPrecedenti), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 289, TruncAndFormat(cf.AddComImposta), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 289, TruncAndFormat(cf.AddComSospesa), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 289, TruncAndFormat(cf.ImponibileAnniPrecedenti), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 325, TruncAndFormat(cf.RitenuteAnniPrecedenti), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 325, TruncAndFormat(cf.SpeseRimborsate), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 325, TruncAndFormat(cf.RitenuteRimborsate), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 325, TruncAndFormat(cf.RitenuteAnniPrecedenti), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 325, TruncAndFormat(cf.SpeseRimborsate), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 325, TruncAndFormat(cf.RitenuteRimborsate), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 360, TruncAndFormat(cf.SommeRestituiteAlNettoDellaRitenutaSubita), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 360, TruncAndFormat(cf.SommeRestituiteAlNettoDellaRitenutaSubita), align: PdfTextAlign.Right, bold: true);
                 }
                 // The RM amount gets its own self-employment page, repeating the header fields.
                 // Only the code and amount row is filled on that page.
@@ -244,20 +244,20 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                     AddPage();
                     AddBackgroundImage(LAVORO_AUTONOMO);
 
-                    WriteText(125, 39, cf.CodiceFiscale, setBold: true);
-                    WriteChar(542, 39, "01", fontSize: 14.5, letterSpacing: 0, setBold: true);
+                    WriteText(125, 39, cf.CodiceFiscale, bold: true);
+                    WriteChar(542, 39, "01", 14.5, 0, bold: true);
 
                     // tipo reddito
-                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, setBold: true);
+                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, bold: true);
 
                     // anno
-                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, condition: cf.AnnoRiferimento.GetValueOrDefault() != 0);
+                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, test: cf.AnnoRiferimento.GetValueOrDefault() != 0);
 
                     // anticipazione
-                    WriteText(225, 145, "x", condition: cf.Anticipazione, align: PdfTextAlign.Center);
+                    WriteText(225, 145, "x", test: cf.Anticipazione, align: PdfTextAlign.Center);
 
-                    WriteText(134, 180, text: $"{cf.AltreSommeNSRCodiceRM}", align: PdfTextAlign.Center, condition: cf.AltreSommeNSRRM != 0);
-                    WriteText(260, 180, TruncAndFormat(cf.AltreSommeNSRRM), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(134, 180, text: $"{cf.AltreSommeNSRCodiceRM}", align: PdfTextAlign.Center, test: cf.AltreSommeNSRRM != 0);
+                    WriteText(260, 180, TruncAndFormat(cf.AltreSommeNSRRM), align: PdfTextAlign.Right, bold: true);
                 }
 
                 #endregion
@@ -317,38 +317,38 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 // differ slightly from the combined layout and must be tuned separately.
                 CreateDocument();
                 AddBackgroundImage(CERTIFICAZIONE);
-                WriteText(492, 90, $"{mod.AnnoRiferimento}", align: PdfTextAlign.Center, setBold: true);
+                WriteText(492, 90, $"{mod.AnnoRiferimento}", align: PdfTextAlign.Center, bold: true);
 
                 // SOSTITUTO
-                WriteText(125, 175, mod.Sostituto.CodiceFiscale, setBold: true);
-                WriteText(268, 175, mod.Sostituto.Denominazione, setBold: true);
-                WriteText(125, 210, mod.Sostituto.Comune, setBold: true);
-                WriteText(326, 210, mod.Sostituto.Provincia, align: PdfTextAlign.Center, setBold: true);
-                WriteText(365, 210, mod.Sostituto.Cap, align: PdfTextAlign.Center, setBold: true);
-                WriteText(397, 210, mod.Sostituto.Indirizzo, setBold: true);
-                WriteText(125, 245, $"{mod.Sostituto.TipoTelefono.GetDescrizioneBreve()}{mod.Sostituto.Telefono}", condition: !String.IsNullOrWhiteSpace(mod.Sostituto.Telefono));
-                WriteText(268, 245, mod.Sostituto.Email, setBold: true);
-                WriteText(489, 245, mod.Sostituto.CodiceAttivita.SafeReplace(".", ""), setBold: true, align: PdfTextAlign.Center);
+                WriteText(125, 175, mod.Sostituto.CodiceFiscale, bold: true);
+                WriteText(268, 175, mod.Sostituto.Denominazione, bold: true);
+                WriteText(125, 210, mod.Sostituto.Comune, bold: true);
+                WriteText(326, 210, mod.Sostituto.Provincia, align: PdfTextAlign.Center, bold: true);
+                WriteText(365, 210, mod.Sostituto.Cap, align: PdfTextAlign.Center, bold: true);
+                WriteText(397, 210, mod.Sostituto.Indirizzo, bold: true);
+                WriteText(125, 245, $"{mod.Sostituto.TipoTelefono.GetDescrizioneBreve()}{mod.Sostituto.Telefono}", test: !String.IsNullOrWhiteSpace(mod.Sostituto.Telefono));
+                WriteText(268, 245, mod.Sostituto.Email, bold: true);
+                WriteText(489, 245, mod.Sostituto.CodiceAttivita.SafeReplace(".", ""), bold: true, align: PdfTextAlign.Center);
 
                 // PERCIPIENTE
-                WriteText(125, 318, cf.CodiceFiscale, setBold: true);
-                WriteText(268, 318, cf.Cognome, setBold: true);
-                WriteText(441, 318, cf.Nome, setBold: true);
-                WriteText(127, 353, cf.Sesso, setBold: true, align: PdfTextAlign.Center);
-                WriteText(152, 353, $"{cf.DataNascita:dd}", condition: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
-                WriteText(174, 353, $"{cf.DataNascita:MM}", condition: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
-                WriteText(203, 353, $"{cf.DataNascita:yyyy}", condition: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
-                WriteText(233, 353, cf.ComuneNascita, setBold: true);
-                WriteText(372, 353, cf.ProvinciaNascita, setBold: true, align: PdfTextAlign.Center);
+                WriteText(125, 318, cf.CodiceFiscale, bold: true);
+                WriteText(268, 318, cf.Cognome, bold: true);
+                WriteText(441, 318, cf.Nome, bold: true);
+                WriteText(127, 353, cf.Sesso, bold: true, align: PdfTextAlign.Center);
+                WriteText(152, 353, $"{cf.DataNascita:dd}", test: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
+                WriteText(174, 353, $"{cf.DataNascita:MM}", test: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
+                WriteText(203, 353, $"{cf.DataNascita:yyyy}", test: cf.DataNascita.HasValue, align: PdfTextAlign.Center);
+                WriteText(233, 353, cf.ComuneNascita, bold: true);
+                WriteText(372, 353, cf.ProvinciaNascita, bold: true, align: PdfTextAlign.Center);
 
                 // SOGGETTO
-                WriteText(125, 400, cf.CodiceFiscaleRappresentante, setBold: true);
+                WriteText(125, 400, cf.CodiceFiscaleRappresentante, bold: true);
 
                 // FIRMA
-                WriteText(133, 570, $"{mod.DataCertificazione:dd}", setBold: true, align: PdfTextAlign.Center);
-                WriteText(156, 570, $"{mod.DataCertificazione:MM}", setBold: true, align: PdfTextAlign.Center);
-                WriteText(183, 570, $"{mod.DataCertificazione:yyyy}", setBold: true, align: PdfTextAlign.Center);
-                WriteText(376, 570, $"{mod.Firmatario.Cognome} {mod.Firmatario.Nome}", setBold: true, align: PdfTextAlign.Center);
+                WriteText(133, 570, $"{mod.DataCertificazione:dd}", bold: true, align: PdfTextAlign.Center);
+                WriteText(156, 570, $"{mod.DataCertificazione:MM}", bold: true, align: PdfTextAlign.Center);
+                WriteText(183, 570, $"{mod.DataCertificazione:yyyy}", bold: true, align: PdfTextAlign.Center);
+                WriteText(376, 570, $"{mod.Firmatario.Cognome} {mod.Firmatario.Nome}", bold: true, align: PdfTextAlign.Center);
                 if (aggiungiFirmaDigitale && firmaDigitale != null)
                 {
                     // Same centring as the combined document: x = 375 minus half the image width.
@@ -368,20 +368,20 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                     AddPage();
                     AddBackgroundImage(LAVORO_AUTONOMO);
 
-                    WriteText(125, 39, cf.CodiceFiscale, setBold: true);
-                    WriteChar(542, 39, "01", fontSize: 14.5, letterSpacing: 0, setBold: true);
+                    WriteText(125, 39, cf.CodiceFiscale, bold: true);
+                    WriteChar(542, 39, "01", 14.5, 0, bold: true);
 
                     // tipo reddito
-                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, setBold: true);
+                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, bold: true);
 
                     // anno
-                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, condition: cf.AnnoRiferimento.GetValueOrDefault() != 0);
+                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, test: cf.AnnoRiferimento.GetValueOrDefault() != 0);
 
                     // anticipazione
-                    WriteText(225, 145, "x", condition: cf.Anticipazione, align: PdfTextAlign.Center);
+                    WriteText(225, 145, "x", test: cf.Anticipazione, align: PdfTextAlign.Center);
 
-                    WriteText(405, 145, TruncAndFormat(cf.AmmontareLordoCorrisposto), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 145, TruncAndFormat(cf.SommeNSRRegimeConvenzionale), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(405, 145, TruncAndFormat(cf.AmmontareLordoCorrisposto), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 145, TruncAndFormat(cf.SommeNSRRegimeConvenzionale), align: PdfTextAlign.Right, bold: true);
 
                     // Records whether the code and amount row on this page is taken, so the RM
                     // values can share it only if it is still empty.
@@ -393,27 +393,27 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                         inseritoATDatoFiscale = true;
                     }
 
-                    WriteText(405, 180, TruncAndFormat(cf.Imponibile), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 180, TruncAndFormat(cf.RitenuteAcconto), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(405, 180, TruncAndFormat(cf.Imponibile), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 180, TruncAndFormat(cf.RitenuteAcconto), align: PdfTextAlign.Right, bold: true);
                     
 
-                    WriteText(260, 217, TruncAndFormat(cf.RitenuteImposta), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 217, TruncAndFormat(cf.RitenuteSospese), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 217, TruncAndFormat(cf.AddRegAcconto), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 217, TruncAndFormat(cf.RitenuteImposta), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 217, TruncAndFormat(cf.RitenuteSospese), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 217, TruncAndFormat(cf.AddRegAcconto), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 254, TruncAndFormat(cf.AddRegImposta), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 254, TruncAndFormat(cf.AddRegSospesa), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 254, TruncAndFormat(cf.AddComAcconto), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 254, TruncAndFormat(cf.AddRegImposta), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 254, TruncAndFormat(cf.AddRegSospesa), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 254, TruncAndFormat(cf.AddComAcconto), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 289, TruncAndFormat(cf.AddComImposta), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 289, TruncAndFormat(cf.AddComSospesa), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 289, TruncAndFormat(cf.ImponibileAnniPrecedenti), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 289, TruncAndFormat(cf.AddComImposta), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 289, TruncAndFormat(cf.AddComSospesa), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 289, TruncAndFormat(cf.ImponibileAnniPrecedenti), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 325, TruncAndFormat(cf.RitenuteAnniPrecedenti), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(405, 325, TruncAndFormat(cf.SpeseRimborsate), align: PdfTextAlign.Right, setBold: true);
-                    WriteText(555, 325, TruncAndFormat(cf.RitenuteRimborsate), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 325, TruncAndFormat(cf.RitenuteAnniPrecedenti), align: PdfTextAlign.Right, bold: true);
+                    WriteText(405, 325, TruncAndFormat(cf.SpeseRimborsate), align: PdfTextAlign.Right, bold: true);
+                    WriteText(555, 325, TruncAndFormat(cf.RitenuteRimborsate), align: PdfTextAlign.Right, bold: true);
 
-                    WriteText(260, 360, TruncAndFormat(cf.SommeRestituiteAlNettoDellaRitenutaSubita), align: PdfTextAlign.Right, setBold: true);
+                    WriteText(260, 360, TruncAndFormat(cf.SommeRestituiteAlNettoDellaRitenutaSubita), align: PdfTextAlign.Right, bold: true);
                 }
 
                 // When the ordinary code did not fill the shared row, the RM code and amount go
@@ -429,17 +429,17 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                     AddPage();
                     AddBackgroundImage(LAVORO_AUTONOMO);
 
-                    WriteText(125, 39, cf.CodiceFiscale, setBold: true);
-                    WriteChar(542, 39, "01", fontSize: 14.5, letterSpacing: 0, setBold: true);
+                    WriteText(125, 39, cf.CodiceFiscale, bold: true);
+                    WriteChar(542, 39, "01", 14.5, 0, bold: true);
 
                     // tipo reddito
-                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, setBold: true);
+                    WriteText(130, 110, cf.Causale, align: PdfTextAlign.Center, bold: true);
 
                     // anno
-                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, condition: cf.AnnoRiferimento.GetValueOrDefault() != 0);
+                    WriteText(177, 145, $"{cf.AnnoRiferimento}", align: PdfTextAlign.Center, test: cf.AnnoRiferimento.GetValueOrDefault() != 0);
 
                     // anticipazione
-                    WriteText(225, 145, "x", condition: cf.Anticipazione, align: PdfTextAlign.Center);
+                    WriteText(225, 145, "x", test: cf.Anticipazione, align: PdfTextAlign.Center);
 
                     WriteTextDatiFiscali(cf.AltreSommeNSRCodiceRM, FieldNameDatiFiscali.Codice);
                     WriteTextDatiFiscali(cf.AltreSommeNSRRM, FieldNameDatiFiscali.AltreSommeNonSoggetteARitenuta);
@@ -472,10 +472,10 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
             switch (fieldName)
             {
                 case FieldNameDatiFiscali.Codice:
-                    WriteText(134, 180, text: $"{content}", align: PdfTextAlign.Center, condition: true);
+                    WriteText(134, 180, text: $"{content}", align: PdfTextAlign.Center, test: true);
                     break;
                 case FieldNameDatiFiscali.AltreSommeNonSoggetteARitenuta:
-                    WriteText(260, 180, TruncAndFormat(content), align: PdfTextAlign.Right, condition: true);
+                    WriteText(260, 180, TruncAndFormat(content), align: PdfTextAlign.Right, test: true);
                     break;
             }
         }

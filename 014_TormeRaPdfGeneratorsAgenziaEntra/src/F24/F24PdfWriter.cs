@@ -1,9 +1,7 @@
 using TormeRa.Common;
 using TormeRa.Common.Extensions;
-using TormeRa.Common.FormatiPdS;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Pagamenti.F24;
-using TormeRa.PdfGenerators.Comunicazioni;
 using DevExpress.Xpo;
 using System.IO;
 using System.Linq;

@@ -7,7 +7,6 @@ using TormeRa.Common.Utils;
 using TormeRa.Model;
 using TormeRa.Model.AgenziaEntrate.M770;
 using TormeRa.Model.AgenziaEntrate.M770.A2015;
-using TormeRa.Model.ModelValidation;
 
 using BitMiracle.Docotic.Pdf;
 
@@ -152,7 +151,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.M770
             WriteChar(406, 230, mod.Amministratore.CodiceFiscaleEnte, 14.5, 0, true);
 
             // Prospetti e intermediario
-            if (mod.TipoDichiarazione == TipoDichiarazione770.Ordinaria)
+            if (mod.TipoDichiarazione == TipoDichiarazione770.COMPLETA)
             {
                 // Se ordinaria
                 WriteText(265, 280, string.Format("{0}", mod.NumeroFornitori), true);

@@ -131,7 +131,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.M770
             WriteText(495f, 471f, "X", mod.ProspettoSX.Compilato);
             // The second ST mark and the other party's tax code are printed only for the M770P
             // return type.
-            if (mod.TipoDichiarazione == TipoDichiarazione770.M770P)
+            if (mod.TipoDichiarazione == TipoDichiarazione770.LAVORO_AUTONOMO)
             {
                 WriteText(170f, 498f, "X", mod.RigheST.Count > 0);
                 WriteText(370f, 496f, mod.CodiceFiscaleAltroSoggetto, true);

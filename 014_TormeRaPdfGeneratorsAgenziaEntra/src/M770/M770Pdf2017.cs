@@ -17,7 +17,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.M770
     public class M770Pdf2017 : BasePDFGenerator, IM770PdfWriter
     {
 
-        private string BASE_IMAGE_FOLDER = Path.Combine(Core.PdfTools.DirectorySfondi, @"770\2017\");
+        private string BASE_IMAGE_FOLDER = Path.Combine(PdfTools.DirectorySfondi, @"770\2017\");
 
         private string COPERTINA { get { return string.Format("{0}{1}.PNG", BASE_IMAGE_FOLDER, "COPERTINA"); } }
         private string FRONTESPIZIO { get { return string.Format("{0}{1}.PNG", BASE_IMAGE_FOLDER, "FRONTESPIZIO"); } }

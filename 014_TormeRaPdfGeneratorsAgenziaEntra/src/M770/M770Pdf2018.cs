@@ -16,7 +16,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.M770
     /// </summary>
     public class M770Pdf2018 : BasePDFGenerator, IM770PdfWriter
     {
-        private string BASE_IMAGE_FOLDER = Path.Combine(Core.PdfTools.DirectorySfondi, @"770\2018\");
+        private string BASE_IMAGE_FOLDER = Path.Combine(PdfTools.DirectorySfondi, @"770\2018\");
 
         private string COPERTINA { get { return string.Format("{0}{1}.PNG", BASE_IMAGE_FOLDER, "COPERTINA"); } }
         private string FRONTESPIZIO_1 { get { return string.Format("{0}{1}.PNG", BASE_IMAGE_FOLDER, "FRONTESPIZIO_1"); } }

@@ -1,7 +1,6 @@
 namespace TormeRa.PdfGenerators.AgenziaEntrate.M770 {
 
 	using System;
-	using BitMiracle.Docotic.Pdf;
 	using TormeRa.Common.Extensions;
 	using TormeRa.Model.AgenziaEntrate.M770;
 	using TormeRa.Model.AgenziaEntrate.M770.A2025;

@@ -3,12 +3,8 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.RiqualificazioneEnergetica {
     using System.Collections.Generic;
     using System.Linq;
     using System.IO;
-    using BitMiracle.Docotic.Pdf;
     using TormeRa.Common;
     using TormeRa.Common.Extensions;
-    using TormeRa.Common.Script;
-    using TormeRa.Model.Resources;
-    using TormeRa.Proxy;
     using TormeRa.Utils;
 
 	/// <summary>
@@ -263,6 +259,21 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.RiqualificazioneEnergetica {
             }
             this.Save();
             return this.TempFileName;
+        }
+
+        public string GeneraPdf(TormeRa.Model.DetrazioniFiscali.CessioneCreditoRiqualificazioneEnergetica2022 model)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GeneraPdf(TormeRa.Model.DetrazioniFiscali.CessioneCreditoRiqualificazioneEnergetica2023 model)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GeneraPdf(TormeRa.Model.DetrazioniFiscali.ICessioneCreditoRiqualificazioneEnergetica model)
+        {
+            throw new NotSupportedException();
         }
     }
 

@@ -246,25 +246,25 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.RiqualificazioneEnergetica
                             {
                                 case 1:
                                     WriteText(54f, 652f, cess.CodiceFiscaleCessionarioOFornitoreSconto);
-                                    WriteChar(267f, 652f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"));
+                                    WriteChar(267f, 652f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"), 14.5);
                                     WriteText(500f, 652f, cess.AmmontareCreditoCedutoOScontatoCessionario.ToString("N0"), PdfTextAlign.Right);
                                     WriteText(540f, 652f, TC);
                                     break;
                                 case 2:
                                     WriteText(54f, 675f, cess.CodiceFiscaleCessionarioOFornitoreSconto);
-                                    WriteChar(267f, 675f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"));
+                                    WriteChar(267f, 675f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"), 14.5);
                                     WriteText(500f, 675f, cess.AmmontareCreditoCedutoOScontatoCessionario.ToString("N0"), PdfTextAlign.Right);
                                     WriteText(540f, 675f, TC);
                                     break;
                                 case 3:
                                     WriteText(54f, 700f, cess.CodiceFiscaleCessionarioOFornitoreSconto);
-                                    WriteChar(267f, 700f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"));
+                                    WriteChar(267f, 700f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"), 14.5);
                                     WriteText(500f, 700f, cess.AmmontareCreditoCedutoOScontatoCessionario.ToString("N0"), PdfTextAlign.Right);
                                     WriteText(540f, 700f, TC);
                                     break;
                                 case 4:   
                                     WriteText(54f, 724f, cess.CodiceFiscaleCessionarioOFornitoreSconto);
-                                    WriteChar(267f, 724f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"));
+                                    WriteChar(267f, 724f, cess.DataEsercizioOpzione.ToString("ddMMyyyy"), 14.5);
                                     WriteText(500f, 724f, cess.AmmontareCreditoCedutoOScontatoCessionario.ToString("N0"), PdfTextAlign.Right);
                                     WriteText(540f, 724f, TC);
                                     break;

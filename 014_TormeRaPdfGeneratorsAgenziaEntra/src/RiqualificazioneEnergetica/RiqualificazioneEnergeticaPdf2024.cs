@@ -271,6 +271,21 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.RiqualificazioneEnergetica
             return TempFileName;
         }
 
+        public string GeneraPdf(CessioneCreditoRiqualificazioneEnergetica2021 model)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GeneraPdf(CessioneCreditoRiqualificazioneEnergetica2022 model)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GeneraPdf(CessioneCreditoRiqualificazioneEnergetica2023 model)
+        {
+            throw new NotSupportedException();
+        }
+
         #endregion
 
 

@@ -71,7 +71,7 @@ namespace TormeRa.Services.DetrazioniFiscali
                         if (duplicati.Any())
                         {
                             segnalazioni.Add(new Segnalazione(
-                                LivelloSegnalazione.Attenzione,
+                                LivelloSegnalazione.Warning,
                                 "Dati da rivedere",
                                 $"Controllare le quote detrazione dell'intestatario {localIntestatario.Descrizione}"));
                         }

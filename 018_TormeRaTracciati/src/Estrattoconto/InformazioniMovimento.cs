@@ -15,25 +15,25 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class InformazioniMovimento : IInformazioneMovimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "63";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public int ProgressivoMovimento;
 
+        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
+        public string FlagStruttura = "";
+
         [FieldFixedLength(104), FieldAlign(AlignMode.Left, ' ')]
         public string Descrizione;
 
         public string DescrizioneInformazioneMovimento => Descrizione.SafeTrim();
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "63";
-
-        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string FlagStruttura = "";
     }
 
     /// <summary>
@@ -42,11 +42,20 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class InformazioniMovimentoK : IInformazioneMovimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "63";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public int ProgressivoMovimento;
+
+        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
+        public string FlagStruttura = "KKK";
 
         [FieldFixedLength(35), FieldAlign(AlignMode.Left, ' ')]
         public string IdentificativoOperazione;
@@ -55,15 +64,6 @@ namespace TormeRa.Tracciati.Estrattoconto
         public string Filler2;
 
         public string DescrizioneInformazioneMovimento => IdentificativoOperazione.SafeTrim();
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "63";
-
-        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string FlagStruttura = "KKK";
     }
 
     /// <summary>
@@ -72,11 +72,20 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class InformazioniMovimentoY : IInformazioneMovimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "63";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public int ProgressivoMovimento;
+
+        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
+        public string FlagStruttura = "YYY";
 
         [FieldFixedLength(16), FieldAlign(AlignMode.Left, ' ')]
         public string CodiceFiscaleOrdinante;
@@ -85,15 +94,6 @@ namespace TormeRa.Tracciati.Estrattoconto
         public string DescrizioneOrdinante;
 
         public string DescrizioneInformazioneMovimento => DescrizioneOrdinante.SafeTrim();
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "63";
-
-        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string FlagStruttura = "YYY";
     }
 
     /// <summary>
@@ -102,11 +102,20 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class InformazioniMovimentoZ1 : IInformazioneMovimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "63";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public int ProgressivoMovimento;
+
+        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
+        public string FlagStruttura = "ZZ1";
 
         [FieldFixedLength(50), FieldAlign(AlignMode.Left, ' ')]
         public string Ordinante;
@@ -115,15 +124,6 @@ namespace TormeRa.Tracciati.Estrattoconto
         public string Filler2;
 
         public string DescrizioneInformazioneMovimento => Ordinante.SafeTrim();
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "63";
-
-        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string FlagStruttura = "ZZ1";
     }
 
     /// <summary>
@@ -132,11 +132,20 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class InformazioniMovimentoZ2 : IInformazioneMovimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "63";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public int ProgressivoMovimento;
+
+        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
+        public string FlagStruttura = "ZZ2";
 
         [FieldFixedLength(50), FieldAlign(AlignMode.Left, ' ')]
         public string IndirizzoOrdinante;
@@ -145,14 +154,5 @@ namespace TormeRa.Tracciati.Estrattoconto
         public string LocalitaOrdinante;
 
         public string DescrizioneInformazioneMovimento => string.Format("{0} {1}", IndirizzoOrdinante, LocalitaOrdinante).SafeTrim();
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "63";
-
-        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string FlagStruttura = "ZZ2";
     }
 }

@@ -17,11 +17,20 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class InformazioniMovimentoZ3 : IInformazioneMovimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "63";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public int ProgressivoMovimento;
+
+        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
+        public string FlagStruttura = "ZZ3";
 
         [FieldFixedLength(50), FieldAlign(AlignMode.Left, ' ')]
         public string Beneficiario;
@@ -40,15 +49,6 @@ namespace TormeRa.Tracciati.Estrattoconto
                 return string.Format("{0} {1}", Beneficiario, MotivazionePagamento).SafeTrim();
             }
         }
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "63";
-
-        [FieldFixedLength(3), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string FlagStruttura = "ZZ3";
     }
 
     /// <summary>
@@ -58,6 +58,12 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class Movimento
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "62";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
 
@@ -95,12 +101,6 @@ namespace TormeRa.Tracciati.Estrattoconto
 
         [FieldFixedLength(34), FieldAlign(AlignMode.Left, ' ')]
         public string RiferimentoCliente;
-
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "62";
     }
 
     /// <summary>
@@ -110,21 +110,11 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class RecordEF
     {
-        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
-        [FieldConverter(ConverterKind.Date, "ddMMyy")]
-        public DateTime DataCreazione;
-
-        [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
-        public int NumeroRendicontazioni;
-
-        [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
-        public int NumeroRecord;
-
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
+        public string Filler1 = "";
 
         [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "EF";
+        public string TipoRecord = "EF";
 
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
         public string Mittente = "";
@@ -132,20 +122,30 @@ namespace TormeRa.Tracciati.Estrattoconto
         [FieldFixedLength(5), FieldAlign(AlignMode.Left, ' ')]
         public string Ricevente = "";
 
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        [FieldConverter(ConverterKind.Date, "ddMMyy")]
+        public DateTime DataCreazione;
+
         [FieldFixedLength(20), FieldAlign(AlignMode.Left, ' ')]
         public string NomeSupporto = "";
 
         [FieldFixedLength(6), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler40to45 = "";
+        public string Filler40to45 = "";
+
+        [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
+        public int NumeroRendicontazioni;
 
         [FieldFixedLength(30), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler53to82 = "";
+        public string Filler53to82 = "";
+
+        [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
+        public int NumeroRecord;
 
         [FieldFixedLength(25), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler90to114 = "";
+        public string Filler90to114 = "";
 
         [FieldFixedLength(6), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string CampoNonDisponibile = "";
+        public string CampoNonDisponibile = "";
     }
 
     /// <summary>
@@ -155,16 +155,8 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public class BaseTestata
     {
-        /// <summary>
-        /// An empty date field is read as 1999-01-01 rather than failing the line.
-        /// </summary>
-        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
-        [FieldConverter(ConverterKind.Date, "ddMMyy")]
-        [FieldNullValue(typeof(DateTime), "1999-01-01")]
-        public DateTime DataCreazione;
-
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
+        public string Filler1 = "";
 
         [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
         public string TipoRecord = "";
@@ -175,14 +167,22 @@ namespace TormeRa.Tracciati.Estrattoconto
         [FieldFixedLength(5), FieldAlign(AlignMode.Left, ' ')]
         public string Ricevente = "";
 
+        /// <summary>
+        /// An empty date field is read as 1999-01-01 rather than failing the line.
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        [FieldConverter(ConverterKind.Date, "ddMMyy")]
+        [FieldNullValue(typeof(DateTime), "1999-01-01")]
+        public DateTime DataCreazione;
+
         [FieldFixedLength(20), FieldAlign(AlignMode.Left, ' ')]
         public string NomeSupporto = "";
 
         [FieldFixedLength(76), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler40to115 = "";
+        public string Filler40to115 = "";
 
         [FieldFixedLength(5), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string CampoNonDisponibile = "";
+        public string CampoNonDisponibile = "";
 
     }
 
@@ -294,8 +294,23 @@ namespace TormeRa.Tracciati.Estrattoconto
     [FixedLengthRecord(FixedMode.ExactLength)]
     public sealed class SaldoIniziale
     {
+        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler1 = "";
+
+        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
+        public string TipoRecord = "61";
+
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
+
+        [FieldFixedLength(13), FieldAlign(AlignMode.Left, ' ')]
+        public string Filler11to23 = "";
+
+        [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
+        public string AbiOriginarioBanca = "";
+
+        [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
+        public string Causale = "";
 
         [FieldFixedLength(16), FieldAlign(AlignMode.Left, ' ')]
         public string DescrizioneContoCorrente;
@@ -334,23 +349,8 @@ namespace TormeRa.Tracciati.Estrattoconto
         [FieldFixedLength(2), FieldAlign(AlignMode.Left, '0')]
         public string CheckDigit;
 
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
-
-        [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord = "61";
-
-        [FieldFixedLength(13), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler11to23 = "";
-
-        [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
-        public string AbiOriginarioBanca = "";
-
-        [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
-        public string Causale = "";
-
         [FieldFixedLength(17), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler104to120 = "";
+        public string Filler104to120 = "";
     }
 
     /// <summary>
@@ -360,10 +360,10 @@ namespace TormeRa.Tracciati.Estrattoconto
     public sealed class SaldoFinale
     {
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1;
+        public string Filler1;
 
         [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string TipoRecord;
+        public string TipoRecord;
 
         [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
         public int NumeroProgressivo;
@@ -391,10 +391,10 @@ namespace TormeRa.Tracciati.Estrattoconto
         public decimal? SaldoLiquido = 0;
 
         [FieldFixedLength(54), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler52to105;
+        public string Filler52to105;
 
         [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler106to120;
+        public string Filler106to120;
 
         public SaldoFinale()
         {
@@ -625,6 +625,6 @@ namespace TormeRa.Tracciati.Estrattoconto
     public sealed class FakeRecord
     {
         [FieldFixedLength(120), FieldAlign(AlignMode.Left, ' ')]
-        public readonly string Filler1 = "";
+        public string Filler1 = "";
     }
 }

@@ -7,7 +7,7 @@ namespace TormeRa.Editors
     /// toolbox.
     /// </summary>
     [System.ComponentModel.ToolboxItem(false)]
-    public class G_FornitoreEditor : BaseEditorControl<TormeRa.Model.Anagrafiche.Fornitore, Guid>
+    public abstract class G_FornitoreEditor : BaseEditorControl<TormeRa.Model.Anagrafiche.Fornitore, Guid>
     {
     }
 

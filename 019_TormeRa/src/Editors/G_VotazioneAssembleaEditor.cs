@@ -1,4 +1,3 @@
-using TormeRa.Baseclass;
 using TormeRa.Controls;
 using TormeRa.Model;
 using System;
@@ -16,7 +15,7 @@ namespace TormeRa.Editors
     /// from the designer toolbox.
     /// </summary>
     [System.ComponentModel.ToolboxItem(false)]
-    public class G_VotazioneAssembleaEditor : BaseEditorControl<AssembleaVotazione, Guid>
+    public abstract class G_VotazioneAssembleaEditor : BaseEditorControl<AssembleaVotazione, Guid>
     {
     }
 }

@@ -169,8 +169,8 @@ namespace TormeRa.Editors {
             this.chkPubblicaSuWeb.Caption = "Check";
             this.chkPubblicaSuWeb.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.UserDefined;
             this.chkPubblicaSuWeb.Name = "chkPubblicaSuWeb";
-            this.chkPubblicaSuWeb.PictureChecked = global::TormeRa.Editors.Icons16.WebEnabled;
-            this.chkPubblicaSuWeb.PictureUnchecked = global::TormeRa.Editors.Icons16.WebDisabled;
+            this.chkPubblicaSuWeb.PictureChecked = global::TormeRa.Icons16.WebEnabled;
+            this.chkPubblicaSuWeb.PictureUnchecked = global::TormeRa.Icons16.WebDisabled;
             // 
             // colUtilizzaPerComunicazioni
             // 
@@ -192,8 +192,8 @@ namespace TormeRa.Editors {
             this.chkUtilizzaPerComunicazioni.Caption = "Check";
             this.chkUtilizzaPerComunicazioni.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.UserDefined;
             this.chkUtilizzaPerComunicazioni.Name = "chkUtilizzaPerComunicazioni";
-            this.chkUtilizzaPerComunicazioni.PictureChecked = global::TormeRa.Editors.Icons16.mail_info;
-            this.chkUtilizzaPerComunicazioni.PictureUnchecked = global::TormeRa.Editors.Icons16.mail_info_disabled;
+            this.chkUtilizzaPerComunicazioni.PictureChecked = global::TormeRa.Icons16.mail_info;
+            this.chkUtilizzaPerComunicazioni.PictureUnchecked = global::TormeRa.Icons16.mail_info_disabled;
             // 
             // colUtilizzaComunicazioneIntervento
             // 
@@ -229,8 +229,8 @@ namespace TormeRa.Editors {
             this.chkUtilizzaComunicazioneIntervento.Caption = "Check";
             this.chkUtilizzaComunicazioneIntervento.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.UserDefined;
             this.chkUtilizzaComunicazioneIntervento.Name = "chkUtilizzaComunicazioneIntervento";
-            this.chkUtilizzaComunicazioneIntervento.PictureChecked = global::TormeRa.Editors.Icons16.mail_info;
-            this.chkUtilizzaComunicazioneIntervento.PictureUnchecked = global::TormeRa.Editors.Icons16.mail_info_disabled;
+            this.chkUtilizzaComunicazioneIntervento.PictureChecked = global::TormeRa.Icons16.mail_info;
+            this.chkUtilizzaComunicazioneIntervento.PictureUnchecked = global::TormeRa.Icons16.mail_info_disabled;
             // 
             // colStampe
             // 
@@ -251,8 +251,8 @@ namespace TormeRa.Editors {
             this.chkInculidInStampe.Caption = "Check";
             this.chkInculidInStampe.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.UserDefined;
             this.chkInculidInStampe.Name = "chkInculidInStampe";
-            this.chkInculidInStampe.PictureChecked = global::TormeRa.Editors.Icons16.Print;
-            this.chkInculidInStampe.PictureUnchecked = global::TormeRa.Editors.Icons16.delete;
+            this.chkInculidInStampe.PictureChecked = global::TormeRa.Icons16.Print;
+            this.chkInculidInStampe.PictureUnchecked = global::TormeRa.Icons16.delete;
             // 
             // chkRateScadenze
             // 

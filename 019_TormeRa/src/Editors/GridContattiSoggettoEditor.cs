@@ -85,7 +85,7 @@ namespace TormeRa.Editors
             {
                 // Automatic reminders may only be edited on e-mail and PEC contacts; for every
                 // other type, including an unset one, the editor is not opened.
-                if (tipoContatto == TipoContatto.Email || tipoContatto == TipoContatto.PEC)
+                if (tipoContatto == TipoContatto.Email || tipoContatto == TipoContatto.EmailPec)
                     e.Cancel = false;
                 else
                     e.Cancel = true;

@@ -1,4 +1,3 @@
-using TormeRa.Resources;
 
 namespace TormeRa.Editors
 {

@@ -1,4 +1,3 @@
-using TormeRa.Baseclass;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,39 +6,22 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraTreeList;
 using Core = TormeRa.Core;
-using Reso = TormeRa.Localization.Resources;
-using Mail = TormeRa.Mail;
 using Authorization = TormeRa.Authorization;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraGrid.Views.Grid.Handler;
 
 namespace TormeRa.Editors
 {
     using TormeRa.Controls;
     using TormeRa.Core.Logging;
-    using TormeRa.Dao.Common;
     using TormeRa.Model;
-    using TormeRa.Resources;
     using TormeRa.Utils;
     using ConfigModel;
-    using DevExpress.Charts.Model;
     using DevExpress.Utils.Menu;
-    using DevExpress.Utils.Extensions;
     using DevExpress.XtraBars;
-    using DevExpress.XtraBars.Docking2010.Customization;
-    using DevExpress.XtraBars.Docking2010.Views.WindowsUI;
-    using DevExpress.XtraCharts;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.DXErrorProvider;
-    using DevExpress.XtraEditors.TextEditController;
     using DevExpress.XtraLayout;
-    using DevExpress.XtraPivotGrid.Customization;
-    using DevExpress.XtraPivotGrid.Data;
-    using DevExpress.XtraTab;
-    using DevExpress.XtraTab.ViewInfo;
-    using DevExpress.XtraTreeList.Columns;
-    using DevExpress.XtraTreeList.Filtering;
     using DevExpress.XtraTreeList.Nodes;
     using DevExpress.XtraVerticalGrid;
     using DevExpress.XtraVerticalGrid.Rows;

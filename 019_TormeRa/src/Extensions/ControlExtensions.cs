@@ -49,7 +49,7 @@ namespace TormeRa.Extensions
         /// type is int. Other underlying types throw InvalidCastException. An image index of -1
         /// shows no image.
         /// </summary>
-        public static void AddEnumExtension(this ImageComboBoxEdit control, Type enumType, bool valueAsImageIndex, bool excludeObsolete = false)
+        public static void AddEnumExtension(this ImageComboBoxEdit control, Type enumType, bool valueAsImageIndex = false, bool excludeObsolete = false)
         {
             foreach (var value in Enum.GetValues(enumType))
             {
@@ -113,8 +113,10 @@ namespace TormeRa.Extensions
             }
         }
 
-        public static void AddEnumExtension(this DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox control, Type enumType, bool valueAsImageIndex, bool excludeObsolete = false)
+        public static void AddEnumExtension(this DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox control, Type enumType, bool valueAsImageIndex = false, bool excludeObsolete = false, bool addblank = false)
         {
+            if (addblank)
+                control.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", null, -1));
             foreach (var value in Enum.GetValues(enumType))
             {
                 var tempValue = (Enum)value;

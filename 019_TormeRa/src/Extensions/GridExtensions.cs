@@ -1,13 +1,10 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using DevExpress.Utils;
-using DevExpress.Utils.Design;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraLayout;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.Utils.Extensions;
 using System.Windows.Forms;
 using TormeRa.Utils;
 using DevExpress.XtraTreeList;

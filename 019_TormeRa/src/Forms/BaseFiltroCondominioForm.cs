@@ -1,6 +1,5 @@
 using TormeRa.Authorization;
 using TormeRa.Common;
-using TormeRa.Dto.Home;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Studi;
 using TormeRa.Properties;
@@ -46,7 +45,7 @@ namespace TormeRa.Forms
 
             // Any change to the global filters rebuilds both lists and reapplies the saved
             // selection; the subscription is handed to AddDisposable so it ends with the form.
-            AddDisposable(Observable
+            AddDisposable(System.Reactive.Linq.Observable
                 .FromEventPattern<AppFiltriGlobali>(h => SuiteApp.FiltriGlobaliAggiornati += h,
                     h => SuiteApp.FiltriGlobaliAggiornati -= h)
                 .Subscribe(evt =>

@@ -4,7 +4,6 @@ using TormeRa.Common.Enums;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using TormeRa.Resources.Icone16;
 using System.Windows.Forms;
 
 

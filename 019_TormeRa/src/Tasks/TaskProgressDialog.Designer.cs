@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using TormeRa.Resources.Icone16;
 
 namespace TormeRa.Tasks
 {

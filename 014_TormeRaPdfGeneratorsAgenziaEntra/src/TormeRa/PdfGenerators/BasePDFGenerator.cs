@@ -16,6 +16,7 @@ namespace TormeRa.PdfGenerators
         public float FontSize { get; set; }
         public PdfPage Page { get; set; }
         public PdfFont Font { get; set; }
+        public PdfFont BoldFont { get; set; }
 
         protected string TempFileName { get; set; }
 
@@ -63,6 +64,7 @@ namespace TormeRa.PdfGenerators
 
             Page = Document.Pages[0];
             Font = Document.AddFont("Courier New");
+            BoldFont = Document.AddFont("Courier New", true, false, false, false);
 
             ConfigurePage(Page);
             
@@ -144,21 +146,23 @@ namespace TormeRa.PdfGenerators
             return r;
         }
 
-        protected void WriteText(float x, float y, string text, bool test = true)
+        protected void WriteText(float x, float y, string text, bool test = true, bool bold = false)
         {
-            WriteText(x, y, text, PdfTextAlign.Left, test);
+            WriteText(x, y, text, PdfTextAlign.Left, test, bold);
         }
 
-        protected void WriteText(float x, float y, string text, PdfTextAlign align, bool test = true)
+        protected void WriteText(float x, float y, string text, PdfTextAlign align, bool test = true, bool bold = false)
         {
             if (!test) return;
             if (string.IsNullOrWhiteSpace(text)) return;
 
             Page.Canvas.FontSize = FontSize;
+            Page.Canvas.Font = bold ? BoldFont : Font;
 
             PdfRectangle r = GetPdfRectangle(x, y, text, align);
 
             Page.Canvas.DrawString(r.X, r.Y, text);
+            Page.Canvas.Font = Font;
         }
 
         protected void WriteText(float x, float y, string text, PdfTextAlign align, float maxWidth)
@@ -178,12 +182,13 @@ namespace TormeRa.PdfGenerators
             Page.Canvas.TextHorizontalScaling = 100;
         }
 
-        protected void WriteChar(float startX, float startY, string text, double offsetX, double offsetY, bool test = true)
+        protected void WriteChar(float startX, float startY, string text, double offsetX, double offsetY = 0, bool test = true, bool bold = false)
         {
             if (!test) return;
             if (string.IsNullOrWhiteSpace(text)) return;
 
             Page.Canvas.FontSize = FontSize;
+            Page.Canvas.Font = bold ? BoldFont : Font;
 
             for (int i = 0; i < text.Length; i++)
             {
@@ -192,6 +197,7 @@ namespace TormeRa.PdfGenerators
 
                 Page.Canvas.DrawString(r.X, r.Y, text[i].ToString());
             }
+            Page.Canvas.Font = Font;
         }
 
     }

@@ -1,6 +1,5 @@
 using BitMiracle.Docotic.Pdf;
 using TormeRa.Common.Utils;
-using TormeRa.Model.Base;
 
 namespace TormeRa.PdfGenerators
 {

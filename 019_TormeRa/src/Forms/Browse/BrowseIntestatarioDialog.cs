@@ -94,7 +94,7 @@ namespace TormeRa.Forms.Browse
                 // Only an approved deferral blocks the takeover; deferrals in any other state, or
                 // instalments with no deferral, let the selection go through. The dialog stays
                 // open so another row can be picked.
-                if (item.Rate.Any(x => x.DilazioneAssociata != null && x.DilazioneAssociata.Stato == Model.Gestioni.Rate.Dilazione.StatoDilazione.Approvata))
+                if (item.Rate.Any(x => x.DilazioneAssociata != null && x.DilazioneAssociata.Stato == Model.Gestioni.Rate.Dilazione.StatoDilazione.Confermata))
                 {
                     Utils.Msg.Information("Intestatario con dilazione rate collegata, rimuovere la dilazione prima di effettuare un subentro");
                     return;
@@ -177,7 +177,7 @@ namespace TormeRa.Forms.Browse
             // bbSeleziona
             // 
             this.bbSeleziona.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.bbSeleziona.Image = global::TormeRa.Properties.Icons16.Ok;
+            this.bbSeleziona.Image = global::TormeRa.Icons16.Ok;
             this.bbSeleziona.Location = new System.Drawing.Point(904, 517);
             this.bbSeleziona.Name = "bbSeleziona";
             this.bbSeleziona.Size = new System.Drawing.Size(75, 23);
@@ -189,7 +189,7 @@ namespace TormeRa.Forms.Browse
             // 
             this.bbAnnulla.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.bbAnnulla.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.bbAnnulla.Image = global::TormeRa.Properties.Icons16.cancel;
+            this.bbAnnulla.Image = global::TormeRa.Icons16.cancel;
             this.bbAnnulla.Location = new System.Drawing.Point(823, 517);
             this.bbAnnulla.Name = "bbAnnulla";
             this.bbAnnulla.Size = new System.Drawing.Size(75, 23);
@@ -396,8 +396,8 @@ namespace TormeRa.Forms.Browse
             this.chkResidente.Caption = "Check";
             this.chkResidente.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.UserDefined;
             this.chkResidente.Name = "chkResidente";
-            this.chkResidente.PictureChecked = global::TormeRa.Properties.Icons16.residente_si;
-            this.chkResidente.PictureUnchecked = global::TormeRa.Properties.Icons16.residente_no;
+            this.chkResidente.PictureChecked = global::TormeRa.Icons16.residente_si;
+            this.chkResidente.PictureUnchecked = global::TormeRa.Icons16.residente_no;
             // 
             // gbSubentro
             // 

@@ -1,6 +1,5 @@
 using System;
 using DevExpress.XtraEditors;
-using TormeRa.Resources;
 using TormeRa.Utils;
 
 namespace TormeRa.Forms.Input;

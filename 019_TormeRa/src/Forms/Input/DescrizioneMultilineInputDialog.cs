@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using TormeRa.Resources;
 
 namespace TormeRa.Forms.Input;
 

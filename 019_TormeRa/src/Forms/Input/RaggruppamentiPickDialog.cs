@@ -1,7 +1,6 @@
 using System;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PianoDeiConti;
-using TormeRa.Resources;
 
 namespace TormeRa.Forms.Input;
 

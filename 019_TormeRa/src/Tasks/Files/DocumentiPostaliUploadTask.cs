@@ -10,9 +10,10 @@ namespace TormeRa.Tasks.Files
     public class DocumentiPostaliUploadTask : BaseTask, ITaskWithProgress<DocumentiPostaliUploadTaskDefinition>
     {
         static ILog Log = LogProvider.GetCurrentClassLogger();
-        const string HOST = "areaftp.documentipostali.it";
-        const string USERNAME = "<ftp-username>";
-        const string PASSWORD = "<ftp-password>";
+        // Host and credentials are appSettings (DocumentiPostaliFtpHost/User/Password), defaulting to the original values.
+        static readonly string HOST = System.Configuration.ConfigurationManager.AppSettings["DocumentiPostaliFtpHost"] ?? "areaftp.documentipostali.it";
+        static readonly string USERNAME = System.Configuration.ConfigurationManager.AppSettings["DocumentiPostaliFtpUser"] ?? "<ftp-username>";
+        static readonly string PASSWORD = System.Configuration.ConfigurationManager.AppSettings["DocumentiPostaliFtpPassword"] ?? "<ftp-password>";
 
         CopyFileCallbackAction _copyAction;
 

@@ -183,7 +183,7 @@ namespace TormeRa.Utils.Segnalazioni
             // 
             this.bbChiudi.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.bbChiudi.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.bbChiudi.Image = global::TormeRa.Utils.Icons16.Ok;
+            this.bbChiudi.Image = global::TormeRa.Icons16.Ok;
             this.bbChiudi.Location = new System.Drawing.Point(482, 419);
             this.bbChiudi.Name = "bbChiudi";
             this.bbChiudi.Size = new System.Drawing.Size(75, 23);
@@ -194,7 +194,7 @@ namespace TormeRa.Utils.Segnalazioni
             // bbStampa
             // 
             this.bbStampa.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.bbStampa.Image = global::TormeRa.Utils.Icons16.Print;
+            this.bbStampa.Image = global::TormeRa.Icons16.Print;
             this.bbStampa.Location = new System.Drawing.Point(12, 419);
             this.bbStampa.Name = "bbStampa";
             this.bbStampa.Size = new System.Drawing.Size(75, 23);
@@ -205,7 +205,7 @@ namespace TormeRa.Utils.Segnalazioni
             // bbExportExcel
             // 
             this.bbExportExcel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.bbExportExcel.Image = global::TormeRa.Utils.Icons16.Excel;
+            this.bbExportExcel.Image = global::TormeRa.Icons16.Excel;
             this.bbExportExcel.Location = new System.Drawing.Point(93, 419);
             this.bbExportExcel.Name = "bbExportExcel";
             this.bbExportExcel.Size = new System.Drawing.Size(75, 23);
@@ -217,7 +217,7 @@ namespace TormeRa.Utils.Segnalazioni
             // 
             this.bbAnnulla.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.bbAnnulla.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.bbAnnulla.Image = TormeRa.Utils.Icons16.cancel;
+            this.bbAnnulla.Image = TormeRa.Icons16.cancel;
             this.bbAnnulla.Location = new System.Drawing.Point(401, 419);
             this.bbAnnulla.Name = "bbAnnulla";
             this.bbAnnulla.Size = new System.Drawing.Size(75, 23);
