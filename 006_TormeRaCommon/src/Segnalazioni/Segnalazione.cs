@@ -11,6 +11,7 @@ namespace TormeRa.Common.Segnalazioni
         {
         }
 
+        [Newtonsoft.Json.JsonConstructor]
         public Segnalazione(LivelloSegnalazione livello, string categoria, string messaggio)
         {
             Livello = livello;

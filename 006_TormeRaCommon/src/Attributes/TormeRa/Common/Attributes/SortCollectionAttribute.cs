@@ -2,9 +2,6 @@ using System;
 
 namespace TormeRa.Common.Attributes
 {
-  /// <summary>
-  /// The namespace repeats itself, so users need the doubled using path.
-  /// </summary>
   [AttributeUsage(AttributeTargets.Property)]
   public sealed class SortCollectionAttribute : Attribute
   {
