@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Net.Http;
 using CallApi.Dto;
 using CallApi.Utils;
-using TormeRa.Core.Extensions;
 using TormeRa.Core.Logging;
 
 namespace CallApi

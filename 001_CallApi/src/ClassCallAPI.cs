@@ -72,7 +72,7 @@ namespace CallApi
             
             try
             {
-                httpWebRequest = (HttpWebRequest)WebRequest.Create("https://push-gateway.example/API/v1/onesignal/sendtotags");
+                httpWebRequest = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["PushGatewayEndpoint"] ?? "https://push-gateway.example/API/v1/onesignal/sendtotags");
                 httpWebRequest.Method = "POST";
 
                 httpWebRequest.ContentType = "application/json";
@@ -352,7 +352,7 @@ namespace CallApi
         /// collections. Fornitore, Gestore, Referente and the other references marked with ?. may
         /// be null.
         /// </summary>
-        public Result<List<T>> GeneraComunicazioneIntervento<T>(DatiInterventoComunicazioni datiInterventoComunicazioni, string nomeDatabase, Guid idInstallazione, TipoOrigineInterventoAttivita origine = TipoOrigineInterventoAttivita.Utente)
+        public Result<List<T>> GeneraComunicazioneIntervento<T>(DatiInterventoComunicazioni datiInterventoComunicazioni, string nomeDatabase, Guid idInstallazione, TipoOrigineInterventoAttivita origine = TipoOrigineInterventoAttivita.ELRATIA)
         {
             SetToken();
     

@@ -337,7 +337,7 @@ namespace TormeRa.DocumentStorage
 
             var nomeDB = NomeDatabase.Replace("_", "-");
 
-            Blob.upload_ToBlob(fileName.ToString().ToUpper(), nomeDB, doc.IdDoc.ToString());
+            Blob.upload_ToBlob(fileName, nomeDB, doc.IdDoc.ToString());
 
             return true;
         }
@@ -410,7 +410,7 @@ namespace TormeRa.DocumentStorage
         {
 
             var nomeDB = NomeDatabase.Replace("_", "-");
-            Blob.upload_ToBlob(fileName.ToUpper(), nomeDB, doc.IdDoc.ToString());
+            Blob.upload_ToBlob(fileName, nomeDB, doc.IdDoc.ToString());
 
             return true;
 

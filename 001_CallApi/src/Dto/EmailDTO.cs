@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TormeRa.Dto;
-using TormeRa.Dto.Email;
 
 namespace CallApi.Dto
 {

@@ -1,4 +1,3 @@
-using TormeRa.Dto.Interfaces;
 
 namespace CallApi.Dto
 {

@@ -1,6 +1,7 @@
 using CallApi;
 using CallApi.Dto;
 using TormeRa.Common.Enums;
+using TormeRa.Common.Extensions;
 using TormeRa.Common.Interfaces;
 using TormeRa.Common.Segnalazioni;
 using TormeRa.Common.Utils;
@@ -366,9 +367,9 @@ namespace TormeRa.Mail
 
             return InviaInterventi(new SuiteEmailMessage(
                 oggetto: "Verifica configurazione email INTERVENTO",
-                testo: "Email di prova inviata da TormeRa",
-                indirizzoMittente: _interventiBox.Address,
-                isHtml: false),
+                messaggio: "Email di prova inviata da TormeRa",
+                indirizzo: _interventiBox.Address,
+                isHtmlEmail: false),
                 studio: idStudio,
                 installazioneInfo: installazioneInfo,
                 skipAruba: true,
@@ -398,9 +399,9 @@ namespace TormeRa.Mail
 
             return InviaStandard_v1(new SuiteEmailMessage(
                 oggetto: "Verifica configurazione email NORMALI",
-                testo: "Email di prova inviata da TormeRa",
-                indirizzoMittente: _stdBox.Address,
-                isHtml: false),
+                messaggio: "Email di prova inviata da TormeRa",
+                indirizzo: _stdBox.Address,
+                isHtmlEmail: false),
                 studio: idStudio,
                 installazioneInfo: installazioneInfo,
                 skipAruba: true,
@@ -500,7 +501,7 @@ namespace TormeRa.Mail
 
             if (_inviaCopiaStudio)
             {
-                if (_modalitaCopiaStudio == ModalitaCopiaComunicazioni.Copia)
+                if (_modalitaCopiaStudio == ModalitaCopiaComunicazioni.Cc)
                 {
                     ret.Cc(_indirizzoCopiaStudio);
                 }
@@ -599,7 +600,7 @@ namespace TormeRa.Mail
 
             if (_inviaCopiaStudio)
             {
-                if (_modalitaCopiaStudio == ModalitaCopiaComunicazioni.Copia)
+                if (_modalitaCopiaStudio == ModalitaCopiaComunicazioni.Cc)
                 {
                     ret.Cc(_indirizzoCopiaStudio);
                 }
@@ -685,11 +686,11 @@ namespace TormeRa.Mail
 
                 var classCallAPI = new ClassCallAPI(installazioneInfo);
                 var risultatoEmailStd = classCallAPI.InviaEmailInterventi(
-                        studio: studio,
+                        idStudio: studio,
                         oggetto: data.Oggetto,
-                        indirizziDestinazione: data.Indirizzi,
+                        indirizzi: data.Indirizzi,
                         message: data,
-                        usernameMittente: _interventiSmtpConfig.Username,
+                        fromOperatoreElratia: _interventiSmtpConfig.Username,
                         idUtente: idUtente,
                         skipAruba: skipAruba);
 
@@ -794,11 +795,11 @@ namespace TormeRa.Mail
 
                 var classCallAPI = new ClassCallAPI(installazioneInfo);
                 var risultatoEmailStd = classCallAPI.InviaEmailTradizionale(
-                        studio: studio,
+                        idStudio: studio,
                         oggetto: data.Oggetto,
-                        indirizziDestinazione: data.Indirizzi,
+                        indirizzi: data.Indirizzi,
                         message: data,
-                        usernameMittente: _stdSmtpConfig.Username,
+                        fromOperatoreElratia: _stdSmtpConfig.Username,
                         idUtente: idUtente);
                 
                 if(risultatoEmailStd.IsWarning() || risultatoEmailStd.IsError())
@@ -838,11 +839,11 @@ namespace TormeRa.Mail
                     dlg.Step("\tTentativo invio email tramite server LorraRio");
                 }
                 var risultatoEmailAruba = classCallAPI.InviaAruba(
-                        studio: studio,
+                        idStudio: studio,
                         oggetto: data.Oggetto,
-                        indirizziDestinazione: data.Indirizzi,
+                        indirizzi: data.Indirizzi,
                         message: data,
-                        usernameMittente: _stdSmtpConfig.Username);
+                        fromOperatoreElratia: _stdSmtpConfig.Username);
 
                 if (risultatoEmailAruba.IsWarning() || risultatoEmailAruba.IsError())
                 {
@@ -1016,7 +1017,7 @@ namespace TormeRa.Mail
             var risultatoEmail = classCallAPI.InviaPec(
                 studio: studio,
                 oggetto: oggetto,
-                indirizziDestinazione: indirizziPuliti,
+                indirizzi: indirizziPuliti,
                 message: message);
 
             var ret = new RisultatoInvioEmail();
@@ -1056,7 +1057,7 @@ namespace TormeRa.Mail
 
             try
             {
-                if (_interventiSmtpConfig.Security == SmtpSecurityModel.Normal)
+                if (_interventiSmtpConfig.Security == SmtpSecurityModel.NoSecurity)
                 {
                     client.Connect(_interventiSmtpConfig.Host, _interventiSmtpConfig.Port);
                 }
@@ -1105,7 +1106,7 @@ namespace TormeRa.Mail
             try
             {
 
-                if (smtpConfigUsed.Security == SmtpSecurityModel.Normal)
+                if (smtpConfigUsed.Security == SmtpSecurityModel.NoSecurity)
                 {
                     client.Connect(smtpConfigUsed.Host, smtpConfigUsed.Port);
                 }
@@ -1175,7 +1176,7 @@ namespace TormeRa.Mail
                             Password = smtpServer.Password,
                             Port = 465,
                             Security = SmtpSecurityModel.SSL,
-                            AuthorizationType = EmailAuthorizationType.Traditional,
+                            AuthorizationType = EmailAuthorizationType.Basic,
                         };
                     }
                     return null;

@@ -1,4 +1,3 @@
-using Limilabs.Client.POP3;
 using Limilabs.Client.SMTP;
 using System;
 

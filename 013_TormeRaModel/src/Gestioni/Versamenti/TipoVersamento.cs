@@ -8,6 +8,8 @@ namespace TormeRa.Model.Gestioni.Versamenti {
         [Description("Acconto")]
         Acconto,
         [Description("Rata")]
-        Rata
+        Rata,
+        [Description("Delta liquidazione")]
+        DeltaLiquidazione
     }
 }

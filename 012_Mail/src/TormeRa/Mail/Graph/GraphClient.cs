@@ -1,5 +1,6 @@
 using TormeRa.Common.Extensions;
 using TormeRa.Mail.Graph.Models;
+using BodyType = TormeRa.Mail.Graph.Models.BodyType;
 using Microsoft.Graph;
 using Microsoft.Identity.Client;
 using System;
@@ -18,6 +19,7 @@ namespace TormeRa.Mail.Graph
         /// registration, as client credentials flow requires.
         /// </summary>
         private static readonly string[] _scopes = new[] { "https://graph.microsoft.com/.default" };
+        private static readonly string _authorityHost = System.Configuration.ConfigurationManager.AppSettings["GraphAuthorityHost"];
         private readonly GraphCredentials _credentials;
         private List<ClientFolder> _wellKnownFolders;
 
@@ -36,7 +38,7 @@ namespace TormeRa.Mail.Graph
                 // A new confidential client is built on every call, so any token cache it holds
                 // does not carry over between calls.
                 IConfidentialClientApplication confidentialClient = ConfidentialClientApplicationBuilder.Create(_credentials.ClientId)
-                    .WithAuthority($"https://login.microsoftonline.com/{_credentials.TenantId}/v2.0", true)
+                    .WithAuthority($"{_authorityHost ?? "https://login.microsoftonline.com"}/{_credentials.TenantId}/v2.0", true).WithInstanceDiscovery(_authorityHost == null)
                     .WithClientSecret(_credentials.ClientSecret)
                     .Build();
 
@@ -64,7 +66,7 @@ namespace TormeRa.Mail.Graph
             try
             {
                 IConfidentialClientApplication confidentialClient = ConfidentialClientApplicationBuilder.Create(_credentials.ClientId)
-                    .WithAuthority($"https://login.microsoftonline.com/{_credentials.TenantId}/v2.0", true)
+                    .WithAuthority($"{_authorityHost ?? "https://login.microsoftonline.com"}/{_credentials.TenantId}/v2.0", true).WithInstanceDiscovery(_authorityHost == null)
                     .WithClientSecret(_credentials.ClientSecret)
                     .Build();
 
@@ -706,7 +708,7 @@ namespace TormeRa.Mail.Graph
                     Subject = message.Subject,
                     Body = new ItemBody
                     {
-                        ContentType = message.BodyContentType,
+                        ContentType = (Microsoft.Graph.BodyType)message.BodyContentType,
                         Content = message.BodyText
                     },
                     From = new Recipient
