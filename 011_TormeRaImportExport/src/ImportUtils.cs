@@ -1,7 +1,6 @@
 using TormeRa.Common;
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
-using TormeRa.CoreUI.Extensions;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Forms.Input;
 using TormeRa.ImportExport.Import.Danea.DaneaXML;
@@ -12,7 +11,6 @@ using TormeRa.Model;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Utils;
 using DevExpress.Spreadsheet;
-using DevExpress.Utils.Extensions;
 using DevExpress.Xpo;
 using System;
 using System.IO;

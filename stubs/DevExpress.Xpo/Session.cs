@@ -13,7 +13,7 @@ using DevExpress.Xpo.Metadata;
 
 namespace DevExpress.Xpo
 {
-    public class Session : IDisposable
+    public class Session : IDisposable, System.ComponentModel.ISupportInitialize
     {
         IDataLayer _dataLayer;
         readonly Dictionary<XPClassInfo, Dictionary<object, PersistentBase>> _identity = new Dictionary<XPClassInfo, Dictionary<object, PersistentBase>>();
@@ -29,6 +29,9 @@ namespace DevExpress.Xpo
         public Session() : this(XpoDefault.DataLayer) { }
         readonly IDisposable[] _disposeOnDisconnect;
         public Session(IDataLayer layer, params IDisposable[] disposeOnDisconnect) { _dataLayer = layer; _disposeOnDisconnect = disposeOnDisconnect; }
+        // Designer initialization of a session dropped on a form: nothing to defer.
+        void System.ComponentModel.ISupportInitialize.BeginInit() { }
+        void System.ComponentModel.ISupportInitialize.EndInit() { }
 
         /// <summary>Leaves the data layer; objects handed over for that are disposed.</summary>
         public void Disconnect()

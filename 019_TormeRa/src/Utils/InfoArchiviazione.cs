@@ -22,6 +22,14 @@ namespace TormeRa.Utils
         public string InvioOperatore { get; set; }
         public DateTime? InvioData { get; set; }
         public List<InfoAllegato> Allegati { get; } = new List<InfoAllegato>();
+        /// <summary>How the archiving dialog offers the description; null: editable.</summary>
+        public ItemOptions DescrizioneOptions { get; set; }
+    }
+
+    /// <summary>How a dialog offers one of its fields.</summary>
+    public class ItemOptions
+    {
+        public bool ReadOnly { get; set; }
     }
 
     /// <summary>An attachment archived with its document.</summary>

@@ -4,7 +4,6 @@ using TormeRa.ConfigModel;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Forms.Input;
 using TormeRa.Model.Studi;
-using TormeRa.UI.Manager.Forms;
 using TormeRa.Utils;
 using DevExpress.Spreadsheet;
 using DevExpress.Xpo;
@@ -73,7 +72,7 @@ namespace TormeRa.ImportExport.Export.Rubrica
                         {
                             // Keeps only periods not closed whose end is today or later, so a
                             // period ending today still counts.
-                            lista = _uow.Query<Model.Gestioni.Intestatari.IntestatarioUnitaImmobiliare>().Where(i => i.Gestione.Condominio.Id == c.Id && !i.Gestione.Iniziale && i.Gestione.Stato != StatoGestione.Chiusa && i.Gestione.Fine >= dataRiferimento).ToList();
+                            lista = _uow.Query<Model.Gestioni.Intestatari.IntestatarioUnitaImmobiliare>().Where(i => i.Gestione.Condominio.Id == c.Id && !i.Gestione.Iniziale && i.Gestione.Stato != Model.Gestioni.StatoGestione.Chiusa && i.Gestione.Fine >= dataRiferimento).ToList();
                         }
                         Step("\tcreazione elenco soggetti attivi = " + lista.Count);
                         foreach (var intestatario in lista)
@@ -139,7 +138,7 @@ namespace TormeRa.ImportExport.Export.Rubrica
 
                 // Only super admins, or users whose web claim is Administrator or Ispector, get
                 // the two login columns; only the first matching claim is checked.
-                if (SuiteApp.CurrentUtente.SuperAdmin || claimWeb.FirstOrDefault()?.Livello == ClaimLevel.Administrator || claimWeb.FirstOrDefault()?.Livello == ClaimLevel.Ispector)
+                if (SuiteApp.CurrentUtente.SuperAdmin || claimWeb.FirstOrDefault()?.Livello == ClaimLevel.Amministrazione)
                 {
                     sheet.Cells[riga, colonna++].Value = "WEB User name";
                     sheet.Cells[riga, colonna++].Value = "WEB Password";
@@ -174,17 +173,17 @@ namespace TormeRa.ImportExport.Export.Rubrica
                         sheet.Cells[riga, colonna++].Value = anag.Soggetto.Indirizzo.Nazione;
 
                         sheet.Cells[riga, colonna++].Value = anag.Ruolo.GetDescrizione();
-                        sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.TelefonoPrincipale));
+                        sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Telefono));
                         sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Cellulare));
                         sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Email));
-                        sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.PEC));
+                        sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.EmailPec));
                         sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Fax));
                         sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Skype));
-                        sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Website));
+                        sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.GetRiferimentiPerTipo(TipoContatto.Web));
 
                         // Must repeat the header condition exactly, or the ALTRO values shift out
                         // from under their header.
-                        if (SuiteApp.CurrentUtente.SuperAdmin || claimWeb.FirstOrDefault()?.Livello == ClaimLevel.Administrator || claimWeb.FirstOrDefault()?.Livello == ClaimLevel.Ispector)
+                        if (SuiteApp.CurrentUtente.SuperAdmin || claimWeb.FirstOrDefault()?.Livello == ClaimLevel.Amministrazione)
                         {
                             sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.WebUsername);
                             sheet.Cells[riga, colonna++].Value = string.Join(";", anag.Soggetto.WebPassword);

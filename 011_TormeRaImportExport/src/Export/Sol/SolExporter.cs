@@ -91,7 +91,7 @@ namespace TormeRa.ImportExport.Export.Sol
                                 else
                                 {
                                     this.AddSegnalazione(
-                                        TormeRa.Common.Segnalazioni.LivelloSegnalazione.Error,
+                                        TormeRa.Common.Segnalazioni.LivelloSegnalazione.Errore,
                                         condominio.Denominazione,
                                         "ELEMENTO DUPLICATO NON ESPORTATO: Settore = {0} Priorità = {1} Fornitore = {2}",
                                         saf.SettoreAttivita.Titolo,
@@ -123,7 +123,7 @@ namespace TormeRa.ImportExport.Export.Sol
                                 else
                                 {
                                     this.AddSegnalazione(
-                                        TormeRa.Common.Segnalazioni.LivelloSegnalazione.Error,
+                                        TormeRa.Common.Segnalazioni.LivelloSegnalazione.Errore,
                                         condominio.Denominazione,
                                         "ELEMENTO DUPLICATO NON ESPORTATO: Settore = {0} Priorità = {1} Fornitore = {2}",
                                         saf.SettoreAttivita.Titolo,
@@ -414,7 +414,7 @@ namespace TormeRa.ImportExport.Export.Sol
                         }
 
                         // max 1 email
-                        var email = fornitore.Contatti.FirstOrDefault(x => x.Tipologia == TormeRa.Common.Enums.TipoContatto.EMail);
+                        var email = fornitore.Contatti.FirstOrDefault(x => x.Tipologia == TormeRa.Common.Enums.TipoContatto.Email);
                         if (email != null)
                         {
                             worksheet.Cells[riga, col++].Value = email.Riferimento;
@@ -440,7 +440,7 @@ namespace TormeRa.ImportExport.Export.Sol
             {
                 // Any failure is logged and shown to the user instead of being rethrown, so the
                 // caller never sees an exception from this method.
-                LogUI.ReportException(ex, "ESPORTAZIONE SOL", InfoMessage: true, ConGestioneProgresso: true);
+                LogUI.ReportException(ex, "ESPORTAZIONE SOL");
             }
             finally
             {

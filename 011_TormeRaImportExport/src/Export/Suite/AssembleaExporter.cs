@@ -9,15 +9,12 @@ using TormeRa.ConfigModel;
 using TormeRa.Core.Logging;
 using TormeRa.Model.Assemblee;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Contabilita;
 using TormeRa.Model.Gestioni;
-using TormeRa.Model.Gestioni.Bilanci;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Modelli;
-using TormeRa.Model.Portinerie;
 using TormeRa.Services;
 
 namespace TormeRa.ImportExport.Export.Suite
@@ -67,7 +64,7 @@ namespace TormeRa.ImportExport.Export.Suite
                     Assemblea assemblea = iUow.GetObjectByKey<Assemblea>(idAssemblea);
 
                     // Throws if no meeting configuration exists, since block would be null.
-                    var block = TechnicalConfigurationsService.GetConfigs(CategoryTC.IDAssemblea).FirstOrDefault();
+                    var block = TechnicalConfigurationsService.GetConfigs(CategoryTC.ASSEMBLEA_CODICI).FirstOrDefault();
                     var codiciDelegati = block.Valore;
                     // Set on the source object only so it travels into the copy; the source unit
                     // of work is never committed.

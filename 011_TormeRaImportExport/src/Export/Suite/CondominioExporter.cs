@@ -7,7 +7,6 @@ using System.Linq;
 using static TormeRa.Common.Extensions.StringExtensions;
 using TormeRa.Core.Logging;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Enums.Studio;
 using DevExpress.Xpo.DB;
 using System.Reflection;
 using TormeRa.Model.Anagrafiche;

@@ -20,7 +20,6 @@ using TormeRa.Model.Gestioni.Subentri;
 using TormeRa.Model.Logs;
 using TormeRa.Model.Modelli;
 using TormeRa.Model.Studi;
-using TormeRa.Model.Utente;
 using TormeRa.Model.Web.Abilitazioni;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Helpers;

@@ -8,7 +8,6 @@ using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Studi;
-using TormeRa.Repository;
 using TormeRa.Utils;
 using DevExpress.Xpo;
 
@@ -175,7 +174,7 @@ namespace TormeRa.ImportExport.Import.Excel
 
             // Soggetto must not be null here; GetSoggetto always returns an existing or newly
             // created subject.
-            if (intestatario.Soggetto.Tipo == TipoSoggetto.PG)
+            if (intestatario.Soggetto.Tipo == TipoSoggetto.Virtuale)
             {
                 intestatarioVirtuale = intestatario;
             }

@@ -12,7 +12,6 @@ using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Studi;
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Segnalazioni;
-using TormeRa.Model.Utils;
 using TormeRa.Utils;
 using DevExpress.Xpo;
 using MoreLinq;
@@ -125,7 +124,7 @@ namespace TormeRa.ImportExport.Import.Excel
                     // DateTime.MinValue means a date cell could not be read.
                     if ((_gestioneXls.Inizio == DateTime.MinValue || _gestioneXls.Fine == DateTime.MinValue))
                     {
-                        AddSegnalazione(LivelloSegnalazione.Error, "GESTIONE", "Date gestione errate");
+                        AddSegnalazione(LivelloSegnalazione.Errore, "GESTIONE", "Date gestione errate");
                     }
                     // ---------------------
                     Step("Elaborazione CORPI");
@@ -144,7 +143,7 @@ namespace TormeRa.ImportExport.Import.Excel
                             // blocks the database phase anyway.
                             if (_corpi.Any(x => x.Codice == row.Codice))
                             {
-                                AddSegnalazione(LivelloSegnalazione.Error, "CORPI", "Codice corpo duplicato alla riga {0}", row.RowNumber);
+                                AddSegnalazione(LivelloSegnalazione.Errore, "CORPI", "Codice corpo duplicato alla riga {0}", row.RowNumber);
                             }
                             _corpi.Add(row);
                         }
@@ -165,7 +164,7 @@ namespace TormeRa.ImportExport.Import.Excel
                             var tabella = ws.Get<string>(1, col);
                             if (millesimiTabelleList.Any(x => x == tabella))
                             {
-                                AddSegnalazione(LivelloSegnalazione.Error, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", tabella);
+                                AddSegnalazione(LivelloSegnalazione.Errore, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", tabella);
                             }
                             millesimiTabelleList.Add(tabella);
                         }
@@ -178,7 +177,7 @@ namespace TormeRa.ImportExport.Import.Excel
                             var row = new UnitaXls(ws, i, millesimiTabelleList);
                             if (_unita.Any(x => x.Codice == row.Codice))
                             {
-                                AddSegnalazione(LivelloSegnalazione.Error, "UNITA", "Codice unità duplicato alla riga {0}", row.RowNumber);
+                                AddSegnalazione(LivelloSegnalazione.Errore, "UNITA", "Codice unità duplicato alla riga {0}", row.RowNumber);
                             }
                             _unita.Add(row);
                         }
@@ -197,7 +196,7 @@ namespace TormeRa.ImportExport.Import.Excel
                             var tabella = ws.Get<string>(2, col);
                             if (intestatariMillesimiTabelleList.Any(x => x == tabella))
                             {
-                                AddSegnalazione(LivelloSegnalazione.Error, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", tabella);
+                                AddSegnalazione(LivelloSegnalazione.Errore, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", tabella);
                             }
                             intestatariMillesimiTabelleList.Add(tabella);
                         }
@@ -216,13 +215,13 @@ namespace TormeRa.ImportExport.Import.Excel
                     // A workbook with no holders is rejected.
                     if (_intestatari.Count == 0)
                     {
-                        AddSegnalazione(LivelloSegnalazione.Error, "INTESTATARI", "Nessun intestatario individuato");
+                        AddSegnalazione(LivelloSegnalazione.Errore, "INTESTATARI", "Nessun intestatario individuato");
                     }
                 }
 
                 var dbWriterUtils = new ExcelDbWriterUtils(_uow);
                 // The database phase runs only if reading produced no Error-level problem.
-                if (_segnalazioni.All(x => x.Livello != LivelloSegnalazione.Error))
+                if (_segnalazioni.All(x => x.Livello != LivelloSegnalazione.Errore))
                 {
                     _classificazioni = _uow.Query<ClassificazioneUnita>().ToList();
 
@@ -379,7 +378,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         if (intestatario.Saldo != 0)
                         {
                             var sa = new SaldoGestione(_uow);
-                            sa.TipoSaldo = TipoSaldo.SaldoPrecedente;
+                            sa.TipoSaldo = TipoSaldo.Ordinario;
                             sa.Importo = intestatario.Saldo;
                             sa.Intestatario = intestatarioGestione;
                             intestatarioGestione.SaldiGestioniPrecedenti.Add(sa);
@@ -395,7 +394,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         // skipped, and the uncommitted objects are dropped with the UnitOfWork.
                         if (intestatarioGestione.UnitaImmobiliare == null)
                         {
-                            AddSegnalazione(LivelloSegnalazione.Error, "INTESTATARI", "Codice unità immobiliare errato alla riga {0}", intestatario.RowNumber);
+                            AddSegnalazione(LivelloSegnalazione.Errore, "INTESTATARI", "Codice unità immobiliare errato alla riga {0}", intestatario.RowNumber);
                         }
                         else {
                             // ------------------
@@ -439,7 +438,7 @@ namespace TormeRa.ImportExport.Import.Excel
                 SegnalazioniUtils.ShowSegnalazioni(_segnalazioni, true);
 
                 // ----------------------------------------------------------------
-                if (_segnalazioni.All(x => x.Livello != LivelloSegnalazione.Error))
+                if (_segnalazioni.All(x => x.Livello != LivelloSegnalazione.Errore))
                 {
                     if (!_EsisteCondominio)
                     {

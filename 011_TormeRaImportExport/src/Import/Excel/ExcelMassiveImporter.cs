@@ -2,7 +2,6 @@ using TormeRa.Common.Interfaces;
 using TormeRa.Common.Segnalazioni;
 using TormeRa.Common.Utils;
 using TormeRa.CoreUI.Logging;
-using TormeRa.ImportExport.Utils;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni;
@@ -24,7 +23,7 @@ namespace TormeRa.ImportExport.Import.Excel
     /// Reads every sheet into in-memory rows first and writes to the database only if no error was
     /// reported and the user confirms; nothing is committed otherwise.
     /// </summary>
-    public class ExcelMassiveImporter : ProgressManager.ProgressManager
+    public class ExcelMassiveImporter : Utils.ProgressManager.ProgressManager
     {
         #region Fields
 
@@ -328,7 +327,7 @@ namespace TormeRa.ImportExport.Import.Excel
                             if (_int.Saldo != 0)
                             {
                                 SaldoGestione sg = new SaldoGestione(_uow);
-                                sg.TipoSaldo = TipoSaldo.RinviatoPrecedente;
+                                sg.TipoSaldo = TipoSaldo.Ordinario;
                                 sg.Importo = _int.Saldo;
                                 sg.Intestatario = item;
                                 item.SaldiGestioniPrecedenti.Add(sg);

@@ -141,7 +141,7 @@ namespace TormeRa.ImportExport.Import.Excel
                     return TipoGestione.Straordinaria;
 
                 case "RISCALDAMENTO":
-                    return TipoGestione.RiscaldamentoCentralizzato;
+                    return TipoGestione.Riscaldamento;
 
                 default:
                     return TipoGestione.Ordinaria;

@@ -1,5 +1,4 @@
 using TormeRa.Forms;
-using TormeRa.Forms.Utils;
 using TormeRa.Model.Studi;
 using TormeRa.Utils;
 using DevExpress.XtraEditors;

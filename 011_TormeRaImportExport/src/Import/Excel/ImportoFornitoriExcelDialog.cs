@@ -1,13 +1,8 @@
 using TormeRa.Forms;
-using TormeRa.ImportExport.Forms;
-using TormeRa.Repository;
 using TormeRa.Utils;
-using TormeRa.Forms.Utils;
 using System;
 using System.Windows.Forms;
-using TormeRa.Forms.Controls;
 using TormeRa.Model.Condomini;
-using TormeRa.Utils.ApplicationSettings;
 using DevExpress.Xpo;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

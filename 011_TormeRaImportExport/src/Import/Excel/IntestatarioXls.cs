@@ -103,18 +103,18 @@ namespace TormeRa.ImportExport.Import.Excel
                     tp = TipoContatto.Email;
                     break;
                 case "pec":
-                    tp = TipoContatto.Pec;
+                    tp = TipoContatto.EmailPec;
                     break;
                 case "cell":
                 case "cell.":
-                    tp = TipoContatto.Cell;
+                    tp = TipoContatto.Cellulare;
                     break;
                 case "fax":
                     tp = TipoContatto.Fax;
                     break;
                 case "tel":
                 case "tel.":
-                    tp = TipoContatto.Tel;
+                    tp = TipoContatto.Telefono;
                     break;
                 case "skype":
                     tp = TipoContatto.Skype;
@@ -136,20 +136,20 @@ namespace TormeRa.ImportExport.Import.Excel
             switch (codiceRuolo)
             {
                 case "I":
-                    return RuoloIntestatario.ProprietarioSAaR;
+                    return RuoloIntestatario.Inquilino;
                 case "P":
-                    return RuoloIntestatario.ProprietarioNonResidente;
+                    return RuoloIntestatario.Proprietario;
                 case "P/I":
-                    return RuoloIntestatario.ProprietarioNonResidenteSAaR;
+                    return RuoloIntestatario.ProprietarioInquilino;
                 case "U":
-                    return RuoloIntestatario.UsufruttoSAaR;
+                    return RuoloIntestatario.Usufruttuario;
                 case "NP":
                 case "N.P.":
                     return RuoloIntestatario.NudoProprietario;
                 case "L":
-                    return RuoloIntestatario.Disdetta;
+                    return RuoloIntestatario.Leasing;
                 default:
-                    return RuoloIntestatario.ProprietarioResidente;
+                    return RuoloIntestatario.Proprietario;
             }
         }
         public int RowNumber { get; set; }
@@ -175,8 +175,8 @@ namespace TormeRa.ImportExport.Import.Excel
                 // Only the exact code "V" maps to Giuridica; every other value, including empty,
                 // means Fisica.
                 if (TipologiaSoggetto == "V")
-                    return TipoSoggetto.Giuridica;
-                return TipoSoggetto.Fisica;
+                    return TipoSoggetto.Virtuale;
+                return TipoSoggetto.Reale;
             }
         }
         public decimal QuotaPossesso { get; set; }

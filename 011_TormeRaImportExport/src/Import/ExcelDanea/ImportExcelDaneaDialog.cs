@@ -4,7 +4,6 @@ using TormeRa.Common.Extensions;
 using TormeRa.ConfigModel;
 using TormeRa.Extensions;
 using TormeRa.Forms;
-using TormeRa.Forms.Utils;
 using TormeRa.ImportExport.Import.Excel;
 using TormeRa.Model;
 using TormeRa.Model.Condomini;

@@ -326,7 +326,7 @@ namespace TormeRa.ImportExport.Import.Pigc
                             // The owner is first marked as a real-subject group so that
                             // AggiungiSoggettoReale can link co-owners to it; it is switched back
                             // to a natural person below if nobody was linked.
-                            sog.Tipo = TipoSoggetto.SoggettoReale;
+                            sog.Tipo = TipoSoggetto.Reale;
                             Accoda(reali, AggiungiSoggettoReale(sog, oldU.Comp01, oldU.Comp01Perc));
                             Accoda(reali, AggiungiSoggettoReale(sog, oldU.Comp02, oldU.Comp02Perc));
                             Accoda(reali, AggiungiSoggettoReale(sog, oldU.Comp03, oldU.Comp03Perc));
@@ -371,7 +371,7 @@ namespace TormeRa.ImportExport.Import.Pigc
                             // An owner who also has a tenant is recorded as owner only, with zero
                             // conduction; with no tenant the owner is owner-occupier with 100%
                             // conduction.
-                            r.TipoRuolo = oldU.Inquilino != 0 ? RuoloIntestatario.Proprietario : RuoloIntestatario.ProprietarioConduttore;
+                            r.TipoRuolo = oldU.Inquilino != 0 ? RuoloIntestatario.Proprietario : RuoloIntestatario.ProprietarioInquilino;
                             r.Ruolo = new decimal(100);
                             r.DataRiferimento = _gestione.Inizio;
                             r.Conduzione = (oldU.Inquilino != 0 ? 0 : new decimal(100));
@@ -381,7 +381,7 @@ namespace TormeRa.ImportExport.Import.Pigc
                             // No co-owner was linked, so the subject is kept as a plain natural
                             // person with no quotas.
                             if (!reali.Any())
-                                sog.Tipo = TipoSoggetto.PersonaFisica;
+                                sog.Tipo = TipoSoggetto.Reale;
                             else
                             {
                                 foreach (var q in reali)
@@ -409,7 +409,7 @@ namespace TormeRa.ImportExport.Import.Pigc
                                 i.Soggetto = sog;
                                 var r = new RegistroPercentuali(_uow);
                                 r.NumeroRiga = i.GetNumeroRigaRegistroSuccessiva();
-                                r.TipoRuolo = oldU.Inquilino != 0 ? RuoloIntestatario.Proprietario : RuoloIntestatario.ProprietarioConduttore;
+                                r.TipoRuolo = oldU.Inquilino != 0 ? RuoloIntestatario.Proprietario : RuoloIntestatario.ProprietarioInquilino;
                                 r.Ruolo = new decimal(100);
                                 r.DataRiferimento = _gestione.Inizio;
                                 r.Conduzione = (oldU.Inquilino != 0 ? 0 : new decimal(100));
@@ -547,7 +547,7 @@ namespace TormeRa.ImportExport.Import.Pigc
             i.Soggetto = s;
             var r = new RegistroPercentuali(_uow);
             r.NumeroRiga = i.GetNumeroRigaRegistroSuccessiva();
-            r.TipoRuolo = RuoloIntestatario.UsufruttuarioRusticale;
+            r.TipoRuolo = RuoloIntestatario.Usufruttuario;
             r.Ruolo = percentuale;
             r.DataRiferimento = _gestione.Inizio;
             r.Usufrutto = percentuale;
@@ -713,11 +713,11 @@ namespace TormeRa.ImportExport.Import.Pigc
 
                 // Contact type 4 is stored as a mobile phone; every other type is stored as a home
                 // phone.
-                ImportUtils.AddContatto(_uow, s, row.Contatto1, row.Contatto1Tipo == 4 ? TormeRa.Common.Enums.TipoContatto.TelefonoCellulare : TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
-                ImportUtils.AddContatto(_uow, s, row.Contatto2, row.Contatto2Tipo == 4 ? TormeRa.Common.Enums.TipoContatto.TelefonoCellulare : TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
-                ImportUtils.AddContatto(_uow, s, row.Contatto3, row.Contatto3Tipo == 4 ? TormeRa.Common.Enums.TipoContatto.TelefonoCellulare : TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
+                ImportUtils.AddContatto(_uow, s, row.Contatto1, row.Contatto1Tipo == 4 ? TormeRa.Common.Enums.TipoContatto.Cellulare : TormeRa.Common.Enums.TipoContatto.Telefono);
+                ImportUtils.AddContatto(_uow, s, row.Contatto2, row.Contatto2Tipo == 4 ? TormeRa.Common.Enums.TipoContatto.Cellulare : TormeRa.Common.Enums.TipoContatto.Telefono);
+                ImportUtils.AddContatto(_uow, s, row.Contatto3, row.Contatto3Tipo == 4 ? TormeRa.Common.Enums.TipoContatto.Cellulare : TormeRa.Common.Enums.TipoContatto.Telefono);
                 ImportUtils.AddContatto(_uow, s, row.Email, TormeRa.Common.Enums.TipoContatto.Email);
-                ImportUtils.AddContatto(_uow, s, row.EmailPec, TormeRa.Common.Enums.TipoContatto.Pec);
+                ImportUtils.AddContatto(_uow, s, row.EmailPec, TormeRa.Common.Enums.TipoContatto.EmailPec);
                 ImportUtils.AddContatto(_uow, s, row.Fax, TormeRa.Common.Enums.TipoContatto.Fax);
 
                 s.Indirizzo.Via = row.DomicilioIndirizzo;
@@ -799,13 +799,13 @@ namespace TormeRa.ImportExport.Import.Pigc
             // The VAT rate is always set to 22, whatever the archive holds.
             f.AliquotaIva = 22;
 
-            ImportUtils.AddContatto(_uow, f, fornitore.Telefono01, TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
-            ImportUtils.AddContatto(_uow, f, fornitore.Telefono02, TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
-            ImportUtils.AddContatto(_uow, f, fornitore.Telefono03, TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
-            ImportUtils.AddContatto(_uow, f, fornitore.Telefono04, TormeRa.Common.Enums.TipoContatto.TelefonoAbitazione);
+            ImportUtils.AddContatto(_uow, f, fornitore.Telefono01, TormeRa.Common.Enums.TipoContatto.Telefono);
+            ImportUtils.AddContatto(_uow, f, fornitore.Telefono02, TormeRa.Common.Enums.TipoContatto.Telefono);
+            ImportUtils.AddContatto(_uow, f, fornitore.Telefono03, TormeRa.Common.Enums.TipoContatto.Telefono);
+            ImportUtils.AddContatto(_uow, f, fornitore.Telefono04, TormeRa.Common.Enums.TipoContatto.Telefono);
             ImportUtils.AddContatto(_uow, f, fornitore.Fax, TormeRa.Common.Enums.TipoContatto.Fax);
             ImportUtils.AddContatto(_uow, f, fornitore.Email, TormeRa.Common.Enums.TipoContatto.Email);
-            ImportUtils.AddContatto(_uow, f, fornitore.Pec, TormeRa.Common.Enums.TipoContatto.Pec);
+            ImportUtils.AddContatto(_uow, f, fornitore.Pec, TormeRa.Common.Enums.TipoContatto.EmailPec);
             ImportUtils.AddContatto(_uow, f, fornitore.Web, TormeRa.Common.Enums.TipoContatto.Web);
 
             if (!string.IsNullOrWhiteSpace(fornitore.IBAN))

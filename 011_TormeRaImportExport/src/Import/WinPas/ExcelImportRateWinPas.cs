@@ -62,7 +62,7 @@ namespace TormeRa.ImportExport.Import.WinPas
                 // Only estimate instalments that are not ratasubentro are touched. An instalment
                 // with no row in the file gets amount 0. Rounding, adjustment and payments are
                 // always reset to 0, so earlier values are lost.
-                foreach (ProspettoRata rata in prospettoIntestatario.Rate.Where(x => x.TipoRata == TipoRata.PREVENTIVO && x.Ratasubentro == false))
+                foreach (ProspettoRata rata in prospettoIntestatario.Rate.Where(x => x.TipoRata == TipoRata.Ordinaria && x.Ratasubentro == false))
                 {
                     // If a number appears twice for the same owner, the first row wins.
                     var v = wrl.FirstOrDefault(x => x.NrRata == rata.NumeroRata);

@@ -256,7 +256,7 @@ namespace TormeRa.ImportExport.Import.WinPas
                                                 var rpv = new RipartizioneVersamento(uow)
                                                 {
                                                     Versamento = versamento,
-                                                    TipoVersamento = TipoVersamento.DaRate,
+                                                    TipoVersamento = TipoVersamento.Rata,
                                                     Importo = riga.Importo,
                                                     Rata = rata,
                                                     Intestatario = riga.Intestatario

@@ -91,7 +91,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
                                     // Conguaglio, rounding and amount are zeroed first so
                                     // SuddividiSaldo starts from a clean slate and the split is
                                     // not added to a previous import.
-                                    foreach (var r in GetRateTipo((prospetto), TipoRata.Preventivo))
+                                    foreach (var r in GetRateTipo((prospetto), TipoRata.Ordinaria))
                                     {
                                         r.Conguaglio = 0;
                                         r.Arrotondamento = 0;
@@ -100,7 +100,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
 
                                     SuddividiSaldo(prospetto);
 
-                                    var rateItems = GetRateTipo(prospetto, TipoRata.Preventivo);
+                                    var rateItems = GetRateTipo(prospetto, TipoRata.Ordinaria);
                                     // Columns map to instalment numbers in order: with first
                                     // column 7 and last 9, column 7 is instalment 1 and column 9
                                     // is instalment 3.
@@ -177,19 +177,19 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
 
             foreach (var param in _preventivo.Parametri.ParametriRate)
             {
-                var rata = GetRateTipo(prospetto, TipoRata.Preventivo).FirstOrDefault(x => x.NumeroRata == param.NumeroRata);
+                var rata = GetRateTipo(prospetto, TipoRata.Ordinaria).FirstOrDefault(x => x.NumeroRata == param.NumeroRata);
                 if (rata == null) continue;
 
                 if (prospetto.SaldoGestionePrecedente > 0 && param.SaldoPositivo)
                 {
                     switch (_preventivo.Parametri.UtilizzoSaldoPositivo)
                     {
-                        case UtilizzoSaldoPositivo.ApplicaSuree:
+                        case UtilizzoSaldoPositivo.PartiUguali:
                             // Each flagged instalment gets the same share; the remainder step
                             // below corrects the total.
                             rata.Conguaglio = (importoRataDefault).Round(2, MidpointRounding.AwayFromZero);
                             break;
-                        case UtilizzoSaldoPositivo.Suddividi:
+                        case UtilizzoSaldoPositivo.QuotaRata:
                             if (perc != 0)
                             {
                                 // Weighted share: a balance of 100 with total percentage 100 and
@@ -204,10 +204,10 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
                 {
                     switch (_preventivo.Parametri.UtilizzoSaldoNegativo)
                     {
-                        case UtilizzoSaldoNegativo.ApplicaSuree:
+                        case UtilizzoSaldoNegativo.PartiUguali:
                             rata.Conguaglio = (importoRataDefault).Round(2, MidpointRounding.AwayFromZero);
                             break;
-                        case UtilizzoSaldoNegativo.ApplicaSolo1aRata:
+                        case UtilizzoSaldoNegativo.Scalare:
                             // Uses the negative balance against instalment amounts in order until
                             // it runs out, capping each Conguaglio at minus that instalment's
                             // amount. ImportoRata was zeroed before this call, so this branch only
@@ -228,7 +228,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
                                 }
                             }
                             break;
-                        case UtilizzoSaldoNegativo.Suddividi:
+                        case UtilizzoSaldoNegativo.QuotaRata:
                             if(perc != 0)
                             {
                                 rata.Conguaglio = Math.Round(prospetto.SaldoGestionePrecedente / perc * param.PercentualeSuddivisione, _preventivo.Parametri.Arrotondamento).Round(2, MidpointRounding.AwayFromZero);
@@ -254,7 +254,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
                 
                 if (pRataDest != null)
                 {
-                    var rata = GetRateTipo(prospetto, TipoRata.Preventivo).FirstOrDefault(p => p.NumeroRata == pRataDest.NumeroRata);
+                    var rata = GetRateTipo(prospetto, TipoRata.Ordinaria).FirstOrDefault(p => p.NumeroRata == pRataDest.NumeroRata);
                     if (rata != null)
                     {
                         rata.Conguaglio += diff.Round(2, MidpointRounding.AwayFromZero);

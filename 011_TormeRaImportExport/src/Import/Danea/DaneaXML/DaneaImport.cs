@@ -302,7 +302,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
             ImportUtils.AddContatto(uow, forn, fornitore.TEL2, TipoContatto.Telefono);
             ImportUtils.AddContatto(uow, forn, fornitore.TEL3, TipoContatto.Telefono);
             ImportUtils.AddContatto(uow, forn, fornitore.FAX, TipoContatto.Fax);
-            ImportUtils.AddContatto(uow, forn, fornitore.EMAIL, TipoContatto.EMail);
+            ImportUtils.AddContatto(uow, forn, fornitore.EMAIL, TipoContatto.Email);
             // Everything from the first "IBAN" to the end of the text is kept, with "IBAN" and
             // spaces removed. Only a 27-character result, the length of an Italian IBAN, is used.
             if (!string.IsNullOrWhiteSpace(fornitore.FORNITOREBANCA) && fornitore.FORNITOREBANCA.IndexOf("IBAN", StringComparison.InvariantCultureIgnoreCase) != -1) {
@@ -401,7 +401,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     intestatario.SaldiGestioniPrecedenti.Remove(intestatario.SaldiGestioniPrecedenti[0]);
                 }
                 var nuovo = new SaldoGestione(uow);
-                nuovo.TipoSaldo = TipoSaldo.EsercizioPrecedente;
+                nuovo.TipoSaldo = TipoSaldo.Ordinario;
                 // The exported balance sign is inverted. For example, an IMPORTO of "150,00" is
                 // stored as -150.00.
                 nuovo.Importo = -1 * importo;
@@ -427,7 +427,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                 v.Ordinamento = 1;
                 v.Codice = "CONSUMO";
                 v.Descrizione = "Consumo";
-                v.Tipo = TipoVoceLettura.ValoreVarabile;
+                v.Tipo = TipoVoceLettura.Consumo;
                 v.Coefficiente = 1;
                 v.Lettura = letturaN;
                 letturaN.Voci.Add(v);
@@ -628,7 +628,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     if (!isDiretta)
                     {
                         reg.Conduzione = divisione * GetValue(am.PERC);
-                        reg.TipoRuolo = RuoloIntestatario.ProprietarioCondutore;
+                        reg.TipoRuolo = RuoloIntestatario.ProprietarioInquilino;
                     }
                     intestatario.RegistriPercentuali.Add(reg);
                     inseriti.Add(intestatario);
@@ -719,7 +719,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     if (!isDiretta)
                     {
                         reg.Conduzione = 100;
-                        reg.TipoRuolo = RuoloIntestatario.ProprietarioCondutore;
+                        reg.TipoRuolo = RuoloIntestatario.ProprietarioInquilino;
                     }
                     reg.NumeroRiga = 1;
                     intestatario.RegistriPercentuali.Add(reg);
@@ -776,7 +776,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     reg.DataRiferimento = (conduzione.DAL == 0 ? _gestione.Inizio : ImportUtils.GetDataGiorni(conduzione.DAL));
                     reg.Conduzione = divisione * GetValue(am.PERC);
                     reg.Ruolo = divisione * GetValue(am.PERC);
-                    reg.TipoRuolo = RuoloIntestatario.Conduttore;
+                    reg.TipoRuolo = RuoloIntestatario.Inquilino;
                     intestatario.RegistriPercentuali.Add(reg);
                     inseriti.Add(intestatario);
                 }
@@ -800,7 +800,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                         reg.DataRiferimento = GetDataPerGestione(succ.DAL);
                         reg.Conduzione = 0;
                         reg.Ruolo = 0;
-                        reg.TipoRuolo = RuoloIntestatario.Conduttore;
+                        reg.TipoRuolo = RuoloIntestatario.Inquilino;
                         reg.NumeroRiga = 2;
                         intestatario.RegistriPercentuali.Add(reg);
                     }
@@ -850,7 +850,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     reg.DataRiferimento = GetDataPerGestione(conduzione.DAL);
                     reg.Conduzione = 100;
                     reg.Ruolo = 100;
-                    reg.TipoRuolo = RuoloIntestatario.Conduttore;
+                    reg.TipoRuolo = RuoloIntestatario.Inquilino;
                     reg.NumeroRiga = 1;
                     intestatario.RegistriPercentuali.Add(reg);
                 }
@@ -863,7 +863,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     reg.DataRiferimento = GetDataPerGestione(succ.DAL);
                     reg.Conduzione = 0;
                     reg.Ruolo = 0;
-                    reg.TipoRuolo = RuoloIntestatario.Conduttore;
+                    reg.TipoRuolo = RuoloIntestatario.Inquilino;
                     reg.NumeroRiga = 2;
                     intestatario.RegistriPercentuali.Add(reg);
                 }
@@ -906,7 +906,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     reg.DataRiferimento = (usufrutto.DAL == 0 ? _gestione.Inizio : ImportUtils.GetDataGiorni(usufrutto.DAL));
                     reg.Usufrutto = divisione * GetValue(am.PERC);
                     reg.Ruolo = divisione * GetValue(am.PERC);
-                    reg.TipoRuolo = RuoloIntestatario.UsufruttoParzialeLocazioneFinanziaria;
+                    reg.TipoRuolo = RuoloIntestatario.Usufruttuario;
                     intestatario.RegistriPercentuali.Add(reg);
                     inseriti.Add(intestatario);
                 }
@@ -930,7 +930,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                         reg.DataRiferimento = GetDataPerGestione(succ.DAL);
                         reg.Usufrutto = 0;
                         reg.Ruolo = 0;
-                        reg.TipoRuolo = RuoloIntestatario.UsufruttoParzialeLocazioneFinanziaria;
+                        reg.TipoRuolo = RuoloIntestatario.Usufruttuario;
                         reg.NumeroRiga = 2;
                         intestatario.RegistriPercentuali.Add(reg);
                     }
@@ -980,7 +980,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     reg.DataRiferimento = GetDataPerGestione(usufrutto.DAL);
                     reg.Usufrutto = 100;
                     reg.Ruolo = 100;
-                    reg.TipoRuolo = RuoloIntestatario.UsufruttoParzialeLocazioneFinanziaria;
+                    reg.TipoRuolo = RuoloIntestatario.Usufruttuario;
                     reg.NumeroRiga = 1;
                     intestatario.RegistriPercentuali.Add(reg);
                 }
@@ -993,7 +993,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     reg.DataRiferimento = GetDataPerGestione(succ.DAL);
                     reg.Usufrutto = 0;
                     reg.Ruolo = 0;
-                    reg.TipoRuolo = RuoloIntestatario.UsufruttoParzialeLocazioneFinanziaria;
+                    reg.TipoRuolo = RuoloIntestatario.Usufruttuario;
                     reg.NumeroRiga = 2;
                     intestatario.RegistriPercentuali.Add(reg);
                 }
@@ -1126,7 +1126,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
             // A subject linked to several other records is created as a legal person. The type
             // also narrows the fallback lookup by description or tax code, so the same record can
             // match a different existing subject depending on how it is called.
-            TipoSoggetto tipo = anagraficheMultiple != null && anagraficheMultiple.Length > 0 ? TipoSoggetto.PersonaGiuridica : TipoSoggetto.PersonaFisica;
+            TipoSoggetto tipo = anagraficheMultiple != null && anagraficheMultiple.Length > 0 ? TipoSoggetto.Virtuale : TipoSoggetto.Reale;
             // SingleOrDefault throws when the export contains the same ID twice. A missing ID
             // aborts the whole import through the exception below.
             var anagr = _root.DomuStudio.T_Anagrafica.SingleOrDefault(x => x.ID == id);
@@ -1168,8 +1168,8 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
             ImportUtils.AddContatto(uow, sogg, anagr.TEL2, TipoContatto.Telefono);
             ImportUtils.AddContatto(uow, sogg, anagr.TEL3, TipoContatto.Telefono);
             ImportUtils.AddContatto(uow, sogg, anagr.FAX, TipoContatto.Fax);
-            ImportUtils.AddContatto(uow, sogg, anagr.EMAIL, TipoContatto.EMail);
-            ImportUtils.AddContatto(uow, sogg, anagr.PEC, TipoContatto.PEC);
+            ImportUtils.AddContatto(uow, sogg, anagr.EMAIL, TipoContatto.Email);
+            ImportUtils.AddContatto(uow, sogg, anagr.PEC, TipoContatto.EmailPec);
             sogg.Indirizzo.Via = anagr.INDIRIZZO.SizedValue(200);
             sogg.Indirizzo.Cap = anagr.CAP.SizedValue(10);
             sogg.Indirizzo.SiglaProvincia = anagr.PROV.SizedValue(2);
@@ -1327,7 +1327,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                 gestione = new Gestione(uow);
                 gestione.OldId = item.ID;
                 gestione.Condominio = _condominio;
-                gestione.Tipo = TipoGestione.Consuntivo;
+                gestione.Tipo = TipoGestione.Ordinaria;
                 gestione.Descrizione = item.DESCRIZIONE;
                 gestione.DescrizioneBreve = item.DESCRIZIONE;
                 gestione.Inizio = ImportUtils.GetDataGiorni(item.DATAAPERTURA);

@@ -103,5 +103,9 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML {
                 this.dALFieldSpecified = value;
             }
         }
+    
+        /// <summary>The ID of the ownership row this one takes over from (a subentro).</summary>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int SUBENTROID { get; set; }
     }
 }

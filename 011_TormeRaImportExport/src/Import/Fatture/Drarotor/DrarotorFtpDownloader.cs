@@ -12,9 +12,11 @@ namespace TormeRa.ImportExport.Import.Fatture.Drarotor
     {
         private static ILog Log = LogProvider.GetCurrentClassLogger();
 
-        private static string _ftpHost = "areaftp.supplier.example";
-        private static string _ftpUsername = "<ftp-username>";
-        private static string _ftpPassword = "<ftp-password>";
+        // appSettings DrarotorFtpHost/Port/HostKey/Username/Password, the original values as defaults.
+        private static string Setting(string key, string predefinito) => System.Configuration.ConfigurationManager.AppSettings["DrarotorFtp" + key] ?? predefinito;
+        private static string _ftpHost = Setting("Host", "areaftp.supplier.example");
+        private static string _ftpUsername = Setting("Username", "<ftp-username>");
+        private static string _ftpPassword = Setting("Password", "<ftp-password>");
 
         /// <summary>
         /// Returns null both when the file is missing and on any error, including connection or
@@ -28,10 +30,10 @@ namespace TormeRa.ImportExport.Import.Fatture.Drarotor
                 {
                     Protocol = Protocol.Sftp,
                     HostName = _ftpHost,
-                    PortNumber = 2222,
+                    PortNumber = int.Parse(Setting("Port", "2222")),
                     UserName = _ftpUsername,
                     Password = _ftpPassword,
-                    SshHostKeyFingerprint = "ssh-rsa 1024 6H5A8S/27IUXJyG4yVoy6ZUdX7uiS+Fnf/vdgqdSc/I="
+                    SshHostKeyFingerprint = Setting("HostKey", "ssh-rsa 1024 6H5A8S/27IUXJyG4yVoy6ZUdX7uiS+Fnf/vdgqdSc/I=")
                 };
                 sessionOptions.AddRawSettings("ProxyPort", "0");
 

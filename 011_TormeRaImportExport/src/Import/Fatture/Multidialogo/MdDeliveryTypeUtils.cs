@@ -1,4 +1,3 @@
-using TormeRa.Core.Helpers;
 
 namespace TormeRa.ImportExport.Import.Fatture.Multidialogo
 {
