@@ -6,7 +6,6 @@ using TormeRa.Reporting.MergeHandlers;
 using TormeRa.Reporting.PrintConfig;
 using TormeRa.Reporting.ProcessoStampa;
 using TormeRa.Reporting.ReportContainers;
-using TormeRa.Reporting.ReportMerging;
 using TormeRa.Reporting.Stampe.BaseReports;
 using TormeRa.Utils;
 using DevExpress.XtraEditors;
@@ -21,7 +20,6 @@ using System.Diagnostics;
 using TormeRa.Common.Enums;
 using TormeRa.Reporting.Destinatari;
 using TormeRa.Reporting.Comunicazioni;
-using TormeRa.Reporting.ModelloDataSources.Stampe;
 
 namespace TormeRa.Reporting
 {
@@ -118,7 +116,7 @@ namespace TormeRa.Reporting
             dialog.Show();
         }
 
-        public static void ShowReportList(GenericReportBundleType bundleType, Guid bundleObjectId, List<RtfReportDestinatario> reports, string titolo, ProcessoStampaDialog defaultProcessoStampa)
+        public static void ShowReportList(GenericReportBundleType bundleType, Guid bundleObjectId, List<RtfReportDestinatario> reports, string titolo, ProcessoStampaDialog defaultProcessoStampa = null)
         {
             new RtfDestinatarioListViewerDialog(bundleType, bundleObjectId, (List<RtfReportDestinatario>)reports, titolo) { DefaultProcessoStampa = defaultProcessoStampa }.Show();
         }
@@ -215,7 +213,7 @@ namespace TormeRa.Reporting
             PrintUtils.AddMergeButton(printTool, () => { MergeReport(rmi, report, printTool); });
             PrintUtils.AddAddCoverButton(printTool, () => { AddCover(rmi, report, printTool); });
             // The archive button is offered only to users with write access to Documenti.
-            if (SuiteApp.Auth.Check(SuiteClaim.Documenti, ClaimLevel.Write))
+            if (SuiteApp.Auth.Check(SuiteClaim.Documenti, ClaimLevel.Scrittura))
                 PrintUtils.AddArchiveButton(printTool, () => { ArchiveReport(rmi, report, printTool); });
             PrintUtils.AddExportButton(printTool, report.DisplayName);
             printTool.ShowRibbonPreview();

@@ -1,6 +1,4 @@
-using DevExpress.Html.Internal;
 using TormeRa.Reporting.Stampe.BaseReports;
-using TormeRa.Reporting.Stampe.BaseReports.Bindings;
 using TormeRa.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
@@ -8,7 +6,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
-using DevExpress.XtraRichEdit.Export.Rtf;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

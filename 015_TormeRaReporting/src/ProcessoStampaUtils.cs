@@ -1,12 +1,9 @@
 using TormeRa.Common.Enums;
 using TormeRa.Common.Extensions;
-using TormeRa.CoreUI.Attachments;
-using TormeRa.CoreUI.Documenti;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Studi;
-using TormeRa.Model.Utilities;
 using TormeRa.Model.Utilita;
 using TormeRa.Reporting.Destinatari;
 using TormeRa.Reporting.ProcessoStampa;
@@ -256,7 +253,7 @@ namespace TormeRa.Reporting
                 // elimina il file temporaneo dello zip
                 FileUtils.EliminaFile(zipFile);
 
-                var dialog = new ProcessoStampaDialog(bundle, uow, ConfigurazioneProcessoStampa.PostCaricamento);
+                var dialog = new ProcessoStampaDialog(bundle, uow, ConfigurazioneProcessoStampa.Nessuna);
                 dialog.Show();
             }
             catch (Exception ex)

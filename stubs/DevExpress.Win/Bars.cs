@@ -384,9 +384,11 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A context menu of bar items.</summary>
-    public class PopupMenu : Component
+    public class PopupMenu : Component, ISupportInitialize
     {
         public PopupMenu() { }
+        public void BeginInit() { }
+        public void EndInit() { }
         public PopupMenu(IContainer container) { container?.Add(this); }
         public string Name { get; set; }
         public BarManager Manager { get; set; }

@@ -42,6 +42,13 @@ namespace DevExpress.XtraEditors
         protected override void OnCreateControl() { base.OnCreateControl(); Appearance.ApplyTo(this); }
     }
 
+    /// <summary>A button that opens its popup menu under itself.</summary>
+    public class DropDownButton : SimpleButton
+    {
+        public DevExpress.XtraBars.PopupMenu DropDownControl { get; set; }
+        public void ShowDropDown() => DropDownControl?.ShowPopup(PointToScreen(new Point(0, Height)));
+    }
+
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
     public class LabelControl : Label
@@ -95,8 +102,10 @@ namespace DevExpress.XtraEditors
         public new SplitFixedPanel FixedPanel { get => (SplitFixedPanel)base.FixedPanel; set => base.FixedPanel = (FixedPanel)value; }
     }
 
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public CheckedListBoxControl() { base.Items.Clear(); Items.Changed += (s, e) => Sync(); ItemCheck += (s, e) => Items[e.Index].CheckState = e.NewValue; }
         public new CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
         /// <summary>The checked CheckedListBoxItem objects.</summary>
@@ -104,7 +113,12 @@ namespace DevExpress.XtraEditors
         void Sync()
         {
             base.Items.Clear();
-            foreach (CheckedListBoxItem i in Items) base.Items.Add(i, i.CheckState);
+            foreach (CheckedListBoxItem i in Items) { base.Items.Add(i, i.CheckState); i.CheckStateChanged -= ItemCheckStateChanged; i.CheckStateChanged += ItemCheckStateChanged; }
+        }
+        void ItemCheckStateChanged(object sender, EventArgs e)
+        {
+            var i = Items.IndexOf(sender);
+            if (i >= 0 && i < base.Items.Count && GetItemCheckState(i) != ((CheckedListBoxItem)sender).CheckState) SetItemCheckState(i, ((CheckedListBoxItem)sender).CheckState);
         }
         public void CheckAll() { for (int i = 0; i < Items.Count; i++) SetItemCheckState(i, CheckState.Checked); }
         public void UnCheckAll() { for (int i = 0; i < Items.Count; i++) SetItemCheckState(i, CheckState.Unchecked); }

@@ -148,7 +148,10 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem(object value, string description, System.Windows.Forms.CheckState state) { Value = value; Description = description; CheckState = state; }
         public object Value { get; set; }
         public string Description { get; set; }
-        public System.Windows.Forms.CheckState CheckState { get; set; }
+        System.Windows.Forms.CheckState checkState;
+        public System.Windows.Forms.CheckState CheckState { get => checkState; set { if (checkState == value) return; checkState = value; CheckStateChanged?.Invoke(this, EventArgs.Empty); } }
+        /// <summary>Lets the list showing the item follow a check state set from code.</summary>
+        internal event EventHandler CheckStateChanged;
         public bool Enabled { get; set; } = true;
         public override string ToString() => Description ?? Value?.ToString() ?? "";
     }

@@ -269,6 +269,9 @@ namespace DevExpress.XtraEditors.Repository
         internal override BaseEdit NewEditor() => new SearchLookUpEdit();
     }
 
+    /// <summary>Colour editor settings; the WinForms property grid edits Color values itself.</summary>
+    public class RepositoryItemColorEdit : RepositoryItem { }
+
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         string caption = "";

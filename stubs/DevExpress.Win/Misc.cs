@@ -255,7 +255,7 @@ namespace DevExpress.XtraBars.Docking
         public ContainerControl Form { get; set; }
         public DockPanelCollection RootPanels { get; } = new DockPanelCollection();
         public DockingOptions DockingOptions { get; } = new DockingOptions();
-        public string[] TopZIndexControls { get; set; }
+        public List<string> TopZIndexControls { get; } = new List<string>();
         public void BeginInit() { }
         public void EndInit() { }
     }

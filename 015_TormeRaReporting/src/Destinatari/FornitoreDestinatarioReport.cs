@@ -50,7 +50,7 @@ namespace TormeRa.Reporting.Destinatari
         {
             // ModalitaComunicazioni is a flags value, so Posta, Email, Manuale and
             // NessunaCorrispondenza can be true together.
-            get { return Destinatario.ModalitaComunicazioni.HasFlag(ModalitaComunicazioni.Postale); }
+            get { return Destinatario.ModalitaComunicazioni.HasFlag(ModalitaComunicazioni.Posta); }
         }
 
         public bool Email
@@ -60,7 +60,7 @@ namespace TormeRa.Reporting.Destinatari
 
         public bool Manuale
         {
-            get { return Destinatario.ModalitaComunicazioni.HasFlag(ModalitaComunicazioni.Manuale); }
+            get { return Destinatario.ModalitaComunicazioni.HasFlag(ModalitaComunicazioni.ConsegnaManuale); }
         }
 
         public bool NessunaCorrispondenza
@@ -167,11 +167,11 @@ namespace TormeRa.Reporting.Destinatari
         {
             // Only contacts flagged for Scadenze are considered for reminder notices.
             var contatti = Destinatario.Contatti.Where(x => x.Scadenze).Cast<IContatto>().ToList();
-            if (contatti.Any(x => x.Tipologia == TipoContatto.EmailPec || x.Tipologia == TipoContatto.EmailPersonale))
+            if (contatti.Any(x => x.Tipologia == TipoContatto.EmailPec || x.Tipologia == TipoContatto.Email))
             {
                 // PEC contacts map to Pec, personal ones to Email; other contact types are
                 // dropped.
-                return contatti.Where(x => x.Tipologia == TipoContatto.EmailPec || x.Tipologia == TipoContatto.EmailPersonale).Select(x => new IndirizzoEmail(x.Riferimento, x.Tipologia == TipoContatto.EmailPec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Email, false)).ToList();
+                return contatti.Where(x => x.Tipologia == TipoContatto.EmailPec || x.Tipologia == TipoContatto.Email).Select(x => new IndirizzoEmail(x.Riferimento, x.Tipologia == TipoContatto.EmailPec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Normale)).ToList();
             }
             // Empty when no flagged PEC or personal e-mail exists, never null.
             return new List<IndirizzoEmail>();

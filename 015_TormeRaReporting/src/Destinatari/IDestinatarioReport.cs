@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TormeRa.Common.Enums;
 using TormeRa.Model;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Semantica;
 using TormeRa.Utils;
 using DevExpress.Xpo;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using DevExpress.Xpo;
 using TormeRa.Model;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Utils.Reports;
 using TormeRa.Utils;
 using TormeRa.Common.Enums;
 using TormeRa.Model.Gestioni.Intestatari;
@@ -201,7 +200,7 @@ namespace TormeRa.Reporting.Destinatari
 		/// </summary>
 		public Boolean Manuale
 		{
-			get { return (Destinatario.ModalitaComunicazioni & ModalitaComunicazioni.Manuale) == ModalitaComunicazioni.Manuale; }
+			get { return (Destinatario.ModalitaComunicazioni & ModalitaComunicazioni.ConsegnaManuale) == ModalitaComunicazioni.ConsegnaManuale; }
 		}
 
 		/// <summary>
@@ -342,11 +341,11 @@ namespace TormeRa.Reporting.Destinatari
         {
             // Only contacts flagged for deadlines are considered.
             var contatti = Destinatario.Contatti.Where(x => x.Scadenze).Cast<IContatto>().ToList();
-            if (contatti.Any(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.PEC))
+            if (contatti.Any(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.EmailPec))
             {
                 // PEC contacts map to the Pec address type, plain e-mail to Site; other contact
                 // types are dropped.
-                return contatti.Where(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.PEC).Select(x => new IndirizzoEmail(x.Riferimento, x.Tipologia == TipoContatto.PEC ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Site, false)).ToList();
+                return contatti.Where(x => x.Tipologia == TipoContatto.Email || x.Tipologia == TipoContatto.EmailPec).Select(x => new IndirizzoEmail(x.Riferimento, x.Tipologia == TipoContatto.EmailPec ? TipoIndirizzoEmail.Pec : TipoIndirizzoEmail.Normale)).ToList();
             }
             // Returns an empty list rather than null when no deadline contact has an e-mail.
             return new List<IndirizzoEmail>();

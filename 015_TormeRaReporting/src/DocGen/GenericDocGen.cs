@@ -15,10 +15,10 @@ namespace TormeRa.Reporting.DocGen
         /// The building is the merge target passed to ShowMergableDocument, independent of the data
         /// source.
         /// </summary>
-        private readonly Condominio _condominio;
+        private readonly Model.Condomini.Condominio _condominio;
         private readonly byte[]     _documentData;
 
-        public GenericDocGen(Condominio condominio, byte[] documentData)
+        public GenericDocGen(Model.Condomini.Condominio condominio, byte[] documentData)
         {
             _condominio   = condominio;
             _documentData = documentData;

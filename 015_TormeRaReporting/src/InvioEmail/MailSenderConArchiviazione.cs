@@ -1,10 +1,10 @@
 using TormeRa.Common.Enums;
 using TormeRa.Common.Interfaces;
 using TormeRa.ConfigModel;
-using TormeRa.Core.Extensions;
 using TormeRa.Core.Logging;
 using TormeRa.Dto.MailSender;
 using TormeRa.Mail;
+using TormeRa.Core.Mail;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Documenti;
 using TormeRa.Reporting.Destinatari;
@@ -196,11 +196,11 @@ namespace TormeRa.Reporting.InvioEmail
 
             if (StandardInvia)
             {
-                if (emailList.Any(x => x.Tipo == TipoIndirizzoEmail.Ordinario))
+                if (emailList.Any(x => x.Tipo == TipoIndirizzoEmail.Normale))
                 {
                     try
                     {
-                        var emailNormali = emailList.Where(x => x.Tipo == TipoIndirizzoEmail.Ordinario);
+                        var emailNormali = emailList.Where(x => x.Tipo == TipoIndirizzoEmail.Normale);
                         foreach (var email in emailNormali)
                         {
                             if (dlg != null)
@@ -313,7 +313,7 @@ namespace TormeRa.Reporting.InvioEmail
                     info.NomeFile = FileUtils.RimuoviCaratteriNonValidiDaNomeFile(docPrincipale.Titolo);
                     info.FileInfo = new FileInfo(docPrincipale.TempFile);
                     info.IdDoc = docPrincipale.ReportId;
-                    info.InvioModalitaArchiviazione = ModalitaArchiviazione.InvioEmail;
+                    info.InvioModalitaArchiviazione = ModalitaArchiviazione.Email;
                     info.InvioOperatore = SuiteApp.CurrentUtente.Descrizione;
                     // Records which channels actually succeeded. For example, PEC ok and ordinary
                     // failed gives "PEC", and both ok gives "NORMALE, PEC". When only ordinary
@@ -475,7 +475,7 @@ namespace TormeRa.Reporting.InvioEmail
 
                     var info = DocArchive.GetInfoArchiviazione();
                     info.Titolo = Oggetto;
-                    info.InvioModalitaArchiviazione = ModalitaArchiviazione.InvioEmail;
+                    info.InvioModalitaArchiviazione = ModalitaArchiviazione.Email;
                     info.InvioOperatore = SuiteApp.CurrentUtente.Descrizione;
                     info.InvioModalitaRecapito = inviataPec && inviatoNormale ? "NORMALE, PEC" : (inviataPec ? "PEC" : "NORMALE");
                     // The plain-text body becomes the archive description. A null is replaced with
@@ -534,7 +534,7 @@ namespace TormeRa.Reporting.InvioEmail
                 emailList = new List<IndirizzoEmail>();
                 foreach (var l in config.EmailDestinatariSostitutive)
                 {
-                    emailList.Add(new IndirizzoEmail(l, TipoIndirizzoEmail.Ordinario, false));
+                    emailList.Add(new IndirizzoEmail(l, TipoIndirizzoEmail.Normale));
                 }
             }
 
@@ -589,13 +589,13 @@ namespace TormeRa.Reporting.InvioEmail
 
             if (StandardInvia)
             {
-                if (emailList.Any(x => x.Tipo == TipoIndirizzoEmail.Ordinario))
+                if (emailList.Any(x => x.Tipo == TipoIndirizzoEmail.Normale))
                 {
                     try
                     {
                         if (dlg != null)
                             dlg.Step("\tpreparazione email normale");
-                        var Email = new SuiteEmailMessage(Oggetto, Messaggio.BodyText, emailList.Where(x => x.Tipo == TipoIndirizzoEmail.Ordinario).Select(x => x.Email).ToList(), Messaggio.IsHtmlEmail);
+                        var Email = new SuiteEmailMessage(Oggetto, Messaggio.BodyText, emailList.Where(x => x.Tipo == TipoIndirizzoEmail.Normale).Select(x => x.Email).ToList(), Messaggio.IsHtmlEmail);
                         Email.LinkedImages = Messaggio.LinkedImages;
 
                         if (dlg != null)
@@ -697,7 +697,7 @@ namespace TormeRa.Reporting.InvioEmail
                     info.NomeFile = FileUtils.RimuoviCaratteriNonValidiDaNomeFile(docPrincipale.Titolo);
                     info.FileInfo = new FileInfo(fileTemp);
                     info.IdDoc = docPrincipale.ReportId;
-                    info.InvioModalitaArchiviazione = ModalitaArchiviazione.InvioEmail;
+                    info.InvioModalitaArchiviazione = ModalitaArchiviazione.Email;
                     info.InvioOperatore = SuiteApp.CurrentUtente.Descrizione;
                     info.InvioModalitaRecapito = inviataPec && inviatoNormale ? "NORMALE, PEC" : (inviataPec ? "PEC" : "NORMALE");
                     info.InvioData = DateTime.Now;

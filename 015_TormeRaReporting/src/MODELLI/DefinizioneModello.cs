@@ -212,7 +212,7 @@ namespace TormeRa.Reporting.MODELLI
             DataSource = dataSource;
             // The default mode is derived only from whether a letterhead is given: with one it is
             // CartaIntestata, without one it is SuDatiCondominio.
-            ModalitaGenerazionePredefinita = tipoCartaIntestata != null ? ModalitaGenerazione.CartaIntestata : ModalitaGenerazione.SuDatiCondominio;
+            ModalitaGenerazionePredefinita = tipoCartaIntestata != null ? ModalitaGenerazione.CartaIntestata : ModalitaGenerazione.Semplice;
             TipoCartaIntestata = tipoCartaIntestata;
         }
 

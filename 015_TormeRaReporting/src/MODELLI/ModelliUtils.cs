@@ -1,4 +1,3 @@
-using DevExpress.DataAccess.Native.Data;
 using DevExpress.Xpo;
 
 namespace TormeRa.Reporting.MODELLI;
@@ -11,7 +10,6 @@ using TormeRa.Reporting.Comunicazioni;
 using TormeRa.Reporting.DocGen;
 using TormeRa.Reporting.Destinatari;
 using TormeRa.Reporting.ModelloDataSources;
-using TormeRa.Reporting.Printing;
 using TormeRa.Reporting.Stampe.BaseReports;
 using TormeRa.StaticVar;
 using NGS.Templater;
@@ -20,6 +18,7 @@ using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
 using TormeRa.Model.Modelli;
 using TormeRa.Utils;
+using StudioAmministratori = TormeRa.Model.Studi.StudioAmministratori;
 
 using System;
 using System.Collections.Generic;
@@ -349,7 +348,7 @@ public class ModelliUtils
             
             //Combino con la cartaintestata
 
-            if (result is not null && result.ModalitaGenerazione == ModalitaGenerazione.Corpo)
+            if (result is not null && result.ModalitaGenerazione == ModalitaGenerazione.CartaIntestata)
             {
                 
                 var cartaintestata = GetModelloPredefinitoStudio(studio, definizioneModello.TipoCartaIntestata, null, dataLayer);
@@ -411,7 +410,7 @@ public class ModelliUtils
         using (UnitOfWork uof = new UnitOfWork())
         {
             var modelli = uof.Query<ModelloDocumento>()
-                .Where(m => m.Studio.Id == studio.Id && m.TipoModello == definizioneModello.TipoModello && m.Stato == StatoModelloDocumento.MODELLO)
+                .Where(m => m.Studio.Id == studio.Id && m.TipoModello == definizioneModello.TipoModello && m.Stato == StatoModello.Normale)
                 .Select(m => new ModelloDocumentoTmp(m)).ToList();
 
             modelli.AddRange(GetModelliPredefiniti(definizioneModello));
@@ -425,7 +424,7 @@ public class ModelliUtils
         using (UnitOfWork uof = new UnitOfWork())
         {
             return uof.Query<ModelloDocumento>()
-                .Where(m => m.Studio.Id == studio.Id && m.TipoModello == definizioneModello.TipoModello && m.Stato == StatoModelloDocumento.BOZZA)
+                .Where(m => m.Studio.Id == studio.Id && m.TipoModello == definizioneModello.TipoModello && m.Stato == StatoModello.Bozza)
                 .Select(m => new ModelloDocumentoTmp(m)).ToList();
         }    
     }

@@ -95,7 +95,7 @@ namespace TormeRa.Reporting.MODELLI
         /// </summary>
         public void CombinaModelloConCartaIntestata(ModelloDocumentoTmp cartaIntestata)
         {
-            if (this.ModalitaGenerazione == ModalitaGenerazione.TradizionaleRM
+            if (this.ModalitaGenerazione == ModalitaGenerazione.Semplice
                 || cartaIntestata == null)
                 return;
             

@@ -3,7 +3,6 @@ using TormeRa.Core.Logging;
 using TormeRa.Model.Modelli;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
-using NGS.Templater.Configuration;
 
 namespace TormeRa.Reporting.MODELLI
 {
@@ -22,7 +21,7 @@ namespace TormeRa.Reporting.MODELLI
         }
 
         public ModelloCopertinaTmp(string descrizione, byte[] documentData)
-            : base(descrizione, documentData, ModalitaGenerazione.Singolarizzato)
+            : base(descrizione, documentData, ModalitaGenerazione.Semplice)
         {
         }
 

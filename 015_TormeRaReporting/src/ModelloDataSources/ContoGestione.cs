@@ -1,7 +1,6 @@
 using TormeRa.Common;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Contatti;
 using TormeRa.Model.Gestioni;
 
 namespace TormeRa.Reporting.ModelloDataSources
@@ -28,7 +27,7 @@ namespace TormeRa.Reporting.ModelloDataSources
             IBAN = TestData("CODICE IBAN", index);
         }
 
-        public ContoGestione(Gestione item)
+        public ContoGestione(Model.Gestioni.Gestione item)
         {
             // A null account leaves every field null, so the merge fields print empty instead of
             // failing.
@@ -37,9 +36,9 @@ namespace TormeRa.Reporting.ModelloDataSources
             Gestione = item.Descrizione?.SafeUpper();
             // The cast and null-conditional mean an account with no associated current account
             // yields null bank fields rather than throwing.
-            Istituto = ((ContoCorrente)item.ContoCorrenteAssociato)?.Istituto;
-            Filiale = ((ContoCorrente)item.ContoCorrenteAssociato)?.Filiale;
-            IBAN = ((ContoCorrente)item.ContoCorrenteAssociato)?.Iban;
+            Istituto = ((Model.Anagrafiche.ContoCorrente)item.ContoCorrenteAssociato)?.Istituto;
+            Filiale = ((Model.Anagrafiche.ContoCorrente)item.ContoCorrenteAssociato)?.Filiale;
+            IBAN = ((Model.Anagrafiche.ContoCorrente)item.ContoCorrenteAssociato)?.Iban;
         }
 
         public string Gestione

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using TormeRa.Common;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Contatti;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.Gestioni.Proprieta;
 using TormeRa.Utils;
 
 namespace TormeRa.Reporting.ModelloDataSources

@@ -1,5 +1,4 @@
 using TormeRa.Common.Enums;
-using TormeRa.DocumentStorageModel.Enums;
 
 namespace TormeRa.Reporting.PrintConfig
 {

@@ -1,6 +1,4 @@
-using TormeRa.DocumentStorageModel.Enums;
 using System;
-using static TormeRa.Common.Constants.CommonConst;
 
 namespace TormeRa.Reporting.PrintConfig
 {

@@ -8,7 +8,6 @@ using TormeRa.Common.Utils;
 using TormeRa.ConfigModel;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Forms;
-using TormeRa.Forms.Utils;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Model.Studi;
@@ -384,11 +383,11 @@ namespace TormeRa.Reporting.ProcessoStampa
                     var indirizziUtilizzabili = new List<TipoContatto>();
                     if (ms.StandardInvia)
                     {
-                        indirizziUtilizzabili.Add(TipoContatto.EmailAmministrazioneCondominio);
+                        indirizziUtilizzabili.Add(TipoContatto.Email);
                     }
                     if (ms.PecInvia)
                     {
-                        indirizziUtilizzabili.Add(TipoContatto.EmailAmministrazioneCondominioPec);
+                        indirizziUtilizzabili.Add(TipoContatto.EmailPec);
                     }
 
                     // Second check: a recipient whose only addresses are of a channel that cannot
@@ -473,7 +472,7 @@ namespace TormeRa.Reporting.ProcessoStampa
                     // of work, which is disposed before sending starts.
                     using (var uow1 = SuiteApp.CreateConfigUow())
                     {
-                        allConfigs = tcss.GetConfigs(CategoryTC.INTERNAL, uow1);
+                        allConfigs = tcss.GetConfigs(CategoryTC.EMAIL, uow1);
                     }
 
 
@@ -508,7 +507,7 @@ namespace TormeRa.Reporting.ProcessoStampa
                                         ConfigurazioneReportSollecito;
                                     if (irc.AggiornaStatoInvioMail)
                                     {
-                                        rc.Sollecito.Stato = StatoSollecito.INVIATA;
+                                        rc.Sollecito.Stato = StatoSollecito.Inviato;
                                         ((UnitOfWork)rc.Sollecito.Session).CommitChanges();
                                     }
                                 }

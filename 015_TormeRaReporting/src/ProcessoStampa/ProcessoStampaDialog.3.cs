@@ -15,7 +15,6 @@ using TormeRa.Model.Condomini;
 using TormeRa.Model.Studi;
 using TormeRa.Reporting.Destinatari;
 using DevExpress.Xpo.DB;
-using TormeRa.Model.Services;
 using TormeRa.Utils;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraPrinting;
@@ -25,19 +24,11 @@ using DevExpress.XtraRichEdit;
 using TormeRa.Reporting.MODELLI;
 using TormeRa.Reporting.ReportContainers;
 using TormeRa.Forms;
-using TormeRa.Components.GridControlObserver;
-using TormeRa.Reporting.Providers;
 using TormeRa.Components;
-using TormeRa.Model.Service.Moduli;
-using TormeRa.Reporting.Reporting.Stampe;
 using TormeRa.Forms.Input;
 using TormeRa.Model.Documenti;
-using TormeRa.Model.Service.People;
 using DevExpress.XtraGrid.Views.Base;
 using TormeRa.Common.Extensions;
-using TormeRa.Forms.Input.File;
-using TormeRa.Model.Labels;
-using TormeRa.Reporting.Interfaces;
 
 namespace TormeRa.Reporting.ProcessoStampa
 {
@@ -67,7 +58,7 @@ namespace TormeRa.Reporting.ProcessoStampa
                     
                     // Every selected recipient gets its own PdfReportInstance around this single
                     // shared instance and temp copy.
-                    var sharedInstance = new SharedPdfReportInstance(targetTemp, dlg.GetInputValue(), reportId);
+                    var sharedInstance = new SharedPdfReportInstance(targetTemp, dlg.GetInputValue(), reportId, false);
                     
                     destinatari.ForEach((x) =>
                     {
@@ -151,7 +142,7 @@ namespace TormeRa.Reporting.ProcessoStampa
         {
             // The permission check runs before the selection check, so a user without the claim
             // gets no-permission even when no recipient is selected.
-            if (!SuiteApp.Auth.Check(SuiteClaim.Soggetti))
+            if (!SuiteApp.Auth.Check(SuiteClaim.Soggetti, TormeRa.ConfigModel.ClaimLevel.Lettura))
             {
                 Msg.NoPermission();
                 return;
@@ -173,29 +164,29 @@ namespace TormeRa.Reporting.ProcessoStampa
         {
             // This relies on the StatoEmail ordering: values at or above PECOnly count as having
             // certified mail. bbSelSenzaPec selects the complement with < PECOnly.
-            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail >= StatoEmail.PECOnly);
+            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail >= StatoEmail.Pec);
         }
 
         private void bbSelSenzaMail_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail == StatoEmail.Nessuna);
+            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail == StatoEmail.Nessuno);
         }
 
         private void bbSelConEmail_ItemClick(object sender, ItemClickEventArgs e)
         {
             // Both plain-mail states are accepted here, with or without certified mail as well,
             // while PEC-only recipients are excluded.
-            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail == StatoEmail.Normale || x.DestinatarioReport.StatoEmail == StatoEmail.NormaleConPec);
+            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail == StatoEmail.Email || x.DestinatarioReport.StatoEmail == StatoEmail.EmailEPec);
         }
 
         private void bbSelSenzaPec_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail < StatoEmail.PECOnly);
+            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail < StatoEmail.Pec);
         }
 
         private void bbSelConEmailQualunque_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail != StatoEmail.Nessuna);
+            _selection.SelectBy<GenericReportContainer>(x => x.DestinatarioReport.StatoEmail != StatoEmail.Nessuno);
         }
 
         private void bbSelResidenti_ItemClick(object sender, ItemClickEventArgs e)

@@ -1,27 +1,17 @@
 using System.Windows.Forms;
-using TormeRa.Config;
-using TormeRa.Core.Extensions;
 using TormeRa.Forms;
 using TormeRa.Model;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Documenti;
-using TormeRa.PdfGenerators.PdfGenerators.DocumentiAmministrativi;
 using TormeRa.Reporting.Destinatari;
 using TormeRa.Reporting.ReportContainers;
-using TormeRa.Resources.Properties;
 using TormeRa.ConfigModel;
 using TormeRa.Core.Logging;
-using TormeRa.MessageBoxes;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Reporting.Repositories;
 using TormeRa.StaticVar;
 using TormeRa.DocumentStorageModel;
 using TormeRa.Common.Extensions;
-using TormeRa.Common.Utility;
-using TormeRa.PdfGenerators.PdfGenerators.Templates;
-using StaticVar;
 using TormeRa.Common.Enums;
-using TormeRa.Documenti;
 
 namespace TormeRa.Reporting.ProcessoStampa
 {

@@ -30,10 +30,11 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using System.Windows.Forms.VisualStyles;
 using DevExpress.Data;
-using TormeRa.Common.Python;
 using MoreLinq;
-using DevExpress.Export.Xl;
 using TormeRa.Common;
+using Condominio = TormeRa.Model.Condomini.Condominio;
+using StudioAmministratori = TormeRa.Model.Studi.StudioAmministratori;
+using UnitaImmobiliare = TormeRa.Model.Condomini.UnitaImmobiliare;
 
 namespace TormeRa.Reporting.ProcessoStampa
 {
@@ -90,7 +91,6 @@ namespace TormeRa.Reporting.ProcessoStampa
 
         #region Controlli
 
-        private System.ComponentModel.IContainer components;
         private DevExpress.XtraBars.Docking.DockManager dm;
         private DevExpress.XtraBars.Ribbon.RibbonControl rc;
         private DevExpress.XtraBars.BarButtonItem bbChiudi;
@@ -253,7 +253,7 @@ namespace TormeRa.Reporting.ProcessoStampa
 
             InizioStampa = DateTime.Now;
             icbeStatoEmail.SmallImages = ImageLists16.StatoEmailSoggetto;
-            icbeStatoEmail.AddEnumExtension(typeof(TormeRa.Model.Anagrafiche.StatoEmail), smallImages: true);
+            icbeStatoEmail.AddEnumExtension(typeof(TormeRa.Model.Anagrafiche.StatoEmail), valueAsImageIndex: true);
 
             AggiungiNumerazioneEsportazione = true;
             SottocartellaEsportazione = string.Empty;
@@ -268,7 +268,7 @@ namespace TormeRa.Reporting.ProcessoStampa
             // configuration. Every other value, including Nessuna, hides them.
             if (configurazione != ConfigurazioneProcessoStampa.Nessuna)
             {
-                if (configurazione == ConfigurazioneProcessoStampa.Unità)
+                if (configurazione == ConfigurazioneProcessoStampa.StampaUnitaImmobiliare)
                 {
                     colUnitaImmobiliare.Visible = true;
                     colSubalterno.Visible = true;
@@ -299,7 +299,7 @@ namespace TormeRa.Reporting.ProcessoStampa
             // This sets only the permission part of the archive button's state.
             // AbilitaFunzionalita later ANDs it with the bundle type, so the call order must stay
             // the same.
-            bbArchiviaDocumenti.Enabled = SuiteApp.Auth.Check(SuiteClaim.Documenti, ClaimLevel.All);
+            bbArchiviaDocumenti.Enabled = SuiteApp.Auth.Check(SuiteClaim.Documenti, ClaimLevel.Amministrazione);
 
             AbilitaFunzionalita();
 

@@ -4,28 +4,23 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using TormeRa.Common.Object;
 using TormeRa.Extensions;
 using TormeRa.Forms;
 using TormeRa.Forms.Input;
-using TormeRa.Model.Professionist;
-using TormeRa.Reporting.Maschere;
 using TormeRa.Reporting.PrintConfig;
-using TormeRa.UserControls;
 using TormeRa.Utils;
 using DevExpress.Data;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
-using DevExpress.Xpo.DB.Exceptions;
 using Omu.ValueInjecter;
+using PropertySort = DevExpress.XtraVerticalGrid.PropertySort;
 
 namespace TormeRa.Reporting.Stampe {
     /// <summary>
@@ -110,7 +105,7 @@ namespace TormeRa.Reporting.Stampe {
         /// </summary>
         private void ConfiguraMenuImpostazioni() {
             //configurazioni disponibili
-            List<InfoOggettoSerializzato<T>> configurazioni = SuiteApp.GetOggettiSerializzati<T>();
+            List<InfoOggettoSerializzato<T>> configurazioni = OggettiSerializzatiUtils.GetOggettiSerializzati<T>();
 
             //configura menù configurazioni
             menu.ClearLinks();
@@ -138,7 +133,7 @@ namespace TormeRa.Reporting.Stampe {
                 itemElimina.Caption = "Elimina";
                 itemElimina.ItemClick += (s, e) => {
                     if (Msg.Confirm("Eliminare l'impostazione {0}?", localO.DescrizioneUtente)) {
-                        SuiteApp.EliminaOggettoSerializzato(localO.Id);
+                        OggettiSerializzatiUtils.EliminaOggettoSerializzato(localO.Id);
                     }
                     // Runs even when deletion is declined; rebuilding then only reloads the same
                     // list.
@@ -173,7 +168,7 @@ namespace TormeRa.Reporting.Stampe {
         private void bbConferma_Click(object sender, EventArgs e) {
             // Commits the value still being typed in the active editor, otherwise the last edit is
             // lost on print.
-            ActiveControl.PostEditValue();
+            UserInterfaceUtils.PostEditValue(ActiveControl);
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
@@ -187,7 +182,7 @@ namespace TormeRa.Reporting.Stampe {
                 pGrid.PostEditor();
                 Validate();
 
-                SuiteApp.SalvaOggettoSerializzato(_config, dInput.GetInputValue());
+                OggettiSerializzatiUtils.SalvaOggettoSerializzato(_config, dInput.GetInputValue());
                 ConfiguraMenuImpostazioni();
             }
         }

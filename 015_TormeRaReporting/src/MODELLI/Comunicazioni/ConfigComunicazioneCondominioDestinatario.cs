@@ -3,7 +3,7 @@ using TormeRa.Model.Condomini;
 using TormeRa.Reporting.Destinatari;
 using TormeRa.Reporting.ProcessoStampa;
 
-namespace TormeRa.Reporting.MODELLI.Comunicazioni
+namespace TormeRa.Reporting.MODELLI
 {
     /// <summary>
     /// Settings for sending a communication to a condominium's recipients through the print process

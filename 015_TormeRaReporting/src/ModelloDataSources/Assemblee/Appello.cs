@@ -1,14 +1,12 @@
 using TormeRa.Model.Assemblee;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni;
-using TormeRa.Reporting.ModelloModels.Condominio.ScadenzeGestione;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
 using TormeRa.Dto.Assemblee;
 using MoreLinq;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.Filtering;
 
 namespace TormeRa.Reporting.ModelloDataSources.Assemblee
 {
@@ -99,7 +97,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
 
             // First call needs two thirds of the convened thousandths, second call one third.
             // IsCostituita receives the fraction, not a thousandths value.
-            decimal quorum = (tipoSvolgimento == TipoSvolgimento.Prima)
+            decimal quorum = (tipoSvolgimento == TipoSvolgimento.PrimaConvocazione)
                 ? 0.6666666666666666666666666667m
                 : 0.3333333333333333333333333333m;
 

@@ -74,7 +74,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
                 Millesimi = millesimi,
                 Denominazione = presenza.Soggetto.Denominazione,
                 Assente = presenza.Stato == Model.Assemblee.StatoPresenza.Assente,
-                Delega = presenza.Stato == Model.Assemblee.StatoPresenza.ConDelega,
+                Delega = presenza.Stato == Model.Assemblee.StatoPresenza.Delega,
                 PresenteValue = presenza.Stato == Model.Assemblee.StatoPresenza.Presente,
                 Delegato = presenza.Delegato,
                 RemotoValue = presenza.Remoto
@@ -179,7 +179,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
             x.Unita = ru;
             x.Denominazione = presenza.Soggetto.Denominazione;
             x.Assente = presenza.Stato == Model.Assemblee.StatoPresenza.Assente;
-            x.Delega = presenza.Stato == Model.Assemblee.StatoPresenza.ConDelega;
+            x.Delega = presenza.Stato == Model.Assemblee.StatoPresenza.Delega;
             x.PresenteValue = presenza.Stato == Model.Assemblee.StatoPresenza.Presente;
             x.Delegato = presenza.Delegato;
             x.RemotoValue = presenza.Remoto;
@@ -444,8 +444,8 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
                 x.Nr = index++;
                 x.Denominazione = riga.Soggetto.Denominazione;
                 x.Delegato = riga.Delegato;
-                x.Si = riga.StatoVotazione == Model.Assemblee.StatoVotazione.Si;
-                x.No = riga.StatoVotazione == Model.Assemblee.StatoVotazione.No;
+                x.Si = riga.StatoVotazione == Model.Assemblee.StatoVotazione.Favorevole;
+                x.No = riga.StatoVotazione == Model.Assemblee.StatoVotazione.Contrario;
                 x.Astenuto = riga.StatoVotazione == Model.Assemblee.StatoVotazione.Astenuto;
                 x.Millesimi = riga.Millesimi;
 

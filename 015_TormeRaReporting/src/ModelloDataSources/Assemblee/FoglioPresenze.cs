@@ -25,9 +25,9 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
             {
                 return new DefinizioneOrdinamento[]
                 {
-                    new DefinizioneOrdinamento(ModalitaOrdinamento.RigaDaButtonConvocazioni),
+                    new DefinizioneOrdinamento(ModalitaOrdinamento.Soggetto),
                     new DefinizioneOrdinamento(ModalitaOrdinamento.CodiceIntestatario),
-                    new DefinizioneOrdinamento(ModalitaOrdinamento.Interno)
+                    new DefinizioneOrdinamento(ModalitaOrdinamento.InternoUnita)
                 };
             }
         }
@@ -76,14 +76,14 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
             var numeroRiga = 1;
 
             // With no sort given, rows fall to the default branch, which orders by Denominazione.
-            var ordinamentoRiga = ordinamento?.Valore ?? ModalitaOrdinamento.RigaDaButtonConvocazioni;
+            var ordinamentoRiga = ordinamento?.Valore ?? ModalitaOrdinamento.Soggetto;
             // Only subjects marked Convocato become rows; every other entry of the assembly is
             // ignored.
             var convocazioni = item.Convocazioni.Where(x => x.Convocato).ToList();
             IEnumerable<ConvocazioneSoggetto> convocazioniOrdinate = null;
             switch (ordinamentoRiga)
             {
-                case ModalitaOrdinamento.Interno:
+                case ModalitaOrdinamento.InternoUnita:
                     {
                         var idxInterno = 0;
                         // Ranks owners by unit Interno with natural order, so "2" comes before
@@ -186,7 +186,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Assemblee
                 // Codes come from the first assembly configuration, split on ';'; each code yields
                 // one row.
                 var codiciDelegati = TechnicalConfigurationsService
-                    .GetConfigs(Common.Enums.CategoryTC.ConfigurationAssemblea).FirstOrDefault().GetCodiciDelegatiEsteriAssemblea(';');
+                    .GetConfigs(Common.Enums.CategoryTC.ASSEMBLEA_CODICI).FirstOrDefault().GetCodiciDelegatiEsteriAssemblea(';');
                 foreach (var codice in codiciDelegati)
                 {
                     Elenco.Add(new RigaFoglioPresenze(codice, numeroRiga++));

@@ -7,7 +7,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Copertina
 			new MergeFieldDefinition(parent, "Titolo", "Titolo copertina");
 			new MergeFieldDefinition(parent, "Note", "Note copertina");
 			// Nests the condominium merge fields under a complex "Condominio" node.
-			Condominio.FillMergeFields(new MergeFieldDefinition(parent, "Condominio", "Condominio", Model.Merge.MergeFieldType.Complex));
+			Condominio.FillMergeFields(new MergeFieldDefinition(parent, "Condominio", "Condominio", MergeFieldType.Complex));
 		}
 
 		public CopertinaFields(int index)

@@ -1,5 +1,4 @@
 using System;
-using TormeRa.Model.Merge;
 
 namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
 {

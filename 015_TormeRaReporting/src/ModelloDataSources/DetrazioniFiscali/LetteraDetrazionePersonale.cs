@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TormeRa.Reporting.ModelloDataSources;
 using TormeRa.CoreUI.Logging;
-using DevExpress.Utils.Extensions;
 using MoreLinq.Extensions;
 using TormeRa.Common.Extensions;
 using DevExpress.Xpo;
@@ -51,7 +50,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
             return p.SoggettoVirtualeRiferimentoSC ?? p.Beneficiario ?? p.Soggetto;
         }
 		
-        public static Dictionary<Soggetto, LetteraDetrazionePersonale> GetLettere(AnnoDetrazione anno, List<ProspettoDetrazione> prospetti, List<DFProspettoDto> prospettiVirtuali)
+        public static Dictionary<Soggetto, LetteraDetrazionePersonale> GetLettere(Model.DetrazioniFiscali.AnnoDetrazione anno, List<ProspettoDetrazione> prospetti, List<DFProspettoDto> prospettiVirtuali)
         {
             string gestioniUtilizzate = anno.Pratica.Gestioni.Select(g => g.Gestione.DescrizioneLookup).Join(", ");
             List<IntestatarioUnitaImmobiliare> intestatariUnita =
@@ -120,7 +119,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
                 {
                     foreach (var gd in anno.Pratica.Gestioni.OrderBy(x => x.Gestione.Inizio))
                     {
-                        var tipologie = ss?.TipologiaDetrazioneList?.Where(x => x != TipologiaInterventoDetrazione.NonDetraibile);
+                        var tipologie = ss?.TipologiaDetrazioneList?.Where(x => x != TipologiaInterventoDetrazione.TIPO_99);
                         // When the expense or its type list is null, tipologie is null and the
                         // foreach throws.
                         foreach (var tipologiaDetrazione in tipologie)
@@ -301,7 +300,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
             return lettere;
         }
 
-        private static void CalcolaCoeffSpesaPerUnitaDetraibile(LetteraDetrazionePersonale c, SpesePerUnita spesaU, List<ProspettoDetrazione> prospetti, AnnoDetrazione anno, Soggetto soggetto)
+        private static void CalcolaCoeffSpesaPerUnitaDetraibile(LetteraDetrazionePersonale c, SpesePerUnita spesaU, List<ProspettoDetrazione> prospetti, Model.DetrazioniFiscali.AnnoDetrazione anno, Soggetto soggetto)
         {
             foreach (var s in anno.GetDTSoggettoList(prospetti).Where(x => x.Soggetto.Id == soggetto.Id || (soggetto.Tipo == TipoSoggetto.Virtuale && soggetto.SoggettiReali.Any(y => y.Id == x.Soggetto.Id))))
             {
@@ -333,7 +332,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
             }
         }
 
-        private static void AggiungiSpesaPerUnitaDetraibile(LetteraDetrazionePersonale c, SpesePerUnita spesaU, List<ProspettoDetrazione> prospetti, AnnoDetrazione anno, Soggetto soggetto)
+        private static void AggiungiSpesaPerUnitaDetraibile(LetteraDetrazionePersonale c, SpesePerUnita spesaU, List<ProspettoDetrazione> prospetti, Model.DetrazioniFiscali.AnnoDetrazione anno, Soggetto soggetto)
         {
             foreach (var s in anno.GetDTSoggettoList(prospetti).Where(x => x.Soggetto.Id == soggetto.Id || (soggetto.Tipo == TipoSoggetto.Virtuale && soggetto.SoggettiReali.Any(y => y.Id == x.Soggetto.Id))))
             {

@@ -63,7 +63,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                 // A person always gets a single letter; a virtual subject gets one only when
                 // cfgUnicaPerVirtuali is true, otherwise each real owner gets their own letter in
                 // the else branch.
-                if (r.Soggetto.Tipo == TipoSoggetto.Persona || cfgUnicaPerVirtuali)
+                if (r.Soggetto.Tipo == TipoSoggetto.Reale || cfgUnicaPerVirtuali)
                 {
                     lettera = new LetteraDetrazionePersonale
                     {
@@ -91,7 +91,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                         lettere.Add(r.Soggetto, lettera);
                     }
 
-                    if (r.Soggetto.Tipo == TipoSoggetto.Persona)
+                    if (r.Soggetto.Tipo == TipoSoggetto.Reale)
                     {
                         //RIPARTIZIONE
                         foreach (Spesa spt in anno.Spese.Select(x => x.Spesa).DistinctBy(x=>x.Id)) 
@@ -102,7 +102,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                             {
 
                                 foreach (TipologiaInterventoDetrazione tipologiaDetrazione in spt?.TipologiaDetrazioneList?.Where(x =>
-                                             x != TipologiaInterventoDetrazione.Nessuna))
+                                             x != default(TipologiaInterventoDetrazione)))
                                 {
                                     foreach (ProspettoDetrazione p in r.Prospetti)
                                     {
@@ -121,7 +121,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                                         var ripartizioniF = ripartizioni.Where(rip =>
                                                 spt.Id.ToString() == rip.CodiceRiferimento &&
                                                 intProspetto.Any(x => x.Id == rip.Intestatario.Id) &&
-                                                ((int)(rip.TipologiaDetrazione ?? TipologiaInterventoDetrazione.Nessuna)) ==
+                                                ((int)(rip.TipologiaDetrazione ?? default(TipologiaInterventoDetrazione))) ==
                                                 ((int)tipologiaDetrazione))
                                             .ToList();
 
@@ -306,7 +306,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                             foreach (Spesa spt in anno.Spese.Select(x => x.Spesa).DistinctBy(x => x.Id))
                             {
                                 foreach (TipologiaInterventoDetrazione tipologiaDetrazione in spt?.TipologiaDetrazioneList?.Where(x =>
-                                             x != TipologiaInterventoDetrazione.Nessuna))
+                                             x != default(TipologiaInterventoDetrazione)))
                                 {
                                     foreach (ProspettoDetrazione p in r.Prospetti)
                                     {
@@ -319,7 +319,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                                         var ripartizioniF = ripartizioni.Where(rip =>
                                                 spt.Id.ToString() == rip.CodiceRiferimento &&
                                                 intProspetto.Any(x => x.Id == rip.Intestatario.Id) &&
-                                                ((int)(rip.TipologiaDetrazione ?? TipologiaInterventoDetrazione.Nessuna)) ==
+                                                ((int)(rip.TipologiaDetrazione ?? default(TipologiaInterventoDetrazione))) ==
                                                 ((int)tipologiaDetrazione))
                                             .ToList();
 
@@ -498,7 +498,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                         foreach (Spesa spt in anno.Spese.Select(x => x.Spesa).DistinctBy(x => x.Id))
                         {
                             foreach (TipologiaInterventoDetrazione tipologiaDetrazione in spt?.TipologiaDetrazioneList?.Where(x =>
-                                         x != TipologiaInterventoDetrazione.Nessuna))
+                                         x != default(TipologiaInterventoDetrazione)))
                             {
                                 foreach (ProspettoDetrazione p in r.Prospetti)
                                 {
@@ -512,7 +512,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
                                     List<DettaglioRipartizione> ripartizioniF = ripartizioni.Where(rip =>
                                             spt.Id.ToString() == rip.CodiceRiferimento &&
                                             intProspetto.Any(x => x.Id == rip.Intestatario.Id) &&
-                                            ((int)(rip.TipologiaDetrazione ?? TipologiaInterventoDetrazione.Nessuna)) ==
+                                            ((int)(rip.TipologiaDetrazione ?? default(TipologiaInterventoDetrazione))) ==
                                             ((int)tipologiaDetrazione))
                                         .ToList();
 

@@ -65,7 +65,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DistintaAnagrafica
 
       // Any value other than alphabetical order falls back to sorting by the unit code shown in
       // this management. OrderBy is stable, so ties keep their input order.
-      if (ordinamento==ModalitaGenerica.PerOrdineAlfabetico)
+      if (ordinamento==ModalitaGenerica.Soggetto)
       {
         Elenco = elenco.OrderBy(x => x.Denominazione).ToList();
       }

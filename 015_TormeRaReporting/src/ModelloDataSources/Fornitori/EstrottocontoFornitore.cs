@@ -224,7 +224,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Fornitori
 
             // An expense flagged as an error is shown as suspended; manual expenses are never
             // shown as cancelled.
-            Sospesa = item.Segnalazione == SegnalazioneSpesa.Errore;
+            Sospesa = item.Segnalazione == SegnalazioneSpesa.Contestata;
             Annullata = false;
         }
 

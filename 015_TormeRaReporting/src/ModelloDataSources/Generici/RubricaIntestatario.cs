@@ -40,7 +40,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Generici
 
             // Parental condominiums group rows by building section first; a unit without a section
             // sorts with order 0, ahead of sections with positive order.
-            if (condominio.TipoCondominio == TipoCondominio.Parentale)
+            if (condominio.TipoCondominio == TipoCondominio.Corpi)
             {
                 intestatari
                     .OrderBy(x => x.UnitaImmobiliare.Corpo?.Ordinamento ?? 0)

@@ -10,7 +10,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Intestatari
 		public static void FillMergeFields(MergeFieldDefinition parent)
 		{
 			// Registers only the complex node; no child fields are declared under it.
-			new MergeFieldDefinition(parent, "Intestatario", "Campi intestatario", Model.Merge.MergeFieldType.Complex);
+			new MergeFieldDefinition(parent, "Intestatario", "Campi intestatario", MergeFieldType.Complex);
 		}
 
 		/// <summary>

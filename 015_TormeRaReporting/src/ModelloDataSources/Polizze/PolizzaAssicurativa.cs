@@ -41,7 +41,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Polizze
 			// months become i + 3.
 			Premio = 1000 + i * 200;
 			MesiDisdetta = i + 3;
-			Stato = StatoPolizzaAssicurativa.Attiva.ToString();
+			Stato = StatoPolizzaAssicurativa.InCorso.ToString();
 			Massimali = GetTestData<MassimalePolizza>();
 		}
 

@@ -114,8 +114,8 @@ namespace TormeRa.Reporting.ModelloDataSources.PraticheLegali
 
             // Instalments and payments are loaded only for debt-recovery case types; for other
             // types the totals stay zero.
-            if (item.TipoPratica == TormeRa.Model.Condomini.Pratiche.TipoPratica.RecuperoCrediti ||
-                item.TipoPratica == TormeRa.Model.Condomini.Pratiche.TipoPratica.ConrecuperoCreditiDichiarazione)
+            if (item.TipoPratica == TormeRa.Model.Condomini.Pratiche.TipoPratica.AzioneVersoCondomino ||
+                item.TipoPratica == TormeRa.Model.Condomini.Pratiche.TipoPratica.Decreto)
             {
                 // Sorted by due date, then by holder name, so instalments falling due on the same
                 // day list alphabetically.

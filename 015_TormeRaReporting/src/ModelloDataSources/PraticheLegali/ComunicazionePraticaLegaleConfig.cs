@@ -1,10 +1,5 @@
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Gestioni.Bilanci;
-using TormeRa.Model.Gestioni.GestioniCondominio;
-using TormeRa.Model.Gestioni.Piani;
-using TormeRa.Model.Gestioni.Scritture;
-using NGS.DataController.DataSources;
 
 namespace TormeRa.Reporting.ModelloDataSources.PraticheLegali
 {

@@ -1,7 +1,5 @@
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Condomini.Pratiche;
-using TormeRa.Model.Condomini.Pratiche.PraticheLegali;
-using NGS.DataController.DataSources;
 using System;
 
 namespace TormeRa.Reporting.ModelloDataSources.PraticheLegali
@@ -28,7 +26,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PraticheLegali
             Tipo = item.TipoContropartePratica.GetDescrizione();
             // Only SoggettoCensito reads Soggetto; every other type is taken as a supplier and
             // reads Fornitore.
-            if (item.TipoContropartePratica == TipoContropartePratica.SoggettoCensito)
+            if (item.TipoContropartePratica == TipoContropartePratica.Soggetto)
                 Controparte = new DestinatarioComunicazione(item.Soggetto);
             else
                 Controparte = new DestinatarioComunicazione(item.Fornitore);

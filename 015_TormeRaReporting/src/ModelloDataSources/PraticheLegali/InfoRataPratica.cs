@@ -1,6 +1,5 @@
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Condomini.Pratiche;
-using NGS.DataController.DataSources;
 using System;
 
 namespace TormeRa.Reporting.ModelloDataSources.PraticheLegali

@@ -2,7 +2,6 @@ using TormeRa.Common.Extensions;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.PdfGenerators.Templater.DataSources;
 using System;
 using System.Linq;
 

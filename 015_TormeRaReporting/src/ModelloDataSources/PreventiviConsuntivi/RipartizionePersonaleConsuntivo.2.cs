@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using DevExpress.XtraRichEdit.Fields.Expression;
 using TormeRa.Common.Extensions;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
@@ -10,6 +9,7 @@ using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.Rate;
 using DevExpress.Xpo;
 using TormeRa.Model.Anagrafiche;
+using TormeRa.Model.Gestioni;
 
 namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
 {
@@ -20,7 +20,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             // Collects every apportionment row of the budget across all holders. Owner filtering
             // happens later, per account. With no budget or no holder sheets, this list is empty,
             // so only final-account data is shown.
-            var elencoDettaglioRipartizioni = preventivo?.ProspettiIntestatari?.SelectMany(x => x.Ripartizioni).ToList() ?? new List<DettaglioRipartizione>();
+            var elencoDettaglioRipartizioni = preventivo?.Mastri?.SelectMany(m => m.ContiPreventivo).SelectMany(x => x.Ripartizioni).ToList() ?? new List<DettaglioRipartizione>();
             var mastriPreventivi = elencoDettaglioRipartizioni.GroupBy(x => x.ContoPreventivo.Mastro).Select(x => x).ToList();
 
             Unita = new List<LegendaUnita>();
@@ -46,14 +46,14 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
 
             List<DettaglioRipartizione> elencoDettaglioCorrente = ripartizioni.Where(x => x.Intestatario.Id == prospetto.Intestatario.Id).ToList();
 
-            var mastri = elencoDettaglioCorrente.GroupBy(x => x.ContoPreventivo.Mastro).Select(x => x).ToList();
-            foreach (var mastro in mastri.OrderBy(x => x.Key.Ordine))
+            var mastri = elencoDettaglioCorrente.GroupBy(x => x.ContoElaborazione.Mastro).Select(x => x).ToList();
+            foreach (var mastro in mastri.OrderBy(x => x.Key.Mastro.Codice))
             {
                 var mastriPreventivoCorrenti = mastriPreventivi.Where(x => x.Key.Mastro.Id == mastro.Key.Mastro.Id).ToList();
-                var conti = mastro.ToList().GroupBy(x => x.ContoPreventivo).Select(x => x).ToList();
+                var conti = mastro.ToList().GroupBy(x => x.ContoElaborazione).Select(x => x).ToList();
                 // Only sections with at least one account flagged HaVociPersonalizzate appear in
                 // the personal report.
-                if (conti.Any(x => x.Key.Conto.HaVociPersonalizzate))
+                if (conti.Any(x => x.Any()))
                 {
                     var nuovoMastroPersonale = new RipartizionePersonaleMastroConsuntivo(mastro.Key.Mastro)
                     {
@@ -61,7 +61,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                     };
 
                     foreach (var conto in conti
-                    .OrderBy(c => c.Key.Conto.Ordinamento))
+                    .OrderBy(c => c.Key.Conto.Codice))
                     {
                         // An account already added to this section is not added again, even if it
                         // shows up under another budget account key.
@@ -78,17 +78,17 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                             // account, taken from the budget apportionment, not from the final
                             // accounts.
                             var speseConguaglio = voci
-                                    .Where(x => x.TipoRipartizione == TipoRipartizione.Diretta)
+                                    .Where(x => x.ContoElaborazione.Mastro.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam)
                                     .ToList()
-                                    .Sum(x => x.ImportoRipartizione)
+                                    .Sum(x => x.Importo)
                                     ;
 
                             // Accounts where both the final share and the adjustment amount are
                             // zero are left out.
-                            if (conto.Sum(x => x.ImportoRipartizione) != decimal.Zero
+                            if (conto.Sum(x => x.Importo) != decimal.Zero
                                 || speseConguaglio != decimal.Zero)
                             {
-                                nuovoMastroPersonale.Conti.Add(new RipartizionePersonaleContoConsuntivo(conto.Key.Conto, conto.Sum(x => x.ImportoRipartizione), speseConguaglio));
+                                nuovoMastroPersonale.Conti.Add(new RipartizionePersonaleContoConsuntivo(conto.Key.Conto, conto.Sum(x => x.Importo), speseConguaglio));
                             }
 
                         }
@@ -104,7 +104,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                     // Budget accounts whose account Id is absent from this owner's final-account
                     // groups for the section can still show direct-charge amounts. They are added
                     // with a zero final share.
-                    foreach (var contoPreventivo in contiPreventivo.Where(x => !conti.Any(k => k.Key.Conto.Id == x.Key.Conto.Id)).ToList().OrderBy(x => x.Key.Conto.Ordinamento))
+                    foreach (var contoPreventivo in contiPreventivo.Where(x => !conti.Any(k => k.Key.Conto.Id == x.Key.Conto.Id)).ToList().OrderBy(x => x.Key.Conto.Codice))
                     {
                         if (!nuovoMastroPersonale.Conti.Any(n => n.Conto.Id == contoPreventivo.Key.Conto.Id))
                         {
@@ -114,9 +114,9 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                                     .ToList();
 
                             var speseConguaglio = voci
-                                    .Where(x => x.TipoRipartizione == TipoRipartizione.Diretta)
+                                    .Where(x => x.ContoElaborazione.Mastro.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam)
                                     .ToList()
-                                    .Sum(x => x.ImportoRipartizione)
+                                    .Sum(x => x.Importo)
                                     ;
 
                             if (speseConguaglio != decimal.Zero)
@@ -140,19 +140,19 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             // Budget sections with no final-account rows for this owner. Groups keyed by a
             // MastroConsuntivo are skipped, and only direct-charge amounts are listed, with a zero
             // share.
-            foreach (var mastroPreventivo in mastriPreventivi.Where(x => !mastri.Any(k => k.Key.Mastro.Id == x.Key.Mastro.Id)).OrderBy(x => x.Key.Mastro.Ordine).ToList())
+            foreach (var mastroPreventivo in mastriPreventivi.Where(x => !mastri.Any(k => k.Key.Mastro.Id == x.Key.Mastro.Id)).OrderBy(x => x.Key.Mastro.Codice).ToList())
             {
                 if (!(mastroPreventivo.Key is MastroConsuntivo))
                 {
                     var conti = mastroPreventivo.ToList().GroupBy(x => x.ContoPreventivo).Select(x => x).ToList();
-                    if (conti.Any(x => x.Key.Conto.HaVociPersonalizzate))
+                    if (conti.Any(x => x.Any()))
                     {
                         var nuovoMastroPersonale = new RipartizionePersonaleMastroConsuntivo(mastroPreventivo.Key.Mastro)
                         {
                             Millesimi = UtilitaPreventivoConsuntivo.GetQuotaIntestatario(mastroPreventivo.Key, UtilitaPreventivoConsuntivo.GetTabellaMastro(elaborato, mastroPreventivo.Key), prospetto.Intestatario)
                         };
 
-                        foreach (var contoPreventivo in conti.OrderBy(x => x.Key.Conto.Ordinamento))
+                        foreach (var contoPreventivo in conti.OrderBy(x => x.Key.Conto.Codice))
                         {
                             if (!nuovoMastroPersonale.Conti.Any(n => n.Conto.Id == contoPreventivo.Key.Conto.Id))
                             {
@@ -162,9 +162,9 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                                         .ToList();
 
                                 var speseConguaglio = voci
-                                        .Where(x => x.TipoRipartizione == TipoRipartizione.Diretta)
+                                        .Where(x => x.ContoElaborazione.Mastro.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam)
                                         .ToList()
-                                        .Sum(x => x.ImportoRipartizione)
+                                        .Sum(x => x.Importo)
                                         ;
 
                                 if (speseConguaglio != decimal.Zero)

@@ -30,10 +30,10 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
         {
             // With no budget, this becomes an empty list, so every budget-derived sum below is
             // zero.
-            List<DettaglioRipartizione> dettaglioRipartizioni = preventivo?.ProspettiIntestatari?.SelectMany(x => x.DettaglioRipartizioni).ToList() ??
+            List<DettaglioRipartizione> dettaglioRipartizioni = preventivo?.Mastri?.SelectMany(m => m.ContiPreventivo).SelectMany(x => x.Ripartizioni).ToList() ??
                                                                 new List<DettaglioRipartizione>();
 
-            List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastriPreventivo = dettaglioRipartizioni.GroupBy(z => z.IMastroElaborazione)
+            List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastriPreventivo = dettaglioRipartizioni.GroupBy(z => z.ContoElaborazione.Mastro)
                                                                                                                     .Select(z => z)
                                                                                                                     .ToList() ?? new List<IGrouping<IMastroElaborazione, DettaglioRipartizione>>();
 
@@ -66,40 +66,40 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             TotaleAnnoPrecedente = query.ToList().Sum(x => x.TotaleVersato);
 
             // Only extraordinary and advance instalments are counted here.
-            TotaleRateStraordinarieAcconto = query.Where(x => x.Tipo == TormeRa.Model.Gestioni.Rate.TipoRata.RataStraordinaria ||
-                                                              x.Tipo == TormeRa.Model.Gestioni.Rate.TipoRata.Acconto).ToList().Sum(x => x.TotaleVersato);
+            TotaleRateStraordinarieAcconto = query.Where(x => x.Tipo == TormeRa.Model.Gestioni.TipoRata.Straordinaria ||
+                                                              x.Tipo == TormeRa.Model.Gestioni.TipoRata.Acconto).ToList().Sum(x => x.TotaleVersato);
 
-            List<DettaglioRipartizione> ripartizioneIntestatario = ripartizioni.Where(x => x.IntestatarioPreventivo != null && x.IntestatarioPreventivo.Id == x.IntestatarioPreventivo.Id).ToList();
+            List<DettaglioRipartizione> ripartizioneIntestatario = ripartizioni.Where(x => x.Intestatario != null && x.Intestatario.Id == x.Intestatario.Id).ToList();
 
-            List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastri = ripartizioneIntestatario.GroupBy(z => z.IMastroElaborazione)
+            List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastri = ripartizioneIntestatario.GroupBy(z => z.ContoElaborazione.Mastro)
                                                         .Select(z => z).OrderBy(x => x.Key.Id).ToList();
 
             foreach (IGrouping<IMastroElaborazione, DettaglioRipartizione> mastro in mastri.OrderBy(x => x.Key.Id))
             {
                 // Budget groups are matched to the owner's ledger by the underlying ledger Id,
                 // because the elaboration keys differ between budget and closing.
-                List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastroPreventivo = mastriPreventivo.Where(x => x.Key.IMastro != null && x.Key.IMastro.Id == mastro.Key.IMastro.Id).ToList();
+                List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastroPreventivo = mastriPreventivo.Where(x => x.Key.Mastro != null && x.Key.Mastro.Id == mastro.Key.Mastro.Id).ToList();
 
-                List<IGrouping<IContoElaborazione, DettaglioRipartizione>> conti = mastro.GroupBy(z => z.IContoElaborazione)
+                List<IGrouping<IContoElaborazione, DettaglioRipartizione>> conti = mastro.GroupBy(z => z.ContoElaborazione)
                                                                                          .Select(z => z).OrderBy(x => x.Key.Id).ToList();
 
                 if (conti.Any(x => x.Any()))
                 {
                     RipartizionePersonaleMastroConsuntivo ripartizioniPersonaleMastroConsuntivo = new RipartizionePersonaleMastroConsuntivo(mastro.Key.Mastro);
-                    // Thousandths are the sum over all of the owner's statements and are the same
-                    // for every ledger.
-                    ripartizioniPersonaleMastroConsuntivo.Millesimi = prospetti.Sum(x => x.Millesimi);
+                    // Thousandths are the sum over all of the owner's statements of each one's quota
+                    // in the ledger's allocation table.
+                    ripartizioniPersonaleMastroConsuntivo.Millesimi = prospetti.Sum(x => UtilitaPreventivoConsuntivo.GetQuotaIntestatario(mastro.Key, UtilitaPreventivoConsuntivo.GetTabellaMastro(elaborato, mastro.Key), x.Intestatario));
 
                     foreach (IGrouping<IContoElaborazione, DettaglioRipartizione> conto in conti.OrderBy(x => x.Key.Id))
                     {
                         // Accounts are matched by number and description, not by elaboration
                         // instance. Two elaborations of the same account therefore produce only
                         // one row, and the first one in Id order wins.
-                        if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.NumeroConto == conto.Key.Conto.Numero && x.DescrizioneConto == conto.Key.Conto.Descrizione))
+                        if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.Conto.Codice == conto.Key.Conto.Codice && x.Conto.Descrizione == conto.Key.Conto.Descrizione))
                         {
-                            var ba = dettaglioRipartizioni.Where(x => x.IMastroElaborazione.IMastro.Id == conto.Key.IMastro.Id && x.IContoElaborazione.Conto.Id == conto.Key.Conto.Id && x.Tipo == (int)DettaglioRipartizione.TipoDettaglioRipartizione.DaStampare)
-                                                           .Where(x => x.IntestatarioPreventivo.Id == x.IntestatarioPreventivo.Id)
-                                                           .Where(x => x.Movimento.IConto.IMastro.TipoMastro == (int)TipoMastro.Straordinario)
+                            var ba = dettaglioRipartizioni.Where(x => x.ContoElaborazione.Mastro.Mastro.Id == conto.Key.Mastro.Mastro.Id && x.ContoElaborazione.Conto.Id == conto.Key.Conto.Id)
+                                                           .Where(x => x.Intestatario.Id == x.Intestatario.Id)
+                                                           .Where(x => x.ContoElaborazione.Mastro.Mastro.Gestione.Tipo == TipoGestione.Straordinaria)
                                                            .Sum(x => x.Importo);
 
                             // An account is listed when the owner's share or the budgeted
@@ -116,7 +116,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                     List<IGrouping<IContoElaborazione, DettaglioRipartizione>> dettaglioRipartizioniConsuntivo = new List<IGrouping<IContoElaborazione, DettaglioRipartizione>>();
                     foreach (IGrouping<IMastroElaborazione, DettaglioRipartizione> mastroConsuntivo in mastroPreventivo)
                     {
-                        dettaglioRipartizioniConsuntivo.AddRange((mastroConsuntivo?.ToList() ?? new List<DettaglioRipartizione>()).GroupBy(z => z.IContoElaborazione)
+                        dettaglioRipartizioniConsuntivo.AddRange((mastroConsuntivo?.ToList() ?? new List<DettaglioRipartizione>()).GroupBy(z => z.ContoElaborazione)
                                                              .Select(z => z).ToList());
                     }
 
@@ -125,11 +125,11 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                     // share.
                     foreach (IGrouping<IContoElaborazione, DettaglioRipartizione> contoPreventivo in dettaglioRipartizioniConsuntivo.Where(x => x != null && !conti.Any(z => z.Key.Id == x.Key.Id)).ToList().OrderBy(x => x.Key.Id))
                     {
-                        if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.NumeroConto == contoPreventivo.Key.Conto.Numero && x.DescrizioneConto == contoPreventivo.Key.Conto.Descrizione))
+                        if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.Conto.Codice == contoPreventivo.Key.Conto.Codice && x.Conto.Descrizione == contoPreventivo.Key.Conto.Descrizione))
                         {
-                            List<DettaglioRipartizione> contoPreventivoDaStampareStraordinario = dettaglioRipartizioni.Where(x => x.IMastroElaborazione.IMastro.Id == contoPreventivo.Key.IMastro.Id && x.IContoElaborazione.Conto.Id == contoPreventivo.Key.Conto.Id && x.Tipo == (int)DettaglioRipartizione.TipoDettaglioRipartizione.DaStampare)
-                                                                     .Where(x => x.IntestatarioPreventivo.Id == x.IntestatarioPreventivo.Id)
-                                                                     .Where(x => x.Movimento.IConto.IMastro.TipoMastro == (int)TipoMastro.Straordinario).ToList();
+                            List<DettaglioRipartizione> contoPreventivoDaStampareStraordinario = dettaglioRipartizioni.Where(x => x.ContoElaborazione.Mastro.Mastro.Id == contoPreventivo.Key.Mastro.Mastro.Id && x.ContoElaborazione.Conto.Id == contoPreventivo.Key.Conto.Id)
+                                                                     .Where(x => x.Intestatario.Id == x.Intestatario.Id)
+                                                                     .Where(x => x.ContoElaborazione.Mastro.Mastro.Gestione.Tipo == TipoGestione.Straordinaria).ToList();
                             decimal bb = contoPreventivoDaStampareStraordinario.Sum(x => x.Importo);
 
                             if (bb != decimal.Zero)
@@ -146,7 +146,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                     {
                         // Rows added from the owner's charges and from the budget are merged into
                         // one list ordered by account number.
-                        ripartizioniPersonaleMastroConsuntivo.Conti = ripartizioniPersonaleMastroConsuntivo.Conti.OrderBy(x => x.NumeroConto).ToList();
+                        ripartizioniPersonaleMastroConsuntivo.Conti = ripartizioniPersonaleMastroConsuntivo.Conti.OrderBy(x => x.Conto.Codice).ToList();
                         Mastri.Add(ripartizioniPersonaleMastroConsuntivo);
                     }
                 }
@@ -154,26 +154,26 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
 
             // These are ledgers that appear only in the budget. Consolidated ledger keys are
             // skipped, and only extraordinary budget amounts are shown.
-            foreach (IGrouping<IMastroElaborazione, DettaglioRipartizione> mastroPreventivo in mastriPreventivo.Where(x => !mastri.Any(z => z.Key.IMastro.Id == x.Key.IMastro.Id)).OrderBy(x => x.Key.IMastro.Id).ToList())
+            foreach (IGrouping<IMastroElaborazione, DettaglioRipartizione> mastroPreventivo in mastriPreventivo.Where(x => !mastri.Any(z => z.Key.Mastro.Id == x.Key.Mastro.Id)).OrderBy(x => x.Key.Mastro.Id).ToList())
             {
                 // Only ledgers whose key is not a MastroConsuntivo are added here.
                 if (!(mastroPreventivo.Key is MastroConsuntivo))
                 {
-                    List<IGrouping<IContoElaborazione, DettaglioRipartizione>> dettaglioCQ = mastroPreventivo.ToList().GroupBy(z => z.IContoElaborazione)
+                    List<IGrouping<IContoElaborazione, DettaglioRipartizione>> dettaglioCQ = mastroPreventivo.ToList().GroupBy(z => z.ContoElaborazione)
                                                                                                                     .Select(z => z).ToList();
                     if (dettaglioCQ.Any(x => x.Any()))
                     {
                         var ripartizioniPersonaleMastroConsuntivo = new RipartizionePersonaleMastroConsuntivo(mastroPreventivo.Key.Mastro);
-                        ripartizioniPersonaleMastroConsuntivo.Millesimi = prospetti.Sum(x => x.Millesimi);
+                        ripartizioniPersonaleMastroConsuntivo.Millesimi = prospetti.Sum(x => UtilitaPreventivoConsuntivo.GetQuotaIntestatario(mastroPreventivo.Key, UtilitaPreventivoConsuntivo.GetTabellaMastro(elaborato, mastroPreventivo.Key), x.Intestatario));
 
                         foreach (IGrouping<IContoElaborazione, DettaglioRipartizione> contoPreventivo in dettaglioCQ.OrderBy(x => x.Key.Id))
                         {
-                            if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.NumeroConto == contoPreventivo.Key.Conto.Numero && x.DescrizioneConto == contoPreventivo.Key.Conto.Descrizione))
+                            if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.Conto.Codice == contoPreventivo.Key.Conto.Codice && x.Conto.Descrizione == contoPreventivo.Key.Conto.Descrizione))
                             {
 
-                                var d = dettaglioRipartizioni.Where(x => x.IMastroElaborazione.IMastro.Id == contoPreventivo.Key.IMastro.Id && x.IContoElaborazione.Conto.Id == contoPreventivo.Key.Conto.Id)
-                                                       .Where(x => x.IntestatarioPreventivo.Id == x.IntestatarioPreventivo.Id)
-                                                       .Where(x => x.Movimento.IConto.IMastro.TipoMastro == (int)TipoMastro.Straordinario)
+                                var d = dettaglioRipartizioni.Where(x => x.ContoElaborazione.Mastro.Mastro.Id == contoPreventivo.Key.Mastro.Mastro.Id && x.ContoElaborazione.Conto.Id == contoPreventivo.Key.Conto.Id)
+                                                       .Where(x => x.Intestatario.Id == x.Intestatario.Id)
+                                                       .Where(x => x.ContoElaborazione.Mastro.Mastro.Gestione.Tipo == TipoGestione.Straordinaria)
                                                        .Sum(x => x.Importo);
 
                                 if (d != decimal.Zero)
@@ -192,15 +192,15 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             }
 
             // Ledgers from both passes are merged and ordered by ledger number.
-            Mastri = Mastri.OrderBy(x => x.NumeroMastro).ToList();
+            Mastri = Mastri.OrderBy(x => x.Mastro.Codice).ToList();
 
-            TotaleSaldoOrdinarioConsuntivo = prospetti.Sum(x => x.SaldoGestioneAttuale);
-            TotaleSaldoStraordinarioConsuntivo = prospetti.Sum(x => x.SaldoStraordinarioConsuntivo);
+            TotaleSaldoOrdinarioConsuntivo = prospetti.Sum(x => x.SaldoGestionePrecedente);
+            TotaleSaldoStraordinarioConsuntivo = prospetti.Sum(x => x.SaldoStraordinario);
             // The ordinary balance is the current balance minus its extraordinary part. For
             // example, a balance of 500 with 120 extraordinary gives 380 ordinary.
             TotaleSaldoOrdinarioConsuntivo = TotaleSaldoOrdinarioConsuntivo - TotaleSaldoStraordinarioConsuntivo;
 
-            foreach (IProspettoIntestatario prospetto in preventivo.Prospetti.Where(x => x.Attivo))
+            foreach (IProspettoIntestatario prospetto in preventivo.Prospetti.Where(x => x.Intestatario.IsSoggettoIntestatarioAttivo))
             {
                 // A non-zero previous-period balance is used when present. Otherwise the owner's
                 // current balance is used.
@@ -215,18 +215,18 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             }
 
             // Only active budget statements count toward the previous extraordinary balance.
-            TotaleSaldoStraordinarioPreventivo = preventivo.Prospetti.Where(x => x.Attivo)?.Sum(x => x.SaldoStraordinarioPrecedente) ?? decimal.Zero;
+            TotaleSaldoStraordinarioPreventivo = preventivo.Prospetti.Where(x => x.Intestatario.IsSoggettoIntestatarioAttivo)?.Sum(x => x.SaldoStraordinario) ?? decimal.Zero;
             // The extraordinary part is taken out of the previous balance in the same way as for
             // the closing balance.
             TotaleSaldoOrdinarioPreventivo = TotaleSaldoOrdinarioPreventivo - TotaleSaldoStraordinarioPreventivo;
 
-            Versamenti = prospetti.Sum(x => x.Versamenti);
+            Versamenti = prospetti.Sum(x => x.TotaleVersamenti);
 
             List<IntestatarioUnitaImmobiliare> intestatari = prospetti.Select(x => x.Intestatario as IntestatarioUnitaImmobiliare).Distinct().ToList();
 
             // Owners of several units can share an instalment, so duplicates are removed by Id so
             // that no payment is counted twice.
-            List<Rata> rate = intestatari.SelectMany(x => x.IntestatarioRate).DistinctBy(x => x.Id).ToList();
+            List<Rata> rate = intestatari.SelectMany(x => x.Rate).DistinctBy(x => x.Id).ToList();
 
             // Each instalment's paid amount is spent in a fixed order: settlement first, then the
             // instalment amount, then rounding. For example, 150 paid against a settlement of 40,

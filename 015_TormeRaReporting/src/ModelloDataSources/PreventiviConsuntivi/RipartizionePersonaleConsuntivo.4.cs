@@ -5,29 +5,13 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Web.UI;
 using System.Xml.Serialization;
-using TormeRa.Dto.UI.Anagrafiche;
-using TormeRa.Dto.UI.Dto;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Contabilita;
 using TormeRa.Model.Gestioni;
-using TormeRa.Model.Gestioni.Dto;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Gestioni.Rate;
-using TormeRa.Model.Gestioni.Rate.Types;
-using TormeRa.Model.Gestioni.Varie;
-using TormeRa.Model.Meccanografico;
-using TormeRa.Model.Persistents;
-using TormeRa.Model.Scritture;
-using TormeRa.Model.Type;
-using TormeRa.Reporting.ModelloDataSources.Primanota;
-using TormeRa.Reporting.ReportTemplate;
-using TormeRa.Resources;
-using TormeRa.Services.Contabilita;
-using TormeRa.SYLEDOR.LavoraPianoContiWindow;
-using NGS.Templater.Configuration;
 #endregion
 
 namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi

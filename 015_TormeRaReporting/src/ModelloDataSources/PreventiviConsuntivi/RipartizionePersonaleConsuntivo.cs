@@ -1,9 +1,6 @@
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Gestioni.Dati;
-using TormeRa.Model.Gestioni.Gestioni;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
-using TormeRa.Model.Gestioni.Stabili;
 using System.Collections.Generic;
 using System.Linq;
 

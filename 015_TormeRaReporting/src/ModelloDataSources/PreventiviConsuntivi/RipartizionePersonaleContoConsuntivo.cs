@@ -1,6 +1,3 @@
-using TormeRa.ConfigModel.Colori.Gestioni;
-using TormeRa.CoreUI.Models.FormattingRule;
-using TormeRa.Model.Gestioni.Personale;
 using TormeRa.Model.Gestioni.PianoDeiConti;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 
@@ -47,6 +44,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
            )
         {
             // Heading 3 with account 12 prints as "03/012". The conto must have a non-null Mastro.
+            Conto = conto;
             Codice = string.Format("{0:00}/{1:000}",conto.Mastro.Codice,conto.Codice);
             Descrizione = conto.Descrizione;
             ImportoConsuntivo = importoConsuntivo;
@@ -54,6 +52,8 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
 
         }
 
+        /// <summary>The account of the line (null in preview data); lines are matched and ordered by it.</summary>
+        public Conto Conto { get; }
         public String Codice { get; set; }
         public String Descrizione { get; set; }
         public decimal ImportoPreventivo { get; set; }

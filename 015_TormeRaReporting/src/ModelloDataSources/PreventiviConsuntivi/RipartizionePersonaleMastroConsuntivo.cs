@@ -1,9 +1,5 @@
-using TormeRa.ConfigModel.Colori.Gestioni;
-using TormeRa.CoreUI.Models.FormattingRule;
-using TormeRa.Model.Gestioni.Personale;
 using TormeRa.Model.Gestioni.PianoDeiConti;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
-using TormeRa.Model.Gestioni.Tabelle;
 
 using System;
 using System.Collections.Generic;
@@ -64,6 +60,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             Conti = new List<RipartizionePersonaleContoConsuntivo>();
 
             // The code is padded to two digits, so 7 prints as "07".
+            Mastro = mastro;
             Codice = string.Format("{0:00}", mastro.Codice);
             Descrizione = mastro.Descrizione;
             Tabella = mastro.RiferimentoCriterioRipartoPerStampe;
@@ -71,6 +68,8 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
 
         }
 
+        /// <summary>The ledger of the heading (null in preview data); headings are ordered by its code.</summary>
+        public Mastro Mastro { get; }
         public String Codice { get; set; }
         public String Descrizione { get; set; }
         public String Tabella { get; set; }

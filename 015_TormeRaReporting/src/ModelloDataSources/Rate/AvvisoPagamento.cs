@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TormeRa.Model.Anagrafiche;
-using TormeRa.Model.Documenti.Moduli;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Avvisi;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.Rate;
-using TormeRa.Reporting.Exceptions;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraRichEdit;
 

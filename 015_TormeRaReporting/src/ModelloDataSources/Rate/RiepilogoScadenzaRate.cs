@@ -9,13 +9,11 @@ using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.Rate;
 using TormeRa.Model.Gestioni.Versamenti;
-using TormeRa.Reporting.ModelloDataSources.Condominio;
 using TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi;
 using DevExpress.Xpo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.Reporting.ModelloDataSources.Rate.RiepilogoScadenzaRatePersonalizzato;
 
 namespace TormeRa.Reporting.ModelloDataSources.Rate
 {
@@ -44,7 +42,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
             m6.FormatExpression = "#,##.00";
             DestinatarioComunicazione.FillMergeFields(new MergeFieldDefinition(parent, "Soggetto", "Soggetto", MergeFieldType.Complex));
             DestinatarioComunicazione.FillMergeFields(new MergeFieldDefinition(parent, "DestinatarioOriginale", "Destinatario Originale", MergeFieldType.Complex));
-            Reporting.ModelloDataSources.Condominio.Condominio.FillMergeFields(new MergeFieldDefinition(parent, "Condominio", "Condominio", MergeFieldType.Complex));
+            Reporting.ModelloDataSources.Condominio.FillMergeFields(new MergeFieldDefinition(parent, "Condominio", "Condominio", MergeFieldType.Complex));
             LegendaUnita.FillMergeFields(new MergeFieldDefinition(parent, "Unita", "Unita", MergeFieldType.Collection));
             InfoGestione.FillMergeFields(new MergeFieldDefinition(parent, "Gestioni", "Gestioni", MergeFieldType.Collection));
             InfoVersamento.FillMergeFields(new MergeFieldDefinition(parent, "Versamenti", "Versamenti", MergeFieldType.Collection));
@@ -61,7 +59,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
             Note = TestData("NOTE", index);
             NoteAggiuntive = TestData("NOTE AGGIUNTIVE", index);
             Soggetto = new DestinatarioComunicazione(index);
-            Condominio = new Reporting.ModelloDataSources.Condominio.Condominio(index);
+            Condominio = new Reporting.ModelloDataSources.Condominio(index);
             Gestioni = new List<InfoGestione>();
             for (int i = 0; i < 3; i++)
             {
@@ -121,13 +119,13 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
             // Min over nullable values skips nulls, so the lowest mode set on any holder wins. If
             // none is set, or rate is empty, it falls back to the condominium's default mode and
             // then to Nessuna.
-            var modalitaPagamento = rate.Min(x => x.Intestatario.ModalitaPagamento) ?? condominio.ModalitaPagamentoPredefinita ?? ModalitaPagamento.Nessuna;
+            var modalitaPagamento = rate.Min(x => x.Intestatario.ModalitaPagamento) ?? condominio.ModalitaPagamentoPredefinita ?? ModalitaPagamento.Manuale;
 
             var metodoPagamento = string.Empty;
 
             switch (modalitaPagamento)
             {
-                case ModalitaPagamento.MAV:
+                case ModalitaPagamento.Mav:
                     var cc = condominio.ContoCorrentePredefinito;
 
                     metodoPagamento = "Per il pagamento delle rate alla scadenza verrà recapitato avviso bancario (MAV) che potrà essere pagato presso qualsiasi banca.\n\nNote:\nSolo in caso di mancato recapito MAV in tempi ragionevoli, utilizzare il codice IBAN sotto indicato per effettuare il versamento con bonifico\n\n";
@@ -137,7 +135,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
                     }
                     break;
 
-                case ModalitaPagamento.RID:
+                case ModalitaPagamento.Bonifico:
                     if (condominio.ContoCorrentePredefinito != null)
                     {
                         cc = condominio.ContoCorrentePredefinito;
@@ -145,11 +143,11 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
                     }
                     break;
 
-                case ModalitaPagamento.Posta:
+                case ModalitaPagamento.BollettinoPostale:
                     metodoPagamento = $"Per il pagamento delle rate alla scadenza verrà recapitato bollettino postale precompilato";
                     break;
 
-                case ModalitaPagamento.Nessuna:
+                case ModalitaPagamento.Manuale:
                     metodoPagamento = $"Per il pagamento delle rate si dovrà fare riferimento al portiere";
                     break;
             }
@@ -201,7 +199,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
             // This separate unit of work is used only to query the unallocated allocations below.
             var enUOW = new UnitOfWork();
             Soggetto = new DestinatarioComunicazione(soggetto);
-            Condominio = new Reporting.ModelloDataSources.Condominio.Condominio(condominio);
+            Condominio = new Reporting.ModelloDataSources.Condominio(condominio);
 
             Note = config.Note;
             NoteAggiuntive = config.NoteAggiuntive;
@@ -380,7 +378,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
         public string NoteAggiuntive { get; set; }
 
         [FieldInfoUnione("Condominio", "Condominio", InfoUnioneType.ComplexProperty)]
-        public Reporting.ModelloDataSources.Condominio.Condominio Condominio { get; set; }
+        public Reporting.ModelloDataSources.Condominio Condominio { get; set; }
 
         [InfoUnione(InfoUnioneType.SimpleProperty, "Descrive il metodo di pagamento.")]
         public string MetodoPagamento { get; set; }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.Model.Documenti.Moduli;
-using TormeRa.Reporting.Exceptions;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraRichEdit;
 

@@ -70,7 +70,7 @@ namespace TormeRa.Reporting.ModelloDataSources.RegistroAnagrafe {
 		public UnitaImmobiliareComunicazioneAnagrafe(int index) : base(index) {
 			this.Ingresso = DateTime.Today;
 			this.Quota = 100m;
-			this.Ruolo = RuoloIntestatarioRegistroAnagrafe.Altro.GetDescrizione();
+			this.Ruolo = RuoloIntestatarioRegistroAnagrafe.Nessuno.GetDescrizione();
 		}
 
 		public UnitaImmobiliareComunicazioneAnagrafe(DatiComuinicazioneRegistroAnagrafe item)

@@ -41,8 +41,8 @@ namespace TormeRa.Reporting.ModelloDataSources.Sinistri
             DataChiusuraSinistro = DateTime.Today;
             ImportoPeriziato = 1000;
             ImportoLiquidato = 1000;
-            Stato = StatoSinistro.Inserito.GetDescrizione();
-            Tipo = TipoSinistro.Responsabilità.GetDescrizione();
+            Stato = StatoSinistro.Aperto.GetDescrizione();
+            Tipo = TipoSinistro.Condominiale.GetDescrizione();
             SoggettiCoinvolti = GetTestData<SoggettoSinistro>(5);
         }
 

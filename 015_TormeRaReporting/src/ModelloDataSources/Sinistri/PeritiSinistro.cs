@@ -44,7 +44,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Sinistri
 		/// A role slot stays null when the claim has no expert for that role. Elenco is never null.
 		/// </summary>
 		public PeritiSinistro(Model.Condomini.Sinistri.Sinistro item) {
-			var parte = item.GetPerito(RuoloPeritoSinistro.Parte);
+			var parte = item.GetPerito(RuoloPeritoSinistro.Diparte);
 			if (parte != null) {
 				this.Parte = new PeritoSinistro(parte);
 			}
@@ -60,7 +60,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Sinistri
 			if (danneggiente != null) {
 				this.Danneggiante = new PeritoSinistro(danneggiente);
 			}
-			var ctu = item.GetPerito(RuoloPeritoSinistro.Ctu);
+			var ctu = item.GetPerito(RuoloPeritoSinistro.CTU);
 			if (ctu != null) {
 				this.Ctu = new PeritoSinistro(ctu);
 			}

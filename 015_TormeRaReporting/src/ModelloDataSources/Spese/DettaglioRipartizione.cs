@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TormeRa.Common.Utils;
-using TormeRa.Model.Condomini.Gestioni;
 
 namespace TormeRa.Reporting.ModelloDataSources.Spese
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using TormeRa.Common.Attributes;
 using TormeRa.Utils;
-using TormeRa.Utils.Reflection;
 
 namespace TormeRa.Reporting.Postalizzazione.DocumentiPostali
 {

@@ -6,8 +6,6 @@ using TormeRa.Forms.Input;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Documenti;
 using TormeRa.Model.Gestioni;
-using TormeRa.Model.Gestioni.Contabilita.Rate;
-using TormeRa.Model.Gestioni.Contabilita;
 using TormeRa.Model.Gestioni.Rate.Utils;
 using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Model.Studi;
@@ -21,12 +19,9 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.Model.Base;
-using TormeRa.Model.Base.Utils;
 using System.Threading;
 using TormeRa.Dto.MailSender;
 using TormeRa.Reporting.Destinatari;
-using TormeRa.Dto.ReportDto;
 
 namespace TormeRa.Reporting.ProcessoStampa.Services
 {
@@ -49,7 +44,7 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
         {
             if (uowConfigVar == null)
             {
-                uowConfigVar = SuiteApp.ConfigDataLayer;
+                uowConfigVar = new UnitOfWork(SuiteApp.ConfigDataLayer);
             }
             this.uowConfig = uowConfigVar;
         }
@@ -68,11 +63,11 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
             // with no address of either kind ends up with the non-web reason.
             foreach ( Sollecito sollecito  in solleciti.Where(x=>!x.Soggetto.GetIndirizziEmail(true).Any()) )
             {
-                sollecito.RagioneMancatoInvioAutomatico = Model.Gestioni.Rate.Utils.StatoSollecitoRigariepilogoRateVersamenti.Inviabile_NO_Contatto_Web;
+                sollecito.RagioneMancatoInvioAutomatico = Model.Gestioni.Rate.Utils.StatoSollecitoRigariepilogoRateVersamenti.NessunaMailAbilitataAiSolleciti;
             }
             foreach (Sollecito sollecito in solleciti.Where(x => !x.Soggetto.GetIndirizziEmail(false).Any()))
             {
-                sollecito.RagioneMancatoInvioAutomatico = Model.Gestioni.Rate.Utils.StatoSollecitoRigariepilogoRateVersamenti.Inviabile_NO_Contatto_Non_Web;
+                sollecito.RagioneMancatoInvioAutomatico = Model.Gestioni.Rate.Utils.StatoSollecitoRigariepilogoRateVersamenti.NessunaMailPresente;
             }
 
             ((UnitOfWork)solleciti.FirstOrDefault()?.Session)?.CommitChanges();
@@ -84,7 +79,7 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
             rtfReports.AddRange(reportContainers.Where(x => x.Sollecito.Soggetto.GetIndirizziEmail(true).Count > 0 ).ToList());
 
             TechnicalConfigurationsService configService = new TechnicalConfigurationsService();
-            List<TechnicalConfigurations> emailConfigs = configService.GetConfigs(CategoryTC.InvioMail, uowConfig);
+            List<TechnicalConfigurations> emailConfigs = configService.GetConfigs(CategoryTC.EMAIL, uowConfig);
             StudioAmministratori studio = null;
             // A separate unit of work loads the building and the reminder again, so the status
             // update is committed apart from the caller's session.
@@ -109,11 +104,11 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
                         List<TipoContatto> tipoContatto = new List<TipoContatto>();
                         if (mailSender.StandardInvia)
                         {
-                            tipoContatto.Add(TipoContatto.EmailStandard);
+                            tipoContatto.Add(TipoContatto.Email);
                         }
                         if (mailSender.PecInvia)
                         {
-                            tipoContatto.Add(TipoContatto.EmailCertificata);
+                            tipoContatto.Add(TipoContatto.EmailPec);
                         }
 
 
@@ -158,8 +153,8 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
                                 reportsInviati.Add(report);
 
                                 Sollecito sollecitoLocale = localUow.GetObjectByKey<Sollecito>(rtfReportContainer.Sollecito.Id);
-                                sollecitoLocale.Stato = StatoSollecito.Stampato;
-                                sollecitoLocale.ModalitaInvio = SollecitoModalitaInvio.Manuale;
+                                sollecitoLocale.Stato = StatoSollecito.Inviato;
+                                sollecitoLocale.ModalitaInvio = SollecitoModalitaInvio.ConsegnaManuale;
 
                                 localUow.CommitChanges();
 

@@ -1,16 +1,12 @@
 using TormeRa.ConfigModel;
 using TormeRa.Forms.Input;
-using TormeRa.Model.Base;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Documenti;
-using TormeRa.Model.Gestioni.Base;
-using TormeRa.Model.Gestioni.Contabilita.Rate;
 using TormeRa.Model.Gestioni.Rate.Utils;
 using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Model.Studi;
 using TormeRa.Reporting.Stampe.BaseReports;
 using TormeRa.Reporting.Stampe.Rate;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpo;
 using log4net;
 using System;

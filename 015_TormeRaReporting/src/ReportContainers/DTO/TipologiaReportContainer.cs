@@ -9,6 +9,11 @@ namespace TormeRa.Reporting.ReportContainers.DTO
         BollettinoMavBCC = 2,
         BollettinoMavIntesa = 3,
         BollettinoMavUBI = 4,
-        BollettinoMavBPM = 5
+        BollettinoMavBPM = 5,
+        Avvisi,
+        Preconsuntivi,
+        Consuntivi,
+        Solleciti,
+        AvvisiVariazioniMillesimali
     }
 }

@@ -7,11 +7,9 @@ using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Reporting.Destinatari;
 using TormeRa.Reporting.ReportContainers;
 using TormeRa.Reporting.Stampe.BaseReports.DataSources;
-using TormeRa.Reporting.Stampe.Solleciti;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
-using DevExpress.XtraRichEdit.Export;
 
 namespace TormeRa.Reporting.Stampe.BaseReports
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.Export;
 using System.Windows.Forms;
 using TormeRa.Reporting.Stampe.BaseReports.DataSources;
 using TormeRa.Model.Documenti;

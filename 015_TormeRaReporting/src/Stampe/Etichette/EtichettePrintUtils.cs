@@ -6,7 +6,6 @@ using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Reporting.ModelloDataSources.DistintaAnagrafica;
 using TormeRa.Reporting.MODELLI;
 using TormeRa.StaticVar;
-using TormeRa.SYLEDOR.Dialogs;
 using TormeRa.Utils;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,7 +32,7 @@ namespace TormeRa.Reporting.Stampe.Etichette
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 var condominio = intestatari.First().Gestione.Condominio;
-                if (cfg.Raggruppamento == ModalitaGenerica.PerAnagrafica)
+                if (cfg.Raggruppamento == ModalitaGenerica.Soggetto)
                 {
                     // Grouping by Soggetto keeps each party once even if they hold several units.
                     var soggettiList = intestatari.GroupBy(i => i.Soggetto).OrderBy(iG => iG.Key.Denominazione).Select(iG => iG.Key).ToList();
@@ -169,8 +168,8 @@ namespace TormeRa.Reporting.Stampe.Etichette
                 condominio = firstItem.Gestione.Condominio;
             var cfg = new IndirizzoBustaIntestatariPrintConfig
             {
-                Ordinamento = ModalitaGenerica.PerAnagrafica,
-                Raggruppamento = ModalitaGenerica.PerAnagrafica,
+                Ordinamento = ModalitaGenerica.Soggetto,
+                Raggruppamento = ModalitaGenerica.Soggetto,
                 NoteRiga1 = condominio?.Denominazione ?? ""
             };
 
@@ -182,24 +181,24 @@ namespace TormeRa.Reporting.Stampe.Etichette
                 List<Soggetto> soggetti = null;
                 switch (cfg.Ordinamento)
                 {
-                    case ModalitaGenerica.PerAnagrafica:
+                    case ModalitaGenerica.Soggetto:
                         // Sorting runs before grouping; GroupBy keeps the order of first
                         // appearance, so groups follow this order.
                         list = list.OrderBy(x => x.Soggetto.Denominazione).ToList();
                         break;
 
-                    case ModalitaGenerica.PerUnita:
+                    case ModalitaGenerica.Unita:
                     default:
                         list = list.OrderBy(x => x.CodiceUnitaInGestione).ToList();
                         break;
                 }
                 switch (cfg.Raggruppamento)
                 {
-                    case ModalitaGenerica.PerAnagrafica:
+                    case ModalitaGenerica.Soggetto:
                         soggetti = list.GroupBy(x => x.Soggetto).Select(x => x.Key).ToList();
                         break;
 
-                    case ModalitaGenerica.PerUnita:
+                    case ModalitaGenerica.Unita:
                     default:
                         // Per unit, a party with several units gets one label per unit.
                         soggetti = list.Select(x => x.Soggetto).ToList();

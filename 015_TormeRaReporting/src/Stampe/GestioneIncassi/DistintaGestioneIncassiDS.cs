@@ -11,7 +11,7 @@ namespace TormeRa.Reporting.Stampe.GestioneIncassi
 {
     public class DistintaGestioneIncassiDS
     {
-        public DistintaGestioneIncassiDS(DistintaGestioneIncassi item)
+        public DistintaGestioneIncassiDS(Model.Movimenti.DistintaGestioneIncassi item)
         {
             Condominio = item.Condominio;
             FondoAccredito = item.FondoDestinazione.Descrizione;

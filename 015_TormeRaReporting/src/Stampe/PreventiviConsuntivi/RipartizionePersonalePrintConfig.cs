@@ -2,7 +2,6 @@ using System.ComponentModel;
 
 using TormeRa.Common.Attributes;
 using TormeRa.Common.Enums;
-using TormeRa.Common.Utility.Statistics;
 using TormeRa.Reporting.PrintConfig;
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi

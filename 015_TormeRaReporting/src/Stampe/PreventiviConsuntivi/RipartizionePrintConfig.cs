@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using TormeRa.Common.Attributes;
-using TormeRa.Common.Utility.Statistics;
 using TormeRa.Reporting.PrintConfig;
 using TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources;
 

@@ -54,7 +54,7 @@ namespace TormeRa.Reporting.Stampe.Rate
 
         #region FoglioRiscossioni
 
-        public static void StampaFoglioRiscossioni(List<AvvisoPagamento> avvisi)
+        public static void StampaFoglioRiscossioni(List<Model.Gestioni.Avvisi.AvvisoPagamento> avvisi)
         {
             FoglioRiscossioniPrintConfig printConfig = new FoglioRiscossioniPrintConfig();
 
@@ -146,7 +146,7 @@ namespace TormeRa.Reporting.Stampe.Rate
                         foreach (var s in solleciti1.OrderBy(s => s.Soggetto.Denominazione))
                         {
                             SollecitoSoggettoDS sds = new SollecitoSoggettoDS(s);
-                            rtfReportDestinatarioList.Add(new Sollecito(sds, s, configuration.EnableSolleciti));
+                            rtfReportDestinatarioList.Add(new Solleciti.Sollecito(sds, s, configuration.EnableSolleciti));
 
                             //copia al proprietario
                             if (s.InviaCopiaProprietario && s.Intestatari.Sum(i => i.Intestatario.GetAltriProprietari(s.DataProprietario ?? s.DataGenerazione).Count()) > 0)

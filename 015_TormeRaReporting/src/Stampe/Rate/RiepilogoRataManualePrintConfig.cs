@@ -1,9 +1,4 @@
-using TormeRa.Core.Eccezioni;
-using TormeRa.Model.DTO.Loans;
-using TormeRa.Model.DTO.Loans.Reports;
-using TormeRa.Reporting.Base;
 using TormeRa.Reporting.PrintConfig;
-using TormeRa.Services.SP.Stampe;
 
 
 namespace TormeRa.Reporting.Stampe.Rate

@@ -4,7 +4,6 @@ using System.Linq;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.Merge;
 
 namespace TormeRa.Reporting.ModelloDataSources.Intestatari.Detrazioni
 {
@@ -12,7 +11,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Intestatari.Detrazioni
 	{
 		public static new void FillMergeFields(MergeFieldDefinition parent)
 		{
-			UnitaImmobiliareGruppataStampaDetrazione<Gestione>.FillMergeFields(new MergeFieldDefinition(parent, "UnitaGestione", "Unita raggruppate per gestione", MergeFieldType.Collection));
+			UnitaImmobiliareGruppataStampaDetrazione<Model.Gestioni.Gestione>.FillMergeFields(new MergeFieldDefinition(parent, "UnitaGestione", "Unita raggruppate per gestione", MergeFieldType.Collection));
 		}
 
 		/// <summary>
@@ -21,10 +20,10 @@ namespace TormeRa.Reporting.ModelloDataSources.Intestatari.Detrazioni
 		/// </summary>
 		public IntestatariQuoteDetrazione(int index)
 		{
-			UnitaGestione = new List<UnitaImmobiliareGruppataStampaDetrazione<Gestione>>();
+			UnitaGestione = new List<UnitaImmobiliareGruppataStampaDetrazione<Model.Gestioni.Gestione>>();
 			for (int i = 0; i < 10; i++)
 			{
-				UnitaGestione.Add(new UnitaImmobiliareGruppataStampaDetrazione<Gestione>(i));
+				UnitaGestione.Add(new UnitaImmobiliareGruppataStampaDetrazione<Model.Gestioni.Gestione>(i));
 			}
 		}
 
@@ -37,10 +36,10 @@ namespace TormeRa.Reporting.ModelloDataSources.Intestatari.Detrazioni
 		{
 			// GroupBy keeps management groups in the order they first appear in the list.
 			var gestioni = intestatari.GroupBy(x => x.Gestione).ToList();
-			UnitaGestione = new List<UnitaImmobiliareGruppataStampaDetrazione<Gestione>>();
+			UnitaGestione = new List<UnitaImmobiliareGruppataStampaDetrazione<Model.Gestioni.Gestione>>();
 			foreach (var g in gestioni)
 			{
-				var unitaGestione = new UnitaImmobiliareGruppataStampaDetrazione<Gestione>(g.Key);
+				var unitaGestione = new UnitaImmobiliareGruppataStampaDetrazione<Model.Gestioni.Gestione>(g.Key);
 				UnitaGestione.Add(unitaGestione);
 
 				// Units are grouped by reference equality unless UnitaImmobiliare overrides
@@ -93,7 +92,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Intestatari.Detrazioni
 			}
 		}
 
-		public List<UnitaImmobiliareGruppataStampaDetrazione<Gestione>> UnitaGestione { get; set; }
+		public List<UnitaImmobiliareGruppataStampaDetrazione<Model.Gestioni.Gestione>> UnitaGestione { get; set; }
 	}
 
 	public class UnitaImmobiliareGruppataStampaDetrazione<TKey>:BaseModelloDataSource,IModelloDataSource

@@ -1,6 +1,5 @@
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Condomini.Pratiche;
-using TormeRa.SYLEDOR;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,7 +106,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
                             // For per-person ledgers the budget is the sum of the per-person
                             // amounts, not the account amount.
                             if (c.MastroPreventivo.Mastro.CriterioRiparto ==
-                                CriterioRiparto.MillesimiPersonam)
+                                CriterioRiparto.AdPersonam)
                             {
                                 return c.SpeseAdPersonam.Sum(sp => sp.Importo);
                             }
@@ -141,14 +140,14 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
             }
 
             Contratti = new List<NotaSinteticaContratto>();
-            var listaContratti = item.Gestione.Condominio.Contratti.Where(p => p.StatoContratto == StatoContratto.Attivo).OrderBy(p => p.DataContratto).ToList();
+            var listaContratti = item.Gestione.Condominio.Contratti.Where(p => p.StatoContratto == StatoContratto.InCorso).OrderBy(p => p.DataContratto).ToList();
             if (listaContratti.Any())
             {
                 Contratti = listaContratti.Select(x => new NotaSinteticaContratto(x)).ToList();
             }
 
             Polizze = new List<NotaSinteticaPolizza>();
-            var listaPolizza = item.Gestione.Condominio.Polizze.Where(p => p.StatoPolizzaAssicurativa == StatoPolizzaAssicurativa.Attiva).OrderBy(p => p.Scadenza).ToList();
+            var listaPolizza = item.Gestione.Condominio.Polizze.Where(p => p.StatoPolizzaAssicurativa == StatoPolizzaAssicurativa.InCorso).OrderBy(p => p.Scadenza).ToList();
             if (listaPolizza.Any())
             {
                 Polizze = listaPolizza.Select(x => new NotaSinteticaPolizza(x)).ToList();

@@ -32,8 +32,8 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
             this.Protocollo = $"{index}/{DateTime.Today.Year}";
             this.Numero = $"{index}";
             this.Descrizione = TestData("DESCRIZIONE", index);
-            this.Tipo = TipoPratica.GeneraleCondominio.GetDescrizione();
-            this.Grado = GradoPratica.PrimoGrado.GetDescrizione();
+            this.Tipo = TipoPratica.Altro.GetDescrizione();
+            this.Grado = GradoPratica.Primogrado.GetDescrizione();
             this.Tribunale = TestData("TRIBUNALE", index);
             this.Legale = new DestinatarioComunicazione(index);
             this.Controparti = GetTestData<NotaSinteticaPraticaLegaleControparte>(5);

@@ -4,11 +4,9 @@ using TormeRa.Model.Gestioni.Versamenti;
 using TormeRa.Model.Pagamenti;
 using TormeRa.Model.Spese;
 using DevExpress.Xpo;
-using NGS.Templater.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TormeRa.Reporting.Core;
 
 namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
 {
@@ -43,7 +41,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
         /// <summary>
         /// Date bounds are inclusive at both ends of the management period.
         /// </summary>
-        private static List<StatoPatrimonialeSezioneRiga> ElaboraVersamenti(Model.Condomini.Fondi.Fondo f,Gestione g)
+        private static List<StatoPatrimonialeSezioneRiga> ElaboraVersamenti(Model.Condomini.Fondi.Fondo f, Model.Gestioni.Gestione g)
         {
             var xpq = new XPQuery<RipartizioneVersamento>(f.Session);
             var xpqVers = new XPQuery<Versamento>(f.Session);
@@ -83,7 +81,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
                 })
                 .ToList();
         }
-        private static List<StatoPatrimonialeSezioneRiga> ElaboraPagamentiSpese(Model.Condomini.Fondi.Fondo f, Gestione g)
+        private static List<StatoPatrimonialeSezioneRiga> ElaboraPagamentiSpese(Model.Condomini.Fondi.Fondo f, Model.Gestioni.Gestione g)
         {
             var xpq = new XPQuery<RipartizionePagamentoSpesa>(f.Session);
             var xpqPag = new XPQuery<Pagamento>(f.Session);
@@ -127,7 +125,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
         /// Returns null when detail is enabled, since the per-payment rows already cover the whole
         /// amount, or when no payment has an uncovered part.
         /// </summary>
-        private static StatoPatrimonialeSezioneRiga ElaboraPagamenti(Model.Condomini.Fondi.Fondo f, Gestione g)
+        private static StatoPatrimonialeSezioneRiga ElaboraPagamenti(Model.Condomini.Fondi.Fondo f, Model.Gestioni.Gestione g)
         {
             if (f.DettaglioPagamentiPatrimoniale)
             {
@@ -321,8 +319,8 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
                 {
                     var imp = sg.Importo;
                     var rit = sg.Ritenute;
-                    var pagc = sg.Spesa.GetImportoPagatoPerTipo(g, TipoPagamento.Contanti,cons.Gestione.Fine);
-                    var pagr = sg.Spesa.GetImportoPagatoPerTipo(g, TipoPagamento.Bonifico,cons.Gestione.Fine);
+                    var pagc = sg.Spesa.GetImportoPagatoPerTipo(g, TipoPagamento.Normale,cons.Gestione.Fine);
+                    var pagr = sg.Spesa.GetImportoPagatoPerTipo(g, TipoPagamento.Ritenute,cons.Gestione.Fine);
                     // Withholdings accumulate across all managements ending on or before this one.
                     // Each one adds its withheld amount less what was paid by bank transfer, so a
                     // positive total is owed to the tax office.

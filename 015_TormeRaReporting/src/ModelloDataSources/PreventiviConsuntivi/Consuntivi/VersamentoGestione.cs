@@ -1,29 +1,10 @@
 using TormeRa.Common.Extensions;
-using TormeRa.DocumentStorageModel.PerizieNew;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
-using TormeRa.Model.Condomini.Documenti;
 using TormeRa.Model.Condomini.Pratiche;
-using TormeRa.Model.Definizioni;
-using TormeRa.Model.Gestioni.Bilanci;
-using TormeRa.Model.Gestioni.EstrazioniBilancio;
-using TormeRa.Model.Gestioni.Estratti;
-using TormeRa.Model.Gestioni.GestioniCondominio;
-using TormeRa.Model.Gestioni.IncassiVersamenti;
-using TormeRa.Model.Gestioni.Piani;
-using TormeRa.Model.Gestioni.Preventivi;
-using TormeRa.Model.Gestioni.Scritture;
-using TormeRa.Model.Gestioni.SpesePatrimoniali;
 using TormeRa.Model.Gestioni.Versamenti;
-using TormeRa.Model.Registrazioni;
-using TormeRa.Model.Registrazioni.Verbali;
-using TormeRa.Reporting.ComunicazioniNew.DataSources;
-using TormeRa.Reporting.Utils;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using NGS.Common;
-using NGS.DataController.DataSources;
-using NGS.Templater.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -136,7 +117,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi
         {
             Unita = item.Intestatario.CodiceUnitaInGestione;
             // Every type other than Anticipo is shown as "R".
-            Tipo = item.TipoVersamento == TipoVersamento.Anticipo ? "A" : "R";
+            Tipo = item.TipoVersamento == TipoVersamento.Acconto ? "A" : "R";
             // Splits not tied to an instalment show a dash.
             Rata = item.Rata != null ? item.Rata.Descrizione : "-";
             Importo = item.Importo;

@@ -2,24 +2,19 @@ using TormeRa.Common;
 using TormeRa.Common.Enums;
 using TormeRa.Dto;
 using TormeRa.Model.Common;
-using TormeRa.Model.Common.Filters;
-using TormeRa.Model.Comunicazioni.Mittenti;
 using TormeRa.Model.Condomini.Pratiche;
-using TormeRa.Model.Comunicazioni;
-using TormeRa.Model.Contabilita;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.Rate;
 using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Model.Gestioni.Versamenti;
-using TormeRa.Reporting.ModelloDataSources.Custom;
 using MoreLinq;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MergeFieldDefinition = TormeRa.Reporting.BkMerge.MergeFieldDefinition;
-using MergeFieldType = TormeRa.Reporting.BkMerge.MergeFieldType;
+using MergeFieldDefinition = TormeRa.Reporting.ModelloDataSources.MergeFieldDefinition;
+using MergeFieldType = TormeRa.Reporting.ModelloDataSources.MergeFieldType;
 
 namespace TormeRa.Reporting.ModelloDataSources.Rate.Solleciti
 {
@@ -67,7 +62,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate.Solleciti
         /// </summary>
         public Sollecito(int index)
         {
-            this.TipoSollecito = TipoSollecito.LetteraDiffida;
+            this.TipoSollecito = TipoSollecito.Successivi;
             this.NumeroSollecito = 1;
             this.DataGenerazione = DateTime.Today;
             this.VersamentiAl = DateTime.Today;

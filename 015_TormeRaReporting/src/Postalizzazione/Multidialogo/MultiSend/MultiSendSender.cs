@@ -42,8 +42,8 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
             _username = username;
             _password = password;
 
-            API_URL = "https://go.multidialogo.it/api/index.php";
-            API_URL_MULTISEND = "https://go.multidialogo.it/api/index_pref.php";
+            API_URL = System.Configuration.ConfigurationManager.AppSettings["MultidialogoApiUrl"] ?? "https://go.multidialogo.it/api/index.php";
+            API_URL_MULTISEND = System.Configuration.ConfigurationManager.AppSettings["MultidialogoMultiSendUrl"] ?? "https://go.multidialogo.it/api/index_pref.php";
         }
 
         #endregion
@@ -119,7 +119,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
                             api_data.Add($"sendlist[{sendlistIdx}][posta_options][optimizes_postage]", spedizione.OttimizzaAffrancatura ? "true" : "false");
                             api_data.Add($"sendlist[{sendlistIdx}][posta_options][fast_delivery]", spedizione.ServizioAccelera ? "true" : "false");
 
-                            if (destinatari.Key == MdDeliveryType.MESSAGGIOBOX)
+                            if (destinatari.Key == MdDeliveryType.MultiBox)
                             {
                                 api_data.Add($"sendlist[{sendlistIdx}][posta_options][mb][denom]", spedizione.MBoxDenominazione);
                                 api_data.Add($"sendlist[{sendlistIdx}][posta_options][mb][indirizzo]", spedizione.MBoxIndirizzo);
@@ -581,7 +581,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
 
         foreach (var destinatario in destinatariPosta)
         {
-            if ((destinatario.ModalitaSpedizione ?? globalType) != MdDeliveryType.MESSAGGIOBOX)
+            if ((destinatario.ModalitaSpedizione ?? globalType) != MdDeliveryType.MultiBox)
             {
 
                 var nazione = NormalizzaNazione(destinatario.ReportContainer.DestinatarioReport.IndirizzoPerCorrispondenza.Nazione);

@@ -136,7 +136,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
         /// <summary>
         /// Print mode defaults to Unico when a caller does not choose one.
         /// </summary>
-        public MdPageMode Stampa { get; set; } = MdPageMode.Unico;
+        public MdPageMode Stampa { get; set; } = MdPageMode.Fronte;
         public int IdLogoBusta { get; set; }
         public Boolean OttimizzaAffrancatura { get; set; }
         public Boolean ServizioAccelera { get; set; }

@@ -2,22 +2,12 @@ using TormeRa.Model.Gestioni.Solleciti;
 using TormeRa.Model.Gestioni;
 using System.ComponentModel.DataAnnotations.Schema;
 using TormeRa.Common;
-using TormeRa.Model.Gestioni.Banche;
-using TormeRa.Reporting.ReportContainers.SuiteReportContainers;
 using TormeRa.Model.Anagrafiche;
 using TormeRa.Reporting.PrintConfig;
 using TormeRa.Model.Condomini;
 using TormeRa.Reporting.Destinatari;
-using TormeRa.Model.Estintori;
 using TormeRa.Model.Documenti;
-using TormeRa.Reporting.ReportContainers.Elementi;
-using TormeRa.Reporting.Stampe.Solleciti;
-using TormeRa.Repositories.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
-using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi.ContenutiConsuntivo;
-using TormeRa.Model.Gestioni.PreventiviConsuntivi.Common;
-using TormeRa.ConfigModel.Configurazioni;
-using TormeRa.Repositories.Gestioni.PreventiviConsuntivi.Consuntivi.ContenutiConsuntivo;
 
 namespace TormeRa.Reporting.Stampe.BaseReports.DataSources
 {

@@ -1,7 +1,5 @@
 using TormeRa.Common;
 using TormeRa.Common.Extensions;
-using TormeRa.DataAccess;
-using TormeRa.DataAccess.Repositories;
 using TormeRa.Forms.Input;
 using TormeRa.Model;
 using TormeRa.Model.Condomini;
@@ -14,9 +12,7 @@ using TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi;
 using TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Reporting.PrintConfig;
 using TormeRa.Reporting.ProcessoStampa;
-using TormeRa.Reporting.RatioReports;
 using TormeRa.Reporting.ReportContainers;
-using TormeRa.Reporting.ReportModelli;
 using TormeRa.Reporting.Stampe.BaseReports;
 using TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources;
@@ -795,7 +791,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             // Position grouping always sorts by the owner's name. Sorting by unit is used only
             // without grouping, and then by the lowest unit code, with an empty string when there
             // are no units.
-            var sortedDatasources = cfg.AccorpaPosizioni || (cfg.Ordinamento == RipartizioneSortBy.Unita) == false ?
+            var sortedDatasources = cfg.AccorpaPosizioni || (cfg.Ordinamento == Common.Enums.ModalitaGenerica.Unita) == false ?
                 datasources.OrderBy(x => x.Soggetto.Denominazione).ToList() :
                 datasources.OrderBy(x => x.DataSource.Unita.MinOrDefault(u => u.Codice, string.Empty)).ToList();
 
@@ -810,7 +806,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
                 docs.AddRange(destinatari);
             }
 
-            GenericReportManager.ShowReportList(GenericReportBundleType.Condominio, currentConsuntivo.Gestione.Condominio.Id, docs, "Ripartizioni Personali");
+            GenericReportManager.ShowReportList(GenericReportBundleType.Condominio, currentConsuntivo.Gestione.Condominio.Id, docs, "Ripartizioni Personali", null);
         }
 
         public static void StampaRipartizioniConguaglio(Consuntivo currentConsuntivo, TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi.Preventivo selectedPreventivo, IList<ProspettoIntestatarioConsuntivo> prospetti)
@@ -827,7 +823,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             if (selectedPreventivo != null)
             {
                 var datasources = RipartizionePersonaleConsuntivo.GeneraDataSource(currentConsuntivo, selectedPreventivo, prospetti.Cast<IProspettoIntestatario>().ToList(), cfg.AccorpaPosizioni);
-                var sortedDatasources = cfg.AccorpaPosizioni || (cfg.Ordinamento == RipartizioneSortBy.Unita) == false ?
+                var sortedDatasources = cfg.AccorpaPosizioni || (cfg.Ordinamento == Common.Enums.ModalitaGenerica.Unita) == false ?
                     datasources.OrderBy(x => x.Soggetto.Denominazione).ToList() :
                     datasources.OrderBy(x => x.DataSource.Unita.MinOrDefault(u => u.Codice, string.Empty)).ToList();
                 int sort = 1;
@@ -842,7 +838,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             {
                 var datasources = RipartizionePersonale.GeneraDataSource(currentConsuntivo, prospetti.Cast<IProspettoIntestatario>().ToList(), cfg.AccorpaPosizioni);
 
-                var sortedDatasources = cfg.AccorpaPosizioni || (cfg.Ordinamento == RipartizioneSortBy.Unita) == false ?
+                var sortedDatasources = cfg.AccorpaPosizioni || (cfg.Ordinamento == Common.Enums.ModalitaGenerica.Unita) == false ?
                     datasources.OrderBy(x => x.Soggetto.Denominazione).ToList() :
                     datasources.OrderBy(x => x.DataSource.Unita.MinOrDefault(u => u.Codice, string.Empty)).ToList();
 
@@ -856,7 +852,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
                 }
             }
 
-            GenericReportManager.ShowReportList(GenericReportBundleType.Condominio, currentConsuntivo.Gestione.Condominio.Id, docs, "Ripartizioni Personali");
+            GenericReportManager.ShowReportList(GenericReportBundleType.Condominio, currentConsuntivo.Gestione.Condominio.Id, docs, "Ripartizioni Personali", null);
         }
     }
 }

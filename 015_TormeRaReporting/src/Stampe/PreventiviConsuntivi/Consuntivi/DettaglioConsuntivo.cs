@@ -2,13 +2,10 @@ using System.ComponentModel;
 using System.Drawing;
 using DevExpress.XtraReports.UI;
 using TormeRa.Reporting.REPORTS;
-using static TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources.DettaglioConsuntivoDS;
 using TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
-using TormeRa.Model.Interfaces;
 using TormeRa.Utils;
-using TormeRa.Config.Controller;
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
 {

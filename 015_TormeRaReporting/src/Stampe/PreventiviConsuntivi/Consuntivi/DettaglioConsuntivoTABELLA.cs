@@ -1,4 +1,3 @@
-using TormeRa.Configurations.Classes.Amministrazioni;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources;
@@ -165,7 +164,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi {
 			lblInfoPiePagina.Text = ReportUtils.GetInfoPiePagina(item.Gestione.Condominio);
 
 			// The condominium header subreport shows for every option except Nessuna.
-			subCondominio.Visible = _config.IntestazioneCondominio != IntestazioneCondominio.Nessuna;
+			subCondominio.Visible = _config.IntestazioneCondominio != PrintConfig.TipoIntestazioneCondominio.No;
 
 			// This must run before the data set is built. The data set is handed this report, and
 			// this step may widen lblFPC, which MaxSizeFornitore reads.

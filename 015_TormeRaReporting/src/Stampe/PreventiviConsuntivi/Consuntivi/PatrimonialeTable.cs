@@ -322,7 +322,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             }
 
             // The building header is hidden only when its header type is None.
-            subCondominio.Visible = _config.IntestazioneCondominio != PrintConfig.TipoIntestazioneCondominio.None;
+            subCondominio.Visible = _config.IntestazioneCondominio != PrintConfig.TipoIntestazioneCondominio.No;
 
             // Every print handler casts src.DataSource back to PatrimonialeDSTable. Any other data
             // source type breaks them.
@@ -345,7 +345,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             // keeps whatever source it already has.
             if (_config.IntestazioneStudio == TipoIntestazioneStudio.Logo)
             {
-                StudioIntestazioneLogo studioIntestazioneLogo = new StudioIntestazioneLogo(currentRow.Consuntivo.Gestione.Condominio.Studio, PaperKind, Landscape, Margins, TipoReport.Soggetto);
+                StudioIntestazioneLogo studioIntestazioneLogo = new StudioIntestazioneLogo(currentRow.Consuntivo.Gestione.Condominio.Studio, PaperKind, Landscape, Margins, TipoReport.Normale);
                 subIntestazioneStudio.ReportSource = studioIntestazioneLogo;
             }
 
@@ -392,7 +392,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
         {
             // With no office header configured, the whole main header band is cancelled, not just
             // the subreport.
-            if (_config.IntestazioneStudio == TipoIntestazioneStudio.None)
+            if (_config.IntestazioneStudio == TipoIntestazioneStudio.No)
             {
                 e.Cancel = true;
             }

@@ -8,6 +8,7 @@ using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PianoDeiConti;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
+using TormeRa.Reporting.PrintConfig;
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
 {
@@ -24,6 +25,130 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
         public List<RipartizioneIntestatarioDS> Intestatari { get; set; }
 
         public List<TrasferimentoSaldoConsuntivo> TrasferimentoSaldo { get; set; }
+
+        /// <summary>
+        /// Builds the allocation grid of a budget or final statement: one column per ledger, account
+        /// or allocation table (zero columns only on request), the previous-balance columns in the
+        /// chosen mode, and one row per holder, filtered by building and role, then merged per
+        /// subject when asked.
+        /// </summary>
+        public ReportRipartizioneDS(IElaborazionePreventivoConsuntivo source, bool accorpaPosizioni, bool stampaPosizioniZero, ModalitaStampaSaldo modalitaStampaSaldo, bool stampaColonneZero, TipoColonnaReportRipartizione tipoColonna, AccorpamentoPerRuolo accorpamentoPerRuolo, List<Corpo> filtroCorpi)
+        {
+            Source = source;
+            Gestione = source.Gestione;
+            TrasferimentoSaldo = (source as Consuntivo)?.TrasferimentiSaldo.ToList() ?? new List<TrasferimentoSaldoConsuntivo>();
+            Colonne = new List<RipartizioneColonnaDS>();
+            var mastri = source.MastriElaborazione.OrderBy(m => m.Mastro.Codice).ToList();
+            switch (tipoColonna)
+            {
+                case TipoColonnaReportRipartizione.Mastri:
+                    foreach (var m in mastri.Where(m => stampaColonneZero || m.ContiElaborazione.Any(c => c.Ripartizioni.Any(x => x.Importo != 0))))
+                        Colonne.Add(new RipartizioneColonnaDS { Mastro = m, Codice = m.Mastro.Codice, Descrizione = m.Mastro.Descrizione, Arrotondamento = source.GetArrotondamentoMastro(m), Totale = m.ContiElaborazione.Sum(c => c.Ripartizioni.Sum(x => x.Importo)) });
+                    break;
+                case TipoColonnaReportRipartizione.Conti:
+                    foreach (var c in mastri.SelectMany(m => m.ContiElaborazione.OrderBy(c => c.Conto.Codice)).Where(c => stampaColonneZero || c.Ripartizioni.Any(x => x.Importo != 0)))
+                        Colonne.Add(new RipartizioneColonnaDS { Conto = c, Mastro = c.Mastro, Codice = c.Conto.Codice, Descrizione = c.Conto.Descrizione, Arrotondamento = source.GetArrotondamentoConto(c), Totale = c.Ripartizioni.Sum(x => x.Importo) });
+                    break;
+                case TipoColonnaReportRipartizione.Tabelle:
+                    // One column per allocation table, holding the accounts of the ledgers it allocates;
+                    // per-person ledgers share one last column with no table.
+                    var perTabella = mastri.Where(m => m.Mastro.CriterioRiparto != CriterioRiparto.AdPersonam)
+                        .Select(m => new { Mastro = m, Tabella = UtilitaPreventivoConsuntivo.GetTabellaMastro(source, m) })
+                        .Where(x => x.Tabella != null).GroupBy(x => x.Tabella).OrderBy(g => g.Key.Ordinamento);
+                    foreach (var g in perTabella)
+                        AggiungiColonnaTabella(source, g.Key, g.Select(x => x.Mastro), stampaColonneZero);
+                    AggiungiColonnaTabella(source, null, mastri.Where(m => m.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam), stampaColonneZero);
+                    break;
+            }
+            for (int i = 0; i < Colonne.Count; i++)
+            {
+                Colonne[i].Numero = i + 1;
+                Colonne[i].TipoColonna = tipoColonna;
+            }
+
+            var prospetti = source.Prospetti.ToList();
+            ColonneSaldo = CreaColonneSaldo(prospetti.SelectMany(p => p.SaldiProspetto).ToList(), modalitaStampaSaldo);
+
+            if (filtroCorpi != null)
+                prospetti = prospetti.Where(p => p.Intestatario.UnitaImmobiliare.Corpo != null && filtroCorpi.Any(c => c.Id == p.Intestatario.UnitaImmobiliare.Corpo.Id)).ToList();
+            bool Proprietario(IProspettoIntestatario p) => p.Intestatario.UltimoTipoRuoloValorizzato == RuoloIntestatario.Proprietario || p.Intestatario.UltimoTipoRuoloValorizzato == RuoloIntestatario.ProprietarioInquilino;
+            bool Inquilino(IProspettoIntestatario p) => p.Intestatario.UltimoTipoRuoloValorizzato == RuoloIntestatario.Inquilino || p.Intestatario.UltimoTipoRuoloValorizzato == RuoloIntestatario.ProprietarioInquilino;
+            if (accorpamentoPerRuolo == AccorpamentoPerRuolo.SoloProprietari)
+                prospetti = prospetti.Where(Proprietario).ToList();
+            else if (accorpamentoPerRuolo == AccorpamentoPerRuolo.SoloInquilini)
+                prospetti = prospetti.Where(Inquilino).ToList();
+
+            var ripartizioni = mastri.SelectMany(m => m.ContiElaborazione).SelectMany(c => c.Ripartizioni).ToList();
+            var righe = prospetti.ToDictionary(p => p, p => new RipartizioneIntestatarioDS(p.Intestatario, Colonne, ripartizioni, p, tipoColonna));
+            if (accorpamentoPerRuolo == AccorpamentoPerRuolo.SoloProprietariConQuotaInquilino)
+            {
+                // Each tenant's share goes to the owners of the same unit, split in equal parts; a
+                // tenant whose unit has no owner keeps its own row.
+                foreach (var unita in prospetti.GroupBy(p => p.Intestatario.UnitaImmobiliare.Id))
+                {
+                    var proprietari = unita.Where(Proprietario).ToList();
+                    var inquilini = unita.Where(p => !Proprietario(p)).ToList();
+                    if (proprietari.Count == 0 || inquilini.Count == 0) continue;
+                    foreach (var p in proprietari)
+                        righe[p].AssorbiInquilino(inquilini.Select(i => righe[i]).ToList(), 1m / proprietari.Count);
+                    inquilini.ForEach(i => righe.Remove(i));
+                }
+            }
+
+            Intestatari = righe.Values.ToList();
+            CompilaDati();
+            Intestatari = Intestatari.OrderBy(i => i.OrdinamentoGruppoCorpo).ThenBy(i => i.GruppoCorpo).ThenBy(i => i.OrdinamentoCorpo)
+                .ThenBy(i => i.CodiceUnita).ThenBy(i => i.OrdinamentoRuolo).ToList();
+            if (accorpaPosizioni)
+            {
+                AccorpaPosizioni(tipoColonna);
+                Intestatari = Intestatari.OrderBy(i => i.Denominazione).ToList();
+            }
+            if (!stampaPosizioniZero)
+                Intestatari = Intestatari.Where(i => i.Totale != 0 || i.SaldoGestionePrecedente != 0 || i.TotaleVersamenti != 0).ToList();
+        }
+
+        private void AggiungiColonnaTabella(IElaborazionePreventivoConsuntivo source, TabellaRiparto tabella, IEnumerable<IMastroElaborazione> mastri, bool stampaColonneZero)
+        {
+            var conti = mastri.SelectMany(m => m.ContiElaborazione).ToList();
+            if (conti.Count == 0 || (!stampaColonneZero && !conti.Any(c => c.Ripartizioni.Any(x => x.Importo != 0)))) return;
+            Colonne.Add(new RipartizioneColonnaDS
+            {
+                Tabella = tabella,
+                AdPersonam = tabella == null,
+                Codice = tabella?.Ordinamento ?? 999,
+                Descrizione = tabella?.Descrizione ?? "Ad Personam",
+                Conti = conti.Select(c => c.Conto).ToList(),
+                Arrotondamento = conti.Sum(c => source.GetArrotondamentoConto(c)),
+                Totale = conti.Sum(c => c.Ripartizioni.Sum(x => x.Importo))
+            });
+        }
+
+        /// <summary>
+        /// Balance columns, numbered after the allocation columns: one in compact mode, one per balance
+        /// kind in extended mode, and in detailed mode one for transfers, one per management period
+        /// and one per kind of the balances with no period.
+        /// </summary>
+        private List<RipartizioneColonnaSaldoDS> CreaColonneSaldo(List<ISaldo> saldi, ModalitaStampaSaldo modalita)
+        {
+            var colonne = new List<RipartizioneColonnaSaldoDS>();
+            if (modalita == ModalitaStampaSaldo.Compatta)
+                colonne.Add(new RipartizioneColonnaSaldoDS { ModalitaStampaSaldo = modalita });
+            else if (modalita == ModalitaStampaSaldo.Estesa)
+                colonne.AddRange(saldi.Select(s => s.TipoSaldo).Distinct().OrderBy(t => t).Select(t => new RipartizioneColonnaSaldoDS { ModalitaStampaSaldo = modalita, TipoSaldo = t }));
+            else
+            {
+                if (saldi.Any(s => s.IsTrasferimento))
+                    colonne.Add(new RipartizioneColonnaSaldoDS { ModalitaStampaSaldo = modalita, IsTrasferimento = true });
+                var altri = saldi.Where(s => !s.IsTrasferimento).ToList();
+                colonne.AddRange(altri.Where(s => s.Gestione != null).GroupBy(s => s.Gestione.Id).Select(g => g.First().Gestione).OrderBy(g => g.Inizio)
+                    .Select(g => new RipartizioneColonnaSaldoDS { ModalitaStampaSaldo = modalita, Gestione = g }));
+                colonne.AddRange(altri.Where(s => s.Gestione == null).Select(s => s.TipoSaldo).Distinct().OrderBy(t => t)
+                    .Select(t => new RipartizioneColonnaSaldoDS { ModalitaStampaSaldo = modalita, TipoSaldo = t }));
+            }
+            for (int i = 0; i < colonne.Count; i++) colonne[i].Numero = Colonne.Count + i + 1;
+            return colonne;
+        }
 
         /// <summary>
         /// Counts only the ledgers that have at least one account with a non-zero allocation

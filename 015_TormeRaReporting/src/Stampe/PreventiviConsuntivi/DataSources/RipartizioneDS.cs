@@ -420,7 +420,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
         public decimal GetSaldo(RipartizioneColonnaSaldoDS col)
         {
             if (col == null) return 0;
-            if (col.ModalitaStampaSaldo == ModalitaStampaSaldo.Riepilogo) return Saldi.Sum(x => x.Importo);
+            if (col.ModalitaStampaSaldo == ModalitaStampaSaldo.Compatta) return Saldi.Sum(x => x.Importo);
             if (col.ModalitaStampaSaldo == ModalitaStampaSaldo.Estesa) return Saldi.Where(x => x.TipoSaldo == col.TipoSaldo).Sum(x => x.Importo);
             if (col.ModalitaStampaSaldo == ModalitaStampaSaldo.Dettagliata)
             {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using TormeRa.Utils;
-using TormeRa.Utils.Reflection;
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi
 {

@@ -56,7 +56,7 @@ namespace TormeRa.Reporting.Stampe.Rate.DataSources {
 
             // This branch sorts by name then latest due date; the other sorts by the lowest unit
             // code first, with empty string when none.
-            if (ordinamento == Common.Enums.ModalitaGenerica.Unità) {
+            if (ordinamento == Common.Enums.ModalitaGenerica.Unita) {
                 lista = lista.OrderBy(x => x.Soggetto.Denominazione).ThenBy(x => x.DataUltimaRata).ToList();
             } else {
                 lista = lista.OrderBy(x => x.Rate.MinOrDefault(r => r.Intestatario.CodiceUnitaInGestione, "")).ThenBy(x => x.Soggetto.Denominazione).ThenBy(x => x.DataUltimaRata).ToList();

@@ -1,5 +1,4 @@
 using TormeRa.Utils;
-using TormeRa.Utils.Reflection;
 
 namespace TormeRa.Reporting.Stampe.Rate.DataSources
 {

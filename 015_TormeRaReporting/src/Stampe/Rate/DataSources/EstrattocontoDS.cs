@@ -7,10 +7,8 @@ using TormeRa.Model.Anagrafiche;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.Versamenti;
 using TormeRa.Model.Gestioni;
-using TormeRa.SYLEDOR.Wizards.Stampe;
 using TormeRa.Reporting.Stampe.Subreports;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.Model.Gestioni.Movimenti;
 
 namespace TormeRa.Reporting.Stampe.Rate.DataSources
 {

@@ -35,7 +35,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                 Preventivo pre = uow.GetObjectByKey<Preventivo>(preventivo.Id);
                 // Groups with the RiportoStrByCodice criterion are skipped unless includiPersonali
                 // is set. ToList takes a snapshot before the loop runs.
-                foreach (var m in Gestione.Mastri.Where(x => includiPersonali || x.CriterioRiparto != CriterioRiparto.RiportoStrByCodice).ToList())
+                foreach (var m in Gestione.Mastri.Where(x => includiPersonali || x.CriterioRiparto != CriterioRiparto.AdPersonam).ToList())
                 {
                     MastroPreventivo mp = null;
                     ContoPreventivo cp = null;
@@ -108,7 +108,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                     else
                         mastrisPreventivi = cons.Mastri.SelectMany(x => x.Mastro.Conti.SelectMany(yvp => yvp.VociPreventivi)).Select(x => x.MastroPreventivo).ToList();
                 }
-                foreach (var m in Gestione.Mastri.Where(x=>includiPersonali||x.CriterioRiparto != CriterioRiparto.RiportoStrByCodice).ToList())
+                foreach (var m in Gestione.Mastri.Where(x=>includiPersonali||x.CriterioRiparto != CriterioRiparto.AdPersonam).ToList())
                 {
                     MastroPreventivo mp = null;
                     ContoPreventivo cp = null;

@@ -1,6 +1,5 @@
 using TormeRa.Common.Extensions;
 using TormeRa.Common.Utils;
-using TormeRa.CoreUI.Commons;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.PianoDeiConti;
@@ -30,7 +29,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
 
         /// <summary>
         /// Builds the statement from a Consuntivo. Shared ledgers go into PartiComuni and
-        /// individually charged ledgers (CriterioRiparto.Personalizzata) go into Personali. Ledgers
+        /// individually charged ledgers (CriterioRiparto.AdPersonam) go into Personali. Ledgers
         /// with no account that has rows are left out. If an exception is thrown it is reported,
         /// and the two lists keep whatever was added before the failure.
         /// </summary>
@@ -56,7 +55,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                     // a row list later resets only the Ordinamento of those rows, starting from 0.
                     int ordinamento = 0;
                     // Parti Comuni
-                    foreach (var mastro in consuntivo.Mastri.Where(x => x.Mastro.CriterioRiparto != Model.Gestioni.CriterioRiparto.Personalizzata).OrderBy(x => x.Mastro.Codice))
+                    foreach (var mastro in consuntivo.Mastri.Where(x => x.Mastro.CriterioRiparto != Model.Gestioni.CriterioRiparto.AdPersonam).OrderBy(x => x.Mastro.Codice))
                     {
                         MastroDettaglioConsuntivoDS mcr = new MastroDettaglioConsuntivoDS();
 
@@ -237,7 +236,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                             PartiComuni.Add(mcr);
                     }
                     // Parti Personali
-                    foreach (var mastro in consuntivo.Mastri.Where(x => x.Mastro.CriterioRiparto == Model.Gestioni.CriterioRiparto.Personalizzata).OrderBy(x => x.Mastro.Codice))
+                    foreach (var mastro in consuntivo.Mastri.Where(x => x.Mastro.CriterioRiparto == Model.Gestioni.CriterioRiparto.AdPersonam).OrderBy(x => x.Mastro.Codice))
                     {
                         MastroDettaglioConsuntivoDS mcr = new MastroDettaglioConsuntivoDS();
 
@@ -393,7 +392,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                     // a row list later resets only the Ordinamento of those rows, starting from 0.
                     int ordinamento = 0;
                     // Parti Comuni
-                    foreach (var mastro in Gestione.Mastri.Where(x => x.CriterioRiparto != Model.Gestioni.CriterioRiparto.Personalizzata).OrderBy(x => x.Codice))
+                    foreach (var mastro in Gestione.Mastri.Where(x => x.CriterioRiparto != Model.Gestioni.CriterioRiparto.AdPersonam).OrderBy(x => x.Codice))
                     {
                         MastroDettaglioConsuntivoDS mcr = new MastroDettaglioConsuntivoDS();
 
@@ -550,7 +549,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                             PartiComuni.Add(mcr);
                     }
                     // Parti Personali
-                    foreach (var mastro in Gestione.Mastri.Where(x => x.CriterioRiparto == Model.Gestioni.CriterioRiparto.Personalizzata).OrderBy(x => x.Codice))
+                    foreach (var mastro in Gestione.Mastri.Where(x => x.CriterioRiparto == Model.Gestioni.CriterioRiparto.AdPersonam).OrderBy(x => x.Codice))
                     {
                         MastroDettaglioConsuntivoDS mcr = new MastroDettaglioConsuntivoDS();
 

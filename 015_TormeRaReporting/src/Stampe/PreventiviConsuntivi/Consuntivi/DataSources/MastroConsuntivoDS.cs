@@ -1,12 +1,9 @@
-using TormeRa.Model.EntityModel;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.CriteriRiparto;
 using TormeRa.Model.Gestioni.PianoDeiConti;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
-using DevExpress.Printing.Preview;
 using DevExpress.Xpo;
-using DevExpress.Xpo.DB.Helpers;
 using MoreLinq;
 using System;
 using System.Collections.Generic;
@@ -74,7 +71,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                 }
                 else
                 {
-                    if (mastro.Mastro.CriterioRiparto == CriterioRiparto.Personam)
+                    if (mastro.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam)
                     {
                         CodiceTabella = 999;
                         DescrizioneTabella = "Ad Personam";
@@ -108,7 +105,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                     {
                         gruppo.Raggruppamenti.Add(new RipartizioneGruppoConsuntivoDS
                         {
-                            Tipo = TipoRaggruppamentoPreventivoConsuntivo.Raggruppamento,
+                            Tipo = TipoRaggruppamentoPreventivoConsuntivo.Gruppo,
                             Raggruppamento = x.Descrizione,
                             Categoria = x.Raggruppamento.CategoriaRaggruppamento.Descrizione
                         });
@@ -175,7 +172,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                     {
                         gruppoTabella.Raggruppamenti.Add(new RipartizioneGruppoConsuntivoDS
                         {
-                            Tipo = TipoRaggruppamentoPreventivoConsuntivo.Raggruppamento,
+                            Tipo = TipoRaggruppamentoPreventivoConsuntivo.Gruppo,
                             Raggruppamento = x.Descrizione,
                             Categoria = x.Raggruppamento.CategoriaRaggruppamento.Descrizione
                         });

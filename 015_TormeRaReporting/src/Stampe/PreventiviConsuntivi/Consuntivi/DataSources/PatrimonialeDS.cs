@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TormeRa.Common.Extensions;
-using TormeRa.Core.Extensions;
 using TormeRa.Model.Condomini.Fondi;
 using TormeRa.Model.Gestioni;
+using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Pagamenti;
 
@@ -402,7 +402,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             {
                 // A fondo is skipped when FondiNonMovimentati is off and it has no Totali
                 // registration.
-                if (Config.FondiNonMovimentati == false && fondo.Registrazioni.All(x => x.Tipo != TipoRegistrazioneStatoPatrimoniale.Totali)) // se fondi non movimentati o ci sono i totali
+                if (Config.FondiNonMovimentati == false && fondo.Registrazioni.All(x => x.Tipo != TipoRegistrazioneStatoPatrimoniale.Registrazione)) // se fondi non movimentati o ci sono i totali
                 { continue; }
 
                 SezionePatrimonialeDS addRigheDs = new SezionePatrimonialeDS();
@@ -441,7 +441,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                     addRigheDs.Righe.Add(riga);
                 }
 
-                if (fondo.Registrazioni.Any(x => x.Tipo == TipoRegistrazioneStatoPatrimoniale.Totali))
+                if (fondo.Registrazioni.Any(x => x.Tipo == TipoRegistrazioneStatoPatrimoniale.Registrazione))
                 {
                     RigaPatrimonialeDS riga = new RigaPatrimonialeDS();
                     riga.Ordinamento = counter++;
@@ -560,7 +560,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             {
                 // Unlike CreaFondi, a fondo without a Totali registration is still kept here if
                 // its opening balance is not zero.
-                if (Config.FondiNonMovimentati == false && fondo.Registrazioni.All(x => x.Tipo != TipoRegistrazioneStatoPatrimoniale.Totali) && (fondo.SaldoIniziale == null || fondo.SaldoIniziale.Avere - fondo.SaldoIniziale.Dare == 0))
+                if (Config.FondiNonMovimentati == false && fondo.Registrazioni.All(x => x.Tipo != TipoRegistrazioneStatoPatrimoniale.Registrazione) && (fondo.SaldoIniziale == null || fondo.SaldoIniziale.Avere - fondo.SaldoIniziale.Dare == 0))
                 { continue; }
                 var isFondoRiserva = fondo.FondoDiRiserva;
 
@@ -575,7 +575,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
 
                 // Groups all Totali registrations into one group to sum them. FirstOrDefault gives
                 // null when there are none, and both amounts then fall back to 0.
-                var totaleEntrate = fondo.Registrazioni.Where(r => r.Tipo == TipoRegistrazioneStatoPatrimoniale.Totali)
+                var totaleEntrate = fondo.Registrazioni.Where(r => r.Tipo == TipoRegistrazioneStatoPatrimoniale.Registrazione)
                     .GroupBy(r => 1).Select(cr => new
                     {
                         importoAvere = cr.Sum(r => r.Avere),

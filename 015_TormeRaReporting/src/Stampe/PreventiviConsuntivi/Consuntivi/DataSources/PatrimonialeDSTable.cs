@@ -1,13 +1,4 @@
-using TormeRa.Core.Tools;
 using TormeRa.ImportExport;
-using TormeRa.Model.CentroDiCosto;
-using TormeRa.Model.Condomini.BilancioPreventivo;
-using TormeRa.Model.Gestioni.Ripartizione;
-using TormeRa.Model.Gestioni.Ripartizione.Quote;
-using TormeRa.Model.Gestioni.Ripartizione.Voci;
-using TormeRa.Model.Gestioni.Tabelle;
-using TormeRa.Model.Soggetti;
-using TormeRa.Reporting.Stampe.Rendiconto.DataSources;
 using TormeRa.StaticVar;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
@@ -21,9 +12,6 @@ using System.Runtime.InteropServices;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
-using TormeRa.Resources.ResPreventivi;
-using TormeRa.Model.Gestioni.Ricavi;
-using TormeRa.Model.Gestioni.Ricavi.Generica;
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
 {
@@ -263,7 +251,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                 if (!Config.FondiNonMovimentati)
                 {
                     //I fondi ordinari non vengono stampati se non hanno movimenti e saldo iniziale a zero
-                    var isFondoMovimentato = fondo.Registrazioni.Any(x => x.Tipo != TipoRegistrazioneStatoPatrimoniale.Diverso) || fondo.SaldoIniziale.Avere - fondo.SaldoIniziale.Dare != 0;
+                    var isFondoMovimentato = fondo.Registrazioni.Any(x => x.Tipo == TipoRegistrazioneStatoPatrimoniale.Registrazione) || fondo.SaldoIniziale.Avere - fondo.SaldoIniziale.Dare != 0;
                     if (!isFondoMovimentato) continue;
                 }
 

@@ -29,7 +29,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
         /// deduplicated by Id; with an empty filter no owner is passed on. Non-personal ledgers
         /// come first, then personal ones, each group sorted by Codice.
         /// </summary>
-        public RiepilogoConsuntivoDS(Consuntivo ripartizione, RuoloIntestatario[] filtroProprietari, bool tabella = true, Intestatario condomino = null)
+        public RiepilogoConsuntivoDS(Consuntivo ripartizione, RuoloIntestatario[] filtroProprietari, bool tabella = true, Model.Gestioni.Intestatari.IntestatarioUnitaImmobiliare condomino = null)
         {
             Mastri = new List<MastroConsuntivoDS>();
             Personali = new List<MastroConsuntivoDS>();
@@ -37,11 +37,11 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             Consuntivo = ripartizione;
         
             // prendiamo i prospetti e filtriamo gli eventuali soggetti non validi e raggruppiamo in base all'id dell'intestatario
-            var intestatariId = Consuntivo.ProspettoIntestatari.Where(r => filtroProprietari.Any(f => f == r.Intestatario.UltimoTipoRuoloValorizzato)).GroupBy(x => x.Intestatario.Id).Select(x => x.First().Intestatario.Id).ToList();
+            var intestatariId = Consuntivo.ProspettiIntestatari.Where(r => filtroProprietari.Any(f => f == r.Intestatario.UltimoTipoRuoloValorizzato)).GroupBy(x => x.Intestatario.Id).Select(x => x.First().Intestatario.Id).ToList();
             
             
             // prelevo la lista dei mastri di bilancio che non sono personali
-            var listaMastri = Consuntivo.ListaMastriConsuntivo.Where(m => m.Mastro.CriterioRiparto != CriterioRiparto.Personale)
+            var listaMastri = Consuntivo.Mastri.Where(m => m.Mastro.CriterioRiparto != CriterioRiparto.AdPersonam)
                 //prendo i mastri in ordine di codice
                 .OrderBy(m => m.Mastro.Codice);
             
@@ -53,9 +53,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             }
             
             // prelevo i mastri personali escludendo i servizi
-            var listaPersonali = Consuntivo.ListaMastriConsuntivo
+            var listaPersonali = Consuntivo.Mastri
                 // prendo solo i mastri personali
-                .Where(m => m.Mastro.CriterioRiparto == CriterioRiparto.Personale) 
+                .Where(m => m.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam) 
                 // prendo i mastri in ordine di codice
                 .OrderBy(m => m.Mastro.Codice).ToList();
 
@@ -65,7 +65,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             {
                 // Post-increment: the first ledger with an empty Guid gets key 0, the next 1, and
                 // so on; ledgers that have an ID keep 0.
-                if(x.MastroConsuntivo.ID == Guid.Empty)
+                if(x.Id == Guid.Empty)
                     Mastri.Add(new MastroConsuntivoDS(x, intestatariId, tabella, _progr++));
                 else
                     Mastri.Add(new MastroConsuntivoDS(x, intestatariId, tabella, 0));

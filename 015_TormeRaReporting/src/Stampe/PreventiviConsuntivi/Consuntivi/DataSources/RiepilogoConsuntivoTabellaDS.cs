@@ -28,7 +28,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
         /// once; an empty filter leaves no owners. Mastri gets the non-personal ledgers ordered by
         /// Codice first, then the personal ones ordered by Codice.
         /// </summary>
-        public RiepilogoConsuntivoTabellaDS(Consuntivo ripartizione, RuoloIntestatario[] filtroProprietari, bool tabella = true, Intestatario condomino = null)
+        public RiepilogoConsuntivoTabellaDS(Consuntivo ripartizione, RuoloIntestatario[] filtroProprietari, bool tabella = true, Model.Gestioni.Intestatari.IntestatarioUnitaImmobiliare condomino = null)
         {
             Mastri = new List<MastroConsuntivoDS>();
             Personali = new List<MastroConsuntivoDS>();
@@ -36,11 +36,11 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             Consuntivo = ripartizione;
         
             // prendiamo i prospetti e filtriamo gli eventuali soggetti non validi e raggruppiamo in base all'id dell'intestatario
-            var intestatariId = Consuntivo.ProspettoIntestatari.Where(r => filtroProprietari.Any(f => f == r.Intestatario.UltimoTipoRuoloValorizzato)).GroupBy(x => x.Intestatario.Id).Select(x => x.First().Intestatario.Id).ToList();
+            var intestatariId = Consuntivo.ProspettiIntestatari.Where(r => filtroProprietari.Any(f => f == r.Intestatario.UltimoTipoRuoloValorizzato)).GroupBy(x => x.Intestatario.Id).Select(x => x.First().Intestatario.Id).ToList();
             
             
             // prelevo la lista dei mastri di bilancio che non sono personali
-            var listaMastri = Consuntivo.ListaMastriConsuntivo.Where(m => m.Mastro.CriterioRiparto != CriterioRiparto.Personale)
+            var listaMastri = Consuntivo.Mastri.Where(m => m.Mastro.CriterioRiparto != CriterioRiparto.AdPersonam)
                 //prendo i mastri in ordine di codice
                 .OrderBy(m => m.Mastro.Codice);
             
@@ -52,9 +52,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             }
             
             // prelevo i mastri personali escludendo i servizi
-            var listaPersonali = Consuntivo.ListaMastriConsuntivo
+            var listaPersonali = Consuntivo.Mastri
                 // prendo solo i mastri personali
-                .Where(m => m.Mastro.CriterioRiparto == CriterioRiparto.Personale) 
+                .Where(m => m.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam) 
                 // prendo i mastri in ordine di codice
                 .OrderBy(m => m.Mastro.Codice).ToList();
 
@@ -64,7 +64,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
             {
                 // Keyless personal ledgers (empty Guid) are numbered 0, 1, 2… in Codice order
                 // because of the post-increment; ledgers with an ID always get 0.
-                if(x.MastroConsuntivo.ID == Guid.Empty)
+                if(x.Id == Guid.Empty)
                     Mastri.Add(new MastroConsuntivoDS(x, intestatariId, tabella, _progr++));
                 else
                     Mastri.Add(new MastroConsuntivoDS(x, intestatariId, tabella, 0));

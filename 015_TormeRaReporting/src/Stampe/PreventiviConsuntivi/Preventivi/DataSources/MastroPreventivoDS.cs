@@ -5,6 +5,7 @@ using TormeRa.Extensions;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.CriteriRiparto;
 using TormeRa.Model.Gestioni.PianoDeiConti;
+using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using DevExpress.Xpo;
 using MoreLinq;
@@ -83,7 +84,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
                 GruppoPreventivoDS gruppo = new GruppoPreventivoDS();
                 c.Conto.Raggruppamenti.ForEach(x => gruppo.Raggruppamenti.Add(new RipartizioneGruppoPreventivoDS()
                 {
-                    Tipo=TipoRaggruppamentoPreventivoConsuntivo.Raggruppamento,
+                    Tipo=TipoRaggruppamentoPreventivoConsuntivo.Gruppo,
                     Raggruppamento = x.Descrizione,
                     Categoria= x.Raggruppamento.CategoriaRaggruppamento.Descrizione
                 }));

@@ -83,7 +83,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources {
             // 100 and 50 give one row of 150.
             if (item.Rate.Any(x => x.Ratasubentro)) {
                 this.Rate.Add(new ProspettoIntestatarioRataDS {
-                    TipoRata = TipoRata.Rata,
+                    TipoRata = TipoRata.Ordinaria,
                     NumeroRata = -1,
                     Importo = item.Rate.Where(x => x.Ratasubentro).Sum(x => x.TotaleRata),
                     RataSubentro = true
@@ -156,11 +156,11 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources {
                 if (itemSource.Rate.Any(x => x.RataSubentro)) {
                     // Finds the single takeover row (number -1) already merged, so every source
                     // adds its takeover total to that one row instead of creating another.
-                    ProspettoIntestatarioRataDS itemTarget = this.Rate.FirstOrDefault(r => r.NumeroRata == -1 && r.TipoRata == TipoRata.Rata && r.RataSubentro);
+                    ProspettoIntestatarioRataDS itemTarget = this.Rate.FirstOrDefault(r => r.NumeroRata == -1 && r.TipoRata == TipoRata.Ordinaria && r.RataSubentro);
                     if (itemTarget == null) {
                         itemTarget = new ProspettoIntestatarioRataDS();
                         itemTarget.Importo = itemSource.Rate.Where(x => x.RataSubentro).Sum(x => x.Importo * coefficiente);
-                        itemTarget.TipoRata = TipoRata.Rata;
+                        itemTarget.TipoRata = TipoRata.Ordinaria;
                         itemTarget.NumeroRata = -1;
                         itemTarget.RataSubentro = true;
                         this.Rate.Add(itemTarget);
@@ -182,9 +182,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources {
             ProspettoIntestatarioRataDS ds = null;
 
             if (tipoColonna == TipoColonnaProspetto.RataAcconto) {
-                ds = Rate.FirstOrDefault(r => r.TipoRata == TipoRata.RataAcconto && r.DataRata == dataRata);
+                ds = Rate.FirstOrDefault(r => r.TipoRata == TipoRata.Acconto && r.DataRata == dataRata);
             } else {
-                ds = Rate.FirstOrDefault(r => r.TipoRata == TipoRata.Rata && r.NumeroRata == numeroRata);
+                ds = Rate.FirstOrDefault(r => r.TipoRata == TipoRata.Ordinaria && r.NumeroRata == numeroRata);
             }
 
             if (ds == null) {
@@ -238,6 +238,36 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources {
 
         readonly bool _mastriAZero;
         readonly bool _contiAZero;
+
+        /// <summary>
+        /// Shared ledgers ordered by their allocation table (reading ledgers get one progressive code
+        /// each), then by code, and the per-person ledgers; zero ledgers and accounts are dropped unless
+        /// asked for, and so are ledgers left with no account.
+        /// </summary>
+        public ReportContixTabellaDS(Preventivo preventivo, bool mastriAZero, bool contiAZero, List<Guid> intestatariId = null) {
+            _mastriAZero = mastriAZero;
+            _contiAZero = contiAZero;
+            Preventivo = preventivo;
+            int prog = 0;
+            Mastri = preventivo.Mastri.Where(m => m.Mastro.CriterioRiparto != Model.Gestioni.CriterioRiparto.AdPersonam).OrderBy(m => m.Mastro.Codice).ToList()
+                .Select(m => new MastroPreventivoDS(m, intestatariId, m.Mastro.Lettura != null ? prog++ : 0)).OrderBy(m => m.CodiceTabella).ThenBy(m => m.Codice).ToList();
+            Personali = preventivo.Mastri.Where(m => m.Mastro.CriterioRiparto == Model.Gestioni.CriterioRiparto.AdPersonam).OrderBy(m => m.Mastro.Codice)
+                .Select(m => new SpesePersonaliPreventivoDS(m, intestatariId)).ToList();
+            if (!_contiAZero) {
+                foreach (var m in Mastri) {
+                    m.Gruppi.ForEach(g => g.Conti.RemoveAll(c => c.Importo == 0));
+                    m.Gruppi.RemoveAll(g => g.Conti.Count == 0);
+                }
+                Personali.ForEach(x => x.Conti.RemoveAll(c => c.Importo == 0));
+            }
+            if (!_mastriAZero) {
+                Mastri.Where(m => m.Importo == 0).ToList().ForEach(RimuoviMastro);
+                Personali.Where(x => x.Conti.Sum(c => c.Importo) == 0).ToList().ForEach(RimuoviSpesePersonali);
+                // Ledgers whose accounts were all dropped as zero go too.
+                Mastri.Where(m => m.Gruppi.Count == 0).ToList().ForEach(RimuoviMastroVuoto);
+                Personali.Where(x => x.Conti.Count == 0).ToList().ForEach(RimuoviSpesePersonaliVuote);
+            }
+        }
 
         private void RimuoviMastro(MastroPreventivoDS m) {
             this.Mastri.Remove(m);

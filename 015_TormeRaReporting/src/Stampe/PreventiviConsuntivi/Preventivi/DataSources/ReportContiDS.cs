@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TormeRa.Common;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
@@ -16,8 +17,8 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
     public class ReportContiDS
     {
         /// <summary>
-        /// The two flags are read-only after construction and are not consulted by any member shown
-        /// here.
+        /// The two flags are read-only after construction; the constructor uses them to keep or drop
+        /// zero ledgers and accounts.
         /// </summary>
         private readonly bool _mastriAZero;
         private readonly bool _contiAZero;
@@ -27,6 +28,39 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
         public List<MastroPreventivoDS> Mastri { get; set; }
 
         public List<SpesePersonaliPreventivoDS> Personali { get; set; }
+
+        /// <summary>
+        /// Shared ledgers by code with their accounts grouped, then the per-person ledgers; amounts of
+        /// the listed holders only (all when the list is null). Zero ledgers and accounts are dropped
+        /// unless asked for, and so are ledgers left with no account.
+        /// </summary>
+        public ReportContiDS(Preventivo preventivo, bool mastriAZero, bool contiAZero, List<System.Guid> intestatariId = null)
+        {
+            _mastriAZero = mastriAZero;
+            _contiAZero = contiAZero;
+            Preventivo = preventivo;
+            Mastri = preventivo.Mastri.Where(m => m.Mastro.CriterioRiparto != CriterioRiparto.AdPersonam).OrderBy(m => m.Mastro.Codice)
+                .Select(m => new MastroPreventivoDS(m, intestatariId)).ToList();
+            Personali = preventivo.Mastri.Where(m => m.Mastro.CriterioRiparto == CriterioRiparto.AdPersonam).OrderBy(m => m.Mastro.Codice)
+                .Select(m => new SpesePersonaliPreventivoDS(m, intestatariId)).ToList();
+            if (!_contiAZero)
+            {
+                foreach (var m in Mastri)
+                {
+                    m.Gruppi.ForEach(g => g.Conti.RemoveAll(c => c.Importo == 0));
+                    m.Gruppi.RemoveAll(g => g.Conti.Count == 0);
+                }
+                Personali.ForEach(p => p.Conti.RemoveAll(c => c.Importo == 0));
+            }
+            if (!_mastriAZero)
+            {
+                Mastri.Where(m => m.Importo == 0).ToList().ForEach(RimuoviMastro);
+                Personali.Where(p => p.Conti.Sum(c => c.Importo) == 0).ToList().ForEach(RimuoviPersonali);
+                // Ledgers whose accounts were all dropped as zero go too.
+                Mastri.Where(m => m.Gruppi.Count == 0).ToList().ForEach(RimuoviMastro1);
+                Personali.Where(p => p.Conti.Count == 0).ToList().ForEach(RimuoviPersonali1);
+            }
+        }
 
         /// <summary>
         /// Removal uses the element's Equals, so only the first matching entry leaves the list.

@@ -1,5 +1,4 @@
 using TormeRa.Model.Gestioni.PreventiviConsuntivi;
-using TormeRa.Reporting.Stampe.Bilanci.Preventivi;
 
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources

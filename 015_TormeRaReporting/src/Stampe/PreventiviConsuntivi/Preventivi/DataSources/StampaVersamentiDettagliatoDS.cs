@@ -3,7 +3,6 @@ using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Gestioni.Versamenti;
-using TormeRa.Model.Utenze;
 using MoreLinq;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Gestioni.Rate;
 using TormeRa.Model.Gestioni.Versamenti;
-using TormeRa.Model.Utenze;
 using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;

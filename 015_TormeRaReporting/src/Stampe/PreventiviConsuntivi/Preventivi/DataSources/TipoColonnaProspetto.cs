@@ -1,4 +1,3 @@
-using TormeRa.Model.Contabilita.Preventivi;
 
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
 {
