@@ -78,8 +78,10 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public new BorderStyles BorderStyle { get; set; }
     }

@@ -292,6 +292,8 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void SetRows(object dataSource)
         {
             object ds = dataSource is IListSource ls ? ls.GetList() : dataSource;
+            if (rows is System.Collections.Specialized.INotifyCollectionChanged prima) prima.CollectionChanged -= RowsChanged;
+            if (ds is System.Collections.Specialized.INotifyCollectionChanged dopo) dopo.CollectionChanged += RowsChanged;
             if (ds is IList l) rows = l;
             else { var a = new ArrayList(); if (ds is IEnumerable e) foreach (var o in e) a.Add(o); rows = a; }
             unboundValues.Clear();
@@ -299,6 +301,8 @@ namespace DevExpress.XtraGrid.Views.Base
             RaiseDataSourceChanged();
             RefreshData();
         }
+        /// <summary>A list that tells of its changes (an XPCollection) is shown again when it changes.</summary>
+        void RowsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { if (ReferenceEquals(sender, rows)) RefreshData(); }
         internal IList Rows => rows;
 
         public void PopulateColumns()

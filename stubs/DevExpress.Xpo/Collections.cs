@@ -38,8 +38,11 @@ namespace DevExpress.Xpo
         IEnumerator IEnumerable.GetEnumerator() => _list.GetEnumerator();
     }
 
-    public abstract class XPBaseCollection : IList, ISupportInitialize
+    public abstract class XPBaseCollection : IList, ISupportInitialize, System.Collections.Specialized.INotifyCollectionChanged
     {
+        /// <summary>Raised (as a reset) when an object joins or leaves the content, so a grid showing the collection follows it.</summary>
+        public event System.Collections.Specialized.NotifyCollectionChangedEventHandler CollectionChanged;
+        void ContentChanged() => CollectionChanged?.Invoke(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
         Session _session;
         Type _objectType;
         readonly PersistentBase _owner;
@@ -124,8 +127,8 @@ namespace DevExpress.Xpo
         }
 
         /// <summary>Adds to the content only (used when a reference is set on the element).</summary>
-        internal void SyncAdd(object obj) { if (_items != null && !_items.Contains(obj)) { _items.Add(obj); _view = null; } }
-        internal void SyncRemove(object obj) { if (_items != null && _items.Remove(obj)) _view = null; }
+        internal void SyncAdd(object obj) { if (_items != null && !_items.Contains(obj)) { _items.Add(obj); _view = null; ContentChanged(); } }
+        internal void SyncRemove(object obj) { if (_items != null && _items.Remove(obj)) { _view = null; ContentChanged(); } }
 
         public int BaseAdd(object newObject)
         {

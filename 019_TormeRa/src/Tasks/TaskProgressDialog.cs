@@ -43,9 +43,12 @@ namespace TormeRa.Tasks
             if (_currentDocumento == null || _cancel)
             {
                 _running = false;
+                // Read now: the calls below run later on the UI thread, after _cancel is reset.
+                bool interrotto = _cancel;
+                int erroriFinali = errori;
                 BeginInvoke(new MethodInvoker(() =>
                 {
-                    pbarOverall.Properties.DisplayFormat.FormatString = _cancel ? "Interrotto!" : "Completato!";
+                    pbarOverall.Properties.DisplayFormat.FormatString = interrotto ? "Interrotto!" : "Completato!";
                     pbarOverall.EditValue = totDocs;
                 }
                 ));
@@ -53,7 +56,7 @@ namespace TormeRa.Tasks
                 {
                     BeginInvoke(new MethodInvoker(() =>
                     {
-                        Complete(this, new TaskProgressCompleteEventArgs(_cancel, errori));
+                        Complete(this, new TaskProgressCompleteEventArgs(interrotto, erroriFinali));
                     }
                     ));
                 }
