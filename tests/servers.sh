@@ -43,3 +43,15 @@ pids+=($!)
 for port in 5101 5102 $GRAPH_PORT 5104 5105 2525 2121 10000; do
   for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
+
+# SFTP :2222 for 011 DrarotorFtpDownloader (Debian openssh-server): user drarotor/drarotor-pw, files served from $SRV/sftp.
+# The host key is a fixed test key (tests/TormeRa.Tests/ImportExport/sftp_host_ed25519_key, listening on 127.0.0.1 only), so
+# its fingerprint can sit in App.config (DrarotorFtpHostKey); it is copied into $SRV because sshd wants it private (0600).
+id drarotor >/dev/null 2>&1 || useradd -M -d /nonexistent -s /bin/sh drarotor
+echo drarotor:drarotor-pw | chpasswd
+install -m 600 tests/TormeRa.Tests/ImportExport/sftp_host_ed25519_key "$SRV/sftp_host_key"
+mkdir -p /run/sshd "$SRV"/sftp
+/usr/sbin/sshd -D -e -f /dev/null -p 2222 -o ListenAddress=127.0.0.1 -h "$SRV/sftp_host_key" -o PidFile="$SRV/sshd.pid" \
+  -o PasswordAuthentication=yes -o "Subsystem sftp internal-sftp -d $SRV/sftp" > "$SRV/sshd.log" 2>&1 &
+pids+=($!)
+for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/2222) 2>/dev/null && break; sleep 0.2; done

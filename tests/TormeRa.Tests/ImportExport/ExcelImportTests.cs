@@ -97,5 +97,56 @@ namespace TormeRa.Tests.ImportExport
                 Assert.Contains(importer.Segnalazioni, s => s.Messaggio == errore && s.Livello == TormeRa.Common.Segnalazioni.LivelloSegnalazione.Errore);
             }
         }
+
+        [Fact]
+        public void IE1_ExcelMassiveImporterPiuCondomini()
+        {
+            using (var amb = new Ambiente())
+            {
+                // Every sheet after CONDOMINIO names its condominium; owners' share tables start after the notes column.
+                var file = amb.File("massivo.xlsx");
+                using (var p = new ExcelPackage())
+                {
+                    p.Workbook.Worksheets.Add("CONDOMINIO").Cells["A3"].LoadFromArrays(new[] { new object[] { "COND.", "Aurora", "90000000001", "Via Roma" }, new object[] { "COND.", "Borea", "90000000002", "Via Po" } });
+                    var g = p.Workbook.Worksheets.Add("GESTIONE");
+                    g.Cells["A2"].LoadFromArrays(new[] { new object[] { "Aurora", "ordinaria", "Aurora 2024", 45292, 45657 }, new object[] { "Borea", "riscaldamento", "Borea 24/25", 45566, 45930 } });
+                    g.Cells["D2:E3"].Style.Numberformat.Format = "dd/mm/yyyy";
+                    p.Workbook.Worksheets.Add("CORPI").Cells["A2"].LoadFromArrays(new[] { new object[] { "Aurora", 1, "A", "Scala A" }, new object[] { "Borea", 1, "A", "Scala unica" } });
+                    var u = p.Workbook.Worksheets.Add("UNITA");
+                    u.Cells[1, 13].Value = "Generale";
+                    u.Cells["A2"].LoadFromArrays(new[] { new object[] { "U1", "Aurora", "A", "Negozio", null, 0, null, null, null, null, null, null, 1000 }, new object[] { "U1", "Borea", "A", "Box", null, -1, null, null, null, null, null, null, 1000 } });
+                    var t = p.Workbook.Worksheets.Add("INTESTATARI");
+                    t.Cells[2, 46].Value = "Generale";
+                    foreach (var (riga, condominio, nome, saldo, quota) in new[] { (3, "Aurora", "Rossi Mario", 80.5, 1000), (4, "Borea", "Verdi Luca", 0, 700) })
+                    {
+                        object[] valori = { 1, condominio, "U1", "A", null, null, 100, "P", 0, 100, 0, 0, saldo, "", 0, "", nome };
+                        for (int i = 0; i < valori.Length; i++) t.Cells[riga, i + 1].Value = valori[i];
+                        t.Cells[riga, 46].Value = quota;
+                    }
+                    p.SaveAs(new FileInfo(file));
+                }
+                var log = new ExecutionLogDialog("Importazione massiva");
+                using (var uow = new UnitOfWork())
+                    Dialoghi.Conferma(() => new ExcelMassiveImporter(log).Execute(file, amb.Studio(uow)));
+
+                using (var uow = new UnitOfWork())
+                {
+                    var condomini = uow.Query<Condominio>().OrderBy(c => c.Denominazione).ToList();
+                    Assert.Equal(new[] { "Aurora", "Borea" }, condomini.Select(c => c.Denominazione));
+                    Assert.All(condomini, c => Assert.Equal(amb.IdStudio, c.Studio.Id));
+                    Assert.Equal(new[] { ("Aurora 2024", TipoGestione.Ordinaria, DateTime.FromOADate(45657)), ("Borea 24/25", TipoGestione.Riscaldamento, DateTime.FromOADate(45930)) },
+                        condomini.Select(c => c.Gestioni.Single()).Select(x => (x.Descrizione, x.Tipo, x.Fine)));
+                    Assert.Equal(new[] { "Negozio", "Box" }, condomini.Select(c => c.UnitaImmobiliari.Single().Descrizione));
+                    var intestatari = condomini.Select(c => c.Gestioni.Single().Intestatari.Single()).ToList();
+                    Assert.Equal(new[] { "Rossi Mario", "Verdi Luca" }, intestatari.Select(i => i.Soggetto.Denominazione));
+                    Assert.Equal(80.5m, intestatari[0].SaldiGestioniPrecedenti.Single().Importo);
+                    Assert.Empty(intestatari[1].SaldiGestioniPrecedenti);
+                    // The owners' table values go to the property quota only (the other percentages are zero).
+                    var quote = intestatari.Select(i => i.Gestione.TabelleMillesimali.Single().MillesimiIntestatari.Single()).ToList();
+                    Assert.Equal(new[] { (0m, 1000m), (0m, 700m) }, quote.Select(m => (m.QuotaConduzione, m.QuotaProprieta)));
+                }
+                Assert.Contains("Importazione terminata", log.Righe);
+            }
+        }
     }
 }

@@ -1,8 +1,11 @@
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
+using TormeRa.ImportExport.Import.Fatture.DocumentiPostali;
 using TormeRa.ImportExport.Import.Fatture.Drarotor;
 using TormeRa.ImportExport.Import.Fatture.EasyFatt;
 using TormeRa.ImportExport.Import.Fatture.FatturaPA.v121;
+using TormeRa.ImportExport.Import.Fatture.Multidialogo;
 
 namespace TormeRa.Tests.ImportExport
 {
@@ -117,6 +120,67 @@ namespace TormeRa.Tests.ImportExport
             Assert.Equal("01234567890", fornitore.Fornitore.PartitaIva);
             Assert.Equal(new[] { 107.5m, 61m }, fornitore.Fatture.Select(x => x.NettoAPagare));
             Assert.True(fornitore.Fatture[0].AddebitoAutomatico);
+        }
+
+        [Fact]
+        public void IE8_DocumentiPostaliEMultidialogo()
+        {
+            Guid rossi = Guid.NewGuid(), bianchi = Guid.NewGuid(), invio = Guid.NewGuid();
+            // Postal document: printing (taxable), stamps (no VAT, no withholding rate) and a handling fee; one shipment
+            // list with two recipients, the second referenced through libero1 and with its own comment.
+            var dp = DocumentiPostaliUtils.ReadXml(Scrivi($@"<?xml version=""1.0"" encoding=""UTF-8""?>
+<EasyfattDocuments>
+  <Company><Name>Poste Rapide</Name><VatCode>05566778899</VatCode></Company>
+  <Documents><Document>
+    <CustomerName>Condominio Aurora</CustomerName><Date>2024-05-10</Date><Number>55</Number><Numbering>/P</Numbering>
+    <DocumentPaymenttype>payed</DocumentPaymenttype><DocumentPaymentDate>2024-05-12</DocumentPaymentDate>
+    <TotalWithoutTax>31.5</TotalWithoutTax><VatAmount>2.2</VatAmount><WithholdingTaxAmount>0</WithholdingTaxAmount><WithholdingTaxPerc>0</WithholdingTaxPerc>
+    <Rows>
+      <Row><Description>Stampa</Description><WithholdingTax>true</WithholdingTax><VatCode Perc=""22"">22</VatCode><Total>10</Total></Row>
+      <Row><Description>Francobolli</Description><WithholdingTax>true</WithholdingTax><VatCode Perc=""0"">N1</VatCode><Total>20</Total></Row>
+      <Row><Description>Diritti</Description><WithholdingTax>false</WithholdingTax><VatCode Perc=""0"">N1</VatCode><Total>1.5</Total></Row>
+    </Rows>
+    <ShipmentLists><ShipmentList><Number>12</Number><Date>2024-05-09</Date><Comment>Convocazione</Comment><Subjects>
+      <Subject><OccupantName>Rossi Mario</OccupantName><Amount>15.75</Amount><Reference>SOGGETTO={rossi};INVIO={invio}</Reference></Subject>
+      <Subject><OccupantName>Bianchi Anna</OccupantName><Amount>15.75</Amount><libero1>SOGGETTO={bianchi};INVIO={invio}</libero1><LineComment>Sollecito</LineComment></Subject>
+    </Subjects></ShipmentList></ShipmentLists>
+  </Document></Documents>
+</EasyfattDocuments>", ".xml"));
+            Assert.Equal(("Poste Rapide", "05566778899"), (dp.Fornitore.Denominazione, dp.Fornitore.PartitaIva));
+            var f = Assert.Single(dp.Fatture);
+            Assert.Equal((10m, 20m, 1.5m, 31.5m + 2.2m, true), (f.Imponibile, f.RimborsiSenzaIva, f.SpeseSenzaIva, f.NettoAPagare, f.AddebitoAutomatico));
+            Assert.Equal(new[] { 12 }, f.NumeriDistinte);
+            Assert.Equal(new[] { (rossi, "Convocazione"), (bianchi, "Sollecito") }, f.SuddivisioneImporti.Select(x => (x.IdSoggetto, x.NoteDistinta)));
+            Assert.Equal(new[] { invio }, f.IdInvii);
+            Assert.Equal("Convocazione, Sollecito", f.Descrizione);
+
+            // Multidialogo report: each recipient's cost is the sum of its items cut (not rounded) to cents; prices with
+            // a VAT rate are taxable, the others (a rate that is not a whole number included) go to expenses without VAT.
+            var md = JsonConvert.DeserializeObject<MdReportSingle>($@"{{ ""status"": ""OK"", ""report"": {{
+                ""sendcode"": ""MD-77"", ""delivery_iso"": ""2024-05-10T09:00:00"", ""memo"": ""Convocazione"",
+                ""print_price"": ""1,20"", ""print_price_iva"": ""22%"", ""inserts_price"": ""0.50"", ""inserts_price_iva"": ""22%"",
+                ""postage_price_pt"": ""2.50"", ""postage_price_pt_iva"": ""0%"", ""extra_price"": ""1"", ""extra_price_iva"": ""22,5"",
+                ""dest"": [
+                  {{ ""denominazione"": ""Rossi Mario"", ""costo"": {{ ""stampa"": ""0,60"", ""affrancatura"": ""1.25"", ""inserti"": ""x"" }}, ""custom"": [ {{ ""nome"": ""RIFERIMENTO"", ""valore"": ""{rossi}"" }} ] }},
+                  {{ ""denominazione"": ""Bianchi Anna"", ""costo"": {{ ""stampa"": ""0.339"", ""affrancatura"": ""1.257"" }} }}
+                ] }} }}").report;
+            var quote = md.GetSuddivisioneImporti();
+            Assert.Equal(new[] { ("Rossi Mario", 1.85m, rossi), ("Bianchi Anna", 1.59m, Guid.Empty) }, quote.Select(x => (x.Denominazione, x.Importo, x.IdSoggetto)));
+            Assert.All(quote, x => Assert.Equal(("MD-77", "Convocazione"), (x.RifDistinta, x.NoteDistinta)));
+            Assert.Equal((1.70m, 3.50m), (md.GetImponibile(md), md.GetSpeseSenzaIva(md)));
+        }
+
+        [Fact]
+        public void IE8_DrarotorScaricaDaSftp()
+        {
+            // tests/servers.sh serves $TORMERA_SERVERS/sftp over SFTP on 127.0.0.1:2222 (App.config: DrarotorFtp*).
+            var cartella = Path.Combine(Environment.GetEnvironmentVariable("TORMERA_SERVERS") ?? "/tmp/tormera-servers", "sftp");
+            var nome = "fattura-" + Guid.NewGuid().ToString("N") + ".pdf";
+            var contenuto = Guid.NewGuid().ToByteArray();
+            File.WriteAllBytes(Path.Combine(cartella, nome), contenuto);
+
+            Assert.Equal(contenuto, DrarotorFtpDownloader.GetDocument(nome));
+            Assert.Null(DrarotorFtpDownloader.GetDocument("mancante-" + nome));
         }
     }
 }

@@ -181,9 +181,9 @@ namespace TormeRa.ImportExport.Import.Excel
                     ws = package.Workbook.Worksheets["INTESTATARI"];
                     if (ws.Dimension != null)
                     {
-                        // Owner share tables start at column 47 with names in row 2, since this
+                        // Owner share tables start at column 46 with names in row 2, since this
                         // sheet has two header rows; data therefore starts at row 3.
-                        for (int i = 47; i <= ws.Dimension.End.Column; i++)
+                        for (int i = 46; i <= ws.Dimension.End.Column; i++)
                         {
                             var nomeTabella = ws.Get<string>(2, i);
                             if (nomiTabelleInt.Any(x => x == nomeTabella))
