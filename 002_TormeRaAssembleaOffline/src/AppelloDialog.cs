@@ -12,7 +12,6 @@ using TormeRa.Model.Assemblee;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
-using TormeRa.SYLEDOR;
 using TormeRa.Utils;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
@@ -37,24 +36,24 @@ namespace TormeRa.AssembleaOffline
 
         private static readonly RuoloIntestatario[] RuoliDelibereConduzione =
         {
-            RuoloIntestatario.ProprietaPiena,
-            RuoloIntestatario.Usufrutto,
-            RuoloIntestatario.USUFRUTTUARIO,
-            RuoloIntestatario.USUFRUTTUARIO_SOTTO_CONDIZIONE,
+            RuoloIntestatario.Proprietario, RuoloIntestatario.ProprietarioInquilino,
+            RuoloIntestatario.Usufruttuario,
+            RuoloIntestatario.Usufruttuario,
+            RuoloIntestatario.Usufruttuario,
         };
 
         private static readonly RuoloIntestatario[] RuoliDelibereOrdinarie =
         {
-            RuoloIntestatario.ProprietaPiena,
-            RuoloIntestatario.NUDA_PROPRIETA,
-            RuoloIntestatario.PROPRIETARIO_SOTTO_CONDIZIONE,
+            RuoloIntestatario.Proprietario, RuoloIntestatario.ProprietarioInquilino,
+            RuoloIntestatario.NudoProprietario,
+            RuoloIntestatario.Proprietario,
         };
 
         private static readonly RuoloIntestatario[] RuoliDelibereStraordinarie =
         {
-            RuoloIntestatario.ProprietaPiena,
-            RuoloIntestatario.NUDA_PROPRIETA,
-            RuoloIntestatario.PROPRIETARIO_SOTTO_CONDIZIONE,
+            RuoloIntestatario.Proprietario, RuoloIntestatario.ProprietarioInquilino,
+            RuoloIntestatario.NudoProprietario,
+            RuoloIntestatario.Proprietario,
         };
 
         public List<RigaAppello> RigheAppello { get; private set; }
@@ -148,11 +147,11 @@ namespace TormeRa.AssembleaOffline
                     // as recorded; only the DirittoVoto flags are recomputed from the role and
                     // from whether that resolution type is on the agenda.
                     rigaU.DirittoVotoConduzione = AnyRuolo(RuoliDelibereConduzione, rigaU.TipoRuolo) &&
-                                                  Costituzioni.Any(x => x.Tipo == TipoDelibera.CONDUZIONE);
+                                                  Costituzioni.Any(x => x.Tipo == TipoDelibera.Conduzione);
                     rigaU.DirittoVotoOrdinarie = AnyRuolo(RuoliDelibereOrdinarie, rigaU.TipoRuolo) &&
-                                                 Costituzioni.Any(x => x.Tipo == TipoDelibera.ORDINARIA);
+                                                 Costituzioni.Any(x => x.Tipo == TipoDelibera.Ordinaria);
                     rigaU.DirittoVotoStraordinarie = AnyRuolo(RuoliDelibereStraordinarie, rigaU.TipoRuolo) &&
-                                                     Costituzioni.Any(x => x.Tipo == TipoDelibera.STRAORDINARIA);
+                                                     Costituzioni.Any(x => x.Tipo == TipoDelibera.Straordinaria);
 
                     riga.Unita.Add(rigaU);
                 }
@@ -203,11 +202,11 @@ namespace TormeRa.AssembleaOffline
                         if (qd.Ruolo > 0)
                         {
                             rigaU.DelibereConduzione = AnyRuolo(RuoliDelibereConduzione, qd.TipoRuolo) &&
-                                                       Costituzioni.Any(x => x.Tipo == TipoDelibera.CONDUZIONE);
+                                                       Costituzioni.Any(x => x.Tipo == TipoDelibera.Conduzione);
                             rigaU.DelibereOrdinarie = AnyRuolo(RuoliDelibereOrdinarie, qd.TipoRuolo) &&
-                                                      Costituzioni.Any(x => x.Tipo == TipoDelibera.ORDINARIA);
+                                                      Costituzioni.Any(x => x.Tipo == TipoDelibera.Ordinaria);
                             rigaU.DelibereStraordinarie = AnyRuolo(RuoliDelibereStraordinarie, qd.TipoRuolo) &&
-                                                          Costituzioni.Any(x => x.Tipo == TipoDelibera.STRAORDINARIA);
+                                                          Costituzioni.Any(x => x.Tipo == TipoDelibera.Straordinaria);
 
                             rigaU.DirittoVotoConduzione = rigaU.DelibereConduzione;
                             rigaU.DirittoVotoOrdinarie = rigaU.DelibereOrdinarie;
@@ -228,7 +227,7 @@ namespace TormeRa.AssembleaOffline
                 var l = GetRigheUnita(u).OrderBy(x => x.RigaAppello.Soggetto.Denominazione).ToList();
                 if (l.Count <= 0) continue;
 
-                if (Costituzioni.Any(x => x.Tipo == TipoDelibera.CONDUZIONE))
+                if (Costituzioni.Any(x => x.Tipo == TipoDelibera.Conduzione))
                 {
                     if (!l.Any(x => x.DelibereConduzione))
                     {
@@ -240,7 +239,7 @@ namespace TormeRa.AssembleaOffline
                     }
                 }
 
-                if (Costituzioni.Any(x => x.Tipo == TipoDelibera.ORDINARIA))
+                if (Costituzioni.Any(x => x.Tipo == TipoDelibera.Ordinaria))
                 {
                     if (!l.Any(x => x.DelibereOrdinarie))
                     {
@@ -252,7 +251,7 @@ namespace TormeRa.AssembleaOffline
                     }
                 }
 
-                if (Costituzioni.Any(x => x.Tipo == TipoDelibera.STRAORDINARIA))
+                if (Costituzioni.Any(x => x.Tipo == TipoDelibera.Straordinaria))
                 {
                     if (!l.Any(x => x.DelibereStraordinarie))
                     {
@@ -332,7 +331,7 @@ namespace TormeRa.AssembleaOffline
             // Costituzioni is recreated here. CaricaElenco reads it, so this must run before
             // CaricaElenco.
             Costituzioni = new List<CostituzioneAssemblea>();
-            lblTipoSvolgimento.Text = _tipoSvolgimento == TipoSvolgimento.PRIMA_CONVOCAZIONE ? "PRIMA CONVOCAZIONE" : "SECONDA CONVOCAZIONE";
+            lblTipoSvolgimento.Text = _tipoSvolgimento == TipoSvolgimento.PrimaConvocazione ? "PRIMA CONVOCAZIONE" : "SECONDA CONVOCAZIONE";
 
             lblTabella.Text = $"Appello assemblea - {_assemblea.Tabella.Descrizione}";
 
@@ -340,10 +339,10 @@ namespace TormeRa.AssembleaOffline
             {
                 lblDelibere.Text = "Delibere oggetto di assemblea :";
 
-                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.ORDINARIA))
+                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.Ordinaria))
                 {
                     lblDelibere.Text += " ORDINARIE";
-                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.ORDINARIA });
+                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.Ordinaria });
                 }
                 else
                 {
@@ -355,10 +354,10 @@ namespace TormeRa.AssembleaOffline
             {
                 lblDelibere.Text = "Delibere oggetto di assemblea :";
 
-                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.ORDINARIA))
+                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.Ordinaria))
                 {
                     lblDelibere.Text += " ORDINARIE";
-                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.ORDINARIA });
+                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.Ordinaria });
                 }
                 else
                 {
@@ -366,10 +365,10 @@ namespace TormeRa.AssembleaOffline
                     gvUnita.Columns.Remove(colUnitaDelibereOrdinarie);
                 }
 
-                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.STRAORDINARIA))
+                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.Straordinaria))
                 {
                     lblDelibere.Text += " STRAORDINARIE";
-                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.STRAORDINARIA });
+                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.Straordinaria });
                 }
                 else
                 {
@@ -377,10 +376,10 @@ namespace TormeRa.AssembleaOffline
                     gvUnita.Columns.Remove(colUnitaDelibereStraordinarie);
                 }
 
-                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.CONDUZIONE))
+                if (_assemblea.RigheOrdineDelGiorno.Any(x => x.TipoDelibera == TipoDelibera.Conduzione))
                 {
                     lblDelibere.Text += " CONDUZIONE";
-                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.CONDUZIONE });
+                    Costituzioni.Add(new CostituzioneAssemblea { Tipo = TipoDelibera.Conduzione });
                 }
                 else
                 {
@@ -449,7 +448,7 @@ namespace TormeRa.AssembleaOffline
             var segnalazioni = new List<Segnalazione>();
 
             // reset del flag unita sovrapposte
-            RigheAppello.ForEach(x => x.UnitaSovrapposte = UnitaSovrapposteEnum.Vuoto);
+            RigheAppello.ForEach(x => x.UnitaSovrapposte = UnitaSovrapposteEnum.Ok);
 
             var righeUnita = RigheAppello.SelectMany(a => a.Unita).ToList();
 
@@ -476,13 +475,13 @@ namespace TormeRa.AssembleaOffline
                 if (Costituzioni.All(x => x.Tipo != tipo)) return false;
 
                 // se l'unità è una sola verifico i conteggi
-                var cnt = righeAppello.Where(ra => ra.Unita.Codice == unita.Codice).Where(ra => tipo == TipoDelibera.CONDUZIONE ? ra.DelibereConduzione : tipo == TipoDelibera.ORDINARIA ? ra.DelibereOrdinarie : ra.DelibereStraordinarie).Count();
+                var cnt = righeAppello.Where(ra => ra.Unita.Codice == unita.Codice).Where(ra => tipo == TipoDelibera.Conduzione ? ra.DelibereConduzione : tipo == TipoDelibera.Ordinaria ? ra.DelibereOrdinarie : ra.DelibereStraordinarie).Count();
                 // Rows are matched on Codice here but on Id elsewhere, so two units that share a
                 // code are counted together.
                 if (cnt <= 1) return false;
 
                 // resetta tutti i rappresetanti per fare in modo di non evidenziare conflotti
-                righeAppello.ForEach(ra => { switch (tipo) { case TipoDelibera.CONDUZIONE: ra.RappresentaConduzione = null; break; case TipoDelibera.ORDINARIA: ra.RappresentaOrdinarie = null; break; case TipoDelibera.STRAORDINARIA: ra.RappresentaStraordinarie = null; break; } });
+                righeAppello.ForEach(ra => { switch (tipo) { case TipoDelibera.Conduzione: ra.RappresentaConduzione = null; break; case TipoDelibera.Ordinaria: ra.RappresentaOrdinarie = null; break; case TipoDelibera.Straordinaria: ra.RappresentaStraordinarie = null; break; } });
 
                 // ok trovata unità con presenza multipla, costruisco messaggio di conflitto per
                 // indicare i soggetti con diritto di voto
@@ -507,7 +506,7 @@ namespace TormeRa.AssembleaOffline
                          xRigaUnitaComproprieta.Unita.Id == xRigaUnita.Unita.Id);
                 }
 
-                var sovrapposte = UnitaSovrapposteEnum.Vuoto;
+                var sovrapposte = UnitaSovrapposteEnum.Ok;
 
 
                 foreach (var ru in r.Unita.Where(PresenteHashComproprieta))
@@ -518,7 +517,7 @@ namespace TormeRa.AssembleaOffline
                     ru.RappresentaOrdinarie = false;
                     ru.RappresentaStraordinarie = false;
 
-                    r.UnitaSovrapposte = UnitaSovrapposteEnum.Presente;
+                    r.UnitaSovrapposte = UnitaSovrapposteEnum.Slave;
 
                     if (ru.DelibereConduzione || ru.DelibereOrdinarie || ru.DelibereStraordinarie)
                     {
@@ -530,27 +529,27 @@ namespace TormeRa.AssembleaOffline
                             // verifico se ci sono conflitti
                             if (checkConflittoPerAssente(righeUnita, r, ru))
                             {
-                                r.UnitaSovrapposte = UnitaSovrapposteEnum.Errore;
+                                r.UnitaSovrapposte = UnitaSovrapposteEnum.Conflict;
                             }
                         }
                         else
                         {
                             // regola di default, se non presente errore diventa multiplo
-                            if (sovrapposte == UnitaSovrapposteEnum.Vuoto)
-                                sovrapposte = UnitaSovrapposteEnum.Multiplo;
+                            if (sovrapposte == UnitaSovrapposteEnum.Ok)
+                                sovrapposte = UnitaSovrapposteEnum.Deputy;
 
                             // verifico se ci sono conflitti
                             if (checkConflittoDelibere(righeUnita, r, ru))
                             {
                                 // conflitto multiplo
-                                sovrapposte = UnitaSovrapposteEnum.Errore;
+                                sovrapposte = UnitaSovrapposteEnum.Conflict;
                             }
                         }
                     }
                 }
 
                 // aggiorno cmq con un massimo se necessario
-                if (sovrapposte != UnitaSovrapposteEnum.Vuoto)
+                if (sovrapposte != UnitaSovrapposteEnum.Ok)
                     r.UnitaSovrapposte = sovrapposte;
             }
 
@@ -565,9 +564,9 @@ namespace TormeRa.AssembleaOffline
 
                 // quando trova unità duplicata controllo quale tipo di delibera e poi ok
                 // imposto rappresentante ... principalmente per gli straordinarie
-                VerificaUnitaSovrapposteMultipleTipoDocumento(TipoDelibera.CONDUZIONE, righe, c.Unita);
-                VerificaUnitaSovrapposteMultipleTipoDocumento(TipoDelibera.ORDINARIA, righe, c.Unita);
-                VerificaUnitaSovrapposteMultipleTipoDocumento(TipoDelibera.STRAORDINARIA, righe, c.Unita);
+                VerificaUnitaSovrapposteMultipleTipoDocumento(TipoDelibera.Conduzione, righe, c.Unita);
+                VerificaUnitaSovrapposteMultipleTipoDocumento(TipoDelibera.Ordinaria, righe, c.Unita);
+                VerificaUnitaSovrapposteMultipleTipoDocumento(TipoDelibera.Straordinaria, righe, c.Unita);
             }
 
             grid.MainView.EndDataUpdate();
@@ -641,7 +640,7 @@ namespace TormeRa.AssembleaOffline
             // cerco le deleghe mancanti
             var deleghe = RigheAppello.Where(x => x.Delega && string.IsNullOrWhiteSpace(x.Delegato)).ToList();
             if (deleghe.Count > 0)
-                errori.AddRange(deleghe.OrderBy(x => x.Soggetto.Denominazione).Select(dm => new Segnalazione(LivelloSegnalazione.Errore, "Delega mancante", "Delegato non compilato per {0}", dm.Soggetto.Denominazione)));
+                errori.AddRange(deleghe.OrderBy(x => x.Soggetto.Denominazione).Select(dm => new Segnalazione(LivelloSegnalazione.Errore, "Delega mancante", string.Format("Delegato non compilato per {0}", dm.Soggetto.Denominazione))));
 
             if (string.IsNullOrWhiteSpace(Presidente))
                 errori.Add(new Segnalazione(LivelloSegnalazione.Errore, "Generale", "PRESIDENTE non compilato"));
@@ -849,7 +848,7 @@ namespace TormeRa.AssembleaOffline
                 // Vuoto.
                 if (info.Column?.Name != "colUnitaSovrapposte") return;
                 var val = (UnitaSovrapposteEnum)view.GetRowCellValue(info.RowHandle, info.Column);
-                if (val != UnitaSovrapposteEnum.Vuoto)
+                if (val != UnitaSovrapposteEnum.Ok)
                 {
                     var riga = (RigaAppello)view.GetRow(info.RowHandle);
 
@@ -902,7 +901,7 @@ namespace TormeRa.AssembleaOffline
             if (e.RelationIndex == 1)
             {
                 RigaAppello datamember = (RigaAppello)gv.GetRow(e.RowHandle);
-                e.IsEmpty = datamember.UnitaSovrapposte == UnitaSovrapposteEnum.Vuoto;
+                e.IsEmpty = datamember.UnitaSovrapposte == UnitaSovrapposteEnum.Ok;
             }
         }
 
@@ -944,7 +943,7 @@ namespace TormeRa.AssembleaOffline
                         // recomputed it for this row.
                         if (gv.GetRowCellValue(e.RowHandle, gv.Columns["UnitaSovrapposte"]) == null) return;
                         if ((UnitaSovrapposteEnum)gv.GetRowCellValue(e.RowHandle, gv.Columns["UnitaSovrapposte"]) !=
-                            UnitaSovrapposteEnum.Errore) return;
+                            UnitaSovrapposteEnum.Conflict) return;
 
                         var riga = (RigaAppello)gv.GetRow(e.RowHandle);
 

@@ -11,7 +11,6 @@ using Ionic.Zip;
 using TormeRa.Utils;
 using TormeRa.Common.Utils;
 using System.IO;
-using TormeRa.Forms.Risorse;
 using TormeRa.Model.Assemblee;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Dto.Assemblee.AssembleaOffline;

@@ -88,7 +88,7 @@ namespace TormeRa.AssembleaOffline
 			RiempiImageComboBox(elemento, modelli);
 			// Preselects the first model whose category is Standard; if there is none, or the list
 			// is empty, the property is set to null and the combo shows no selection.
-			impostaModello(modelli.FirstOrDefault(x => x.Categoria == CategoriaModello.Standard));
+			impostaModello(modelli.FirstOrDefault(x => x.Categoria == CategoriaModello.Predefinito));
 		}
 
 		private void RiempiImageComboBox(DevExpress.XtraEditors.ImageComboBoxEdit control, List<ModelloDocumentoTmp> modelli)

@@ -1,7 +1,6 @@
 using TormeRa.Extensions;
 using TormeRa.Forms;
 using TormeRa.Model.Assemblee;
-using TormeRa.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

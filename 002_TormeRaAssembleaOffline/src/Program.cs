@@ -7,7 +7,6 @@ using TormeRa.Common.Utils;
 using TormeRa.Core.Logging;
 using TormeRa.CoreUI.Logging;
 using TormeRa.Reporting.MODELLI;
-using TormeRa.SYLEDOR;
 using TormeRa.Utils;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;

@@ -175,6 +175,8 @@ namespace DevExpress.Xpo.DB
                 case decimal m: return (double)m;
                 case TimeSpan t: return t.TotalSeconds;
                 case char c: return c.ToString();
+                // Mono.Data.Sqlite reads text back only up to its first NUL: NUL is stored as the noncharacter U+FFFF (FromDb turns it back).
+                case string s when s.IndexOf('\0') >= 0: return s.Replace('\0', '\uFFFF');
                 case PersistentBase pb: return ToDb(pb.ClassInfo.KeyProperty.GetValue(pb));
             }
             return v;
@@ -183,6 +185,7 @@ namespace DevExpress.Xpo.DB
         internal static object FromDb(object raw, Type target)
         {
             var t = Nullable.GetUnderlyingType(target) ?? target;
+            if (raw is string nul && nul.IndexOf('\uFFFF') >= 0) raw = nul.Replace('\uFFFF', '\0');
             if (raw == null || raw is DBNull) return target.IsValueType && Nullable.GetUnderlyingType(target) == null ? Activator.CreateInstance(target) : null;
             if (t.IsInstanceOfType(raw)) return raw;
             var inv = CultureInfo.InvariantCulture;

@@ -411,7 +411,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
                 request2.ProtocolVersion = HttpVersion.Version11;
                 request2.Method = "POST";
                 // build a string that contains all the POST parameters
-                var api_data_template = api_data.Select(k => $"{k.Key}={HttpUtility.UrlEncode(k.Value)}").Aggregate((cur, next) => $"{cur}&{next}");
+                var api_data_template = api_data.Select(k => $"{k.Key}={WebUtility.UrlEncode(k.Value)}").Aggregate((cur, next) => $"{cur}&{next}");
                 var ByteArrayPostdata = Encoding.UTF8.GetBytes(api_data_template);
 
                 // now some options for our request
@@ -487,7 +487,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
             request2.ProtocolVersion = HttpVersion.Version11;
             request2.Method = "POST";
             // build a string that contains all the POST parameters
-            string PostData = data.Select(k => $"{k.Key}={HttpUtility.UrlEncode(k.Value)}").Aggregate((cur, next) => $"{cur}&{next}");
+            string PostData = data.Select(k => $"{k.Key}={WebUtility.UrlEncode(k.Value)}").Aggregate((cur, next) => $"{cur}&{next}");
             // encoding the data we want to send using specific encoding for ascii chars
             byte[] ByteArrayPostdata = Encoding.ASCII.GetBytes(PostData);
             // now some options for our request
