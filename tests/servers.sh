@@ -15,13 +15,14 @@ mkdir -p "$SRV"/outbox "$SRV"/invoices "$SRV"/mail/{cur,new,tmp} "$SRV"/ftp "$SR
 # certificate is added to Mono's trust store so MSAL and the Graph client accept https://localhost:5443.
 GRAPH_PORT=5443
 CERTDIR=$HOME/.config/.mono/httplistener; mkdir -p "$CERTDIR"
-if [ ! -f "$CERTDIR/$GRAPH_PORT.pvk" ] || [ ! -f "$SRV/cert.pem" ]; then
+if [ ! -f "$CERTDIR/$GRAPH_PORT.pvk" ] || [ ! -f "$SRV/cert.pem" ] || \
+   ! cmp -s <(openssl x509 -in "$SRV/cert.pem" -outform DER 2>/dev/null) "$CERTDIR/$GRAPH_PORT.cer"; then
   openssl req -x509 -newkey rsa:2048 -nodes -keyout "$SRV/key.pem" -out "$SRV/cert.pem" -days 3650 \
     -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" 2>/dev/null
   openssl x509 -in "$SRV/cert.pem" -outform DER -out "$CERTDIR/$GRAPH_PORT.cer"
   openssl rsa -in "$SRV/key.pem" -outform PVK -pvk-none -out "$CERTDIR/$GRAPH_PORT.pvk" 2>/dev/null
-  cert-sync --user "$SRV/cert.pem" >/dev/null
 fi
+cert-sync --user "$SRV/cert.pem" >/dev/null
 
 dotnet build stubs/Servers/Servers.csproj -nologo -v q -clp:ErrorsOnly >/dev/null || echo "servers.sh: stubs/Servers did not build" >&2
 mono stubs/Servers/bin/Debug/TormeRa.Servers.exe api=5101 proxy=5102 graph=https:$GRAPH_PORT multidialogo=5104 freshdesk=5105 \

@@ -425,7 +425,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
                 // collects the raw response
                 var response2 = (HttpWebResponse)request2.GetResponse();
                 // decode the raw responce into a toke
-                var reader = new StreamReader(response2.GetResponseStream());
+                using var reader = new StreamReader(response2.GetResponseStream());
                 var str = reader.ReadToEnd();
 
                 MdMultiSendResponse replyObj = JToken.Parse(str).ToObject<MdMultiSendResponse>();
@@ -501,7 +501,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
             // collects the raw response
             var response2 = (HttpWebResponse)request2.GetResponse();
             // decode the raw responce into a toke
-            var reader = new StreamReader(response2.GetResponseStream());
+            using var reader = new StreamReader(response2.GetResponseStream());
             var str = reader.ReadToEnd();
             MdResponse replyObj = JToken.Parse(str).ToObject<MdResponse>();
             return replyObj.status.SafeUpper() == "OK";
@@ -542,7 +542,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
             // collects the raw response
             var response2 = (HttpWebResponse)request2.GetResponse();
             // decode the raw responce into a toke
-            var reader = new StreamReader(response2.GetResponseStream());
+            using var reader = new StreamReader(response2.GetResponseStream());
             var str = reader.ReadToEnd();
             MdResponse replyObj = JToken.Parse(str).ToObject<MdResponse>();
             return replyObj.status.SafeUpper() == "OK";
@@ -619,7 +619,7 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
         // collects the raw response
         var response2 = (HttpWebResponse)request.GetResponse();
         // decode the raw responce into a toke
-        var reader = new StreamReader(response2.GetResponseStream());
+        using var reader = new StreamReader(response2.GetResponseStream());
         var str = reader.ReadToEnd();
         var replyObj = JToken.Parse(str).ToObject<MdCapResponse>();
         if (replyObj.errors != null && replyObj.errors.Length > 0)
