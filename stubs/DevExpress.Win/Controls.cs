@@ -86,9 +86,11 @@ namespace DevExpress.XtraEditors
         public new BorderStyles BorderStyle { get; set; }
     }
 
-    public class GroupControl : GroupBox
+    public class GroupControl : GroupBox, ISupportInitialize
     {
         public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     public enum SplitFixedPanel { None, Panel1, Panel2 }

@@ -10,6 +10,10 @@ namespace TormeRa.Editors {
     [ToolboxItem(true)]
     public partial class GridContattiEditor : DevExpress.XtraEditors.XtraUserControl {
 
+        public GridContattiEditor() {
+            InitializeComponent();
+        }
+
         public void ClearDataSource() {
             this.gridContatti.DataSource = null;
         }

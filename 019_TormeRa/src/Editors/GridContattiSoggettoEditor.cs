@@ -42,6 +42,11 @@ namespace TormeRa.Editors
         private GridColumn colSollecitoAutomatico;
         private RepositoryItemCheckEdit chkSollecitoAutomatico;
 
+        public GridContattiSoggettoEditor()
+        {
+            InitializeComponent();
+        }
+
         public void ClearDataSource()
         {
             // Leaves the grid empty without disposing the previously bound collection.
