@@ -112,6 +112,7 @@ namespace TormeRa.Tests.AssembleaOffline
                 finally
                 {
                     XpoDefault.DataLayer = null;
+                    SuiteApp.ConfigDataLayer = null;
                 }
             }
         }
