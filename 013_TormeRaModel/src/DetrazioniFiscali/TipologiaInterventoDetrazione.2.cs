@@ -294,18 +294,25 @@ namespace TormeRa.Model.DetrazioniFiscali
         // Types named only by the PROG_INTERVENTO_UNICO lists of the 2021 and 2023 file writers (018);
         // no current code corresponds to them, so they are kept as disabled entries.
         [Description("DISABILITATO - Conto termico / incentivi fuori effetto")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         ContoTermicoIncentiviFuorieffetto = 61,
         [Description("DISABILITATO - Sismabonus in forma di perizia")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         SismabonusInformePerizia = 62,
         [Description("DISABILITATO - Recupero storico")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         RecuperoSatorito = 63,
         [Description("DISABILITATO - Acquisto abitazioni IACP")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         AcquistoAbitazioniIACP = 64,
         [Description("DISABILITATO - Superbonus")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         Superbonus = 65,
         [Description("DISABILITATO - Lavori condominiali su parti comuni (65 %)")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         LAV_COND_PARTI_COMUNI_65 = 66,
         [Description("DISABILITATO - Lavori su parti comuni del condominio in zona sismica (superbonus)")]
+        [TipologiaInterventoDetrazioneConfig(false)]
         LAV_PARTI_COMUNI_CONDOMINIO_ZONA_SISMICA_SUPERABONUS = 67,
 
         /// <summary>
