@@ -90,8 +90,8 @@ namespace BitMiracle.Docotic.Pdf
 
         public void TranslateTransform(double offsetX, double offsetY) => Graphics.TranslateTransform(offsetX, offsetY);
 
-        /// <summary>Turns the coordinate system clockwise by angle degrees.</summary>
-        public void RotateTransform(double angle) => Graphics.RotateTransform(angle);
+        /// <summary>Turns the coordinate system counter-clockwise by angle degrees.</summary>
+        public void RotateTransform(double angle) => Graphics.RotateTransform(-angle);
     }
 
     public sealed class PdfPen

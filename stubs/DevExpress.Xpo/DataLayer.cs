@@ -130,9 +130,12 @@ namespace DevExpress.Xpo.DB
             return new SelectedData(new SelectStatementResult(rows.ToArray()));
         }
 
-        static object Read(IDataReader r, int i)
+        object Read(IDataReader r, int i)
         {
             if (r.IsDBNull(i)) return null;
+            // SQL Server gives money columns back with four decimals (250.5 reads 250.5000).
+            if (this is MSSqlConnectionProvider && "money".Equals(r.GetDataTypeName(i), StringComparison.OrdinalIgnoreCase) && r.GetValue(i) is decimal m)
+                return decimal.Round(m, 4) + 0.0000m;
             try { return r.GetValue(i); }
             catch (Exception) { try { return r.GetString(i); } catch (Exception) { return null; } }
         }

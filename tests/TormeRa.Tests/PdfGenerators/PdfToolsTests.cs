@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using PdfSharp.Pdf.IO;
 using TormeRa.PdfGenerators;
 using Sharp = PdfSharp.Pdf;
@@ -15,12 +16,12 @@ namespace TormeRa.Tests.PdfGenerators
 
         public void Dispose() => Directory.Delete(_dir, true);
 
-        string Blank(string name, int pages)
+        string Blank(string name, int pages, int rotate = 0)
         {
             string file = Path.Combine(_dir, name);
             using (var doc = new Sharp.PdfDocument())
             {
-                for (int i = 0; i < pages; i++) doc.AddPage();
+                for (int i = 0; i < pages; i++) doc.AddPage().Rotate = rotate;
                 doc.Save(file);
             }
             return file;
@@ -59,6 +60,16 @@ namespace TormeRa.Tests.PdfGenerators
             Assert.Contains("ST01", pages[0]);
             Assert.Contains("17/2024", pages[0]);
             Assert.DoesNotContain("17/2024", pages[1]);
+
+            // A page shown turned a quarter turn (A4 media box 595 x 842): the stamp still lands on the page.
+            string landscape = Blank("landscape.pdf", 1, 90), landscapeStamped = Path.Combine(_dir, "landscape-stamped.pdf");
+            using (var barcode = new Bitmap(20, 20))
+            {
+                Assert.True(PdfTools.AddBarCodeProtocollo(landscape, landscapeStamped, 2024, 18, barcode, "ST01", true));
+            }
+            var numero = PdfText.Placed(landscapeStamped, 0).Single(s => s.Text == "18/2024").Start;
+            Assert.InRange(numero.X, 0, 595);
+            Assert.InRange(numero.Y, 0, 842);
 
             PdfTools.OptimizePdf(stamped);
             Assert.Equal(3, PdfTools.GetPageCount(stamped));

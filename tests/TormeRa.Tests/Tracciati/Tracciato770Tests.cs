@@ -2,20 +2,24 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
+using TormeRa.Common.Utils;
 using TormeRa.Model.AgenziaEntrate.M770;
 using TormeRa.Model.AgenziaEntrate.M770.A2015;
-using TormeRa.Tests.Model;
+using TormeRa.Model.Condomini;
 using TormeRa.Tracciati.AgenziaEntrate.M770.M770_2015;
 
 namespace TormeRa.Tests.Tracciati
 {
     /// <summary>
-    /// The 770 (2015) file (TR3): a Modello770_2015 saved on a SQLite model database, compiled by Tracciato770 and
-    /// written as A, B, E (ST rows), F (SX), H (one per supplier), J (SS), Z.
+    /// The 770 (2015) file (TR3): a Modello770_2015 saved on the SQL Server stand-in and read back (amounts come back
+    /// as money, with four decimals), compiled by Tracciato770 and written as A, B, E (ST rows), F (SX),
+    /// H (one per supplier), J (SS), Z.
     /// </summary>
     public class Tracciato770Tests
     {
-        readonly UnitOfWork _uow = new UnitOfWork(ModelDb.Crea());
+        readonly UnitOfWork _uow = new UnitOfWork(XpoUtils.CreateDatabaseAndDataLayer(
+            MSSqlConnectionProvider.GetConnectionString("127.0.0.1", "TR3_" + Guid.NewGuid().ToString("N")), typeof(Condominio).Assembly));
 
         Modello770_2015 Modello(string intermediario = "BNCNNA70C45L219X")
         {
@@ -24,7 +28,7 @@ namespace TormeRa.Tests.Tracciati
             m.Condominio.Denominazione = "Condominio Aurora";
             m.Amministratore.CodiceFiscale = intermediario;
             m.Amministratore.Cognome = "Bianchi";
-            m.RigheST.Add(new Modello770_2015_RighaST(_uow) { Anno = 2014, Mese = 3, RitenuteOperate = 200m, ImportoVersato = 250m, CodiceTributo = "1040", DataVersamento = new DateTime(2014, 4, 16) });
+            m.RigheST.Add(new Modello770_2015_RighaST(_uow) { Anno = 2014, Mese = 3, RitenuteOperate = 200m, ImportoVersato = 250.5m, CodiceTributo = "1040", DataVersamento = new DateTime(2014, 4, 16) });
             m.RigheST.Add(new Modello770_2015_RighaST(_uow) { Anno = 2014, Mese = 1, RitenuteOperate = 100m, ImportoVersato = 110m, Interessi = 10m, CodiceTributo = "1040" });
             m.Fornitori.Add(new Modello770_2015_Fornitore(_uow) { CodiceFiscale = "VRDLGU65B02L219P", Cognome = "Verdi", Causale = "A", AnnoRiferimento = 2014, AmmontareLordoCorrisposto = 1500m, RitenuteAcconto = 300m });
             m.ProspettoSS.RitenuteAcconto = 300m;
@@ -35,7 +39,9 @@ namespace TormeRa.Tests.Tracciati
         [Fact]
         public void TR3_File770Del2015()
         {
-            var modello = Modello();
+            var salvato = Modello();
+            _uow.CommitChanges();
+            var modello = new UnitOfWork(_uow.DataLayer).GetObjectByKey<Modello770_2015>(salvato.Id);
             var tracciato = new Tracciato770();
             var file = Path.GetTempFileName();
 
@@ -51,9 +57,10 @@ namespace TormeRa.Tests.Tracciati
             var e = righe[2].Substring(89);
             Assert.True(e.IndexOf("ST002001" + "012014".PadLeft(16)) < e.IndexOf("ST003001" + "032014".PadLeft(16)));
             Assert.Contains("ST003014" + "16042014".PadLeft(16), e);
-            Assert.Contains("SX001004" + string.Format("{0,16}", modello.ProspettoSX.SX1_4), righe[3]);
+            Assert.Contains("ST003007" + string.Format("{0,16}", 250.50m), e);
+            Assert.Contains("SX001004" + string.Format("{0,16}", Math.Round(modello.ProspettoSX.SX1_4, 2)), righe[3]);
             Assert.Equal("VRDLGU65B02L219P", righe[4].Substring(25, 16));
-            Assert.Contains("AU001004" + string.Format("{0,16}", Math.Round(1500m, 2)), righe[4]);
+            Assert.Contains("AU001004" + string.Format("{0,16}", 1500.00m), righe[4]);
             Assert.Equal("000000001000000000000000001000000001000000000000000001000000001", righe[6].Substring(15, 63));
         }
 
