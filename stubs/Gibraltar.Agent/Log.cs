@@ -1,8 +1,10 @@
 // Stand-in for the Gibraltar.Agent (Loupe) logging agent: sessions, exception reports and warnings
 // are appended to a plain text log file, Gibraltar.Agent.log in the application's base folder;
-// the live viewer is a window showing that file.
+// an exception report also shows the exception's message in a window; the live viewer is a
+// window showing the log file.
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Gibraltar.Agent
@@ -31,12 +33,33 @@ namespace Gibraltar.Agent
         }
 
         /// <summary>
-        /// Records the exception. No dialog is shown, so canContinue and waitForResponse are only
-        /// written to the record.
+        /// Records the exception and shows its message in a window titled with the category: modal when
+        /// waitForResponse, otherwise the call returns at once. When canContinue is false the program
+        /// ends as the window is closed. A caller on a thread with no window of its own (a worker) hands
+        /// the window to the thread of the first open window.
         /// </summary>
         public static void ReportException(Exception exception, string category, bool canContinue, bool waitForResponse)
         {
             Write("ERROR", category, $"Exception reported (canContinue={canContinue}, waitForResponse={waitForResponse}): {exception?.Message}", exception);
+            var forms = Application.OpenForms.Cast<Form>().ToList();
+            Form host = forms.Any(f => !f.InvokeRequired) ? null : forms.FirstOrDefault();
+            Action show = () => ShowReport(exception, category, canContinue, waitForResponse);
+            if (host == null) show();
+            else if (waitForResponse) host.Invoke(show);
+            else host.BeginInvoke(show);
+        }
+
+        private static void ShowReport(Exception exception, string category, bool canContinue, bool waitForResponse)
+        {
+            var report = new Form { Text = category, Width = 500, Height = 220, StartPosition = FormStartPosition.CenterScreen, MinimizeBox = false, MaximizeBox = false };
+            var ok = new Button { Text = "OK", Dock = DockStyle.Bottom };
+            ok.Click += (s, e) => report.Close();
+            report.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill, Text = exception?.Message });
+            report.Controls.Add(ok);
+            report.AcceptButton = report.CancelButton = ok;
+            if (!canContinue) report.FormClosed += (s, e) => Environment.Exit(1);
+            if (waitForResponse) using (report) report.ShowDialog();
+            else report.Show();
         }
 
         /// <summary>

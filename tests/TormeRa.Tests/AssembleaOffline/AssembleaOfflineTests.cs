@@ -99,6 +99,18 @@ namespace TormeRa.Tests.AssembleaOffline
                 Assert.True(File.Exists(riga.NomeFile));
                 Assert.False(File.Exists(Path.Combine(o.Cartella, "fuori.sqlite")));
                 Assert.Contains(visti, v => v.StartsWith("MessageBox"));
+
+                // An archive zipped with another password: nothing is imported and the user is told why.
+                using (var zip = new ZipFile { Password = "sbagliata", Encryption = FileUtils.GetZipEncryptionAlgorithm })
+                {
+                    zip.AddEntry("borea.sqlite", "archivio");
+                    zip.Save(chsdb);
+                }
+                string errore = null;
+                visti = Ui.Premi(m, "bbImportaArchivio", Ui.Risposte(chsdb, f => { errore = f.Controls.OfType<TextBox>().Single().Text; f.Close(); }));
+                Assert.Equal(new[] { "DialogForm: Open", "Form: IMPORTAZIONE ARCHIVIO CHSDB" }, visti);
+                Assert.Equal("bad password", errore);
+                Assert.Single(Ui.Elenco(m));
             }
         }
 

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using TormeRa.CoreUI.Logging;
+using TormeRa.Tests.UI;
 
 namespace TormeRa.Tests.CoreUILogging
 {
@@ -14,7 +15,11 @@ namespace TormeRa.Tests.CoreUILogging
         {
             string id = Guid.NewGuid().ToString("N");
 
-            LogUI.ReportException(new InvalidOperationException("errore " + id), "IMPORTAZIONE " + id);
+            string testo = null;
+            var visti = Finestre.Esegui(() => LogUI.ReportException(new InvalidOperationException("errore " + id), "IMPORTAZIONE " + id),
+                f => { testo = f.Controls.OfType<TextBox>().Single().Text; Finestre.Premi(f, "OK"); });
+            Assert.Equal(new[] { "Form: IMPORTAZIONE " + id }, visti);
+            Assert.Equal("errore " + id, testo);
             LogUI.TraceWarning(new Exception("importi " + id), "Stampa certificazioni " + id);
 
             string log = File.ReadAllText(LogFile);

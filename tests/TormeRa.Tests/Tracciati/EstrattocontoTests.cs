@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using TormeRa.Tests.UI;
 using TormeRa.Tracciati.Estrattoconto;
 
 namespace TormeRa.Tests.Tracciati
@@ -63,7 +65,10 @@ namespace TormeRa.Tests.Tracciati
             var file = File();
             System.IO.File.AppendAllLines(file, new[] { Riga(" 62", "0000009", "001"), Riga(" EC", "A1B2C", "05428", "110325", "ESTRATTO02") });
 
-            var contenitori = new TracciatoEstrattoconto().LeggiFile(new[] { file, "/non/esiste.txt" });
+            List<ContenitoreRendicontazioni> contenitori = null;
+            var visti = Finestre.Esegui(() => contenitori = new TracciatoEstrattoconto().LeggiFile(new[] { file, "/non/esiste.txt" }), f => f.Close());
+
+            Assert.Equal(new[] { "Form: Errore Lettura Tracciato e/c" }, visti);
 
             Assert.Equal(new[] { 1, 0 }, contenitori.Select(c => c.Rendicontazioni.Count));
             Assert.Equal("EC", contenitori[1].Testa.TipoRecord);
