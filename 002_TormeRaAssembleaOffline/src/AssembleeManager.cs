@@ -298,6 +298,10 @@ namespace TormeRa.AssembleaOffline
 						AggiornaArchiviCondominio(itm.NomeFile);
 
 						AggiornaElenco();
+
+						// The rebuilt row is a new one at the end of the list, so the focus is put
+						// back on the meeting just edited.
+						gridView.FocusedRowHandle = gridView.LocateByValue(nameof(ArchivioCondominio.IdAssemblea), itm.IdAssemblea);
 					}
 				}
 			}

@@ -320,6 +320,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count;
         public int GetVisibleRowHandle(int visibleIndex) => visibleIndex >= 0 && visibleIndex < order.Length ? order[visibleIndex] : GridControl.InvalidRowHandle;
         public int GetVisibleIndex(int rowHandle) => Array.IndexOf(order, rowHandle);
+        /// <summary>The first shown row whose field holds the value, or InvalidRowHandle.</summary>
+        public int LocateByValue(string fieldName, object value) =>
+            order.Where(h => Equals(GetRowCellValue(h, fieldName), value)).DefaultIfEmpty(GridControl.InvalidRowHandle).First();
 
         internal Type GetColumnType(GridColumn column)
         {
@@ -620,6 +623,7 @@ namespace DevExpress.XtraGrid.Views.Base
             };
             table.CellFormatting += (s, e) => { if (e.RowIndex >= 0 && e.RowIndex < table.Rows.Count) FormatCell(e); };
             table.CellPainting += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && e.RowIndex < table.Rows.Count) PaintCell(e); };
+            table.RowPostPaint += (s, e) => { if (e.RowIndex >= 0 && e.RowIndex < table.Rows.Count) PaintRow(e); };
             BuildColumns();
             Fill();
         }
@@ -641,6 +645,8 @@ namespace DevExpress.XtraGrid.Views.Base
                 dgv.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
                 dgv.RowHeadersVisible = OptionsView.ShowIndicator;
                 if (OptionsView.RowAutoHeight) dgv.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
+                dgv.RowTemplate.Height = Control.DefaultFont.Height + 9 + PreviewHeight;
+                dgv.RowsDefaultCellStyle.Padding = new Padding(0, 0, 0, PreviewHeight);
                 foreach (var col in ShownColumns())
                 {
                     DataGridViewColumn dc;
@@ -676,7 +682,7 @@ namespace DevExpress.XtraGrid.Views.Base
         void Fill()
         {
             if (dgv == null || Suspended) return;
-            if (dgv.ColumnCount != ShownColumns().Count) BuildColumns();
+            if (dgv.ColumnCount != ShownColumns().Count || dgv.Columns.Cast<DataGridViewColumn>().Any(c => c is DataGridViewCheckBoxColumn != IsCheckColumn((GridColumn)c.Tag))) BuildColumns();
             filling = true;
             try
             {
@@ -716,8 +722,6 @@ namespace DevExpress.XtraGrid.Views.Base
                     }
                     else c.Value = GetRowCellDisplayText(handle, col);
                 }
-                if (this is GridView gv && OptionsView.ShowPreview && !string.IsNullOrEmpty(gv.PreviewFieldName) && r.Cells.Count > 0)
-                    r.Cells[0].ToolTipText = Convert.ToString(GetRowCellValue(handle, gv.PreviewFieldName));
             }
             finally { filling = was; }
         }
@@ -822,6 +826,8 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         internal virtual void PaintCell(DataGridViewCellPaintingEventArgs e) { }
+        internal virtual int PreviewHeight => 0;
+        internal virtual void PaintRow(DataGridViewRowPostPaintEventArgs e) { }
     }
 }
 
@@ -995,6 +1001,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal override void PaintCell(DataGridViewCellPaintingEventArgs e)
         {
+            if (PreviewHeight > 0 && dgv.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewCheckBoxCell)
+            {
+                // The check box stays in the cells' part of the row, above the preview line.
+                var selected = dgv.Rows[e.RowIndex].Selected || (e.State & DataGridViewElementStates.Selected) != 0;
+                using (var back = new SolidBrush(selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor)) e.Graphics.FillRectangle(back, e.CellBounds);
+                e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
+                var box = new Rectangle(e.CellBounds.X + (e.CellBounds.Width - 13) / 2, e.CellBounds.Y + (e.CellBounds.Height - PreviewHeight - 13) / 2, 13, 13);
+                ControlPaint.DrawCheckBox(e.Graphics, box, e.Value is bool b && b ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
+                e.Handled = true;
+                return;
+            }
             if (CustomDrawCell == null) return;
             var handle = (int)dgv.Rows[e.RowIndex].Tag;
             var col = (GridColumn)dgv.Columns[e.ColumnIndex].Tag;
@@ -1006,6 +1023,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         internal override void UpdateSummaries() => GridControl?.UpdateFooter(this);
+
+        /// <summary>Room under each row's cells for the preview line.</summary>
+        internal override int PreviewHeight => OptionsView.ShowPreview && !string.IsNullOrEmpty(PreviewFieldName) ? Appearance.Preview.Font.Height + 4 : 0;
+
+        /// <summary>The preview line: the PreviewFieldName value written across the row, under its cells, in the row's colours.</summary>
+        internal override void PaintRow(DataGridViewRowPostPaintEventArgs e)
+        {
+            if (PreviewHeight == 0 || dgv.ColumnCount == 0) return;
+            var row = dgv.Rows[e.RowIndex];
+            var style = new DataGridViewCellFormattingEventArgs(0, e.RowIndex, null, typeof(string), new DataGridViewCellStyle(row.Cells[0].InheritedStyle));
+            FormatCell(style);
+            var left = e.RowBounds.Left + (dgv.RowHeadersVisible ? dgv.RowHeadersWidth : 0);
+            var bounds = new Rectangle(left, e.RowBounds.Bottom - PreviewHeight - 1, dgv.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) - dgv.HorizontalScrollingOffset - 1, PreviewHeight);
+            using (var back = new SolidBrush(row.Selected ? style.CellStyle.SelectionBackColor : style.CellStyle.BackColor)) e.Graphics.FillRectangle(back, bounds);
+            var fore = row.Selected ? style.CellStyle.SelectionForeColor : Appearance.Preview.ForeColor.IsEmpty ? style.CellStyle.ForeColor : Appearance.Preview.ForeColor;
+            TextRenderer.DrawText(e.Graphics, Convert.ToString(GetRowCellValue((int)row.Tag, PreviewFieldName)), Appearance.Preview.Font,
+                Rectangle.Inflate(bounds, -8, 0), fore, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+        }
     }
 }
 

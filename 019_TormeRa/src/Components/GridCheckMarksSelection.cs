@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using DevExpress.Data;
+using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -9,7 +11,8 @@ namespace TormeRa.Components
 {
     /// <summary>
     /// Check-mark selection on a grid view: an unbound check column in first position whose
-    /// marks are kept per row object, so they survive sorting and filtering.
+    /// marks are kept per row object, so they survive sorting and filtering. A click on a row's check
+    /// cell (or Space on it) turns its mark on or off, also in a read-only view: the marks are not cell edits.
     /// </summary>
     public class GridCheckMarksSelection
     {
@@ -29,6 +32,7 @@ namespace TormeRa.Components
                 UnboundType = UnboundColumnType.Boolean,
                 ColumnEdit = new RepositoryItemCheckEdit(),
                 Width = 30,
+                OptionsColumn = { AllowEdit = false },
             };
             view.Columns.Insert(0, _column);
             _column.VisibleIndex = 0;
@@ -40,6 +44,24 @@ namespace TormeRa.Components
                 else
                     SetSelected(e.Row, e.Value is bool b && b);
             };
+            view.Click += (s, e) =>
+            {
+                var mouse = DXMouseEventArgs.GetMouseArgs(e);
+                if (mouse == null || mouse.Button != MouseButtons.Left) return;
+                var hit = _view.CalcHitInfo(mouse.Location);
+                if (hit.InRowCell && hit.Column == _column) InvertiRiga(hit.RowHandle);
+            };
+            view.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Space && _view.FocusedColumn == _column) InvertiRiga(_view.FocusedRowHandle);
+            };
+        }
+
+        private void InvertiRiga(int rowHandle)
+        {
+            var row = _view.GetRow(rowHandle);
+            SetSelected(row, !_selection.Contains(row));
+            _view.RefreshRow(rowHandle);
         }
 
         public int SelectedCount => _selection.Count;

@@ -140,13 +140,15 @@ namespace TormeRa.Tests.AssembleaOffline
         {
             using (var o = new Offline())
             {
-                var file = Path.Combine(o.Archivi, "aurora.sqlite");
-                var id = o.CreaArchivio(file, "Condominio Aurora");
+                o.CreaArchivio(Path.Combine(o.Archivi, "aurora.sqlite"), "Condominio Aurora");
+                o.CreaArchivio(Path.Combine(o.Archivi, "borea.sqlite"), "Condominio Borea");
                 Modello(o, "APPELLO", "Presidente [[Presidente]], segretario [[Segretario]].");
                 Modello(o, "CHIUSURA", "Seduta chiusa in [[LuogoSvolgimento]].");
                 Modello(o, "FIRMA", "Firmato [[Segretario]]");
                 var m = o.Manager();
                 Ui.Premi(m, "bbAggiornaArchivi", Ui.Risposte());
+                // The first listed meeting: saving rebuilds its row at the end of the list.
+                var (file, id) = (Ui.Elenco(m)[0].NomeFile, Ui.Elenco(m)[0].IdAssemblea);
                 Ui.Seleziona(m, id);
 
                 var visti = Ui.Premi(m, "bbApriVerbale", Ui.Risposte(altro: f =>
@@ -197,7 +199,9 @@ namespace TormeRa.Tests.AssembleaOffline
                 Assert.Contains("Seduta chiusa in Studio.", verbale);
                 Assert.Contains("Firmato Bianchi Luca", verbale);
                 Assert.Contains("Si approva il rendiconto.", verbale);
-                Assert.Equal((true, false), (Ui.Elenco(m).Single().VerbalePrima, Ui.Elenco(m).Single().VerbaleSeconda));
+                var riga = Ui.Elenco(m).Single(r => r.IdAssemblea == id);
+                Assert.Equal((true, false), (riga.VerbalePrima, riga.VerbaleSeconda));
+                Assert.Same(riga, Ui.Vista(m).GetFocusedRow());
                 Assert.Contains(visti, v => v.StartsWith(nameof(VerbaleAssembleaDialog)));
             }
         }
@@ -277,8 +281,7 @@ namespace TormeRa.Tests.AssembleaOffline
                 o.CreaArchivio(borea, "Condominio Borea");
                 var m = o.Manager();
                 Ui.Premi(m, "bbAggiornaArchivi", Ui.Risposte());
-                var g = Ui.Vista(m);
-                g.SetRowCellValue(Ui.Elenco(m).FindIndex(r => r.NomeFile == aurora), g.Columns["CheckMarkSelection"], true);
+                Ui.Clicca(m, Ui.Elenco(m).FindIndex(r => r.NomeFile == aurora), "CheckMarkSelection");
 
                 var visti = Ui.Premi(m, "bbEliminaArchivio", Ui.Risposte());
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
@@ -210,6 +211,22 @@ namespace TormeRa.Tests.AssembleaOffline
         {
             var v = Vista(m);
             v.FocusedRowHandle = Elenco(m).FindIndex(a => a.IdAssemblea == idAssemblea);
+        }
+
+        /// <summary>
+        /// A left click on the cell of the row and column (by field name) of the main window's list,
+        /// sent to the grid's table as the mouse sends it: button down and button up at the cell's middle.
+        /// </summary>
+        public static void Clicca(AssembleeManager m, int rowHandle, string campo)
+        {
+            var v = Vista(m);
+            var tabella = v.GridControl.Controls.OfType<DataGridView>().First();
+            var cella = tabella.GetCellDisplayRectangle(tabella.Columns[campo].Index, v.GetVisibleIndex(rowHandle), false);
+            var punto = (IntPtr)(((cella.Y + cella.Height / 2) << 16) | (cella.X + cella.Width / 2));
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (var (messaggio, tasti) in new[] { (0x201, 1), (0x202, 0) })
+                wndProc.Invoke(tabella, new object[] { Message.Create(tabella.Handle, messaggio, (IntPtr)tasti, punto) });
+            Application.DoEvents();
         }
 
         public static string Testo(byte[] docx)
