@@ -194,6 +194,8 @@ namespace DevExpress.XtraEditors
         internal virtual void OnButtonClick(EditorButton button) { }
 
         protected override void OnEnter(EventArgs e) { base.OnEnter(e); inner?.Focus(); }
+        /// <summary>Focus given to the editor itself (Focus() while its text box has it) goes on to the text box, as in the real editors.</summary>
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); inner?.Focus(); }
         protected override void OnCreateControl() { base.OnCreateControl(); ApplyProperties(); }
         public virtual void SelectAll() { (inner as TextBoxBase)?.SelectAll(); }
         public bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); if (!e.Cancel) OnValidated(EventArgs.Empty); return !e.Cancel; }
@@ -369,7 +371,7 @@ namespace DevExpress.XtraEditors
             var c = (ComboBox)inner;
             if (c.Items.Count != Properties.Items.Count) { c.Items.Clear(); foreach (var i in Properties.Items) c.Items.Add(i); }
             var idx = Properties.Items.IndexOf(value);
-            if (idx < 0) for (int i = 0; i < Properties.Items.Count; i++) if (Equals((Properties.Items[i] as ComboBoxItem)?.Value, value)) idx = i;
+            if (idx < 0) for (int i = 0; i < Properties.Items.Count; i++) if (Properties.Items[i] is ComboBoxItem ci && Equals(ci.Value, value)) idx = i;
             c.SelectedIndex = idx;
             if (idx < 0 && c.DropDownStyle == ComboBoxStyle.DropDown) c.Text = DisplayText;
         }

@@ -197,6 +197,8 @@ namespace DevExpress.XtraGrid
             }
             ShowDetail();
         }
+        /// <summary>The real grid reads its rows when it is drawn: values changed after binding show from the first display.</summary>
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); mainView?.RefreshData(); }
         public void BeginUpdate() => mainView?.BeginUpdate();
         public void EndUpdate() => mainView?.EndUpdate();
         public void ForceInitialize() => mainView?.LayoutChanged();

@@ -21,6 +21,8 @@ namespace DevExpress.XtraRichEdit.API.Native
     {
         internal readonly SubDocument Doc;
         internal int Pos;
+        /// <summary>A bookmark's bound: text inserted at it does not move it, so text added at a bookmark's end stays out of it.</summary>
+        internal bool Bound;
         internal DocumentPosition(SubDocument doc, int pos) { Doc = doc; Pos = pos; doc.Positions.Add(new WeakReference(this)); }
         public int ToInt() => Pos;
         public SubDocument BeginUpdateDocument() => Doc;
@@ -113,12 +115,15 @@ namespace DevExpress.XtraRichEdit.API.Native
         {
             Remove(this[name]);
             var b = new Bookmark(name, new DocumentRange(_doc, range.Start.Pos, range.End.Pos));
+            b.Range.Start.Bound = b.Range.End.Bound = true;
             _items.Add(b);
             return b;
         }
         public void Remove(Bookmark bookmark) { if (bookmark != null) _items.Remove(bookmark); }
         public void Select(Bookmark bookmark) => _doc.Selection = bookmark.Range;
         internal void Clear() => _items.Clear();
+        /// <summary>A bookmark whose whole text is deleted goes with it.</summary>
+        internal void RemoveWithin(int start, int end) => _items.RemoveAll(b => b.Range.Length > 0 && b.Range.Start.Pos >= start && b.Range.End.Pos <= end);
         public IEnumerator<Bookmark> GetEnumerator() => _items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -146,6 +151,7 @@ namespace DevExpress.XtraRichEdit.API.Native
             foreach (var w in Positions.ToList())
             {
                 if (!(w.Target is DocumentPosition p)) { Positions.Remove(w); continue; }
+                if (p.Bound && p.Pos == pos && len == 0) continue;
                 if (p.Pos >= pos + len) p.Pos += text.Length - len;
                 else if (p.Pos > pos) p.Pos = pos;
                 else if (p.Pos == pos && len == 0) p.Pos += text.Length;
@@ -166,6 +172,7 @@ namespace DevExpress.XtraRichEdit.API.Native
         public void Delete(DocumentRange range)
         {
             int at = range.Start.Pos;
+            (this as Document)?.Bookmarks.RemoveWithin(at, range.End.Pos);
             Edit(at, range.Length, null, null);
             if (this is Document d) d.CaretPosition = CreatePosition(at);
         }
@@ -191,7 +198,12 @@ namespace DevExpress.XtraRichEdit.API.Native
             return InsertDocumentContent(pos, server.Document.Range);
         }
 
-        public DocumentRange AppendDocumentContent(string fileName, DocumentFormat format) => InsertDocumentContent(CreatePosition(Buf.Length), fileName, format);
+        /// <summary>The appended document starts a paragraph of its own after the text already there.</summary>
+        public DocumentRange AppendDocumentContent(string fileName, DocumentFormat format)
+        {
+            if (Buf.Length > 0 && Buf[Buf.Length - 1] != '\n') Edit(Buf.Length, 0, "\n", null);
+            return InsertDocumentContent(CreatePosition(Buf.Length), fileName, format);
+        }
         public DocumentRange AppendDocumentContent(DocumentRange source) => InsertDocumentContent(CreatePosition(Buf.Length), source);
 
         public DocumentRange InsertRtfText(DocumentPosition pos, string rtfText)

@@ -148,6 +148,7 @@ namespace TormeRa.Tests.AssembleaOffline
                 var m = o.Manager();
                 Ui.Premi(m, "bbAggiornaArchivi", Ui.Risposte());
                 Ui.Seleziona(m, id);
+                string[] quorum = null, capi = null;
 
                 var visti = Ui.Premi(m, "bbApriVerbale", Ui.Risposte(altro: f =>
                 {
@@ -165,6 +166,10 @@ namespace TormeRa.Tests.AssembleaOffline
                             Ui.Premi(v, "bbSalva");
                             break;
                         case AppelloDialog a:
+                            // What the roll call shows on opening: its quorum, and no chair or secretary.
+                            quorum = Ui.Trova<DevExpress.XtraGrid.GridControl>(a, "gridCostituzione").Controls.OfType<DataGridView>().Single()
+                                .Rows[0].Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).ToArray();
+                            capi = new[] { "cmbPresidente", "cmbSegretario" }.Select(n => Ui.Trova<ComboBoxEdit>(a, n).Controls.OfType<ComboBox>().Single().Text).ToArray();
                             var g = Ui.Vista(a);
                             var rossi = Enumerable.Range(0, g.RowCount).Single(i => ((RigaAppello)g.GetRow(i)).Soggetto.Denominazione == "Rossi Mario");
                             g.SetRowCellValue(rossi, g.Columns["CheckMarkSelection"], true);
@@ -192,11 +197,11 @@ namespace TormeRa.Tests.AssembleaOffline
                 Assert.Equal(new[] { ("Bianchi Luca", StatoPresenza.Assente, 400m), ("Rossi Mario", StatoPresenza.Presente, 600m) }, salvato.Presenze);
                 Assert.Equal(("Rossi Mario", "Bianchi Luca", true, true), (salvato.Presidente, salvato.Segretario, salvato.AppelloCompletato, salvato.VerbalePrimaConvocazionePresente));
                 Assert.Null(salvato.VerbaleSecondaConvocazione);
-                var verbale = Ui.Testo(salvato.VerbalePrimaConvocazione);
-                Assert.Contains("Presidente Rossi Mario, segretario Bianchi Luca.", verbale);
-                Assert.Contains("Seduta chiusa in Studio.", verbale);
-                Assert.Contains("Firmato Bianchi Luca", verbale);
-                Assert.Contains("Si approva il rendiconto.", verbale);
+                Assert.Equal(new[] { "Ordinaria", "0/2", $"{0m:0.0000}/{1000m:0.0000}", "NON COSTITUITA" }, quorum);
+                Assert.Equal(new[] { "", "" }, capi);
+                // Each part appended starts a paragraph of its own.
+                Assert.Equal(new[] { "Presidente Rossi Mario, segretario Bianchi Luca.", "Seduta chiusa in Studio.", "Firmato Bianchi Luca", "Si approva il rendiconto." },
+                    Ui.Testo(salvato.VerbalePrimaConvocazione).Split(new[] { "\r\n" }, StringSplitOptions.None));
                 Assert.Equal((true, false), (Ui.Elenco(m).Single().VerbalePrima, Ui.Elenco(m).Single().VerbaleSeconda));
                 Assert.Contains(visti, v => v.StartsWith(nameof(VerbaleAssembleaDialog)));
             }
