@@ -15,6 +15,12 @@ namespace DevExpress.XtraEditors
     {
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        /// <summary>Without a control box the title bar comes and goes with the text: the client size stays (Mono keeps the outer size).</summary>
+        public override string Text
+        {
+            get => base.Text;
+            set { var size = ClientSize; var bar = ControlBox || base.Text != ""; base.Text = value; if (bar != (ControlBox || Text != "")) ClientSize = size; }
+        }
     }
 
 

@@ -46,7 +46,7 @@ namespace DevExpress.XtraEditors
                 inner.DoubleClick += (s, e) => OnDoubleClick(e);
             }
             Controls.Add(buttonPanel);
-            DataBindings.CollectionChanged += (s, e) => { if (e.Action == CollectionChangeAction.Add && e.Element is Binding b) FollowSource(b); };
+            DataBindings.CollectionChanged += (s, e) => { if (e.Action == CollectionChangeAction.Add && e.Element is Binding b) { FollowSource(b); if (TakesNull(SourceProperty(b))) b.DataSourceNullValue = null; } };
         }
 
         /// <summary>Mono's bindings do not follow INotifyPropertyChanged on plain objects: re-read the value when the source says it changed.</summary>
@@ -62,14 +62,19 @@ namespace DevExpress.XtraEditors
             Disposed += (s, e) => npc.PropertyChanged -= h;
         }
 
-        /// <summary>Mono does not write a null EditValue to a nullable source property: write it directly for immediate bindings.</summary>
-        void WriteNullToSources()
+        static PropertyDescriptor SourceProperty(Binding b) => b.DataSource == null ? null : TypeDescriptor.GetProperties(b.DataSource).Find(b.BindingMemberInfo.BindingField, false);
+        /// <summary>Mono writes an empty editor value as DBNull, which no property takes (validating the editor then fails): a property that takes null gets null.</summary>
+        static bool TakesNull(PropertyDescriptor p) => p != null && (!p.PropertyType.IsValueType || Nullable.GetUnderlyingType(p.PropertyType) != null);
+
+        /// <summary>Mono does not write a null EditValue to a nullable source property, nor any value before the editor's handle exists
+        /// (it then reads the source back over it): write such values directly for immediate bindings.</summary>
+        void WriteToSources(object value)
         {
             foreach (Binding b in DataBindings)
             {
-                if (b.PropertyName != nameof(EditValue) || b.DataSourceUpdateMode != DataSourceUpdateMode.OnPropertyChanged || b.DataSource == null) continue;
-                var p = TypeDescriptor.GetProperties(b.DataSource).Find(b.BindingMemberInfo.BindingField, false);
-                if (p != null && !p.IsReadOnly && (!p.PropertyType.IsValueType || Nullable.GetUnderlyingType(p.PropertyType) != null)) p.SetValue(b.DataSource, null);
+                if (b.PropertyName != nameof(EditValue) || b.DataSourceUpdateMode != DataSourceUpdateMode.OnPropertyChanged || b.DataSource == null || (value != null && b.IsBinding)) continue;
+                var p = SourceProperty(b);
+                if (p != null && !p.IsReadOnly && (value == null ? TakesNull(p) : (Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).IsInstanceOfType(value))) p.SetValue(b.DataSource, value);
             }
         }
 
@@ -126,7 +131,7 @@ namespace DevExpress.XtraEditors
         {
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this);
-            if (editValue == null && DataBindings.Count > 0) WriteNullToSources();
+            if (DataBindings.Count > 0) WriteToSources(editValue);
         }
 
         /// <summary>Writes EditValue to the inner control without feeding back.</summary>
@@ -240,7 +245,12 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>The text box inside the text editors.</summary>
-    public class TextBoxMaskBox : TextBox { }
+    public class TextBoxMaskBox : TextBox
+    {
+        /// <summary>Mono sets a multi-line box back to its last explicitly set height when its handle is made: the height the editor gives it counts as set.</summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) =>
+            base.SetBoundsCore(x, y, width, height, Multiline ? specified | BoundsSpecified.Height : specified);
+    }
 
     public class MemoEdit : TextEdit
     {
@@ -585,12 +595,18 @@ namespace DevExpress.XtraEditors
         public ProgressBarControl() { EditValue = 0; }
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemProgressBar();
         public new RepositoryItemProgressBar Properties => (RepositoryItemProgressBar)base.Properties;
-        internal override Control CreateInner() => new ProgressBar();
+        internal override Control CreateInner()
+        {
+            var p = new ProgressBar();
+            p.Paint += (s, e) => { if (Properties.ShowTitle) TextRenderer.DrawText(e.Graphics, DisplayText, p.Font, p.ClientRectangle, Properties.Appearance.ForeColor.IsEmpty ? SystemColors.ControlText : p.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter); };
+            return p;
+        }
         internal override void ShowValue(object value)
         {
             var p = (ProgressBar)inner;
             p.Minimum = Properties.Minimum; p.Maximum = Math.Max(Properties.Minimum, Properties.Maximum);
             p.Value = Math.Min(p.Maximum, Math.Max(p.Minimum, Position));
+            p.Invalidate();
         }
         public int Position { get => EditValue == null ? 0 : Convert.ToInt32(EditValue); set => EditValue = value; }
         public void Increment(int value) => Position += value;

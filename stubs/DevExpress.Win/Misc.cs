@@ -75,10 +75,12 @@ namespace DevExpress.XtraLayout
             foreach (var item in Root.AllItems())
             {
                 if (item.Control == null) continue;
-                item.Control.Visible = item.Visibility != LayoutVisibility.Never && item.Visibility != LayoutVisibility.OnlyInCustomization;
+                var shown = item.Visibility != LayoutVisibility.Never && item.Visibility != LayoutVisibility.OnlyInCustomization;
+                item.Control.Visible = shown;
                 if (!item.TextVisible || string.IsNullOrEmpty(item.Text)) continue;
                 var w = Math.Max(item.TextSize.Width, TextRenderer.MeasureText(item.Text, Font).Width);
-                var l = new Label { Text = item.Text, AutoSize = true, Location = new Point(Math.Max(0, item.Control.Left - w - 5), item.Control.Top + 3), Visible = item.Control.Visible };
+                var l = new Label { Text = item.Text, AutoSize = true, Location = new Point(Math.Max(0, item.Control.Left - w - 5), item.Control.Top + 3), Visible = shown };
+                item.Control.VisibleChanged += (s, e) => { if (!l.IsDisposed) l.Visible = item.Control.Visible; };
                 captions.Add(l);
                 Controls.Add(l);
             }

@@ -37,17 +37,13 @@ namespace TormeRa.Tests.ImportExport
                 Assert.True(File.Exists(Path.Combine(FileUtils.DirectoryTransito, "Importazione", "istruzioni.pdf")));
                 Assert.Equal(new[] { "MessageBoxForm: TormeRa" }, visti);
 
-                // The menu: the user picks the Excel templates and confirms; the import window opens.
-                visti = Dialoghi.Rispondi(ImportUtils.AvviaImportazioneDati, f =>
-                {
-                    if (!(f.Controls.Find("icbeValue", true).SingleOrDefault() is DevExpress.XtraEditors.ImageComboBoxEdit scelta)) return DialogResult.OK;
-                    scelta.EditValue = TipoImportazioneDati.ExcelModelli;
-                    ((IButtonControl)f.Controls.Find("bbConferma", true).Single()).PerformClick();
-                    return f.DialogResult;
-                });
+                // The menu: the user confirms the preselected Excel templates; the import window opens
+                // and closes with its file box still empty.
+                visti = UI.Finestre.Esegui(ImportUtils.AvviaImportazioneDati, f => UI.Finestre.Premi(f, "Conferma"));
                 Assert.Equal(new[] { "EnumPickerDialog`1: Metodo di importazione" }, visti);
                 var finestra = Application.OpenForms.OfType<ImportExcelDialog>().Single();
                 finestra.Close();
+                Assert.Empty(Application.OpenForms.OfType<ImportExcelDialog>());
             }
         }
 

@@ -94,7 +94,12 @@ namespace TormeRa.Tests.UI
             var richieste = Outbox.Durante(() =>
             {
                 var visti = Esegui(() => FreshdeskIntegrationUtils.InviaRichiesta(new Form()),
-                    f => { Digita(Tutti<MemoEdit>(f).Single(), "Messaggio senza oggetto"); Premi(f, "Invia"); },
+                    f =>
+                    {
+                        // The message row takes the free height and the message box fills it.
+                        Assert.True(Tutti<TextBoxBase>(Tutti<MemoEdit>(f).Single()).Single().Height > f.ClientSize.Height / 2);
+                        Digita(Tutti<MemoEdit>(f).Single(), "Messaggio senza oggetto"); Premi(f, "Invia");
+                    },
                     Ok,
                     f => Premi(f, "Annulla"));
                 Assert.Equal("MessageBoxForm: Indicare oggetto e messaggio della richiesta", visti[1]);

@@ -65,7 +65,7 @@ namespace TormeRa.Tests.UI
             Assert.Equal((5, 12, 12, 7, 2024), (codice.CodiceCondominio, codice.CodiceStudio, codice.CodiceA, codice.CodiceB, codice.Anno));
 
             var auth = new AuthDialog();
-            Assert.Equal(DialogResult.OK, Apri(auth, f => { Digita(Testo(f, "txtUsername"), "mrossi"); Digita(Testo(f, "txtPassword"), "segreta"); Premi(f, "Conferma"); }).Esito);
+            Assert.Equal(DialogResult.OK, Apri(auth, f => { Assert.Equal(new[] { "Username", "Password" }, Tutti<Label>(f).Where(l => l.Visible).Select(l => l.Text)); Digita(Testo(f, "txtUsername"), "mrossi"); Digita(Testo(f, "txtPassword"), "segreta"); Premi(f, "Conferma"); }).Esito);
             Assert.Equal(("mrossi", "segreta"), (auth.Username, auth.Password));
 
             // The meeting-state picker of the offline program: the obsolete state is not offered.

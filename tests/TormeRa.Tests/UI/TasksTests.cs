@@ -94,6 +94,7 @@ namespace TormeRa.Tests.UI
                 dlg.Start();
                 var limite = DateTime.Now.AddSeconds(60);
                 while (fine == null && DateTime.Now < limite) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+                Assert.All(f.Controls.Cast<Control>().Where(c => c.Visible), c => Assert.True(f.ClientRectangle.Contains(c.Bounds), c.Name));
                 Premi(f, "Chiudi");
             });
             Assert.NotNull(fine);
