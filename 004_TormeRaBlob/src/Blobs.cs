@@ -171,8 +171,9 @@ namespace TormeRa.Blob
             switch (estensione_light)
             {
                 case "jpg":
-                case "png":
                     return "image/jpg";
+                case "png":
+                    return "image/png";
                 case "jpeg":
                     return "image/jpeg";
                 case "pdf":
