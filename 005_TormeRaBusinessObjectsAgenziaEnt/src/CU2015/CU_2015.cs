@@ -240,12 +240,12 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2015
             RuleFor(x => x.ProgressivoCertificazione).Must(string.IsNullOrWhiteSpace)
                 .When(x => !x.TipoOperazione.HasValue);
 
-            // Length(1, 17) also matches null and empty values, so it does not conflict with the
+            // Length(0, 17) also matches null and empty values, so it does not conflict with the
             // rules above that require these fields to be blank when no operation type is set. The
             // limits are 17 characters for the identifier and 6 for the progressive.
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
 
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 }
