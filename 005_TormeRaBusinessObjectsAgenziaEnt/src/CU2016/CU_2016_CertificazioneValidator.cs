@@ -19,8 +19,8 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2016
 
             // Length limits apply whenever a value is present: sending id up to 17 characters,
             // progressive number up to 6.
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 }
