@@ -26,10 +26,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2017 {
 
             // IdentificativoInvio is limited to 17 characters and ProgressivoCertificazione to 6.
             this.RuleFor(x => x.IdentificativoInvio)
-                .Length(1, 17);
+                .Length(0, 17);
 
             this.RuleFor(x => x.ProgressivoCertificazione)
-                .Length(1, 6);
+                .Length(0, 6);
         }
     }
 }
