@@ -28,8 +28,8 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2018
 
             // The length limits apply whether or not an operation is set: up to 17 characters for
             // the send identifier and up to 6 for the progressive number.
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 }
