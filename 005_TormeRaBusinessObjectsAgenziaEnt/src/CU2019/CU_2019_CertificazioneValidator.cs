@@ -23,12 +23,12 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2019
                 .Must(String.IsNullOrWhiteSpace)
                 .When(x => x.TipoOperazione == null);
 
-            // This length check runs with no condition. Whether a null or empty value passes it
-            // depends on how FluentValidation treats Length, not on TipoOperazione.
+            // This length check runs with no condition. It only bounds the maximum length;
+            // a non-empty value when TipoOperazione is set is enforced by NotEmpty above.
             RuleFor(x => x.IdentificativoInvio)
-                .Length(1, 17);
+                .Length(0, 17);
             RuleFor(x => x.ProgressivoCertificazione)
-                .Length(1, 6);
+                .Length(0, 6);
         }
     }
 }
