@@ -14,10 +14,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2020
             RuleFor(x => x.IdentificativoInvio).Must(string.IsNullOrWhiteSpace).When(x => x.TipoOperazione == null);
             RuleFor(x => x.ProgressivoCertificazione).Must(string.IsNullOrWhiteSpace).When(x => x.TipoOperazione == null);
 
-            // Length(1, 17) and Length(1, 6) are checked whatever the type, and FluentValidation
+            // Length(0, 17) and Length(0, 6) are checked whatever the type, and FluentValidation
             // skips Length on null, so a null value passes.
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 }
