@@ -24,10 +24,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2021
                 RuleFor(x => x.ProgressivoCertificazione).Must(string.IsNullOrWhiteSpace);
             });
 
-            // Length(1, 17) treats null as valid in FluentValidation, so a blank identifier passes
+            // Length(0, 17) accepts null and the empty string in FluentValidation, so a blank identifier passes
             // here; the 17 and 6 limits apply only to values present.
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 }
