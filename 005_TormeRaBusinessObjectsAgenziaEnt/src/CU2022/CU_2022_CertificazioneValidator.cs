@@ -29,8 +29,8 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2022
 
             // These apply in every case. If both ids are blank, the Length check does not count
             // that as a violation.
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 }
