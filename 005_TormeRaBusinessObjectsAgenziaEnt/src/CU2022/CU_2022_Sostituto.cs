@@ -12,10 +12,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2022
     {
         public CU_2022_SostitutoValidator()
         {
-            // Length(11, 16) rejects null and empty as well as anything shorter than 11. It
+            // NotNull with Length(11, 16) rejects null and empty as well as anything shorter than 11. It
             // accepts both the 11-character company form and the 16-character personal form, and
             // also lengths in between.
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             RuleFor(x => x.Telefono).Length(0, 12);
             // Comune, Provincia, Cap, Indirizzo and CodiceAttivita have no rule, so any length is
