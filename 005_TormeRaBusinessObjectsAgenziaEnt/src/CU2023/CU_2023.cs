@@ -231,10 +231,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2023
             // The length limits apply whatever the Tipo Operazione: 17 characters for the
             // identifier, 6 for the progressive number.
             this.RuleFor(x => x.IdentificativoInvio)
-                .Length(1, 17);
+                .Length(0, 17);
 
             this.RuleFor(x => x.ProgressivoCertificazione)
-                .Length(1, 6);
+                .Length(0, 6);
         }
     }
 }
