@@ -31,10 +31,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2024
 				.Must(string.IsNullOrWhiteSpace)
 				.When(x => x.TipoOperazione == null);
 
-			// These length rules run regardless of TipoOperazione and skip null values, so a null
-			// identifier passes them while an empty string fails the minimum of 1.
-			RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-			RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+			// These length rules run regardless of TipoOperazione and only bound the maximum, so
+			// null and empty identifiers pass them; NotEmpty above requires a value when it is set.
+			RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+			RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
 		}
 	} // Fine della classe CU_2024_CertificazioneValidator
 }
