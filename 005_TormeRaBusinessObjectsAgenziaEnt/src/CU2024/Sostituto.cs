@@ -15,7 +15,7 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2024
         {
             // For example, 11 and 16 characters both pass, while 12 to 15 characters also pass
             // because only the bounds are checked.
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             // A 12-character cap on the phone text; TipoTelefono carries no rule.
             RuleFor(x => x.Telefono).Length(0, 12);
