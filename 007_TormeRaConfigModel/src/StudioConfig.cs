@@ -167,9 +167,9 @@ namespace TormeRa.ConfigModel
         }
 
         /// <summary>
-        /// Throws NullReferenceException when Database is not set; for "Rossi" on installation "A1"
+        /// Shows empty parentheses when Database is not set; for "Rossi" on installation "A1"
         /// it yields "Rossi (A1)".
         /// </summary>
-        public string DescrizioneLookup => $"{Denominazione} ({Database.Identificativo})";
+        public string DescrizioneLookup => $"{Denominazione} ({Database?.Identificativo})";
     }
 }
