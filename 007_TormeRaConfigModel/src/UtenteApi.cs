@@ -47,7 +47,7 @@ namespace TormeRa.ConfigModel
         public string Password
         {
             get { return _password; }
-            set { SetPropertyValue("TokenSignature", ref _password, value); }
+            set { SetPropertyValue("Password", ref _password, value); }
         }
 
         /// <summary>
