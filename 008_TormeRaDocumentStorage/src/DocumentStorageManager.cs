@@ -304,14 +304,16 @@ namespace TormeRa.DocumentStorage
         /// <returns></returns>
         public static bool CopyDocument(IDocumentoArchivio doc, string newName)
         {
-            // The download result is ignored: if the source is missing, an empty stream is still
-            // uploaded under the new name.
+            // If the source is missing, nothing is uploaded under the new name and false is
+            // returned.
             var nomeDB = NomeDatabase.Replace("_", "-");
 
             using (var ms = new MemoryStream())
             {
                 // in memory copy
                 var hasDownloaded = Blob.DownloadStream(doc.IdDoc + Path.GetExtension(doc.NomeFileConEstensione), nomeDB, ms);
+                if (!hasDownloaded)
+                    return false;
 
                 // write to Blob the memory-stream
                 ms.Position = 0;
@@ -457,9 +459,7 @@ namespace TormeRa.DocumentStorage
             try
             {
                 // potrebbe non servire ma lasciamolo per compatibilità con lib
-                CopyDocument(doc, newExternalId.ToString());
-
-                return true;
+                return CopyDocument(doc, newExternalId.ToString());
             }
             catch (Exception ex)
             {
