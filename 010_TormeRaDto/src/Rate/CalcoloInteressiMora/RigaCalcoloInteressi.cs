@@ -48,8 +48,8 @@ namespace TormeRa.Dto.Rate.CalcoloInteressiMora
                         if (giorniInteresseDopoInizioInteressi)
                             reg.Data = reg.Data.AddDays(giorniInteresse);
                     }
-                    // TotaleRata here is zero or negative, so the row credits the owner.
-                    reg.Importo = rata.TotaleRata;
+                    // The residual of a zero or negative instalment is credited to the owner.
+                    reg.Importo = rata.Residuo;
                     reg.Descrizione = $"Accredito residuo rata scaduta il {rata.DataScadenza:dd/MM/yyyy} {rata.Descrizione}";
                     result.Add(reg);
                 }
