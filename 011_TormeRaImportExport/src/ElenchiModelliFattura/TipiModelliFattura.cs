@@ -84,7 +84,7 @@ namespace TormeRa.ImportExport.ElenchiModelliFattura
             {"L", "Utilizzazione economica, da parte di soggetto diverso dall’autore o dall’inventore"},
             {"M", "Prestazioni di lavoro autonomo non esercitate abitualmente"},
             {"N", "Indennità di trasferta, rimborso forfetario di spese, premi e compensi erogati"},
-            {"O", "Prestazioni di lavoro autonomo non esercitate abitualmente"},
+            {"O", "Prestazioni di lavoro autonomo non esercitate abitualmente, con obbligo di iscrizione alla Gestione Separata"},
             {"P", "Compensi corrisposti a soggetti non residenti per l’uso o la concessione in uso di attrezzature"},
             {"Q", "Provvigioni corrisposte ad agente o rappresentante di commercio monomandatario"},
             {"R", "Provvigioni corrisposte ad agente o rappresentante di commercio plurimandatario"},
@@ -291,8 +291,8 @@ namespace TormeRa.ImportExport.ElenchiModelliFattura
             TipoScontoMaggiorazione.FirstOrDefault(x => x.Key == Key).Value;
 
         /// <summary>
-        /// Here, "O" and "M" share the same description. Searching by that text therefore always
-        /// returns "M", the first one found, and "O" can never be reached this way.
+        /// Here, "O" and "M" have distinct descriptions, so searching by either text returns its
+        /// own code.
         /// </summary>
         public static string GetCausalePagamentoByValue(string value) =>
             TipiCausalePagamento.FirstOrDefault(x => x.Value == value).Key;
