@@ -206,9 +206,12 @@ namespace TormeRa.ImportExport.Export.Sol
                 worksheet.MergeCells(worksheet.Range.FromLTRB(7, riga, 16, riga));
 
                 worksheet.Cells[riga, 17].Value = "CATEGORIE e TECNICI";
-                // The merge spans 17 to 17 + Count - 1; with no sector keys at all this gives a
-                // range ending at column 16, left of where it starts.
-                worksheet.MergeCells(worksheet.Range.FromLTRB(17, riga, 17 + colonnePivotCond.Count - 1, riga));
+                // The merge spans 17 to 17 + Count - 1; with no sector keys at all there is
+                // nothing to merge and the merge is skipped.
+                if (colonnePivotCond.Count > 0)
+                {
+                    worksheet.MergeCells(worksheet.Range.FromLTRB(17, riga, 17 + colonnePivotCond.Count - 1, riga));
+                }
 
                 this.Step("\tETICHETTE COLONNE");
                 // intestazioni
