@@ -77,7 +77,7 @@ namespace TormeRa.ImportExport.Export.Suite
                             Log.InfoFormat("RIMUOVO MODELLI INUTILI");
                             (from x in targetUow.Query<TormeRa.Model.Modelli.ModelloDocumento>()
                              where !(x.TipoModello.StartsWith("ASSEMBLEE") || x.TipoModello.StartsWith("CARTAINTESTATA") || x.TipoModello.StartsWith("TESTOLIBERO"))
-                             select x).ToList();
+                             select x).ToList().ForEach(m => targetUow.Delete(m));
                             targetUow.CommitChanges();
                             // SQLite cannot run VACUUM inside a transaction, so it comes after the
                             // last commit; it shrinks the file after the writes.
