@@ -460,7 +460,7 @@ namespace TormeRa.ImportExport.Export.Suite
                                                     if (allowedTypesIds.Any(x => x.Value == (Guid)idProp.GetValue(obj)))
                                                     {
                                                         object newTarget = CloneRecursive(obj, targetSession, synchronize, onlyDocuments, processLog);
-                                                        if (!onlyDocuments)
+                                                        if (!onlyDocuments && newTarget != null)
                                                         {
                                                             targetCollection.BaseAdd(newTarget);
                                                         }
@@ -471,7 +471,7 @@ namespace TormeRa.ImportExport.Export.Suite
                                         else
                                         {
                                             object newTarget = CloneRecursive(obj, targetSession, synchronize, onlyDocuments, processLog);
-                                            if (!onlyDocuments)
+                                            if (!onlyDocuments && newTarget != null)
                                             {
                                                 targetCollection.BaseAdd(newTarget);
                                             }
@@ -484,6 +484,7 @@ namespace TormeRa.ImportExport.Export.Suite
 
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
