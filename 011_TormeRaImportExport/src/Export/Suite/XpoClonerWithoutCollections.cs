@@ -134,6 +134,7 @@ namespace TormeRa.ImportExport.Export.Suite
 
                     catch
                     {
+                        throw;
                     }
                     
                 }
