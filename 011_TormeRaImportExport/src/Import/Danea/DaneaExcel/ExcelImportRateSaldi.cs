@@ -240,7 +240,7 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaExcel
 
             // Remainder left by rounding or capping, e.g. 100 - (33.33 * 3) = 0.01, goes to the
             // first flagged instalment.
-            var diff = prospetto.SaldoGestionePrecedente - prospetto.Rate.Sum(x => x.Conguaglio);
+            var diff = prospetto.SaldoGestionePrecedente - GetRateTipo(prospetto, TipoRata.Ordinaria).Sum(x => x.Conguaglio);
             if (diff != 0)
             {
                 ParametriRata pRataDest = null;
