@@ -1205,9 +1205,9 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     // Each related subject is created or updated through a recursive call without
                     // the multiple list. That inner call is therefore always a natural person and
                     // never recurses further.
-                    if (!sogg.SoggettiCollegati.Any(x => x.Destinazione.SOldId == altraAnagrafica.ANAGRID))
+                    var altroSog = GetSoggetto(altraAnagrafica.ANAGRID);
+                    if (!sogg.SoggettiCollegati.Any(x => x.Destinazione == altroSog))
                     {
-                        var altroSog = GetSoggetto(altraAnagrafica.ANAGRID);
                         var col = new SoggettoCollegato(uow);
                         col.Origine = sogg;
                         col.Destinazione = altroSog;
