@@ -162,7 +162,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         for (var col = 12; col <= ws.Dimension.End.Column; col++)
                         {
                             var tabella = ws.Get<string>(1, col);
-                            if (millesimiTabelleList.Any(x => x == tabella))
+                            if (!string.IsNullOrEmpty(tabella) && millesimiTabelleList.Any(x => x == tabella))
                             {
                                 AddSegnalazione(LivelloSegnalazione.Errore, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", tabella);
                             }
@@ -194,7 +194,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         for (var col = 44; col <= ws.Dimension.End.Column; col++)
                         {
                             var tabella = ws.Get<string>(2, col);
-                            if (intestatariMillesimiTabelleList.Any(x => x == tabella))
+                            if (!string.IsNullOrEmpty(tabella) && intestatariMillesimiTabelleList.Any(x => x == tabella))
                             {
                                 AddSegnalazione(LivelloSegnalazione.Errore, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", tabella);
                             }
