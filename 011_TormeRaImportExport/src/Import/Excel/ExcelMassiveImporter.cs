@@ -211,6 +211,7 @@ namespace TormeRa.ImportExport.Import.Excel
                 if (_segnalazioni.All(x => x.Livello != LivelloSegnalazione.Errore))
                 {
                     _classificazioni = new XPQuery<ClassificazioneUnita>(_uow).ToList();
+                    var gestioniImportate = new List<Gestione>();
                     foreach (var _condominioXls in _condominiXls)
                     {
                         Step("Creazione Condomino " + _condominioXls.Denominazione);
@@ -235,6 +236,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         _dbUtils.UpdateGestioneData(_gestione, _gestioneXls);
                         _gestione.Condominio = _condominio;
                         _condominio.Gestioni.Add(_gestione);
+                        gestioniImportate.Add(_gestione);
                         Step("Creazione corpi");
                         foreach (var _corpo in _corpi.Where(c => c.Condominio == _condominioXls.Denominazione))
                         {
@@ -387,12 +389,11 @@ namespace TormeRa.ImportExport.Import.Excel
                             if (_intestatari.All(x => x.Millesimi.Count == 0)) //-- se i millesimi di gestione non sono stati inseriti nel file li ricalcolo
                             {
                                 Step("Ricalcolo quote millesimali");
-                                // Only the last condominium's period is recalculated, because
-                                // _gestione holds the period created in the final loop iteration.
-                                _gestione.TabelleMillesimali.ForEach(x =>
+                                // Every period created in the loop above is recalculated.
+                                gestioniImportate.ForEach(g => g.TabelleMillesimali.ForEach(x =>
                                 {
                                     x.RicalcolaQuote(true);
-                                });
+                                }));
                             }
                             // Single commit for all condominiums; an exception before it leaves
                             // nothing saved.
