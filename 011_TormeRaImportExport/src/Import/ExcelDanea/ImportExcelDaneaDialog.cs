@@ -272,6 +272,12 @@ namespace TormeRa.ImportExport.Import.ExcelDanea {
                                         el.Spese_Prop = 100;
                                         el.Spese_Usuf = 0;
                                         el.Spese_NProp = 0;
+                                    } else {
+                                        el.Ruolo = "P/I";
+                                        el.Spese_Cond = 100;
+                                        el.Spese_Prop = 100;
+                                        el.Spese_Usuf = 0;
+                                        el.Spese_NProp = 0;
                                     }
                                 }
                             }
@@ -478,12 +484,14 @@ namespace TormeRa.ImportExport.Import.ExcelDanea {
                         // Owner data starts at row 3, and column 1 numbers the owners from 1.
                         row_pos = 3;
                         foreach (var ut in listeEL_XLS) {
-                            wks_intestatari.Cells[row_pos, 1].Value = row_pos - 2;
-
                             // This lookup needs the same key format used when the unit codes were
                             // assigned.
                             string chiave = ut.Palazzina + "<->" + ut.Gruppo_unita + "<->" + ut.Progressivo;
-                            var codice_unita = kv_codici_unita[chiave];
+                            if (!kv_codici_unita.TryGetValue(chiave, out var codice_unita)) {
+                                continue;
+                            }
+
+                            wks_intestatari.Cells[row_pos, 1].Value = row_pos - 2;
                             wks_intestatari.Cells[row_pos, 2].Value = codice_unita;
 
                             // Columns 5 to 15 are written in sequence. Column 5 and column 13
