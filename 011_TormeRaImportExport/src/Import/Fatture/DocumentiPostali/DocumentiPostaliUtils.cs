@@ -68,10 +68,9 @@ namespace TormeRa.ImportExport.Import.Fatture.DocumentiPostali
                         }
                     }
 
-                    // Gross total and net payable use the same formula, e.g. 100 + 22 VAT - 20
-                    // withholding = 102.
-                    fattura.TotaleImportoLordo = document.TotalWithoutTax + document.VatAmount
-                                                 - document.WithholdingTaxAmount;
+                    // Gross total is taxable plus VAT; net payable also subtracts withholding,
+                    // e.g. 100 + 22 VAT - 20 withholding = 102.
+                    fattura.TotaleImportoLordo = document.TotalWithoutTax + document.VatAmount;
                     fattura.TotaleIva = document.VatAmount;
                     fattura.Ritenute = document.WithholdingTaxAmount;
                     fattura.NettoAPagare = document.TotalWithoutTax + document.VatAmount
