@@ -1353,7 +1353,7 @@ namespace TormeRa.ImportExport.Import.Fatture.EasyFatt {
 
                 fattura.TotaleIva = d.VatAmount;
                 fattura.Ritenute = d.WithholdingTaxAmount;
-                fattura.TotaleImportoLordo = d.TotalWithoutTax + d.VatAmount - d.WithholdingTaxAmount;
+                fattura.TotaleImportoLordo = d.TotalWithoutTax + d.VatAmount;
                 fattura.NettoAPagare = d.TotalWithoutTax + d.VatAmount - d.WithholdingTaxAmount;
 
                 doc.Fatture.Add(fattura);
