@@ -19,7 +19,11 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
 
             // The whole file is parsed once and its text is reused for both deserialisation
             // attempts below. The stream is opened read-only.
-            System.Xml.Linq.XDocument xmlNew = System.Xml.Linq.XDocument.Load(new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read));
+            System.Xml.Linq.XDocument xmlNew;
+            using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            {
+                xmlNew = System.Xml.Linq.XDocument.Load(fileStream);
+            }
             
             // The current format is tried first. Any failure here falls back to the older schema.
             // If that also fails, the second exception is rethrown and the first one is lost.
@@ -417,10 +421,10 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                                     {
                                         if (imponile != 0)
                                         {
-                                            // This assigns rather than adds, so only the last
-                                            // non-zero N22 summary row under RF02 or RF19 ends up
-                                            // in Imponibile, before the contribution is added.
-                                            fattura.Imponibile = imponile;
+                                            // Every non-zero N22 summary row under RF02 or RF19
+                                            // is added to Imponibile, alongside any contribution
+                                            // added once below.
+                                            fattura.Imponibile += imponile;
                                         }
 
                                         if (arrotondamentoDaMetteInUnaDatiRiepilogo)
