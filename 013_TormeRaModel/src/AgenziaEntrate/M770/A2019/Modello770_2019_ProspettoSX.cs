@@ -126,9 +126,9 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2019
 
         #region Derivata
         /// <summary>
-        /// SX4_1 is not in this list, so a value there alone does not count as filled.
+        /// Any listed field holding a value counts the section as filled.
         /// </summary>
-        public bool Compilato => CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
+        public bool Compilato => CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_1, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
         /// <summary>
         /// SX1_5 is subtracted while the others are added. Example: 10 + 30 + 0 - 5 = 35.
         /// </summary>
