@@ -208,7 +208,7 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2020
         {
             get
             {
-                return CompilatoAny(this.SX1_1, this.SX1_2, this.SX1_3, this.SX1_5, this.SX33_Credito, this.SX4_2, this.SX4_3, this.SX4_4, this.SX4_5, this.SX4_6, this.SX4_7);
+                return CompilatoAny(this.SX1_1, this.SX1_2, this.SX1_3, this.SX1_5, this.SX33_Credito, this.SX4_1, this.SX4_2, this.SX4_3, this.SX4_4, this.SX4_5, this.SX4_6, this.SX4_7);
             }
         }
 
