@@ -767,6 +767,7 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2021
                     SX1_3,
                     SX1_5,
                     SX33_Credito,
+                    SX4_1,
                     SX4_2,
                     SX4_3,
                     SX4_4,
