@@ -204,15 +204,14 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2024
         }
 
         /// <summary>
-        /// The section counts as filled when any listed field has a non-zero whole part. SX4_1 is
-        /// not in the list, so a section with only SX4_1 set reads as not filled. Amounts under one
-        /// unit, for example 0.75, also count as empty.
+        /// The section counts as filled when any listed field has a non-zero whole part. Amounts
+        /// under one unit, for example 0.75, count as empty.
         /// </summary>
         public Boolean Compilato
         {
             get
             {
-                return CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
+                return CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_1, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
             }
         }
 
