@@ -70,15 +70,15 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2025
         private decimal _sX33_Credito;
 
         /// <summary>
-        /// True when any listed field has a non-zero whole part; SX4_1 is not among them, so a
-        /// value only there leaves the section counted as empty.
+        /// True when any listed field has a non-zero whole part; SX4_1 is among them, so a
+        /// value only there counts the section as filled.
         /// </summary>
         public bool Compilato
         {
             get
             {
                 // Order does not matter here; any single non-zero integer part is enough.
-                return CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
+                return CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_1, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
             }
         }
 
