@@ -22,12 +22,12 @@ namespace TormeRa.Model.Anagrafiche
         }
 
         /// <summary>
-        /// Unlike the supplier and subject versions, this does not check conto.Predefinito, so any
-        /// call clears the flag on every other office account.
+        /// Like the supplier and subject versions, this clears the flag on every other office account
+        /// only when conto.Predefinito is set.
         /// </summary>
         protected override void ChangedPredefinito(ContoCorrente conto)
         {
-            if (StudioAmministratori != null)
+            if (conto.Predefinito && StudioAmministratori != null)
             {
                 foreach (var c in StudioAmministratori.ContiCorrenti)
                 {
