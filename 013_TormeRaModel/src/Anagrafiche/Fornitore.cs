@@ -1045,9 +1045,9 @@ namespace TormeRa.Model.Anagrafiche {
                 var condominiList = uow.Query<FornitoreCondominio>().Where(x => fornitoriId.Contains(x.Fornitore.Id)).ToList();
                 var contattiList = uow.Query<ContattoFornitore>().Where(x => fornitoriId.Contains(x.Fornitore.Id)).ToList();
                 var studiList = uow.Query<StudioAmministratoriFornitore>().Where(x => fornitoriId.Contains(x.Fornitore.Id)).ToList();
-                // A policy or legal case with no CompagniaAssicurativa, Agenzia or Legale is
-                // dereferenced here and in the loops below without a null check, unlike most other
-                // links, which use ?.
+                // A policy with no CompagniaAssicurativa or Agenzia is dereferenced here without a
+                // null check, and a legal case with no Legale here and in its loop below, unlike
+                // most other links, which use ?.
                 var polizzeList = uow.Query<PolizzaAssicurativa>().Where(x => fornitoriId.Contains(x.CompagniaAssicurativa.Id) || fornitoriId.Contains(x.Agenzia.Id)).ToList();
                 var peritiSinistroList = uow.Query<PeritoSinistro>().Where(x => fornitoriId.Contains(x.Fornitore.Id)).ToList();
                 var prraticaLegale = uow.Query<Pratica>().Where(x => fornitoriId.Contains(x.Legale.Id)).ToList();
@@ -1182,10 +1182,10 @@ namespace TormeRa.Model.Anagrafiche {
                         foreach (var x in studiList.Where(x => x.Fornitore?.Id == fornitore.Id).ToList()) {
                             x.Fornitore = this;
                         }
-                        foreach (var x in polizzeList.Where(x => x.CompagniaAssicurativa.Id == fornitore.Id).ToList()) {
+                        foreach (var x in polizzeList.Where(x => x.CompagniaAssicurativa?.Id == fornitore.Id).ToList()) {
                             x.CompagniaAssicurativa = this;
                         }
-                        foreach (var x in polizzeList.Where(x => x.Agenzia.Id == fornitore.Id).ToList()) {
+                        foreach (var x in polizzeList.Where(x => x.Agenzia?.Id == fornitore.Id).ToList()) {
                             x.Agenzia = this;
                         }
                         foreach (var x in peritiSinistroList.Where(x => x.Fornitore?.Id == fornitore.Id).ToList()) {
