@@ -34,7 +34,7 @@ namespace TormeRa.Model.Anagrafiche
 
                 // A zero-size remainder batch yields an empty string and is skipped, so no query
                 // is sent with an empty IN list.
-                if (!string.IsNullOrWhiteSpace(queryIds))
+                if (!string.IsNullOrWhiteSpace(queryIds) && !string.IsNullOrWhiteSpace(idCondominiSelezionati))
                 {
                     var condominiAssociati = uow.GetObjectsFromQuery<DTO.CondominioAssociatoSoggettoView>(GetCondominiAssociatiQuery(queryIds, idCondominiSelezionati)).ToList();
 
