@@ -182,14 +182,20 @@ namespace TormeRa.Model.Assemblee
             }
 
             this.Soggetto = presenzePerSoggetto.First().Soggetto;
+            var unitaContate = new List<UnitaImmobiliare>();
 
             foreach (var presenza in presenzePerSoggetto)
             {
                 // A unit counts only if it is among the voting units (matched by Id) and passes
-                // selezioneVotanti. The same unit is added once for each record or role it appears
-                // in. For example, 120 and 80 shares give 200.
+                // selezioneVotanti. The same unit is added only once, even if it appears in
+                // several records or roles.
                 foreach (var ruoloUnita in presenza.Unita.Where(x => unitaVotanti.Any(uv => uv.Id == x.Unita.Id) && selezioneVotanti(x)).ToList())
                 {
+                    if (unitaContate.Any(u => u.Id == ruoloUnita.Unita.Id))
+                    {
+                        continue;
+                    }
+                    unitaContate.Add(ruoloUnita.Unita);
                     // Reads the shares from the meeting's table, so votazione.Assemblea and its
                     // Tabella must not be null.
                     this.Millesimi += this.AssembleaVotazione.Assemblea.Tabella.GetMillesimiUnita(ruoloUnita.Unita);
