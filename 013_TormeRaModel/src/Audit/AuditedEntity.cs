@@ -57,6 +57,7 @@ namespace TormeRa.Model.Audit
 			}
 
 			log.Save();
+			_changes.Clear();
 		}
 
 		protected override void OnSaving()
@@ -68,6 +69,10 @@ namespace TormeRa.Model.Audit
 			if (!isNewObject)
 			{
 				UpdateAudit(AuditOperazione.Update);
+			}
+			else
+			{
+				_changes.Clear();
 			}
 		}
 
