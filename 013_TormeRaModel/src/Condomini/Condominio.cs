@@ -936,10 +936,11 @@ namespace TormeRa.Model.Condomini
 
         public Fondo GetFondoVersamentiEccesso(string codiceTributo, bool creaFondo = true)
         {
-            // This searches through the session query rather than the Fondi collection, so a fund
-            // added in memory but not yet saved may not be found, and a second one could be
-            // created.
-            Fondo fondo = new XPQuery<Fondo>(this.Session).FirstOrDefault(f => (f.Condominio == this) && (f.VersamentiEccessoF24 == true) && (f.CodiceTributoF24 == codiceTributo));
+            // Unsaved funds already in the Fondi collection are checked first, then the session
+            // query is used, so a repeated call before saving does not create a second fund.
+            Fondo fondo = Fondi.FirstOrDefault(f => (f.VersamentiEccessoF24 == true) && (f.CodiceTributoF24 == codiceTributo));
+            if (fondo == null)
+                fondo = new XPQuery<Fondo>(this.Session).FirstOrDefault(f => (f.Condominio == this) && (f.VersamentiEccessoF24 == true) && (f.CodiceTributoF24 == codiceTributo));
             if ((fondo == null) && creaFondo)
             {
                 fondo = new Fondo(this.Session);
