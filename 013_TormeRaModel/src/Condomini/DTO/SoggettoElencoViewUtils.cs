@@ -7,8 +7,8 @@ using System;
 namespace TormeRa.Model.Condomini.DTO
 {
     /// <summary>
-    /// Builds the raw SQL for the people list; methods share static state, so a call sets flags and
-    /// advances the alias counter used by every later call.
+    /// Builds the raw SQL for the people list; methods share per-thread static state, so a call sets
+    /// flags and advances the alias counter used by every later call on the same thread.
     /// </summary>
     public static class SoggettoElencoViewUtils
     {
@@ -16,14 +16,14 @@ namespace TormeRa.Model.Condomini.DTO
 
         private static string _aliasSoggetto = "S";
         /// <summary>
-        /// Evaluated once when the type is initialised, so in a long-running process "today" stays
-        /// the date of first use.
+        /// Evaluated on every use, so in a long-running process "today" follows the current date.
         /// </summary>
-        private static string _dateTimeTodaySql = DateTime.Today.ToSqlDate();
+        private static string _dateTimeTodaySql => DateTime.Today.ToSqlDate();
         /// <summary>
         /// Never reset, so alias suffixes keep growing across calls; uniqueness within one query is
         /// what matters, not the numbers themselves.
         /// </summary>
+        [ThreadStatic]
         private static int _aliasIndex = 1;
         private static string _aliasIntestatario = "intestatario";
         /// <summary>
@@ -32,7 +32,9 @@ namespace TormeRa.Model.Condomini.DTO
         /// </summary>
         public static string contactsTypeSeparator = "~|!";
         public static string contactsRowSeparator = "|-|-";
+        [ThreadStatic]
         private static bool _soggettiAttiviAdOggi = false;
+        [ThreadStatic]
         private static bool _soggettiAttiviAdOggiTutti = false;
 
         public static string SelectQuery(string queryIds, Guid idCondominio, Guid idGestione
