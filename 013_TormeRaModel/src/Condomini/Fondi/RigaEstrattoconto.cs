@@ -45,8 +45,8 @@ namespace TormeRa.Model.Condomini.Fondi
             
             foreach (var spesaPagamento in p.PagamentiSpesa)
             {
-                // Spesa is dereferenced here without a null check. The later null test on Spesa
-                // therefore guards only the detail line.
+                // Managements are collected only when the payment-expense has an expense set.
+                if (spesaPagamento.Spesa != null)
                 foreach (var rip in spesaPagamento.Spesa.SpeseGestione)
                 {
                     // The list is started as a single space so that Contains and += work. It stays
