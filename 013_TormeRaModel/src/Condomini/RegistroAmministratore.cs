@@ -101,7 +101,7 @@ namespace TormeRa.Model.Condomini
                 base.SetPropertyValue<Condominio>("Condominio", ref _condominio, value);
                 // Choosing a condominium overwrites any name already typed with the
                 // administrator's description; clearing the condominium leaves the name as it was.
-                if (_condominio != null)
+                if (!IsLoading && _condominio != null)
                 {
                     // If the condominium has no administrator, the name becomes null and the
                     // NotEmpty rule then fails.
