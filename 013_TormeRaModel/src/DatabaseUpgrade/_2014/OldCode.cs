@@ -426,7 +426,7 @@ namespace TormeRa.Model.DatabaseUpgrade._2014
             foreach (SelectStatementResultRow row in interventi.ResultSet[0].Rows)
             {
                 var id = Guid.Parse(row.Values[0].ToString());
-                var codiceIntervento = row.Values[1].ToString();
+                var codiceIntervento = row.Values[1]?.ToString() ?? string.Empty;
                 var intervento = uow.GetObjectByKey<Intervento>(id);
                 // Only codes of the form "serie-numero" with exactly one dash are split; other
                 // codes are ignored and are lost when the column is dropped below.
