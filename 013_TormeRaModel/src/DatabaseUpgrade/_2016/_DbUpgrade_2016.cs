@@ -69,9 +69,8 @@ namespace TormeRa.Model.DatabaseUpgrade._2016
 
             var condomini = uow.Query<Condominio>().Where(i=> i.IntId == 0).ToList();
             // Max is taken from the store before any change in this unit of work; with no rows at
-            // all the query has no maximum to return, unlike a table that only holds zeros, which
-            // gives 1.
-            int number = uow.Query<Condominio>().Max(x => x.IntId) + 1;
+            // all numbering starts at 1, as with a table that only holds zeros.
+            int number = uow.Query<Condominio>().Any() ? uow.Query<Condominio>().Max(x => x.IntId) + 1 : 1;
             foreach (var condominio in condomini)
             {
 
@@ -82,7 +81,7 @@ namespace TormeRa.Model.DatabaseUpgrade._2016
 
 
             var gestioni = uow.Query<Gestione>().Where(i => i.IntId == 0).ToList();
-            number = uow.Query<Gestione>().Max(x => x.IntId) + 1;
+            number = uow.Query<Gestione>().Any() ? uow.Query<Gestione>().Max(x => x.IntId) + 1 : 1;
 
 
 
@@ -94,7 +93,7 @@ namespace TormeRa.Model.DatabaseUpgrade._2016
             }
 
             var automatismi = uow.Query<AutomatismoSuddivisioneSpesa>().Where(i => i.IntId == 0).ToList();
-            number = uow.Query<AutomatismoSuddivisioneSpesa>().Max(x => x.IntId) + 1;
+            number = uow.Query<AutomatismoSuddivisioneSpesa>().Any() ? uow.Query<AutomatismoSuddivisioneSpesa>().Max(x => x.IntId) + 1 : 1;
 
             foreach (AutomatismoSuddivisioneSpesa automatismo in automatismi)
             {
