@@ -21,7 +21,7 @@ namespace TormeRa.Model.DatabaseUpgrade._2024
                 // name 'Srl' become 'Rossi Srl', and the name is set to NULL. An empty or NULL
                 // name adds nothing.
                 uow.ExecuteNonQuery(@"UPDATE Amministratore
-                                        SET Cognome = Cognome + IIF(ISNULL(Nome, '') <> '',  ' ' + Nome, ''), Nome = NULL
+                                        SET Cognome = ISNULL(Cognome + IIF(ISNULL(Nome, '') <> '',  ' ' + Nome, ''), Nome), Nome = NULL
                                         WHERE IsPersonaGiuridica = 1");
             }
             catch
