@@ -15,6 +15,7 @@ namespace TormeRa.Model.DatabaseUpgrade._2025
 
         public void Execute(UnitOfWork uow)
         {
+            var dropEseguito = false;
             try
             {
                 // SQL Server has no CREATE OR REPLACE for views on older versions, so the view is
@@ -27,9 +28,10 @@ namespace TormeRa.Model.DatabaseUpgrade._2025
                       BEGIN
                           DROP VIEW dbo.CHA_AttivitaInterventiVIEW;
                       END");
+                dropEseguito = true;
                 // CREATE VIEW must be the only statement in its batch, which is why it is sent as
-                // a separate ExecuteNonQuery call after the drop. If it fails, the empty catch
-                // leaves the database without the view, since the drop has already run.
+                // a separate ExecuteNonQuery call after the drop. If it fails, the error is rethrown,
+                // since the drop has already run and the database would be left without the view.
                 uow.ExecuteNonQuery(@"CREATE VIEW dbo.CHA_AttivitaInterventiVIEW
                       AS
                       SELECT TOP (100) PERCENT dbo.CHA_ArticoliAttivitaInterventi.CreatedBy, dbo.CHA_ArticoliAttivitaInterventi.Created, dbo.CHA_ArticoliAttivitaInterventi.UpdatedBy, dbo.CHA_ArticoliAttivitaInterventi.Updated, ISNULL(dbo.CHA_AttivitaInterventi.Soggetto,
@@ -48,6 +50,8 @@ namespace TormeRa.Model.DatabaseUpgrade._2025
             }
             catch (Exception)
             {
+                if (dropEseguito)
+                    throw;
             }
         }
 
