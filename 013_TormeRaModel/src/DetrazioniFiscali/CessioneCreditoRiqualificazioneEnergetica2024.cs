@@ -379,12 +379,13 @@ namespace TormeRa.Model.DetrazioniFiscali
             // Units are told apart by their serialized cadastral JSON, so two rows fall into the
             // same unit only when all eight fields match, CodiceUnita included. Property order
             // follows the class declaration, so equal values always give equal strings.
-            var datiCatastali = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x.DatiCatastaliSerialized)?.Distinct();
+            var datiCatastali = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x?.DatiCatastaliSerialized)?.Distinct();
             foreach (var dati in datiCatastali ?? Enumerable.Empty<string>())
             {
-                // Each unit gets a fresh object rebuilt from the key string. It is never shared
-                // with the beneficiary rows it groups, so editing it does not touch them.
-                var unitaImmobiliare = new CessioneCreditoRiqualificazioneEnergetica2024UnitaImmobiliare(JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2024DatiCatastali>(dati));
+                // Each unit gets a fresh object rebuilt from the key string, or an empty one when
+                // the key is null. It is never shared with the beneficiary rows it groups, so
+                // editing it does not touch them.
+                var unitaImmobiliare = new CessioneCreditoRiqualificazioneEnergetica2024UnitaImmobiliare(dati == null ? new CessioneCreditoRiqualificazioneEnergetica2024DatiCatastali() : JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2024DatiCatastali>(dati));
                 unitaImmobiliare.Beneficiari.AddRange(GetBeneficiari(dati));
                 unitaImmobiliare.Cessionari.AddRange(GetCessionari(dati));
                 result.Add(unitaImmobiliare);
