@@ -330,10 +330,10 @@ namespace TormeRa.Model.DetrazioniFiscali
                     if (elemSconto != null)
                     {
                         elemPrincipale.Sconto = elemSconto.Sconto;
-                        // The merged row stands for every entry in the group, so one entry's
-                        // discount total is multiplied by the group size. Three entries with a
-                        // discount of 150 give 450.
-                        elemPrincipale.TotaleSconto = elemSconto.TotaleSconto * eList.Count;
+                        // The merged row stands for every entry in the group, so its discount
+                        // total is the sum of the group's discount totals. Three entries with a
+                        // discount of 150 each give 450.
+                        elemPrincipale.TotaleSconto = eList.Sum(x => x.TotaleSconto);
                     }
                     else
                     {
