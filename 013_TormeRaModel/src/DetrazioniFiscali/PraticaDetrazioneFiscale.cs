@@ -130,11 +130,12 @@ namespace TormeRa.Model.DetrazioniFiscali
                 CodiceUnita = "";
             }
             // A special case is flagged when any prospectus has one or when the subject's fiscal
-            // code is a VAT number; the VAT number is then used as the subject's identifier.
+            // code is a VAT number; only in the latter case is the VAT number used as the
+            // subject's identifier.
             SituazioniParticolari = (Prospetti.Any(x => x.Prospetto.SituazioniParticolari) || StringUtils.IsPartitaIva(Soggetto.CodiceFiscale)) ? 1 : 0;
             // Keeps the flag as computed before a credit transfer or discount may raise it to 2.
             SituazioneParticolareOriginale = SituazioniParticolariBool;
-            SoggettoCf = SituazioniParticolariBool ? Soggetto.PartitaIva.SafeTrim() : Soggetto.CodiceFiscale.SafeTrim();
+            SoggettoCf = StringUtils.IsPartitaIva(Soggetto.CodiceFiscale) ? Soggetto.PartitaIva.SafeTrim() : Soggetto.CodiceFiscale.SafeTrim();
             // Uses the lowest subject type among the prospectuses, or 0 when there are none.
             SoggettoTipologia = Prospetti.MinOrDefault(x => (int)x.Prospetto.TipologiaSoggetto, 0);
 
