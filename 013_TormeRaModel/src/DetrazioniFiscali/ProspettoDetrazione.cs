@@ -718,7 +718,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                 {
                     if (this.TotaleVersamentiCalcolatoNoSconto < this.TotaleSpese)
                     {
-                        if (Math.Abs(this.TotaleVersamentiCalcolatoNoSconto - this.TotaleSpese) >= decimal.Parse("0.01"))
+                        if (Math.Abs(this.TotaleVersamentiCalcolatoNoSconto - this.TotaleSpese) >= 0.01m)
                             return true;
                     }
 
@@ -735,7 +735,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             }
         }
 
-        public string DescrizioneLookup => $"{this.Soggetto?.Denominazione} [{this.Unita.Codice}]";
+        public string DescrizioneLookup => $"{this.Soggetto?.Denominazione} [{this.Unita?.Codice}]";
 
         public decimal GetSpeseGestione(Gestioni.Gestione gestione)
         {
