@@ -10,6 +10,7 @@ namespace TormeRa.Model.Documenti
     {
         public AllegatoSollecitoValidator()
         {
+            RuleFor(x => x.Sollecito).NotNull();
         }
     }
 
