@@ -198,19 +198,19 @@ namespace TormeRa.Model.FattWeb
     public string ScriviDescrizione => this.GetDescrizione(", ");
 
     /// <summary>
-    /// The separator argument is not used by the body. The result always begins with the formatted
-    /// description, and a second copy is appended only when the description is not blank.
+    /// The result always begins with the formatted code, and the separator and the description
+    /// are appended only when the description is not blank.
     /// </summary>
     public string GetDescrizione(string separatore)
     {
-      var output = "{Descrizione}";
+      var output = "{Codice}".FormatWith(this);
       if (!string.IsNullOrWhiteSpace(this.Descrizione))
       {
-        output += ", {Descrizione} ";
+        output += separatore + this.Descrizione;
       }
 
-      // FormatWith fills the {Descrizione} placeholders from this object's properties.
-      return output.FormatWith(this);
+      // FormatWith fills the {Codice} placeholder from this object's properties.
+      return output;
 
 
     }
