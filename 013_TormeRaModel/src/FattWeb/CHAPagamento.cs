@@ -80,7 +80,7 @@ namespace TormeRa.Model.FattWeb
             get { return _dataPagamento; }
             set
             {
-                SetPropertyValue("SospendiRegistrazionePagamento", ref _dataPagamento, value);
+                SetPropertyValue("DataPagamento", ref _dataPagamento, value);
             }
         }
 
@@ -176,7 +176,7 @@ namespace TormeRa.Model.FattWeb
         public bool Riconciliato
         {
             get { return _riconciliato; }
-            set { SetPropertyValue("Tipo", ref _riconciliato, value); }
+            set { SetPropertyValue("Riconciliato", ref _riconciliato, value); }
 
         }
 
