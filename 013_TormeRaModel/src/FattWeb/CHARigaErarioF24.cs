@@ -88,21 +88,21 @@ namespace TormeRa.Model.FattWeb
         public Decimal ScadenzaImportoCredito
         {
             get { return _importocredito; }
-            set { SetPropertyValue("ImportoCredito", ref _importocredito, value); }
+            set { SetPropertyValue("ScadenzaImportoCredito", ref _importocredito, value); }
         }
 
         [Size(1000), DisplayName("CHA_ImportoDebito")]
         public Decimal ScadenzaImportoDebito
         {
             get { return _importodebito; }
-            set { SetPropertyValue("ImportoDebito", ref _importodebito, value); }
+            set { SetPropertyValue("ScadenzaImportoDebito", ref _importodebito, value); }
         }
 
         [DisplayName("CHA_CodiceTributo")]
         public String ScadenzaCodiceTributo
         {
             get { return _codicetributo; }
-            set { SetPropertyValue("CodiceTributo", ref _codicetributo, value); }
+            set { SetPropertyValue("ScadenzaCodiceTributo", ref _codicetributo, value); }
         }
 
         [DisplayName("Retazione")]
@@ -116,21 +116,21 @@ namespace TormeRa.Model.FattWeb
         public int ScadenzaAnnoRiferimento
         {
             get { return _annoriferimento; }
-            set { SetPropertyValue("AnnoRiferimento", ref _annoriferimento, value); }
+            set { SetPropertyValue("ScadenzaAnnoRiferimento", ref _annoriferimento, value); }
         }
 
         [DisplayName("CHA_InRitardo")]
         public bool ScadenzaInRitardo
         {
             get { return _inritardo; }
-            set { SetPropertyValue("InRitardo", ref _inritardo, value); }
+            set { SetPropertyValue("ScadenzaInRitardo", ref _inritardo, value); }
         }
 
         [DisplayName("CHA_TipoVersamento")]
         public TipoVersamentoF24 ScadenzaTipoVersamento
         {
             get { return _tipoversamento; }
-            set { SetPropertyValue<TipoVersamentoF24>("TipoVersamento", ref _tipoversamento, value); }
+            set { SetPropertyValue<TipoVersamentoF24>("ScadenzaTipoVersamento", ref _tipoversamento, value); }
         }
 
         [DisplayName("UtilizzaCredito")]
@@ -144,7 +144,7 @@ namespace TormeRa.Model.FattWeb
         public bool ScadenzaVersamentoInEccesso
         {
             get { return _versamentoineccesso; }
-            set { SetPropertyValue("VersamentoInEccesso", ref _versamentoineccesso, value); }
+            set { SetPropertyValue("ScadenzaVersamentoInEccesso", ref _versamentoineccesso, value); }
         }
         /// <summary>
         /// This side of the "CHAModelloF24-CHARigaErarioF24" association lets the form hold these
