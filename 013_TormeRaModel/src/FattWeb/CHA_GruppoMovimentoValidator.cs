@@ -3,9 +3,9 @@ using FluentValidation;
 namespace TormeRa.Model.FattWeb
 {
   /// <summary>
-  /// Declared for CHAMovimento rather than CHA_GruppoMovimento, and it has no rules.
+  /// Declared for CHA_GruppoMovimento, and it has no rules.
   /// </summary>
-  public class CHA_GruppoMovimentoValidator : AbstractValidator<CHAMovimento>
+  public class CHA_GruppoMovimentoValidator : AbstractValidator<CHA_GruppoMovimento>
   {
     public CHA_GruppoMovimentoValidator()
     {
