@@ -88,15 +88,15 @@ namespace TormeRa.Model.FattWeb {
         }
 
         /// <summary>
-        /// The property is DataScadenzaPagamento, but SetPropertyValue is given
-        /// "DataScadenzaFattura". Change notification therefore carries a name that does not match
-        /// this member, and both names must be kept in mind when either is renamed.
+        /// The property is DataScadenzaPagamento, but its display name is
+        /// "DataScadenzaFattura". Change notification carries the member name, and both names must
+        /// be kept in mind when either is renamed.
         /// </summary>
         private DateTime? _dataScadenzaPagamento;
         [DisplayName("DataScadenzaFattura")]
         public DateTime? DataScadenzaPagamento {
             get => _dataScadenzaPagamento;
-            set => SetPropertyValue("DataScadenzaFattura", ref _dataScadenzaPagamento, value);
+            set => SetPropertyValue("DataScadenzaPagamento", ref _dataScadenzaPagamento, value);
         }
 
         /// <summary>
