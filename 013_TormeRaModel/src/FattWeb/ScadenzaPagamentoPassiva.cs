@@ -132,9 +132,9 @@ namespace TormeRa.Model.FattWeb
             set
             {
                 var oldValue = _dataScadenzaPagamento;
-                // The change notification name "DataScadenza" differs from the property name
+                // The change notification name matches the property name
                 // DataScadenzaPagamento.
-                SetPropertyValue("DataScadenza", ref _dataScadenzaPagamento, value);
+                SetPropertyValue(nameof(DataScadenzaPagamento), ref _dataScadenzaPagamento, value);
             }
         }
 
@@ -207,9 +207,9 @@ namespace TormeRa.Model.FattWeb
             set
             {
                 StatoPagamento oldValue = _stato;
-                // The change notification is raised under the name "Fatturata", not "Stato", so
-                // bindings watching "Stato" will not see the change.
-                SetPropertyValue("Fatturata", ref _stato, value);
+                // The change notification is raised under the name "Stato", so
+                // bindings watching "Stato" will see the change.
+                SetPropertyValue(nameof(Stato), ref _stato, value);
             }
         }
 
