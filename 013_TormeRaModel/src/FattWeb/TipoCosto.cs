@@ -27,9 +27,9 @@ namespace TormeRa.Model.FattWeb
     }
 
     /// <summary>
-    /// Uses TipoCostoValidator, whose type argument is TipoCosto, not TipologiaAttivita.
+    /// Uses TipologiaAttivitaValidator, whose type argument is TipologiaAttivita.
     /// </summary>
-    [Validator(typeof(TipoCostoValidator))]
+    [Validator(typeof(TipologiaAttivitaValidator))]
     public class TipologiaAttivita : TrackedEntity<Guid>
     {
 
@@ -57,9 +57,9 @@ namespace TormeRa.Model.FattWeb
     }
 
     /// <summary>
-    /// Typed on TipoCosto despite its name and not referenced by any Validator attribute shown.
+    /// Typed on TipologiaAttivita and referenced by its Validator attribute.
     /// </summary>
-    public class TipologiaAttivitaValidator : AbstractValidator<TipoCosto>
+    public class TipologiaAttivitaValidator : AbstractValidator<TipologiaAttivita>
     {
         public TipologiaAttivitaValidator()
         {
