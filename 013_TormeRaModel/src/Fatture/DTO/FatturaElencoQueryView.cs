@@ -84,7 +84,7 @@ namespace TormeRa.Model.Fatture.DTO
 
                     ,CAST(CASE WHEN (" + GetScadenzeSospeseCount() + @") > 0 THEN 1
                                ELSE 0
-                          END AS BIT) AS [DataSospensione]
+                          END AS BIT) AS [ScadenzeSospese]
 
                     ,(" + GetTotaleScadenzeNormali() + @") AS [TotaleScadenzeNormali]
                     ,(" + GetTotaleScadenzeRitenute() + @") AS [TotaleScadenzeRitenute]
@@ -310,7 +310,7 @@ namespace TormeRa.Model.Fatture.DTO
 
         /// <summary>
         /// This counts suspended deadlines. Any count above 0 sets the flag returned under the
-        /// alias DataSospensione.
+        /// alias ScadenzeSospese.
         /// </summary>
         private static string GetScadenzeSospeseCount()
         {
