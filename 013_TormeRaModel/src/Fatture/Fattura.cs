@@ -101,7 +101,7 @@ namespace TormeRa.Model.Fatture
             if (condominio == null)
                 return $"Fatture\\{AnnoProtocollo}";
 
-            return $"Fatture\\{condominio.Denominazione}\\{AnnoProtocollo}";
+            return $"Fatture\\{condominio.Denominazione.SafeRemoveFileNameInvalidChars()}\\{AnnoProtocollo}";
         }
 
         public string GetCartellaEsportazioneSenzaCondominio()
@@ -303,10 +303,10 @@ namespace TormeRa.Model.Fatture
 					NumeroRata = i,
 					DataScadenza = scadenze[i - 1],
 					TipoScadenza = i == scadenze.Count ? TipoScadenzaFattura.Saldo : TipoScadenzaFattura.Acconto,
-					Importo = ((NettoAPagare - (sommaImportoNormale + importoNormaleRata)) > 0.01M ?
+					Importo = (Math.Sign(NettoAPagare) * (NettoAPagare - (sommaImportoNormale + importoNormaleRata)) > 0.01M ?
 								importoNormaleRata
 								: NettoAPagare - sommaImportoNormale).Round(),
-					ImportoRitenute = ((Ritenute - (sommaImportoRitenute + importoRitenuteRata)) > 0.01M ?
+					ImportoRitenute = (Math.Sign(Ritenute) * (Ritenute - (sommaImportoRitenute + importoRitenuteRata)) > 0.01M ?
 								importoRitenuteRata
 								: Ritenute - sommaImportoRitenute).Round(),
 				};
