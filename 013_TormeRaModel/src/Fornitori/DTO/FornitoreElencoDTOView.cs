@@ -276,7 +276,7 @@ namespace TormeRa.Model.Fornitori.DTO
                 }
 
                 // Splits into records on the type separator, dropping empty and blank entries, so
-                // the Aggregate below always gets at least one row.
+                // there may be no rows at all.
                 IEnumerable<string> rows = ContattiGrigliaStuffed.Split(
                     new[] { FornitoreElencoViewUtils.contactsTypeSeparator },
                     StringSplitOptions.RemoveEmptyEntries).Where(x => !string.IsNullOrWhiteSpace(x));
@@ -308,9 +308,8 @@ namespace TormeRa.Model.Fornitori.DTO
 
                 // Sorting is by enum value, not by description, so lines come out in TipoContatto
                 // declaration order.
-                return contactRows.OrderBy(x => x.Tipologia)
-                    .Select(c => $"{c.Tipologia.GetDescrizioneBreve()}: {c.Riferimento}")
-                    .Aggregate((cur, next) => cur + Environment.NewLine + next);
+                return string.Join(Environment.NewLine, contactRows.OrderBy(x => x.Tipologia)
+                    .Select(c => $"{c.Tipologia.GetDescrizioneBreve()}: {c.Riferimento}"));
             }
         }
 
