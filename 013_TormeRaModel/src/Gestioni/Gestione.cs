@@ -927,7 +927,10 @@ namespace TormeRa.Model.Gestioni
             base.OnSaving();
             if (IsNew)
             {
-                IntId = Session.Query<Gestione>().Select(x => x.IntId).Max() + 1;
+                var maxSalvati = Session.Query<Gestione>().Select(x => (int?)x.IntId).Max() ?? 0;
+                var maxInSalvataggio = Session.GetObjectsToSave().OfType<Gestione>()
+                    .Where(x => x != this).Select(x => x.IntId).DefaultIfEmpty(0).Max();
+                IntId = Math.Max(maxSalvati, maxInSalvataggio) + 1;
             }
         }
 
