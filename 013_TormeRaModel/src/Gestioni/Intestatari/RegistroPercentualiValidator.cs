@@ -18,9 +18,10 @@ namespace TormeRa.Model.Gestioni.Intestatari
         {
             RuleFor(x => x.Intestatario).NotNull();
             RuleFor(x => x.DataRiferimento).NotNull();
-            // This rule dereferences Intestatario.Gestione, so it depends on the NotNull rule
-            // above and on the holder having a management period.
-            RuleFor(x => x.DataRiferimento).LessThan(x => x.Intestatario.Gestione.Fine);
+            // This rule dereferences Intestatario.Gestione, so it runs only when the holder and
+            // its management period are set; a missing holder is reported by the NotNull rule.
+            RuleFor(x => x.DataRiferimento).LessThan(x => x.Intestatario.Gestione.Fine)
+                .When(x => x.Intestatario != null && x.Intestatario.Gestione != null);
             // Signed bounds let a record carry a negative adjustment of up to 100 points, while
             // Ruolo below may not go negative.
             RuleFor(x => x.Conduzione).InclusiveBetween(-100, 100);
