@@ -45,10 +45,13 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi
                     .ToList();
 
                 // Limited to the building of the first linked final account. With no final
-                // accounts, FirstOrDefault gives null and this filter throws.
+                // accounts there is no building to match, so the list is empty.
+                var primoConsuntivo = Consuntivi.FirstOrDefault();
+                if (primoConsuntivo == null)
+                    return new List<VersamentoOltreGestioneDto>();
                 var gestioni = new XPQuery<Gestione>(uow)
 			                   .Where(x =>  gestioniDescrizioni.Any(y => y == x.Descrizione) &&
-			                          x.Condominio == Consuntivi.FirstOrDefault().Gestione.Condominio);
+			                          x.Condominio == primoConsuntivo.Gestione.Condominio);
 
                 var vgQ = new XPQuery<RipartizioneVersamento>(uow);
 
