@@ -107,8 +107,8 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
                         item0.Proprieta += (precedente.Proprieta * qProprieta * indiceRegistro) / 100;
                         item0.NudaProprieta += (precedente.NudaProprieta * qNudaProprieta * indiceRegistro) / 100;
                         // QuotaUnica is weighted only by the span, not by any percentage of the
-                        // register row. It is still divided by 100 like the other shares.
-                        item0.QuotaUnica += (qUnica * indiceRegistro) / 100;
+                        // register row. It is not divided by 100, since it has no percentage.
+                        item0.QuotaUnica += qUnica * indiceRegistro;
                     }
                 }
                 precedente = registroPercentuale;
@@ -132,7 +132,7 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
                     item0.Usufrutto += (precedente.Usufrutto * qUsufrutto * indiceRegistro) / 100;
                     item0.Proprieta += (precedente.Proprieta * qProprieta * indiceRegistro) / 100;
                     item0.NudaProprieta += (precedente.NudaProprieta * qNudaProprieta * indiceRegistro) / 100;
-                    item0.QuotaUnica += (qUnica * indiceRegistro) / 100;
+                    item0.QuotaUnica += qUnica * indiceRegistro;
                 }
             }
             #endregion
