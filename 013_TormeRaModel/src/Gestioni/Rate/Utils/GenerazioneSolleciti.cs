@@ -74,6 +74,7 @@ public class GenerazioneSolleciti
         List<Guid> listaGestioni, List<Sollecito> sollecitiDaRigenerare = null, bool generazioneManuale = false)
     {
         var sollecitiGenerati = new List<Sollecito>();
+        listaGestioni ??= new List<Guid>();
 
         foreach (var x in sollecitiDaGenerare)
         {
@@ -241,10 +242,28 @@ public class GenerazioneSolleciti
                 s.Acconti.Add(rAcconto);
 
             // The reminder total is checked after advances are attached; when advances cover the
-            // instalments nothing is returned for this owner, although the objects already created
-            // remain in the unit of work.
+            // instalments nothing is returned for this owner, and the objects already created are
+            // removed from the unit of work.
             if (s.ImportoSollecito <= 0)
             {
+                foreach (var ra in s.Rate.ToList())
+                {
+                    ra.Rata.Solleciti.Remove(ra);
+                    Uow.Delete(ra);
+                }
+                foreach (var rSi in s.Intestatari.ToList())
+                {
+                    rSi.Intestatario.Solleciti.Remove(rSi);
+                    Uow.Delete(rSi);
+                }
+                foreach (var rSov in s.Ripartizioni.ToList())
+                {
+                    rSov.Ripartizione.Solleciti.Remove(rSov);
+                    Uow.Delete(rSov);
+                }
+                foreach (var rAcc in s.Acconti.ToList())
+                    Uow.Delete(rAcc);
+                Uow.Delete(s);
                 //Se l'importo delle rate da sollecitare non supera l'importo degli acconti da trasferire non genero nessun sollecito per il soggetto
                 continue;
             }
