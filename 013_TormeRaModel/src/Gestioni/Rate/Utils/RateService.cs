@@ -184,10 +184,10 @@ namespace TormeRa.Model.Gestioni.Rate.Utils
                     var check2 = false;
                     if (configurazione.SogliaMinima > 0)
                     {
-                        // The threshold is compared with paid minus due on the overdue rate. This
-                        // is the reverse sign of an outstanding amount, so the check passes only
-                        // when the sum reaches SogliaMinima.
-                        check2 = rG.Sum(x => ((x?.TotaleVersamentiSuRate ?? 0) - ((Nullable<decimal>)x?.TotaleRateScadute ?? 0))) >= configurazione.SogliaMinima;
+                        // The threshold is compared with due minus paid on the overdue rate, the
+                        // outstanding amount, so the check passes only when the sum reaches
+                        // SogliaMinima.
+                        check2 = rG.Sum(x => (((Nullable<decimal>)x?.TotaleRateScadute ?? 0) - (x?.TotaleVersamentiSuRate ?? 0))) >= configurazione.SogliaMinima;
                     }
                     if (check2 || check1)
                     {
