@@ -7,10 +7,10 @@ using System;
 namespace TormeRa.Model.Gestioni.Solleciti
 {
     /// <summary>
-    /// Its generic argument is SollecitoRipartizioneVersamento, not the Acconto class it is
+    /// Its generic argument is SollecitoRipartizioneVersamentoAcconto, the class it is
     /// attached to.
     /// </summary>
-    public class SollecitoRipartizioneVersamentoAccontoValidator : FluentValidation.AbstractValidator<SollecitoRipartizioneVersamento>
+    public class SollecitoRipartizioneVersamentoAccontoValidator : FluentValidation.AbstractValidator<SollecitoRipartizioneVersamentoAcconto>
     {
         public SollecitoRipartizioneVersamentoAccontoValidator()
         {
