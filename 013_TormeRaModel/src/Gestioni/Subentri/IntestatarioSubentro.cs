@@ -279,9 +279,8 @@ namespace TormeRa.Model.Gestioni.Subentri
 
             if (dataUltimaVariazione.HasValue)
             {
-                // The trailing span is passed with no end date, so its length depends only on how
-                // GetGiorniIntersezione treats a null end.
-                giorniPeriodo = periodo.GetGiorniIntersezione(dataUltimaVariazione, null);
+                // The trailing span ends on the day before the subentro.
+                giorniPeriodo = periodo.GetGiorniIntersezione(dataUltimaVariazione, Subentro.DataSubentro.AddDays(-1));
 
                 giorni += giorniPeriodo * percentualeProprietario / 100;
             }
