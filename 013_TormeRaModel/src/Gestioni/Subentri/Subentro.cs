@@ -587,7 +587,7 @@ namespace TormeRa.Model.Gestioni.Subentri {
         public ContoPreventivo ContoPreventivo {
             get { return _contoPreventivo; }
             set {
-                SetPropertyValue<ContoPreventivo>("Conto", ref _contoPreventivo, value);
+                SetPropertyValue<ContoPreventivo>(nameof(ContoPreventivo), ref _contoPreventivo, value);
             }
         }
 
