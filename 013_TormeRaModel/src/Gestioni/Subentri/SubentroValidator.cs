@@ -19,8 +19,8 @@ namespace TormeRa.Model.Gestioni.Subentri
 
             // Both date bounds are inclusive, so a date equal to the period's start or end is
             // accepted.
-            RuleFor(x => x.DataSubentro).GreaterThanOrEqualTo(x => x.Gestione.Inizio);
-            RuleFor(x => x.DataSubentro).LessThanOrEqualTo(x => x.Gestione.Fine);
+            RuleFor(x => x.DataSubentro).GreaterThanOrEqualTo(x => x.Gestione.Inizio).When(x => x.Gestione != null);
+            RuleFor(x => x.DataSubentro).LessThanOrEqualTo(x => x.Gestione.Fine).When(x => x.Gestione != null);
 
             // The three share checks run independently, so one save can report outgoing, incoming
             // and total problems together.
