@@ -167,7 +167,7 @@ namespace TormeRa.Model.Logs
         }
 
         [DisplayName("Filler92to120")]
-        [Size(20)]
+        [Size(29)]
         public string Filler92to120
         {
             get { return _filler92to120; }
