@@ -24,9 +24,8 @@ namespace TormeRa.Model.Mav.DTO
         /// </summary>
         private static string Sanitize(string value)
         {
-            // A null or empty filter stays as it is. It then differs from emptyFilter, so the
-            // EXISTS and equality branches run against an empty string.
-            if (string.IsNullOrEmpty(value)) return value;
+            // A null or empty filter becomes emptyFilter, so it is ignored like Guid.Empty.
+            if (string.IsNullOrEmpty(value)) return emptyFilter;
             return Guid.Parse(value).ToString();
         }
 
