@@ -12,10 +12,10 @@ namespace TormeRa.Model.Mav
         {
             RuleFor(x => x.Condominio)
                 .NotNull().WithMessage(x => "Condominio è obbligatorio");
-            // DateTime is a value type, so NotNull always passes here. An unset date stays at
-            // DateTime.MinValue.
+            // DateTime is a value type, so NotNull would always pass. An unset date stays at
+            // DateTime.MinValue, which NotEmpty rejects.
             RuleFor(x => x.DataCreazione)
-                .NotNull().WithMessage(x => "DataCreazione è obbligatorio");
+                .NotEmpty().WithMessage(x => "DataCreazione è obbligatorio");
             RuleFor(x => x.SiaMittente)
                 .Length(5, 5).WithMessage(x => "La lunghezza SiaMittente è {1} caratteri");
             RuleFor(x => x.AbiRicevente)
