@@ -281,7 +281,9 @@ namespace TormeRa.Model.Movimenti
 				if (Dare - Avere == riconcDare - riconcAvere)
 					return Model.Movimenti.StatoRiconciliazione.Ok;
 
-				if (Dare - Avere < riconcDare - riconcAvere)
+				if (Segno == SegnoMovimento.Entrata
+					? Avere - Dare < riconcAvere - riconcDare
+					: Dare - Avere < riconcDare - riconcAvere)
 					return Model.Movimenti.StatoRiconciliazione.Errore;
 
 				return Model.Movimenti.StatoRiconciliazione.Warning;
