@@ -70,6 +70,10 @@ namespace TormeRa.Model.Pagamenti.Bonifici
                 }
                 i++;
             }
+            if (Causale.Length > 450)
+            {
+                Causale = Causale.Substring(0, 450);
+            }
         }
 
         public DistintaBonificoSoggetto()
