@@ -278,9 +278,9 @@ namespace TormeRa.Model.Pagamenti.F24
                     }
                 }
 
-                // Each due date's debit must equal exactly what the credit, bank and overpayment
-                // payments book for it. Any leftover, positive or negative, forces a rebuild.
-                if (importoDebiti - importoCrediti - importoBanca - importoVersamentiEccesso != 0)
+                // Each due date's debit must be fully covered by what the credit, bank and overpayment
+                // payments book for it. Only an uncovered leftover forces a rebuild.
+                if (importoDebiti - importoCrediti - importoBanca - importoVersamentiEccesso > 0)
                 {
                     return true;
                 }
@@ -300,8 +300,10 @@ namespace TormeRa.Model.Pagamenti.F24
             Fondo fondoVersamentiEccesso = Condominio.GetFondoVersamentiEccesso(FondoConsts.CODICETRIBUTO_VERSAMENTIECCESSO, false);
 
             // Passing the overpayment fund as fondoDiverso keeps the overpayment payment from
-            // being picked up as the bank payment. That filter also drops payments with no Fondo.
-            var pagamento = GetPagamento(null, fondoVersamentiEccesso);
+            // being picked up as the bank payment. That filter drops payments with no Fondo, so
+            // those are looked up separately.
+            var pagamento = GetPagamento(null, fondoVersamentiEccesso)
+                ?? Pagamenti.FirstOrDefault(p => p.PagamentoCreditiImposta == false && p.Fondo == null);
             var pagamentoCrediti = GetPagamentoCrediti();
             Pagamento pagamentoVersamentiEccesso = null;
             if (fondoVersamentiEccesso != null)
@@ -585,8 +587,8 @@ namespace TormeRa.Model.Pagamenti.F24
         {
             string siaDaLocale = null;
             // Account coordinates are used when the flag is true, or when it is null and the
-            // account is the default. In that case ContoCorrente must not be null.
-            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente.Predefinito == true))
+            // account is the default. A missing account counts as not the default.
+            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente?.Predefinito == true))
             {
                 siaDaLocale = ContoCorrente.CodiceSia;
             }
@@ -602,7 +604,7 @@ namespace TormeRa.Model.Pagamenti.F24
         public string GetAbiHomeBanking()
         {
             string localeAbi = null;
-            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente.Predefinito == true))
+            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente?.Predefinito == true))
             {
                 localeAbi = ContoCorrente.Abi;
             }
@@ -617,7 +619,7 @@ namespace TormeRa.Model.Pagamenti.F24
         public string GetCabHomeBanking()
         {
             string localeCab = null;
-            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente.Predefinito == true))
+            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente?.Predefinito == true))
             {
                 localeCab = ContoCorrente.Cab;
             }
@@ -631,7 +633,7 @@ namespace TormeRa.Model.Pagamenti.F24
         public string GetCodiceSia()
         {
             string localeCodiceSia = null;
-            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente.Predefinito == true))
+            if (UtilizzaCoordinateContoCorrente == true || (UtilizzaCoordinateContoCorrente == null && ContoCorrente?.Predefinito == true))
             {
                 localeCodiceSia = ContoCorrente.CodiceSia;
             }
