@@ -274,7 +274,7 @@ namespace TormeRa.Model.Pagamenti
                 return;
             }
 
-            Descrizione = fatture.OrderBy(x => x.Fornitore.Denominazione)
+            Descrizione = fatture.Where(x => x != null).OrderBy(x => x.Fornitore.Denominazione)
                 .Select(x => string.Format("{0} Fatt. {1} del {2:dd/MM/yyyy} Pr. {3} {4}", x.Fornitore.Denominazione, x.NumeroFattura, x.DataFattura, x.NumeroAnnoProtocollo, string.IsNullOrWhiteSpace(x.Note) ? "" : string.Format("({0})", x.Note)).SafeTrim())
                 .Aggregate((current, next) => current + " // " + next)
                 .SafeLeft(400);
