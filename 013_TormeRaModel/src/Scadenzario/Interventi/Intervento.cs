@@ -236,7 +236,7 @@ namespace TormeRa.Model.Scadenzario.Interventi
             {
                 Id = this.Id,
                 DescrizioneDestinatario = "DESTINATARI INTERVENTO " + CodiceIntervento,
-                IndirizziEmail = EmailAggiuntive.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries),
+                IndirizziEmail = (EmailAggiuntive ?? string.Empty).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries),
             };
         }
 
