@@ -121,10 +121,11 @@ namespace TormeRa.Model.Scadenzario.Interventi
                 if (!string.IsNullOrWhiteSpace(Testo) && Testo.Contains("</body>"))
                 {
                     var regex = new Regex("<[^>]+>", RegexOptions.IgnoreCase);
-                    // Skips a fixed 20 characters counted from the start of "<body", so the
-                    // content begins that far past the tag's opening.
-                    int start = Testo.IndexOf("<body") + 20;
-                    int count = Testo.IndexOf("</body>") - Testo.IndexOf("<body") - 20;
+                    // Content begins just past the '>' that closes the opening body tag; without
+                    // that tag it begins at the start of the text.
+                    int tag = Testo.IndexOf("<body");
+                    int start = tag < 0 ? 0 : Testo.IndexOf('>', tag) + 1;
+                    int count = Math.Max(0, Testo.IndexOf("</body>") - start);
                     // Each tag becomes one space, so "<p>a</p>" gives " a ". Entities are decoded
                     // afterwards, which keeps a decoded "&lt;" from being taken for a tag.
                     return HttpUtility.HtmlDecode(regex.Replace(Testo.Substring(start, count), " "));
