@@ -61,7 +61,7 @@ namespace TormeRa.Model.Scadenzario.Interventi
             // Keeps Created within the range SQL Server's datetime column accepts. An unset
             // DateTime would fail on save.
             RuleFor(x => x.Created).GreaterThanOrEqualTo(SqlServerConstants.MinSqlDate);
-            RuleFor(x => x.Rating).ExclusiveBetween(1, 5);
+            RuleFor(x => x.Rating).InclusiveBetween(1, 5);
         }
     }
 }
