@@ -260,7 +260,10 @@ namespace TormeRa.Model.Spese.AutomatismiSuddivisione
 			base.OnSaving();
 			if (IsNew)
 			{
-				IntId = Session.Query<AutomatismoSuddivisioneSpesa>().Select(x => x.IntId).Max() + 1;
+				var query = Session.Query<AutomatismoSuddivisioneSpesa>();
+				int maxSalvato = query.Any() ? query.Select(x => x.IntId).Max() : 0;
+				int maxInSalvataggio = Session.GetObjectsToSave().OfType<AutomatismoSuddivisioneSpesa>().Where(x => x != this).Select(x => x.IntId).DefaultIfEmpty(0).Max();
+				IntId = Math.Max(maxSalvato, maxInSalvataggio) + 1;
 			}
 		}
 	}
