@@ -422,7 +422,7 @@ namespace TormeRa.Model.Spese
         /// </summary>
         public Dictionary<int, decimal> PercentualeDetrazioneImporto => PercentualeDetrazioneList?.ToList()?.ToDictionary(k => k, v => Ripartizioni?.Where(x => (x.PercentualeDetrazione ?? 0) == v).Sum(x => x.Importo) ?? 0) ?? new Dictionary<int, decimal>();
 
-        public Dictionary<int, decimal> TipologiaDetrazioneImporto => TipologiaDetrazioneList?.ToList()?.ToDictionary(k => (int)k, v => Ripartizioni?.Where(x => x.TipologiaDetrazione == v).Sum(x => x.Importo) ?? 0) ?? new Dictionary<int, decimal>();
+        public Dictionary<int, decimal> TipologiaDetrazioneImporto => TipologiaDetrazioneList?.ToList()?.ToDictionary(k => (int)k, v => Ripartizioni?.Where(x => (x.TipologiaDetrazione ?? TipologiaInterventoDetrazione.TIPO_99) == v).Sum(x => x.Importo) ?? 0) ?? new Dictionary<int, decimal>();
         /// <summary>
         /// Each split counts for its deductible part. For example, 1000 at 50 percent adds 500.
         /// </summary>
@@ -486,7 +486,7 @@ namespace TormeRa.Model.Spese
 
                 if (ricalcolaRipartizione)
                 {
-                    if (Importo != 0 && ps.Pagamento.Tipo == TipoPagamento.Normale)
+                    if ((Importo - ImportoRitenute) != 0 && ps.Pagamento.Tipo == TipoPagamento.Normale)
                     {
                         // Blocco se il pagamento non è una ritenuta
                         ripartizionePagamento.Importo = Math.Round((ps.Importo * spesaGestione.Importo) / (Importo - ImportoRitenute), 2);
@@ -498,7 +498,7 @@ namespace TormeRa.Model.Spese
                     }
                     else
                     {
-                        // Other payment types, and payments against a zero amount or zero
+                        // Other payment types, and payments against a zero net amount or zero
                         // withholding, get no share when recalculating.
                         ripartizionePagamento.Importo = 0;
                     }
