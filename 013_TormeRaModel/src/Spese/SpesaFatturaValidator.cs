@@ -14,7 +14,7 @@ namespace TormeRa.Model.Spese
 
             // A deduction type is required on the invoice as soon as any period is flagged
             // Detrazione.
-            RuleFor(x => x.Fattura.TipologiaDetrazione).NotNull().When(x => x.SpeseGestione.Any(s => s.Detrazione)).WithMessage("Indicare il tipo di pratica detrazione");
+            RuleFor(x => x.Fattura.TipologiaDetrazione).NotNull().When(x => x.Fattura != null && x.SpeseGestione.Any(s => s.Detrazione)).WithMessage("Indicare il tipo di pratica detrazione");
         }
     }
 }
