@@ -52,9 +52,9 @@ namespace TormeRa.Model.Spese
 
             if(totaleSpesa != totale)
             {
-                // The message reads Gestione.Descrizione, so a null Gestione fails here as well as
-                // in the NotNull rule.
-                return new FluentValidation.Results.ValidationFailure("Ripartizioni spesa gestione", $"Totale ripartizioni spesa gestione \"{item.Gestione.Descrizione}\" {totale:c2} con importo di {totaleSpesa:c2}");
+                // The message reads Gestione.Descrizione, left empty when Gestione is null; the
+                // NotNull rule reports that case.
+                return new FluentValidation.Results.ValidationFailure("Ripartizioni spesa gestione", $"Totale ripartizioni spesa gestione \"{item.Gestione?.Descrizione}\" {totale:c2} con importo di {totaleSpesa:c2}");
             }
 
             return null;
