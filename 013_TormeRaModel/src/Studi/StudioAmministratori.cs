@@ -2433,7 +2433,7 @@ namespace TormeRa.Model.Studi
 
             // The new code is one more than the highest code already stored, for example 7 becomes
             // 8.
-            int codice = (from s in new XPQuery<StudioAmministratori>(Session) select s).Max(x => x.Codice);
+            int codice = (from s in new XPQuery<StudioAmministratori>(Session) select s).Max(x => (int?)x.Codice) ?? 0;
             this.Codice = codice + 1;
         }
 
