@@ -9,7 +9,7 @@ namespace TormeRa.ConfigModel
     /// <summary>
     /// A validator type carrying no rules; the attribute below links it to NotifichePush.
     /// </summary>
-    public class NotifichePushValidator : AbstractValidator<NotifichePushValidator>
+    public class NotifichePushValidator : AbstractValidator<NotifichePush>
     {
         public NotifichePushValidator() { }
     }
