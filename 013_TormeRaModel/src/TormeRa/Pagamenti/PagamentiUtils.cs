@@ -67,14 +67,14 @@ namespace TormeRa.Pagamenti
         };
 
         /// <summary>
-        /// Due months August to December map to 31 July of the same year. January to July map to 31
-        /// July of the following year.
+        /// Due months August to December, like January to July, map to 31 July of the following
+        /// year.
         /// </summary>
         private static DateTime GetScadenzadichiarazione(DateTime dataScadenza)
         {
             if (dataScadenza.Month > 7)
             {
-                return new DateTime(dataScadenza.Year, 7, 31);
+                return new DateTime(dataScadenza.Year + 1, 7, 31);
             }
             else
             {
