@@ -43,7 +43,7 @@ namespace TormeRa.Model._896.DTO
         public DateTime DataCreazione { get; set; }
         public string DenominazioneCondominio { get; set; }
         /// <summary>
-        /// SpesaRegistrata is selected by the query, but the DTO constructor below does not copy
+        /// SpesaRegistrata is selected by the query, and the DTO constructor below copies
         /// it.
         /// </summary>
         public bool SpesaRegistrata { get; set; }
@@ -98,6 +98,7 @@ namespace TormeRa.Model._896.DTO
         {
             this.Id = item.Id;
             this.DataCreazione = item.DataCreazione;
+            this.SpesaRegistrata = item.SpesaRegistrata;
             this.NumeroDisposizioni = item.NumeroDisposizioni;
             this.TotaleImporto = item.TotaleImporto;
             this.BollettinoElaborato = item.BollettinoElaborato;
