@@ -272,7 +272,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU {
                 this.WriteText(203f, 353f, $"{cf.DataNascita:yyyy}", PdfTextAlign.Center, cf.DataNascita.HasValue);
                 this.WriteText(233f, 353f, cf.ComuneNascita, true);
                 this.WriteText(372f, 353f, cf.ProvinciaNascita, PdfTextAlign.Center, true);
-                this.WriteText(125f, 400f, cf.CodiceFiscaleRappresentante, true);
+                this.WriteText(125f, 460f, cf.CodiceFiscaleRappresentante, true);
                 this.WriteText(133f, 570f, $"{obj.DataCertificazione:dd}", PdfTextAlign.Center, true);
                 this.WriteText(156f, 570f, $"{obj.DataCertificazione:MM}", PdfTextAlign.Center, true);
                 this.WriteText(183f, 570f, $"{obj.DataCertificazione:yyyy}", PdfTextAlign.Center, true);
