@@ -360,6 +360,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 //se Ci sono valori in Altre Somme NSR Codice Data Dato fiscale mette i valori se non ci sono mette quelli di RM
 
                 bool inseritoATDatoFiscale = false;
+                bool aggiuntaPaginaLavoroAutonomo = false;
                 // Same page rule as the combined document. The ordinary code and amount row is
                 // written only when its code is non-zero.
                 if ((cf.AltreSommeNSRRM == 0 && cf.AltreSommeNSR == 0)
@@ -382,6 +383,8 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
 
                     WriteText(405, 145, TruncAndFormat(cf.AmmontareLordoCorrisposto), align: PdfTextAlign.Right, bold: true);
                     WriteText(555, 145, TruncAndFormat(cf.SommeNSRRegimeConvenzionale), align: PdfTextAlign.Right, bold: true);
+
+                    aggiuntaPaginaLavoroAutonomo = true;
 
                     // Records whether the code and amount row on this page is taken, so the RM
                     // values can share it only if it is still empty.
@@ -416,10 +419,10 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                     WriteText(260, 360, TruncAndFormat(cf.SommeRestituiteAlNettoDellaRitenutaSubita), align: PdfTextAlign.Right, bold: true);
                 }
 
-                // When the ordinary code did not fill the shared row, the RM code and amount go
-                // into that row on the page most recently added. Otherwise a non-zero RM amount
-                // gets an extra self-employment page of its own.
-                if (cf.AltreSommeNSRCodiceRM != 0 && !inseritoATDatoFiscale)
+                // When a self-employment page was added and the ordinary code did not fill its
+                // shared row, the RM code and amount go into that row. Otherwise a non-zero RM
+                // amount gets an extra self-employment page of its own.
+                if (cf.AltreSommeNSRCodiceRM != 0 && !inseritoATDatoFiscale && aggiuntaPaginaLavoroAutonomo)
                 {
                     WriteTextDatiFiscali(cf.AltreSommeNSRCodiceRM, FieldNameDatiFiscali.Codice);
                     WriteTextDatiFiscali(cf.AltreSommeNSRRM, FieldNameDatiFiscali.AltreSommeNonSoggetteARitenuta);
