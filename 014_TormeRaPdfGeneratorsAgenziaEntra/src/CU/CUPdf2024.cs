@@ -328,9 +328,11 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 // Set once the code and amount slots on the self-employment page have been filled,
                 // so the RM values are not written on top of them.
                 bool importirimpostiva = false;
+                bool paginaautonomo = false;
                 if (cf.AltreSommeNSRRM == 0 && cf.AltreSommeNSR == 0 || cf.AltreSommeNSR != 0 || cf.AmmontareLordoCorrisposto != 0)
                 {
                     AddPage();
+                    paginaautonomo = true;
                     AddBackgroundImage(LAVORO_AUTONOMO);
 
                     WriteText(125f, 39f, $"{cf.CodiceFiscale}");
@@ -369,18 +371,18 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
 
                 }
                 // The RM code and amount go into the same code and amount slots on the page that
-                // is open right now, but only when those slots were left empty because
-                // AltreSommeNSRCodice was zero.
-                if (cf.AltreSommeNSRCodiceRM != 0 && !importirimpostiva)
+                // is open right now, but only when a self-employment page is open and those slots
+                // were left empty because AltreSommeNSRCodice was zero.
+                if (cf.AltreSommeNSRCodiceRM != 0 && !importirimpostiva && paginaautonomo)
                 {
                     WriteTextDatiFiscali(cf.AltreSommeNSRCodiceRM, FieldNameDatiFiscali.Codice);
                     WriteTextDatiFiscali(cf.AltreSommeNSRRM, FieldNameDatiFiscali.AltreSommeNonSoggetteARitenuta);
                 }
                 else
                 {
-                    // This branch is reached when the RM code is zero or the slots are already
-                    // taken by the NSR code. The RM amount then gets its own page, and only if it
-                    // is nonzero.
+                    // This branch is reached when the RM code is zero, the slots are already
+                    // taken by the NSR code, or no self-employment page is open. The RM amount
+                    // then gets its own page, and only if it is nonzero.
                     if (cf.AltreSommeNSRRM != 0)
                     {
                         AddPage();
