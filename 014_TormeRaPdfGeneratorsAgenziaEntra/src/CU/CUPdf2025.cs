@@ -366,7 +366,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 WriteText(233, 353, certificazione.ComuneNascita, true);
                 WriteText(372, 353, certificazione.ProvinciaNascita, PdfTextAlign.Center, true);
 
-                WriteText(125, 400, certificazione.CodiceFiscaleRappresentante, true);
+                WriteText(125, 460, certificazione.CodiceFiscaleRappresentante, true);
 
                 WriteText(133, 570, $"{mod.DataCertificazione:dd}", PdfTextAlign.Center, true);
                 WriteText(156, 570, $"{mod.DataCertificazione:MM}", PdfTextAlign.Center, true);
@@ -383,11 +383,13 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 var certificazioneUnica = certificazione;
 
                 var datiFiscaliInseriti = false;
+                var paginaLavoroAutonomo = false;
                 // Same page selection as in GeneraPdf: it is skipped only when only the RM amount
                 // is non-zero.
                 if ((certificazioneUnica.AltreSommeNSRRM == 0 && certificazioneUnica.AltreSommeNSR == 0) ||
                         (certificazioneUnica.AltreSommeNSR != 0 || certificazioneUnica.AmmontareLordoCorrisposto != 0))
                 {
+                    paginaLavoroAutonomo = true;
                     AddPage();
 
                     AddBackgroundImage(LAVORO_AUTONOMO);
@@ -438,8 +440,8 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
 
                 // If row 180 on the page above is still free, the RM code and amount go there.
                 // This avoids an extra page. That page exists only if the condition above held;
-                // otherwise the values land on the certificate page at the same coordinates.
-                if (certificazione.AltreSommeNSRCodiceRM != 0 && !datiFiscaliInseriti)
+                // otherwise the values go on a self-employment page of their own.
+                if (certificazione.AltreSommeNSRCodiceRM != 0 && !datiFiscaliInseriti && paginaLavoroAutonomo)
                 {
                     WriteTextDatiFiscali(certificazione.AltreSommeNSRCodiceRM, FieldNameDatiFiscali.Codice);
                     WriteTextDatiFiscali(certificazione.AltreSommeNSRRM, FieldNameDatiFiscali.AltreSommeNonSoggetteARitenuta);
