@@ -138,7 +138,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.F24 {
 
                 ypos = 534 + riIC * 12;
                 WriteChar(22, ypos, rigaIc.CodiceEnte, 10, bold: true);
-                // The flag argument takes the place of bold here, so the X is bold only when the
+                // The flag is passed as the test argument, so each X is written only when its
                 // flag is set.
                 WriteText(73, ypos, "X", rigaIc.Ravvedimento);
                 WriteText(88, ypos, "X", rigaIc.ImmobiliVariati);
@@ -152,7 +152,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.F24 {
                 WriteText(488, ypos, $"{rigaIc.ImportoCredito:0.00}", PdfTextAlign.Right, rigaIc.ImportoCredito != 0);
 
                 // DETRAZIONE IICI
-                WriteText(152, 583, $"{rigaIc.DetrazioneIci:0.00}", PdfTextAlign.Right, rigaIc.DetrazioneIci != 0);
+                if (riIC == 0) WriteText(152, 583, $"{mod.RigheIci.Sum(x => x.DetrazioneIci):0.00}", PdfTextAlign.Right, mod.RigheIci.Sum(x => x.DetrazioneIci) != 0);
             }
             // TOTALEA DEBITI E CREDTI SEZIONE 4
             WriteText(401, 583, $"{mod.RigheIci.Sum(x => x.ImportoDebito):0.00}", PdfTextAlign.Right, mod.RigheIci.Sum(x => x.ImportoDebito) != 0);
