@@ -29,10 +29,10 @@ namespace TormeRa.Reporting.InvioEmail
     {
         private static ILog Log = LogProvider.GetCurrentClassLogger();
         /// <summary>
-        /// Read once when the type is first used, so it reflects whichever user was current at that
-        /// moment. It is null when no user was current then, and a later login does not refresh it.
+        /// Read on each access, so it reflects whichever user is current at that moment. It is null
+        /// when no user is current.
         /// </summary>
-        private static readonly SmtpConfig _currentUserConfig = SuiteApp.CurrentUtente != null ? SuiteApp.CurrentUtente.GetSmtpConfig() : null;
+        private static SmtpConfig _currentUserConfig => SuiteApp.CurrentUtente != null ? SuiteApp.CurrentUtente.GetSmtpConfig() : null;
         private readonly Model.Condomini.Condominio _condominio;
         /// <summary>
         /// When the office sends as the logged-in user, the shared user SMTP config is passed to
