@@ -11,8 +11,8 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
 			new MergeFieldDefinition(parent, "CodiceFiscale", "Codice Fiscale");
 			new MergeFieldDefinition(parent, "CodiceFiscaleFornitore", "Codice Fiscale Fornitore");
 			new MergeFieldDefinition(parent, "DenominazioneFornitore", "Denominazione Fornitore");
-			// TotaleDetrazione and Versamenti are declared as merge fields but have no matching
-			// property in this class.
+			// TotaleDetrazione and Versamenti are read-only properties mirroring QuotaDetraibile
+			// and TotaleVersamenti.
 			new MergeFieldDefinition(parent, "TotaleDetrazione", "Tot. Detrazione") { FormatExpression = "€ #,##0.00;;-" };
 			new MergeFieldDefinition(parent, "Versamenti", "Versamenti") { FormatExpression = "€ #,##0.00;;-" };
 			new MergeFieldDefinition(parent, "QuotaCeduta", "Quota ceduta") { FormatExpression = "€ #,##0.00;;-" };
@@ -49,6 +49,8 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
 		public decimal TotaleSpese { get; set; }
 		public decimal TotaleVersamenti { get; set; }
 		public decimal QuotaDetraibile { get; set; }
+		public decimal TotaleDetrazione { get { return QuotaDetraibile; } }
+		public decimal Versamenti { get { return TotaleVersamenti; } }
 		public string CodiceFiscaleFornitore { get; set; }
 		public string DenominazioneFornitore { get; set; }
 		public decimal QuotaCeduta { get; set; }
