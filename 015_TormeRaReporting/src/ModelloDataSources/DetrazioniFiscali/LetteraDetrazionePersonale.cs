@@ -212,16 +212,16 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
                     // Per unit, this is the ratio of payments made (excluding supplier discount)
                     // to total expenses. It is used to split the payments across deduction types
                     // in proportion to expense. For example, payments of 6,000 against expenses of
-                    // 8,000 give 0.75, so a type with 2,000 of expense receives 1,500. If an
-                    // expense is zero, the decimal division throws.
-                    decimal coeffDetrazioneVersamentiU = (totaleVersamentiUnita / totaleSpeseUnita);
+                    // 8,000 give 0.75, so a type with 2,000 of expense receives 1,500. If the
+                    // expense is zero, the coefficient is zero.
+                    decimal coeffDetrazioneVersamentiU = totaleSpeseUnita != 0 ? (totaleVersamentiUnita / totaleSpeseUnita) : 0;
 
                     // This is the share actually deducted over the expenses once each is scaled by
                     // its deduction percentage. For example, a deducted share of 3,000 against
                     // 4,000 of percentage-weighted expense gives 0.75. Each type's deductible
                     // amount below is expense × 0.75 × percentage / 100. If the weighted total is
-                    // zero, the division throws.
-                    decimal quotaDetraibileSpesa = gruppoSpesePerUnita.Sum(gsp => gsp.QuotaDetratta) / totaleSpesePercentualizzate;
+                    // zero, the ratio is zero.
+                    decimal quotaDetraibileSpesa = totaleSpesePercentualizzate != 0 ? gruppoSpesePerUnita.Sum(gsp => gsp.QuotaDetratta) / totaleSpesePercentualizzate : 0;
 
                     foreach (SpesePerUnita gsp in gruppoSpesePerUnita)
                     {
@@ -354,10 +354,13 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
                 var differenzaImporto = spesaBeneficiario.ImportoDetraibile - importoPraticaRidotto;
                 // Scaling factor equal to the subject's total deductible quota, rounded to cents,
                 // divided by the sum of deductible amounts over all types for that subject. For
-                // example, a quota of 5,000 against 10,000 deductible gives 0.5. The division
-                // throws if the sum is zero.
-                var quotaMassima = Math.Round(s.Prospetti.Sum(x => x.Prospetto.QuotaDeducibile), 2, MidpointRounding.AwayFromZero)
-                                        / spesaSoggetto.Sum(sp => sp.ImportoDetraibile);
+                // example, a quota of 5,000 against 10,000 deductible gives 0.5. The factor is
+                // zero if the sum is zero.
+                var sommaImportoDetraibile = spesaSoggetto.Sum(sp => sp.ImportoDetraibile);
+                var quotaMassima = sommaImportoDetraibile != 0
+                                        ? Math.Round(s.Prospetti.Sum(x => x.Prospetto.QuotaDeducibile), 2, MidpointRounding.AwayFromZero)
+                                        / sommaImportoDetraibile
+                                        : 0;
                 var base2 = Math.Round((spesaBeneficiario.ImportoDetraibile * quotaMassima), 2, MidpointRounding.AwayFromZero);
 
                 if (differenzaImporto > base2)
