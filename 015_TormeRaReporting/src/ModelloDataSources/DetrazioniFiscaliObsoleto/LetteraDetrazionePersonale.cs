@@ -26,7 +26,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
             BeneficiarioDetrazione.FillMergeFields(new MergeFieldDefinition(parent, nameof(Beneficiari), "Beneficiari", MergeFieldType.Collection));
             BeneficiarioDetrazione.FillMergeFields(new MergeFieldDefinition(parent, nameof(BeneficiariSconto), "Beneficiari Sconto", MergeFieldType.Collection));
             BeneficiarioDetrazione.FillMergeFields(new MergeFieldDefinition(parent, nameof(BeneficiariCessione), "Beneficiari Cessione", MergeFieldType.Collection));
-            SpesePerUnita.FillMergeFields(new MergeFieldDefinition(parent, "SpesePerUnita", "Spese per Unita", MergeFieldType.Collection));
+            SpesePerUnita.FillMergeFields(new MergeFieldDefinition(parent, nameof(SpeseUnita), "Spese per Unita", MergeFieldType.Collection));
         }
 
         private static Soggetto GetSoggettoProspetto(ProspettoDetrazione p)
