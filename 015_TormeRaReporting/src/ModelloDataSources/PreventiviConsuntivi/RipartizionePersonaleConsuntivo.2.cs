@@ -188,9 +188,9 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             TotaleSaldoOrdinarioConsuntivo = prospetto.SaldoGestionePrecedente;
             TotaleSaldoStraordinarioConsuntivo = prospetto.SaldoStraordinario;
 
-            // preventivo is dereferenced here without a null check, unlike when the budget rows
+            // With no budget there is no budget sheet, as when the budget rows
             // are collected above.
-            var prospettoIntestatarioPreventivo = preventivo.Prospetti.FirstOrDefault(x => x.Intestatario.Id == prospetto.Intestatario.Id);
+            var prospettoIntestatarioPreventivo = preventivo?.Prospetti?.FirstOrDefault(x => x.Intestatario.Id == prospetto.Intestatario.Id);
 
             if (prospettoIntestatarioPreventivo != null)
             {
