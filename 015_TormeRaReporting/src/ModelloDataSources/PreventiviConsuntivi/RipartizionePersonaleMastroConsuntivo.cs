@@ -24,7 +24,13 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             field = new MergeFieldDefinition(parent, nameof(Millesimi));
             field.FormatExpression = "#,##0.0000";
             
-            field = new MergeFieldDefinition(parent, "Importo");
+            field = new MergeFieldDefinition(parent, nameof(ImportoPreventivo));
+            field.FormatExpression = "€ #,##0.00";
+
+            field = new MergeFieldDefinition(parent, nameof(ImportoConsuntivo));
+            field.FormatExpression = "€ #,##0.00";
+
+            field = new MergeFieldDefinition(parent, nameof(ImportoComparativo));
             field.FormatExpression = "€ #,##0.00";
 
             // The accounts are declared as a nested collection, so a template can repeat a block
