@@ -48,10 +48,9 @@ namespace TormeRa.Reporting.ModelloDataSources.Web
             
             StudioAmministratori.FillMergeFields(new MergeFieldDefinition(parent, "Studio", "Studio",  MergeFieldType.Complex));
             
+            new MergeFieldDefinition(parent, "Installazione");
             new MergeFieldDefinition(parent, "WebUsername");
             new MergeFieldDefinition(parent, "WebPassword");
-            new MergeFieldDefinition(parent, "WebEmail");
-            new MergeFieldDefinition(parent, "WebUrlAccesso");
         }
 
         public DestinatarioComunicazione Soggetto { get; set; }
