@@ -402,7 +402,16 @@ namespace TormeRa.Reporting.Postalizzazione.Multidialogo.MultiSend
                             api_data.Add($"sendlist[{sendlistIdx}][action]", "sendsms");
                             api_data.Add($"sendlist[{sendlistIdx}][sender]", spedizione.SMSFrom);
                             api_data.Add($"sendlist[{sendlistIdx}][msg]", spedizione.SMSCorpo);
-                            api_data.Add($"sendlist[{sendlistIdx}][dest][{destIdx}][cellulare]", spedizione.DESTINATARI[0].NumeriSMS[0].ToString());
+                            foreach (var destinatario in destinatariSMS)
+                            {
+                                foreach (var numero in destinatario.NumeriSMS)
+                                {
+                                    api_data.Add($"sendlist[{sendlistIdx}][dest][{destIdx}][cellulare]", numero.ToString());
+                                    destIdx++;
+                                }
+                            }
+
+                            sendlistIdx++;
                         }
                     }
                 }
