@@ -340,8 +340,8 @@ namespace TormeRa.Reporting
         }
 
         /// <summary>
-        /// Adds B's pages to A and returns A, which is changed. If only A is non-null, B is
-        /// returned, which is null, so A's pages are lost.
+        /// Adds B's pages to A and returns A, which is changed. If only one is non-null, that one
+        /// is returned.
         /// </summary>
         public static SuiteReport Merge(SuiteReport reportA, SuiteReport reportB)
         {
@@ -354,7 +354,7 @@ namespace TormeRa.Reporting
                 return reportA;
             }
 
-            return reportB;
+            return reportA ?? reportB;
         }
 
         public static void ConfigurePrintingSystem(ReportPrintTool printTool)
