@@ -178,14 +178,17 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
                                     // A host-specific DELAY entry, matched by its last parameter
                                     // appearing in the host name, takes priority over the plain
                                     // "DELAY" entry. If neither exists, conf is null and the pause
-                                    // throws.
+                                    // is skipped.
                                     var ecs = emailConfigs.Where(ec => ec.Parametro.StartsWith("DELAY"));
                                     var conf = ecs.FirstOrDefault(d => d.GetParametri().Count > 1 && host.Contains(d.GetParametri().LastOrDefault()));
                                     if (conf == null)
                                     {
                                         conf = ecs.FirstOrDefault(d => d.Parametro == "DELAY");
                                     }
-                                    System.Threading.Thread.Sleep(conf.GetValoreInt());
+                                    if (conf != null)
+                                    {
+                                        System.Threading.Thread.Sleep(conf.GetValoreInt());
+                                    }
                                 }
                             }
                         }
