@@ -47,6 +47,7 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
             )
         {
             sollecitiDaRigenerare = sollecitiDaRigenerare ?? new List<Sollecito>();
+            var emailUtenteOriginale = SuiteApp.CurrentUtente.Email;
             List<StudioAmministratori> studi = uowInstallazione.Query<StudioAmministratori>()
                     .Where(sa => !studiEsclusi.Contains(sa.Denominazione)).ToList();
             foreach (StudioAmministratori studio in studi)
@@ -71,6 +72,10 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
                     // The current user's email is replaced by the studio's communications address
                     // before any building is processed. Later studios overwrite it.
                     SuiteApp.CurrentUtente.Email = studio.EmailComunicazioni;
+                }
+                else
+                {
+                    SuiteApp.CurrentUtente.Email = emailUtenteOriginale;
                 }
 
                 var configurazioneSollecito = studio.ConfigurazioniSolleciti.FirstOrDefault(confSol => confSol.Condominio == null);
@@ -222,12 +227,12 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
                                        catDoc,
                                        null,
                                        installazione
-                                       );
+                                       )?.ToList();
 
                                     if(log!=null)
                                     {
-                                        // Count() enumerates the lazy result, and that enumeration
-                                        // is what actually sends the emails.
+                                        // The result is already enumerated, so the emails have
+                                        // been sent at this point.
                                         log.Info($@"Inviati {inviati?.Count()} solleciti");
                                     }
                                 }
@@ -261,6 +266,7 @@ namespace TormeRa.Reporting.ProcessoStampa.Services
                     }
                     catch (Exception ex)
                     {
+                        uowInstallazione.RollbackTransaction();
                         if (log != null)
                         {
                             log.Error($"Errore condominio {condominio.Denominazione}", ex);
