@@ -67,9 +67,12 @@ namespace TormeRa.Reporting
                     processoStampa.DataMemorizzazione = DateTime.Now;
 
                     string directoryTemporanea = System.IO.Path.Combine(FileUtils.UserTempFolder, "processostampa_memorizza");
-                    // The folder has a fixed name under the user temp folder and is only emptied
-                    // on success. After a failed run, leftover PDFs with the same InstanceId are
-                    // kept rather than copied again, and stray files get zipped too.
+                    // The folder has a fixed name under the user temp folder and is emptied
+                    // before each run, so files left by a failed run are not reused or zipped.
+                    if (Directory.Exists(directoryTemporanea))
+                    {
+                        FileUtils.EliminaDirectory(directoryTemporanea);
+                    }
                     FileUtils.CreaDirectory(directoryTemporanea);
                                                             
                     foreach (var reportContainer in bundle.ReportContainers)
