@@ -53,10 +53,10 @@ namespace TormeRa.Reporting.REPORTS
 
         public static readonly DefinizioneReport CONSUNTIVO_RIEPILOGO_TABELLA = new DefinizioneReport(@"PREVENTIVI_CONSUNTIVI\CONSUNTIVO\RIEPILOGOTABELLA");
         /// <summary>
-        /// The path ends in a backslash, so appending ".REPX" points inside the
-        /// DETTAGLIO_SPESE_TABELLA folder.
+        /// Appending ".REPX" gives the DETTAGLIO_SPESE_TABELLA.REPX file in the
+        /// CONSUNTIVO folder.
         /// </summary>
-        public static readonly DefinizioneReport CONSUNTIVO_DETTAGLIO_SPESE_TABELLA = new DefinizioneReport(@"PREVENTIVI_CONSUNTIVI\CONSUNTIVO\DETTAGLIO_SPESE_TABELLA\");
+        public static readonly DefinizioneReport CONSUNTIVO_DETTAGLIO_SPESE_TABELLA = new DefinizioneReport(@"PREVENTIVI_CONSUNTIVI\CONSUNTIVO\DETTAGLIO_SPESE_TABELLA");
 
         #endregion
 
