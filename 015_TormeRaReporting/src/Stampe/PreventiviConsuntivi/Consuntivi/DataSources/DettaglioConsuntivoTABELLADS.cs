@@ -69,12 +69,11 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
                         }
                         else
                         {
-                            // Without a Tabella, the code is the current value of the running
-                            // counter, which is not incremented here. The next account or row can
-                            // therefore receive the same number.
-                            mcr.Codice = ordinamento.ToString();
+                            // Without a Tabella, the code is Mastro.Codice and the order comes
+                            // from the running counter, which is incremented here.
+                            mcr.Codice = string.Format("{0:00}", mastro.Mastro.Codice);
                             mcr.Descrizione = mastro.Mastro.Descrizione;
-                            mcr.Ordinamento = ordinamento;
+                            mcr.Ordinamento = ordinamento++;
                         }
                         mcr.Totale = xpq_rsg.Where(s => s.Conto.Mastro.Id == mastro.Mastro.Id).Select(s => s.Importo).Sum();
 
