@@ -271,13 +271,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.GetImportoColonna(colonna));
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.GetImportoColonna(colonna));
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.GetImportoColonna(colonna));
             }
         }
 
@@ -286,13 +286,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.GetMillesimiColonna(colonna));
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.GetMillesimiColonna(colonna));
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.GetMillesimiColonna(colonna));
             }
         }
 
@@ -301,13 +301,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.Totale);
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.Totale);
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.Totale);
             }
         }
 
@@ -316,13 +316,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.GetSaldo(col));
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.GetSaldo(col));
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.GetSaldo(col));
             }
         }
 
@@ -331,13 +331,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.VersamentiAltri);
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.VersamentiAltri);
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.VersamentiAltri);
             }
         }
 
@@ -346,13 +346,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.VersamentiSaldo);
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.VersamentiSaldo);
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.VersamentiSaldo);
             }
         }
 
@@ -361,13 +361,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.TotaleVersamenti);
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.TotaleVersamenti);
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.TotaleVersamenti);
             }
         }
 
@@ -380,13 +380,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.DataSources
             if (corpo != null)
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo != null &&
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo != null &&
                                 i.Intestatario.UnitaImmobiliare.Corpo.Id == corpo.Id).Sum(x => x.SaldoGestionePrecedente + x.Totale);
             }
             else
             {
                 return Intestatari
-                    .Where(i => i.Intestatario.UnitaImmobiliare.Corpo == null).Sum(x => x.SaldoGestionePrecedente + x.Totale);
+                    .Where(i => i.Intestatario?.UnitaImmobiliare.Corpo == null).Sum(x => x.SaldoGestionePrecedente + x.Totale);
             }
         }
 
