@@ -16,7 +16,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
 
         /// <summary>
         /// Hashes the same three fields that Equals compares, so equal keys share a hash; a null
-        /// Raggruppamento or Categoria throws here.
+        /// Raggruppamento or Categoria hashes as zero.
         /// </summary>
         public override int GetHashCode()
         {
@@ -24,8 +24,8 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi.DataSources
             {
                 int hash = 13;
                 hash = (hash * 7) + Tipo.GetHashCode();
-                hash = (hash * 7) + Raggruppamento.GetHashCode();
-                hash = (hash * 7) + Categoria.GetHashCode();
+                hash = (hash * 7) + (Raggruppamento == null ? 0 : Raggruppamento.GetHashCode());
+                hash = (hash * 7) + (Categoria == null ? 0 : Categoria.GetHashCode());
 
                return hash;
             }
