@@ -218,6 +218,11 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
             if (string.IsNullOrWhiteSpace(RB.FlagAnnullamento_CB) || RB.FlagAnnullamento_CB == "0")
             {
                 RB.TipologiaIntervento = cessione.TipologiaInterventoDetrazioneString;
+                RB.AnnoSostenimentoSpesa_DA = cessione.AnnoSostenimentoSpesa.ToString();
+                if (RB.AnnoSostenimentoSpesa_DA == "2020")
+                {
+                    RB.InterventoPeriodo2020 = cessione.Periodo2020;
+                }
                 if ((Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) >= 4 && Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) <= 16)
                     || (Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) >= 19 && Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) <= 21)
                     || Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 26 || Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 27
@@ -244,11 +249,6 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
                 }
 
                 RB.ImportoComplessivoSpesaSostenuta = cessione.ImportoComplessivaSpesaSostenuta;
-                RB.AnnoSostenimentoSpesa_DA = cessione.AnnoSostenimentoSpesa.ToString();
-                if (RB.AnnoSostenimentoSpesa_DA == "2020")
-                {
-                    RB.InterventoPeriodo2020 = cessione.Periodo2020;
-                }
                 RB.InterventoStatoAvanzamentoLavori = cessione.StatoAvanzamentoLavoriTracciato;
                 RB.PrimaTrasmissioneIdentificativo = cessione.ProtocolloTelematicoTrasmissionePrimaComunicazione;
                 // A blank progressive is copied as-is. Otherwise it is normalised to 6 digits, so
@@ -341,9 +341,16 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
                         // it is cut to fit 16 characters in total. For example,
                         // "ABCDEFGHIJ\KLMNOP\123" (21 characters) has a prefix "ABCDEFGHIJ\KLMNOP"
                         // that is cut to 16-3-1=12 characters, giving "ABCDEFGHIJ\K\123".
-                        codiceAccorciato = codiceAccorciato.Substring(0, 16 - partiCodice.Last().Length - 1);
-                        codiceAccorciato += "\\";
-                        codiceAccorciato += partiCodice.Last();
+                        if (partiCodice.Length < 2 || partiCodice.Last().Length >= 16)
+                        {
+                            codiceAccorciato = codiceUnita.Substring(0, 16);
+                        }
+                        else
+                        {
+                            codiceAccorciato = codiceAccorciato.Substring(0, 16 - partiCodice.Last().Length - 1);
+                            codiceAccorciato += "\\";
+                            codiceAccorciato += partiCodice.Last();
+                        }
                         codiceUnita = codiceAccorciato;
                     }
 
