@@ -430,9 +430,18 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2023
                             codiceTemp += usplitted[i];
                         }
 
-                        codiceTemp = codiceTemp.Substring(0, 16 - usplitted.Last().Length - 1);
-                        codiceTemp += "\\";
-                        codiceTemp += usplitted.Last();
+                        // Without a backslash, or with a last segment of 16 or more characters,
+                        // the first 16 characters are kept.
+                        if(usplitted.Length < 2 || usplitted.Last().Length >= 16)
+                        {
+                            codiceTemp = codicUnita.Substring(0, 16);
+                        }
+                        else
+                        {
+                            codiceTemp = codiceTemp.Substring(0, 16 - usplitted.Last().Length - 1);
+                            codiceTemp += "\\";
+                            codiceTemp += usplitted.Last();
+                        }
 
                         codicUnita = codiceTemp;
                     }
