@@ -174,9 +174,9 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2024
             this.CodiceStatoForeignoSoggCond = isPersonaGiuridica && Common.NodeCodiceFiscaleValidator(dtSoggetto.SoggettoCf) ? "EE" : "".PadRight(2);
             
             this.DenominazioneSoggettoCondNonUE = dtSoggetto.SoggettoCognomeNome.ToSafeString().Take(40).ToSafeString().PadRight(40);
-            // Substring(40, 40) throws unless the name has at least 80 characters.
+            // Characters 41 to 80 of the name, padded with spaces when the name is shorter.
             this.DenominazioneSoggettoCondNonUE2 =
-                dtSoggetto.SoggettoCognomeNome.ToSafeString().Substring(40, 40).ToSafeString().PadRight(40);
+                new string(dtSoggetto.SoggettoCognomeNome.ToSafeString().Skip(40).Take(40).ToArray()).PadRight(40);
             this.DenominazioneSoggetto267Cond = this.DenominazioneSoggettoCondNonUE.ToSafeString().PadRight(40);
 
 
