@@ -16,9 +16,9 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali._2024
 
         [FieldFixedLength(3)] public readonly string FillerDa13a15 = "";
 
-        [FieldFixedLength(24)] public readonly string FillerDa16a36 = "";
+        [FieldFixedLength(21)] public readonly string FillerDa16a36 = "";
 
-        [FieldFixedLength(9)] public readonly string FillerDa37a43 = "";
+        [FieldFixedLength(7)] public readonly string FillerDa37a43 = "";
 
         [FieldFixedLength(40)] public readonly string FillerDa44a83 = "";
 
