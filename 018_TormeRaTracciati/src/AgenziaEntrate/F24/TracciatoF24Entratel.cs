@@ -420,8 +420,8 @@ namespace TormeRa.Tracciati.AgenziaEntrate.F24
                         rv.CodicePosizioneAltri1 = ri.CodicePosizione;
                         rv.PeriodoRifDaAltri1 = $"{ri.MeseInizio}{ri.AnnoInizio}";
                         rv.PeriodoRifAAltri1 = $"{ri.MeseFine}{ri.AnnoFine}";
-                        rv.ImportoDebitoInail1 = ri.ImportoDebito;
-                        rv.ImportoCreditoInail1 = ri.ImportoCredito;
+                        rv.ImportoDebitoAltri1 = ri.ImportoDebito;
+                        rv.ImportoCreditoAltri1 = ri.ImportoCredito;
                     }
                     if (m.RigheAltriEnti.Count > 1)
                     {
@@ -431,8 +431,8 @@ namespace TormeRa.Tracciati.AgenziaEntrate.F24
                         rv.CodicePosizioneAltri2 = ri.CodicePosizione;
                         rv.PeriodoRifDaAltri2 = $"{ri.MeseInizio}{ri.AnnoInizio}";
                         rv.PeriodoRifAAltri2 = $"{ri.MeseFine}{ri.AnnoFine}";
-                        rv.ImportoDebitoInail2 = ri.ImportoDebito;
-                        rv.ImportoCreditoInail2 = ri.ImportoCredito;
+                        rv.ImportoDebitoAltri2 = ri.ImportoDebito;
+                        rv.ImportoCreditoAltri2 = ri.ImportoCredito;
                     }
                     if (m.RigheAltriEnti.Count > 0)
                     {
@@ -760,8 +760,8 @@ namespace TormeRa.Tracciati.AgenziaEntrate.F24
                     RecordV.CodicePosizioneAltri1 = ri.CodicePosizione;
                     RecordV.PeriodoRifDaAltri1 = $"{ri.MeseInizio}{ri.AnnoInizio}";
                     RecordV.PeriodoRifAAltri1 = $"{ri.MeseFine}{ri.AnnoFine}";
-                    RecordV.ImportoDebitoInail1 = ri.ImportoDebito;
-                    RecordV.ImportoCreditoInail1 = ri.ImportoCredito;
+                    RecordV.ImportoDebitoAltri1 = ri.ImportoDebito;
+                    RecordV.ImportoCreditoAltri1 = ri.ImportoCredito;
                 }
                 if (m.RigheAltriEnti.Count > 1)
                 {
@@ -771,8 +771,8 @@ namespace TormeRa.Tracciati.AgenziaEntrate.F24
                     RecordV.CodicePosizioneAltri2 = ri.CodicePosizione;
                     RecordV.PeriodoRifDaAltri2 = $"{ri.MeseInizio}{ri.AnnoInizio}";
                     RecordV.PeriodoRifAAltri2 = $"{ri.MeseFine}{ri.AnnoFine}";
-                    RecordV.ImportoDebitoInail2 = ri.ImportoDebito;
-                    RecordV.ImportoCreditoInail2 = ri.ImportoCredito;
+                    RecordV.ImportoDebitoAltri2 = ri.ImportoDebito;
+                    RecordV.ImportoCreditoAltri2 = ri.ImportoCredito;
                 }
                 if (m.RigheAltriEnti.Count > 0)
                 {
