@@ -602,7 +602,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.M770.M770_2015
 		public string Firmatario_StatoFederato = "";
 
 		[FieldFixedLength (24)]
-		[FieldAlign(AlignMode.Right, '0')]
+		[FieldAlign(AlignMode.Left, ' ')]
 		public string Firmatario_LocalitaResidenza = "";
 
 		[FieldFixedLength (35)]
