@@ -28,5 +28,13 @@ namespace TormeRa.Tracciati.Converters
 
             throw new ConvertException(from, typeof(DateTime));
         }
+
+        public override string FieldToString(object from)
+        {
+            if (from == null)
+                return string.Empty;
+
+            return ((DateTime)from).ToString(_FormatStrings[0], CultureInfo.InvariantCulture);
+        }
     }
 }
