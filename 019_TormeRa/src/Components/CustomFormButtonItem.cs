@@ -59,7 +59,7 @@ namespace TormeRa.Components
         {
             foreach (BarManagerPaintStyle style in styles)
             {
-                var info = style.ItemInfoCollection["CustomFormButtonItem"];
+                var info = style.ItemInfoCollection[nameof(BarButtonItem)];
                 if (info != null && style.ItemInfoCollection["CustomFormButtonItem"] == null)
                 {
                     style.ItemInfoCollection.Add(new BarItemInfo("CustomFormButtonItem", BarItemCaption, -1, typeof(CustomFormButtonItem), info.LinkType, info.ViewInfoType, info.LinkPainter, true, false));
