@@ -159,7 +159,7 @@ namespace TormeRa.Contracts
 
             // A positive answer drops the edit session, so EditItem always starts from a new one.
             if (canLooseChanges)
-                EditUoW = null;
+                ClearCurrentItem();
 
             return canLooseChanges;
         }
@@ -387,7 +387,7 @@ namespace TormeRa.Contracts
                     LogUI.ReportException(exc, "DeleteCurrentItem", true, true);
                     ListUoW.ReloadChangedObjects();
                     RaiseWorkError("Eliminazione FALLITA!", exc);
-                    standardReturn = true;
+                    standardReturn = false;
                 }
                 finally
                 {
