@@ -392,18 +392,18 @@ namespace TormeRa.Contracts
 
                     // Rimuove l'oggetto anche dall'elenco
                     var itemInList = this.ListUoW.GetObjectByKey<TEntityType>(CurrentItem.Id);
-                    // The row is removed from the grid before the commit. On failure,
-                    // ReloadChangedObjects in the catch blocks reverts the list session.
-                    this.Elenco.Remove(itemInList);
-
                     // Cancella l'oggetto corrente
                     EditUoW.Delete(this.CurrentItem);
 
                     // Salva le modifiche
                     EditUoW.CommitChanges();
 
+                    // The row is removed from the grid only after the commit succeeds. On failure,
+                    // ReloadChangedObjects in the catch blocks reverts the list session.
+                    this.Elenco.Remove(itemInList);
+
                     if (ItemDeleted != null)
-                        ItemDeleted(this, null);
+                        ItemDeleted(this, CurrentItem);
 		    
                     RaiseWorkComplete("Eliminazione completata");
                 }
