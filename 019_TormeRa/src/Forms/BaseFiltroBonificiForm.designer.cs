@@ -39,6 +39,7 @@ namespace TormeRa.Forms
             ((System.ComponentModel.ISupportInitialize)(this.icbGestione)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbStato)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.deDataDa)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.deDataDa.CalendarTimeProperties)).BeginInit();
             this.SuspendLayout();
             // 
             // ribbon
@@ -213,6 +214,7 @@ namespace TormeRa.Forms
             ((System.ComponentModel.ISupportInitialize)(this.icbGestione)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbStato)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.deDataDa.CalendarTimeProperties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.deDataDa)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout(); 
 
