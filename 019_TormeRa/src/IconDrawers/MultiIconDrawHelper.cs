@@ -34,14 +34,17 @@ namespace TormeRa.IconDrawers
 
             var bounds = e.Bounds;
             
-            foreach (Image image in imagesToDraw.Images)
+            for (int i = 0; i < imagesToDraw.Images.Count; i++)
             {
+                Image image = imagesToDraw.Images[i];
                 bounds.Width = image.Width;
                 if ((bounds.X + bounds.Width) > e.Bounds.X + e.Bounds.Width)
                 {
+                    image.Dispose();
                     break;
                 }
                 DrawImage(e, bounds, image);
+                image.Dispose();
                 bounds.X = bounds.Right + 1;
                 var widthRestoToTolerance = bounds.Right - e.Bounds.Right;
                 
@@ -50,6 +53,7 @@ namespace TormeRa.IconDrawers
                     bounds.Width -= widthRestoToTolerance;
                 }
             }
+            imagesToDraw.Dispose();
             e.Handled = true;
         }
 
