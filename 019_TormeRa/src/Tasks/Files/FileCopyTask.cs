@@ -51,7 +51,7 @@ namespace TormeRa.Tasks.Files
 
         CopyFileCallbackAction CopyProgress(FileInfo source, FileInfo destination, object state, long totalFileSize, long totalBytesTransferred)
         {
-            var percentage = (int)(Decimal.Divide(totalBytesTransferred, totalFileSize) * 100);
+            var percentage = totalFileSize == 0 ? 100 : (int)(Decimal.Divide(totalBytesTransferred, totalFileSize) * 100);
             TaskLog("..{0}..", percentage);
             DoProgress(percentage, "copia in corso: " + fileName, TaskStatus.Running);
 
