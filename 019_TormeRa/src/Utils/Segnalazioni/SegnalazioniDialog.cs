@@ -41,10 +41,12 @@ namespace TormeRa.Utils.Segnalazioni
             // The grid binds to the sequence as given; it is not copied.
             gridSegnalazioni.DataSource = segnalazioni;
 
-            // bbChiudi always returns DialogResult.OK and is also the CancelButton, so Esc yields
-            // OK as well.
+            // bbChiudi always returns DialogResult.OK; outside confirm mode it is also the CancelButton,
+            // so Esc yields OK as well. In confirm mode Esc goes to bbAnnulla.
             bbChiudi.Text = asConfirmDialog ? "OK" : "Chiudi";
             bbAnnulla.Visible = asConfirmDialog;
+            if (asConfirmDialog)
+                this.CancelButton = bbAnnulla;
 
         }
 
