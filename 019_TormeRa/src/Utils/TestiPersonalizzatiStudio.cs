@@ -61,7 +61,7 @@ namespace TormeRa.Utils
                 {
                     StudioAmministratori studio = uow.GetObjectByKey<StudioAmministratori>(idStudio);
                     // An unknown office aborts the save before any row is created; the exception
-                    // is caught below and only logged.
+                    // is logged below and passed on to the caller.
                     if (studio == null) { throw new ArgumentException("idStudio non valido"); }
 
                     StudioAmministratoriTestoPersonalizzato modelTesto = uow.Query<StudioAmministratoriTestoPersonalizzato>()
@@ -92,13 +92,14 @@ namespace TormeRa.Utils
                     }
 
                     // Runs on every path, including when nothing was staged; errors here are
-                    // logged and swallowed, so the caller cannot tell whether the save happened.
+                    // logged and passed on to the caller.
                     uow.CommitChanges();
                 }
             }
             catch (Exception ex)
             {
                 Log.ErrorException(nameof(SetTesto), ex);
+                throw;
             }
         }
     }
