@@ -189,7 +189,7 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2025
     /// <summary>
     /// The two identifiers go together with TipoOperazione. When an operation type is set, both are
     /// required. When it is not set, both must be null or whitespace. In every case the length
-    /// limits are 1–17 for IdentificativoInvio and 1–6 for ProgressivoCertificazione.
+    /// limits are 0–17 for IdentificativoInvio and 0–6 for ProgressivoCertificazione.
     /// </summary>
     public class CU_2025_CertificazioneValidator : AbstractValidator<CU_2025_Certificazione>
     {
@@ -201,8 +201,8 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2025
             // passes.
             RuleFor(x => x.IdentificativoInvio).Must(string.IsNullOrWhiteSpace).When(x => x.TipoOperazione.HasValue == false);
             RuleFor(x => x.ProgressivoCertificazione).Must(string.IsNullOrWhiteSpace).When(x => x.TipoOperazione.HasValue == false);
-            RuleFor(x => x.IdentificativoInvio).Length(1, 17);
-            RuleFor(x => x.ProgressivoCertificazione).Length(1, 6);
+            RuleFor(x => x.IdentificativoInvio).Length(0, 17);
+            RuleFor(x => x.ProgressivoCertificazione).Length(0, 6);
         }
     }
 
