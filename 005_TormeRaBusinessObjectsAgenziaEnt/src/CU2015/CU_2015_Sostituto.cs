@@ -10,9 +10,9 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2015
         public CU_2015_SostitutoValidator()
         {
             // Unlike the other records, this fiscal code has a minimum length of 11, so the
-            // withholding agent must have one of 11 to 16 characters; null still passes Length in
-            // FluentValidation.
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            // withholding agent must have one of 11 to 16 characters; NotNull rejects null, which
+            // Length in FluentValidation skips.
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             // The 12-character limit applies to the text as typed, so separators and spaces count
             // towards it.
