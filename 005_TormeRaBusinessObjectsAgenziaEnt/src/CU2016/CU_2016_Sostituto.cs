@@ -8,13 +8,13 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2016
 {
     /// <summary>
     /// The tax code must be 11 to 16 characters, which fits both the 11-digit and the 16-character
-    /// forms. As with any Length rule, null passes, so an empty code goes unchecked.
+    /// forms. Length skips null, so NotNull rejects a missing code.
     /// </summary>
     public class CU_2016_SostitutoValidator : AbstractValidator<CU_2016_Sostituto>
     {
         public CU_2016_SostitutoValidator()
         {
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             // Phone and email are checked for length only, not format. Comune, Provincia, Cap,
             // Indirizzo and CodiceAttivita have no rules at all.
