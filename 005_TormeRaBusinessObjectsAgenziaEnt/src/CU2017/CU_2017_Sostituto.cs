@@ -140,9 +140,9 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2017
     {
         public CU_2017_SostitutoValidator()
         {
-            // An empty string fails the 11 to 16 range. FluentValidation's Length skips null, so a
-            // null code still passes.
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            // An empty string fails the 11 to 16 range. FluentValidation's Length skips null, so
+            // NotNull rejects a null code.
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             // Twelve characters covers the number only; TipoTelefono is held separately.
             RuleFor(x => x.Telefono).Length(0, 12);
