@@ -13,9 +13,9 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2018
         public CU_2018_SostitutoValidator()
         {
             // Eleven to sixteen characters covers both the numeric company code and the
-            // alphanumeric personal code; an empty string fails, but null passes because Length
-            // skips null.
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            // alphanumeric personal code; an empty string fails, and null fails NotNull because
+            // Length skips null.
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             // The 12-character limit applies to the number as typed, separators included.
             RuleFor(x => x.Telefono).Length(0, 12);
