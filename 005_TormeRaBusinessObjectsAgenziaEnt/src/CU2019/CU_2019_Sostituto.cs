@@ -17,9 +17,9 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2019
         /// </summary>
         public CU_2019_SostitutoValidator()
         {
-            // A null CodiceFiscale passes, because FluentValidation's Length skips null. An empty
-            // string fails the minimum of 11.
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            // A null CodiceFiscale fails NotNull, because FluentValidation's Length skips null. An
+            // empty string fails the minimum of 11.
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             // Only the length is limited to 12 characters. The content is not checked against
             // TipoTelefono.
