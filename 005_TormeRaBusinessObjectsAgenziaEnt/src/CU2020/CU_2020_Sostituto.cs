@@ -9,13 +9,14 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2020
 
     /// <summary>
     /// CodiceFiscale must be 11 to 16 characters, so unlike the other length rules an empty string
-    /// fails. A null value still passes, because the length check skips null.
+    /// fails. A null value fails NotNull, because the length check skips null.
     /// </summary>
     public class CU_2020_SostitutoValidator : AbstractValidator<CU_2020_Sostituto>
     {
         public CU_2020_SostitutoValidator()
         {
             RuleFor(x => x.CodiceFiscale)
+                .NotNull()
                 .Length(11, 16);
             RuleFor(x => x.Denominazione)
                 .Length(0, 60);
