@@ -10,14 +10,14 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2021
 {
     /// <summary>
     /// CodiceFiscale is the only field with a required minimum length: between 11 and 16
-    /// characters. Null still passes the Length rule, but an empty string fails it, unlike the
-    /// other limits, which start at zero.
+    /// characters. Null fails NotNull, as the Length rule skips it, and an empty string fails
+    /// Length, unlike the other limits, which start at zero.
     /// </summary>
     public class CU_2021_SostitutoValidator : AbstractValidator<CU_2021_Sostituto>
     {
         public CU_2021_SostitutoValidator()
         {
-            RuleFor(x => x.CodiceFiscale).Length(11, 16);
+            RuleFor(x => x.CodiceFiscale).NotNull().Length(11, 16);
             RuleFor(x => x.Denominazione).Length(0, 60);
             RuleFor(x => x.Telefono).Length(0, 12);
             // Only the length is checked; the e-mail format is not.
