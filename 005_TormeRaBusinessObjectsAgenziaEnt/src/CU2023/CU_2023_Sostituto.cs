@@ -110,8 +110,9 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2023
         {
             // Both an 11-character and a 16-character code pass, and so does any length between
             // them, such as 13. An empty string fails. A null value is skipped by
-            // FluentValidation's length check, so a missing code is not rejected by this rule.
+            // FluentValidation's length check, so NotNull rejects a missing code.
             RuleFor(x => x.CodiceFiscale)
+                .NotNull()
                 .Length(11, 16);
 
             // Comune, Provincia, Cap, Indirizzo and CodiceAttivita have no length rule, so any
