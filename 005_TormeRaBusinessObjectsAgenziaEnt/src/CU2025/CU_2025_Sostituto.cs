@@ -16,9 +16,10 @@ namespace TormeRa.BusinessObjects.AgenziaEntrate.CU.CU2025
 		public CU_2025_SostitutoValidator()
 		{
 		    // Length(11, 16) accepts both the 11-character numeric code used by companies and the
-		    // 16-character code used by individuals; a null code is skipped by Length, so it does
-		    // not fail this rule.
+		    // 16-character code used by individuals; a null code is skipped by Length, so NotNull
+		    // rejects it.
 		    RuleFor(x => x.CodiceFiscale)
+				.NotNull()
 				.Length(11, 16);
 			// Upper bounds match the declared field sizes in the summaries: Denominazione A(60),
 			// Telefono up to 12, Email up to 100; the minimum of 0 lets these fields stay empty.
