@@ -63,6 +63,20 @@ namespace TormeRa.Tests.Model
         }
 
         [Fact]
+        public void Validazione_IdentificativiVuotiSenzaTipoOperazione()
+        {
+            // A certificate with no operation type must leave both identifiers blank; an empty
+            // string, as a cleared field gives, is blank like null.
+            var cert = Crea().Certificazioni[0];
+            cert.IdentificativoInvio = "";
+            cert.ProgressivoCertificazione = "";
+            Assert.True(cert.GetValidationResult().IsValid);
+
+            var cert2025 = new BusinessObjects.AgenziaEntrate.CU.CU2025.CU_2025_Certificazione { CodiceFiscale = "RSSMRA80A01H501U", Cognome = "Rossi", IdentificativoInvio = "", ProgressivoCertificazione = "" };
+            Assert.True(cert2025.GetValidationResult().IsValid);
+        }
+
+        [Fact]
         public void AnnoNonGestito_Null()
         {
             Assert.Null(CUBaseObject.GetCUObject(2013, Crea().SaveToXml()));
