@@ -49,6 +49,11 @@ namespace TormeRa.Tests.DocumentStorage
             Assert.False(DocumentStorageManager.DocumentExists(doc, "utente"));
             Assert.Null(DocumentStorageManager.GetDocument(doc, "utente"));
             Assert.False(DocumentStorageManager.ExportDocument(doc, esportato, "utente"));
+
+            // a missing source is not copied as an empty document under the new id
+            var altroId = Guid.NewGuid();
+            Assert.False(DocumentStorageManager.ChangeDocumentExternalId(doc, altroId));
+            Assert.Null(DocumentStorageManager.GetDocument(altroId, "", ".pdf"));
         }
     }
 }
