@@ -205,5 +205,22 @@ namespace TormeRa.Tests
             tc.Valore = "12";
             Assert.Equal(12, tc.GetValoreInt());
         }
+
+        [Fact]
+        public void StudioConfig_DescrizioneLookupSenzaDatabase()
+        {
+            var studio = new StudioConfig(new Session(_dl)) { Denominazione = "Rossi" };
+            Assert.Equal("Rossi ()", studio.DescrizioneLookup);
+        }
+
+        [Fact]
+        public void UtenteApi_PasswordNotificataConIlSuoNome()
+        {
+            var utente = new UtenteApi(new Session(_dl));
+            var nomi = new List<string>();
+            utente.PropertyChanged += (s, e) => nomi.Add(e.PropertyName);
+            utente.Password = "segreta";
+            Assert.Equal(new[] { "Password" }, nomi);
+        }
     }
 }
