@@ -342,7 +342,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 WriteText(372, 353, cf.ProvinciaNascita, bold: true, align: PdfTextAlign.Center);
 
                 // SOGGETTO
-                WriteText(125, 400, cf.CodiceFiscaleRappresentante, bold: true);
+                WriteText(125, 460, cf.CodiceFiscaleRappresentante, bold: true);
 
                 // FIRMA
                 WriteText(133, 570, $"{mod.DataCertificazione:dd}", bold: true, align: PdfTextAlign.Center);
