@@ -313,7 +313,7 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.CU
                 WriteText(372f, 353f, $"{cf.ProvinciaNascita}", PdfTextAlign.Center);
 
                 //certificazione.datiAnagraficaRappresentante.
-                WriteText(125f, 400f, $"{cf.CodiceFiscaleRappresentante}");
+                WriteText(125f, 460f, $"{cf.CodiceFiscaleRappresentante}");
 
                 //certificazione
                 WriteText(133f, 570f, $"{mod.DataCertificazione:dd}", PdfTextAlign.Center);
