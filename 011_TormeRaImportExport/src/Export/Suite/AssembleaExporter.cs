@@ -90,12 +90,12 @@ namespace TormeRa.ImportExport.Export.Suite
                         targetuow.CommitChanges();
 
                         Log.InfoFormat("RIMUOVO MODELLI INUTILI");
-                        // Selects the document templates outside the meeting, letterhead and
-                        // free-text kinds; the result is not used.
+                        // Deletes the document templates outside the meeting, letterhead and
+                        // free-text kinds.
                         targetuow.Query<ModelloDocumento>()
                             .Where(x => !x.TipoModello.StartsWith("ASSEMBLEE")
                             && !x.TipoModello.StartsWith("CARTAINTESTATA")
-                            && !x.TipoModello.StartsWith("TESTOLIBERO")).ToList();
+                            && !x.TipoModello.StartsWith("TESTOLIBERO")).ToList().ForEach(m => targetuow.Delete(m));
                         targetuow.CommitChanges();
                         // SQLite VACUUM compacts the file after the writes.
                         targetuow.ExecuteNonQuery("VACUUM");
