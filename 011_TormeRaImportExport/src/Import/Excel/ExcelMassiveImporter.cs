@@ -157,7 +157,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         for (int i = 13; i <= ws.Dimension.End.Column; i++)
                         {
                             var nomeTabella = ws.Get<string>(1, i);
-                            if (nomiTabelle.Any(x => x == nomeTabella))
+                            if (!String.IsNullOrEmpty(nomeTabella) && nomiTabelle.Any(x => x == nomeTabella))
                                 AddSegnalazione(LivelloSegnalazione.Errore, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", nomeTabella);
                             nomiTabelle.Add(nomeTabella);
                         }
@@ -186,7 +186,7 @@ namespace TormeRa.ImportExport.Import.Excel
                         for (int i = 46; i <= ws.Dimension.End.Column; i++)
                         {
                             var nomeTabella = ws.Get<string>(2, i);
-                            if (nomiTabelleInt.Any(x => x == nomeTabella))
+                            if (!String.IsNullOrEmpty(nomeTabella) && nomiTabelleInt.Any(x => x == nomeTabella))
                                 AddSegnalazione(LivelloSegnalazione.Errore, "TABELLE MILLESIMALI", "Nome tabella duplicato {0}", nomeTabella);
                             nomiTabelleInt.Add(nomeTabella);
                         }
