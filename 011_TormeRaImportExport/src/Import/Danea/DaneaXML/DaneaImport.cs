@@ -59,7 +59,10 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     throw new Exception("Studio inesistente");
                 }
                 var xs = new XmlSerializer(typeof(Root));
-                _root = (Root)xs.Deserialize(new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read));
+                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                {
+                    _root = (Root)xs.Deserialize(fileStream);
+                }
                 if (tipoImportazione.HasFlag(TipoImportazioneDanea.Condominio))
                 {
                     bool datiNuovoCondominio = true;
