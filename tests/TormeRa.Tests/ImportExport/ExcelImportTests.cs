@@ -79,6 +79,29 @@ namespace TormeRa.Tests.ImportExport
             }
         }
 
+        [Fact]
+        public void IE1_ColonneSenzaNomeTabellaIgnorate()
+        {
+            using (var amb = new Ambiente())
+            {
+                var file = amb.File("colonne.xlsx");
+                ScriviModello(file);
+                // A zero in column 14 takes two header-less columns (13 and 14) into the used range of UNITA.
+                using (var p = new ExcelPackage(new FileInfo(file)))
+                {
+                    p.Workbook.Worksheets["UNITA"].Cells[2, 14].Value = 0;
+                    p.Save();
+                }
+                var importer = new ExcelImporter(new ExecutionLogDialog("Importazione dati"));
+                using (var uow = new UnitOfWork())
+                    Dialoghi.Conferma(() => importer.Execute(file, amb.Studio(uow)));
+
+                Assert.DoesNotContain(importer.Segnalazioni, s => s.Livello == TormeRa.Common.Segnalazioni.LivelloSegnalazione.Errore);
+                using (var uow = new UnitOfWork())
+                    Assert.Equal("Generale", uow.Query<Condominio>().Single().Gestioni.Single().TabelleMillesimali.Single().Descrizione);
+            }
+        }
+
         [Theory]
         [InlineData("Z9", "Codice unità immobiliare errato alla riga 4")]
         [InlineData(null, "Nessun intestatario individuato")]
