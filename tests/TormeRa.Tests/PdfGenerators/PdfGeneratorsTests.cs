@@ -90,6 +90,29 @@ namespace TormeRa.Tests.PdfGenerators
             Assert.DoesNotContain("BIANCHI", verdi);
         }
 
+        [Fact]
+        public void PG1_CuPerSupplierOnlyRmAmount()
+        {
+            var cu = new CU_2025 { AnnoRiferimento = 2024, DataCertificazione = new DateTime(2025, 3, 10) };
+            cu.Sostituto.CodiceFiscale = "80012345678";
+            cu.Firmatario.CodiceFiscale = "RSSMRA80A01F205X";
+            var idVerdi = Guid.NewGuid();
+            cu.Certificazioni.Add(new CU_2025_Certificazione { IdFornitore = idVerdi, CodiceFiscale = "VRDLGU70B02F205Y", Cognome = "VERDI", CodiceFiscaleRappresentante = "BNCNNA75C41F205Z", AltreSommeNSRCodiceRM = 22, AltreSommeNSRRM = 300m });
+            var modello = new CertificazioneUnica(_session) { Condominio = NuovoCondominio(), AnnoRiferimento = 2024, XmlData = cu.SaveToXml() };
+
+            string intero = CUPdfWriter.GetGeneratorePdf(2024).GeneraPdf(modello, false);
+            string verdi = CUPdfWriter.GetGeneratorePdf(2024).GeneraPdfFornitori(modello, false)[idVerdi];
+
+            // Only an RM amount: the certificate, then a self-employment page of its own for it.
+            List<string> pages = PdfText.Pages(verdi);
+            Assert.Equal(2, pages.Count);
+            Assert.DoesNotContain(Importo(300m), pages[0]);
+            Assert.Contains(Importo(300m), pages[1]);
+            // The representative's tax code sits in the same box as in the whole document.
+            Assert.Equal(PdfText.Placed(intero, 1).Single(x => x.Text == "BNCNNA75C41F205Z").Start,
+                PdfText.Placed(verdi, 0).Single(x => x.Text == "BNCNNA75C41F205Z").Start);
+        }
+
         /// <summary>
         /// Runs the call while answering every modal box it shows (the generators' Msg.Confirm) with the
         /// given button; returns the result and how many boxes were answered.
