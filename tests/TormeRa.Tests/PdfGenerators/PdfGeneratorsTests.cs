@@ -346,6 +346,27 @@ namespace TormeRa.Tests.PdfGenerators
             Assert.Contains("Mario Rossi - Via Po 2 - RSSMRA80A01F205X", privacy[1]);
         }
 
+        [Fact]
+        public void PG6_F24IciDeductionOnce()
+        {
+            var f24 = new ModelloF24(_session)
+            {
+                Condominio = NuovoCondominio(),
+                ContoCorrente = new ContoCorrenteCondominio(_session) { Istituto = "BANCA DI PROVA", Abi = "03069", Cab = "09606" },
+                DataVersamento = new DateTime(2025, 6, 16),
+            };
+            f24.RigheIci.Add(new RigaIci(_session) { CodiceEnte = "F205", CodiceTributo = "3918", AnnoRiferimento = "2025", ImportoDebito = 300m, DetrazioneIci = 40m });
+            f24.RigheIci.Add(new RigaIci(_session) { CodiceEnte = "F205", CodiceTributo = "3918", AnnoRiferimento = "2025", ImportoDebito = 500m, DetrazioneIci = 35m });
+
+            string file = new F24PdfWriter().GeneraPdf(f24);
+
+            // The section has one deduction box: it shows the rows' total, once.
+            List<string> testi = PdfText.Placed(file, 0).Select(x => x.Text).ToList();
+            Assert.Single(testi, Importo(75m));
+            Assert.DoesNotContain(Importo(40m), testi);
+            Assert.DoesNotContain(Importo(35m), testi);
+        }
+
         static int CountOf(string text, string value) => (text.Length - text.Replace(value, "").Length) / value.Length;
     }
 }
