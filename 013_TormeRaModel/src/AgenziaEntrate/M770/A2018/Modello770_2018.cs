@@ -733,10 +733,9 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2018
 
 		/// <summary>
 		/// True when any listed field has a nonzero whole part. Fractions are ignored, so 0.99
-		/// counts as empty while 1.00 or -1.00 counts as filled. SX4_1 is not on the list, so a
-		/// value held only there does not mark the section as filled.
+		/// counts as empty while 1.00 or -1.00 counts as filled.
 		/// </summary>
-		public bool Compilato => CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
+		public bool Compilato => CompilatoAny(SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_1, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
 
 		/// <summary>
 		/// SX1_5 is subtracted from the total while the other three SX1 fields are added. For
