@@ -128,7 +128,7 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2022
 		/// <summary>
 		/// True when at least one of the listed summary fields has a non-zero integer part.
 		/// </summary>
-		public bool Compilato => CompilatoAny(this.SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
+		public bool Compilato => CompilatoAny(this.SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_1, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7);
 
 		/// <summary>
 		/// SX1_5 is subtracted, the other three are added. For example, 100 + 50 + 20 - 30 = 140.
