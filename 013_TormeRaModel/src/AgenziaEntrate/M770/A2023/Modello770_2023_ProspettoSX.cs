@@ -211,10 +211,9 @@ namespace TormeRa.Model.AgenziaEntrate.M770.A2023
         }
 
         /// <summary>
-        /// Tells whether the section has any filled-in field. SX4_1 is not among the fields
-        /// checked, so a section with only SX4_1 set counts as not filled in.
+        /// Tells whether the section has any filled-in field.
         /// </summary>
-        public bool Compilato => CompilatoAny(new decimal[] { SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7 });
+        public bool Compilato => CompilatoAny(new decimal[] { SX1_1, SX1_2, SX1_3, SX1_5, SX33_Credito, SX4_1, SX4_2, SX4_3, SX4_4, SX4_5, SX4_6, SX4_7 });
         /// <summary>
         /// For example, 10 + 5 + 0 - 2 = 13. SX1_5 is subtracted while the other SX1 fields are
         /// added.
