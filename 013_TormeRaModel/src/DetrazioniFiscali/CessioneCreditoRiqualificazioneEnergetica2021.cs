@@ -410,10 +410,9 @@ namespace TormeRa.Model.DetrazioniFiscali
         {
             var unitaImmobiliari = new List<CessioneCreditoRiqualificazioneEnergetica2021UnitaImmobiliare>();
 
-            // The `?.` operators only guard the sequences, not the elements. A beneficiary with
-            // null DatiCatastali throws when it is serialized, and a null Beneficiari list makes
-            // the foreach below throw.
-            var datiCatastali = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x.DatiCatastaliSerialized)?.Distinct();
+            // Beneficiaries with null DatiCatastali share a null key and end up in one unit; a
+            // null Beneficiari list makes the foreach below throw.
+            var datiCatastali = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x?.DatiCatastaliSerialized)?.Distinct();
 
             // Distinct works on the JSON text, so two records that differ only in letter case or
             // surrounding spaces become separate units. Units come out in the order their
@@ -422,8 +421,8 @@ namespace TormeRa.Model.DetrazioniFiscali
             {
                 // Each unit gets a new cadastral object rebuilt from the JSON key, not the
                 // instance held by any beneficiary, so later edits to the unit do not reach the
-                // beneficiaries.
-                var datiCatastali2020 = new CessioneCreditoRiqualificazioneEnergetica2021UnitaImmobiliare(JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2021DatiCatastali>(dc));
+                // beneficiaries. The null key gives empty cadastral data.
+                var datiCatastali2020 = new CessioneCreditoRiqualificazioneEnergetica2021UnitaImmobiliare(dc == null ? new CessioneCreditoRiqualificazioneEnergetica2021DatiCatastali() : JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2021DatiCatastali>(dc));
                 datiCatastali2020.Beneficiari.AddRange(GetBeneficiari(dc));
                 datiCatastali2020.Cessionari.AddRange(GetCessionari(dc));
                 unitaImmobiliari.Add(datiCatastali2020);
