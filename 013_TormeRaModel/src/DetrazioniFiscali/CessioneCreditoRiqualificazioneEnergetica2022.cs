@@ -418,15 +418,15 @@ namespace TormeRa.Model.DetrazioniFiscali
         {
             List<CessioneCreditoRiqualificazioneEnergetica2022UnitaImmobiliare> unitaImmobiliari = new List<CessioneCreditoRiqualificazioneEnergetica2022UnitaImmobiliare>();
             // The null-conditional operators do not guard the loop: a null Beneficiari gives a
-            // null sequence and foreach throws. A beneficiary with null DatiCatastali throws
-            // inside the projection.
-            IEnumerable<string> datiCatastaliSerializedList = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x.DatiCatastaliSerialized)?.Distinct();
+            // null sequence and foreach throws. Beneficiaries with null DatiCatastali share a
+            // null key and end up in one unit.
+            IEnumerable<string> datiCatastaliSerializedList = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x?.DatiCatastaliSerialized)?.Distinct();
             foreach (var datiCatastaliSerialized in datiCatastaliSerializedList)
             {
                 // The unit's DatiCatastali is a fresh deserialised copy, not the beneficiary's
-                // instance.
+                // instance, or an empty one for the null key.
                 CessioneCreditoRiqualificazioneEnergetica2022UnitaImmobiliare item = new 
-                    CessioneCreditoRiqualificazioneEnergetica2022UnitaImmobiliare(JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2022DatiCatastali>(datiCatastaliSerialized));
+                    CessioneCreditoRiqualificazioneEnergetica2022UnitaImmobiliare(datiCatastaliSerialized == null ? new CessioneCreditoRiqualificazioneEnergetica2022DatiCatastali() : JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2022DatiCatastali>(datiCatastaliSerialized));
                 item.Beneficiari.AddRange(GetBeneficiari(datiCatastaliSerialized));
                 item.Cessionari.AddRange(GetCessionari(datiCatastaliSerialized));
                 unitaImmobiliari.Add(item);
