@@ -316,10 +316,9 @@ namespace TormeRa.Model.DetrazioniFiscali
         {
             // Units are keyed by the JSON form of their cadastral data, so two beneficiaries fall
             // in the same unit only when all eight fields, CodiceUnita included, match exactly.
-            // Distinct keeps the order in which keys first appear among Beneficiari. A beneficiary
-            // whose DatiCatastali is null throws here, because the second Select has no null
-            // check, while GetBeneficiari and GetCessionari would just skip it.
-            var datiCatastaliSerializedOrdered = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x.DatiCatastaliSerialized)?.Distinct();
+            // Distinct keeps the order in which keys first appear among Beneficiari. Beneficiaries
+            // whose DatiCatastali is null share a null key and end up in one unit.
+            var datiCatastaliSerializedOrdered = Beneficiari?.Select(x => x.DatiCatastali)?.Select(x => x?.DatiCatastaliSerialized)?.Distinct();
             var result = new List<CessioneCreditoRiqualificazioneEnergetica2023UnitaImmobiliare>();
             // If Beneficiari is null the null-conditional chain yields null and this loop throws;
             // an empty list gives an empty result.
@@ -327,8 +326,8 @@ namespace TormeRa.Model.DetrazioniFiscali
             {
                 // Each distinct serialized key is turned back into the cadastral data it was made
                 // from, so every unit carries the exact field values its beneficiaries were
-                // grouped by.
-                var unita = new CessioneCreditoRiqualificazioneEnergetica2023UnitaImmobiliare(JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2023DatiCatastali>(serialized));
+                // grouped by; a null key gives empty cadastral data.
+                var unita = new CessioneCreditoRiqualificazioneEnergetica2023UnitaImmobiliare(serialized == null ? new CessioneCreditoRiqualificazioneEnergetica2023DatiCatastali() : JsonConvert.DeserializeObject<CessioneCreditoRiqualificazioneEnergetica2023DatiCatastali>(serialized));
 
                 var beneficiari = GetBeneficiari(serialized);
                 unita.Beneficiari.AddRange(beneficiari);
