@@ -235,10 +235,9 @@ namespace TormeRa.Model.DetrazioniFiscali
                     if (soggettoSconto != null)
                     {
                         soggettoPadre.Sconto = soggettoSconto.Sconto;
-                        // The discount total is multiplied by the number of merged entries. For
-                        // example, 3 entries with 500 each give 1500. This assumes every merged
-                        // entry has the same total as the one found.
-                        soggettoPadre.TotaleSconto = soggettoSconto.TotaleSconto * list.Count;
+                        // The discount total is the sum of the merged entries' totals. For
+                        // example, 3 entries with 500 each give 1500.
+                        soggettoPadre.TotaleSconto = list.Sum(x => x.TotaleSconto);
                     }
                     else
                     {
