@@ -3,9 +3,9 @@ using FluentValidation;
 namespace TormeRa.Model.FattWeb
 {
   /// <summary>
-  /// Declared for CHAMovimento rather than CHAFondo, and it has no rules.
+  /// Declared for CHAFondo, and it has no rules.
   /// </summary>
-  public class CHAFondoValidator : AbstractValidator<CHAMovimento>
+  public class CHAFondoValidator : AbstractValidator<CHAFondo>
   {
     public CHAFondoValidator()
     {
