@@ -5,9 +5,9 @@ using FluentValidation;
 namespace TormeRa.Model.FattWeb
 {
   /// <summary>
-  /// Declared for Pagamento, and it has no rules.
+  /// Declared for CHA_Versamento, and it has no rules.
   /// </summary>
-  public class CHA_VersamentoValidator : AbstractValidator<Pagamento>
+  public class CHA_VersamentoValidator : AbstractValidator<CHA_Versamento>
   {
     public CHA_VersamentoValidator()
     {
