@@ -9,10 +9,9 @@ namespace TormeRa.Model.FattWeb
     using FluentValidation.Attributes;
     using Newtonsoft.Json;
     /// <summary>
-    /// Validates Pagamenti.Pagamento, not a CHA type, even though the name would suggest otherwise;
-    /// it holds no rules yet, so validation always passes.
+    /// Validates CHAPagamento; it holds no rules yet, so validation always passes.
     /// </summary>
-    public class CHAPagamentoValidator : AbstractValidator<Pagamenti.Pagamento>
+    public class CHAPagamentoValidator : AbstractValidator<CHAPagamento>
     {
         public CHAPagamentoValidator()
         {
