@@ -78,6 +78,18 @@ namespace TormeRa.Tests.Model
             Assert.Equal("Studio - AbilitazioneFisconline-2024.pdf", new ModelloAdesione { Descrizione = "Studio?", AnnoRiferimento = 2024 }.NomeFileConEstensione);
         }
 
+        /// <summary>A summary with only SX4_1 filled counts as filled, so the SX section is not left out of the return.</summary>
+        [Fact]
+        public void ProspettoSX_SoloSX4_1_Compilato()
+        {
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var m = new Modello770_2025(uow);
+                m.ProspettoSX.SX4_1 = 7m;
+                Assert.True(m.ProspettoSX.Compilato);
+            }
+        }
+
         public static TheoryData<Type> Anni770()
         {
             var anni = new TheoryData<Type>();
