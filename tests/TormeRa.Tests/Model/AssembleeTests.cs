@@ -96,6 +96,22 @@ namespace TormeRa.Tests.Model
         }
 
         [Fact]
+        public void Voto_UnitaConDueRuoliContataUnaVolta()
+        {
+            var id = CreaAssemblea();
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var assemblea = uow.GetObjectByKey<Assemblea>(id);
+                var presenza = assemblea.Presenze.Single();
+                var u1 = presenza.Unita.Single(r => r.DelibereOrdinarie).Unita;
+                // The same owner also holds A1 as tenant: its 600 shares still count once.
+                new RuoloVotazioneUnita(uow) { Presenza = presenza, Unita = u1, Millesimi = 600, TipoRuolo = RuoloIntestatario.Inquilino, DelibereOrdinarie = true };
+                var voto = new AssembleaVotazioneVoto(uow, assemblea.Votazioni.First(), r => r.DelibereOrdinarie, new List<UnitaImmobiliare> { u1 }, assemblea.Presenze.ToList());
+                Assert.Equal(600m, voto.Millesimi);
+            }
+        }
+
+        [Fact]
         public void Voto_PresenzeDiPiuSoggettiRifiutate()
         {
             var id = CreaAssemblea();
