@@ -5,6 +5,7 @@ using TormeRa.Common.Enums;
 using TormeRa.Common.Validation;
 using TormeRa.Model;
 using TormeRa.Model.Anagrafiche;
+using TormeRa.Model.Audit;
 using TormeRa.Model.Condomini;
 using TormeRa.Model.Condomini.Fondi;
 using TormeRa.Model.Condomini.RegistroAnagrafe;
@@ -273,6 +274,29 @@ namespace TormeRa.Tests.Model
                 // Detail lines sorted by the expense date.
                 Assert.StartsWith("• 10/04/2024 - fatt. nr. 10", riga.Dettaglio);
                 Assert.Contains("\n• 20/04/2024 - fatt. nr. 20", riga.Dettaglio);
+            }
+        }
+
+        /// <summary>Each save of a person audits only the changes made since the previous save.</summary>
+        [Fact]
+        public void Soggetto_AuditSoloModificheDelSalvataggio()
+        {
+            Guid id;
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var s = new Soggetto(uow) { Denominazione = "Neri Carlo" };
+                uow.CommitChanges();
+                s.Denominazione = "Neri Carlo Alberto";
+                uow.CommitChanges();
+                s.PartitaIva = "01234567890";
+                uow.CommitChanges();
+                id = s.Id;
+            }
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var campi = new XPQuery<AuditModifica>(uow).Where(m => m.Audit.ObjectId == id.ToString()).Select(m => m.Campo).ToList();
+                Assert.Single(campi, "Denominazione");
+                Assert.Single(campi, "PartitaIva");
             }
         }
 
