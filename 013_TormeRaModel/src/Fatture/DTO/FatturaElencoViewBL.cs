@@ -110,7 +110,7 @@ namespace TormeRa.Model.Fatture.DTO
                 return $@"Fatture\{AnnoProtocollo}";
             }
 
-            return $@"Fatture\{CondominioDenominazione}\{AnnoProtocollo}";
+            return $@"Fatture\{CondominioDenominazione.SafeRemoveFileNameInvalidChars()}\{AnnoProtocollo}";
         }
 
         public string NomeFileTemporaneo { get; set; }
