@@ -221,10 +221,9 @@ namespace TormeRa.Model.Condomini.DTO
                     listaContatti.Add(item);
                 }
 
-                // Aggregate without a seed would throw on an empty list; the list cannot be empty
-                // here because the earlier whitespace check guarantees at least one non-blank
-                // entry.
-                return listaContatti.OrderBy(x => x.Tipologia).Select(c => $"{c.Tipologia.GetDescrizioneBreve()}: {c.Riferimento}").Aggregate((cur, next) => $"{cur}{Environment.NewLine}{next}");
+                // Text made only of separators or blank entries leaves the list empty, which joins
+                // to an empty string.
+                return string.Join(Environment.NewLine, listaContatti.OrderBy(x => x.Tipologia).Select(c => $"{c.Tipologia.GetDescrizioneBreve()}: {c.Riferimento}"));
             }
         }
 
