@@ -122,6 +122,21 @@ namespace TormeRa.Tests.Model
         }
     
 
+        /// <summary>The single share of a split is weighted by the holder's days only, with no percentage.</summary>
+        [Fact]
+        public void CalcolaQuote_QuotaUnicaPesataSuiGiorni()
+        {
+            var id = CreaGestione(StatoSubentro.Confermato);
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var g = uow.GetObjectByKey<Gestione>(id);
+                var riparto = new TabellaRiparto(uow) { Preventivo = new Preventivo(uow) { Gestione = g } };
+                var bianchi = uow.Query<IntestatarioUnitaImmobiliare>().Single(i => i.Gestione.Id == id && i.Soggetto.Denominazione == "Bianchi");
+                var giorniBianchi = (Fine - DataSubentro).Days + 1;
+                Assert.Equal(Math.Round(1000m * giorniBianchi / 366, 4), riparto.CalcolaQuote(1000m, bianchi).QuotaUnica);
+            }
+        }
+
         /// <summary>Records of a takeover count only once it is confirmed; from the first day only the opening quotas count.</summary>
         [Theory]
         [InlineData(StatoSubentro.Confermato, false, 182)]
