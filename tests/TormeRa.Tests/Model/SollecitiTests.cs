@@ -101,7 +101,7 @@ namespace TormeRa.Tests.Model
             Assert.Equal(atteso, rata.GetStatoPagamentoRata());
         }
 
-        /// <summary>The configured minimum keeps an owner only when paid minus overdue reaches it; below-threshold reminders are not generated.</summary>
+        /// <summary>The configured minimum keeps an owner only when overdue minus paid reaches it; below-threshold reminders are not generated.</summary>
         [Fact]
         public void SogliaESollecitiPerUnita()
         {
@@ -124,6 +124,20 @@ namespace TormeRa.Tests.Model
                 var sollecito = Assert.Single(generazione.Genera(rate));
                 Assert.Equal(380m, sollecito.ImportoSollecito);
                 Assert.Single(sollecito.Ripartizioni);                           // unit mode: the splits tied to its instalments
+            }
+        }
+
+        /// <summary>An owner whose outstanding amount (500 overdue less 120 paid) reaches the minimum is kept.</summary>
+        [Fact]
+        public void SogliaRaggiuntaDalResiduoScaduto()
+        {
+            var id = CreaCondominio();
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var configurazione = Configurazione(uow);
+                configurazione.SogliaMinima = 380m;
+                var riga = Assert.Single(new RateService(uow).GetSollecitiBySoggetto(uow.GetObjectByKey<Condominio>(id), configurazione, true));
+                Assert.Equal("Rossi Mario", riga.Nominativo);
             }
         }
     }
