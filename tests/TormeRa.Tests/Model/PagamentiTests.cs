@@ -115,6 +115,7 @@ namespace TormeRa.Tests.Model
         [InlineData(100, 3, "33.33,33.33,33.34")]
         [InlineData(0.05, 2, "0.02,0.03")]
         [InlineData(1000, 4, "250,250,250,250")]
+        [InlineData(-100, 3, "-33.33,-33.33,-33.34")]                           // credit note
         public void CreaScadenze_UltimaAssorbeArrotondamento(decimal netto, int rate, string attese)
         {
             using (var uow = new UnitOfWork(_dl))
