@@ -215,6 +215,13 @@ namespace TormeRa.Tests.Model
             Assert.Equal(attesa, PagamentiUtils.CalcolaSanzioneRavvedimentoOperoso(new DateTime(2024, 1, 16), DateTime.Parse(pagamento), 1000m));
         }
 
+        /// <summary>A due date in August to December, paid over 90 days late before the next 31 July, takes the 3.75% bracket.</summary>
+        [Fact]
+        public void SanzioneRavvedimentoOperoso_ScadenzaDopoLuglio()
+        {
+            Assert.Equal(37.50m, PagamentiUtils.CalcolaSanzioneRavvedimentoOperoso(new DateTime(2024, 8, 16), new DateTime(2024, 12, 16), 1000m));
+        }
+
         /// <summary>Legal interest per calendar year on the days of delay (hard-coded rates 1999-2019).</summary>
         [Theory]
         [InlineData("2019-01-16", "2019-02-15", 0.66)]
