@@ -63,6 +63,8 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscaliObsoleto
         public decimal TotaleVersamenti { get; set; }
 
         public decimal QuotaDetraibile { get; set; }
+        public decimal TotaleDetrazione { get { return QuotaDetraibile; } }
+        public decimal Versamenti { get { return TotaleVersamenti; } }
         public string CodiceFiscaleFornitore { get; set; }
         public string DenominazioneFornitore { get; set; }
 
