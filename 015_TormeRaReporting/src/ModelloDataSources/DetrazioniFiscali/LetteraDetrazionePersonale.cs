@@ -31,7 +31,7 @@ namespace TormeRa.Reporting.ModelloDataSources.DetrazioniFiscali
             BeneficiarioDetrazione.FillMergeFields(new MergeFieldDefinition(parent, "Beneficiari", "Beneficiari", MergeFieldType.Collection));
             BeneficiarioDetrazione.FillMergeFields(new MergeFieldDefinition(parent, "BeneficiariSconto", "Beneficiari Sconto", MergeFieldType.Collection));
             BeneficiarioDetrazione.FillMergeFields(new MergeFieldDefinition(parent, "BeneficiariCessione", "Beneficiari Cessione", MergeFieldType.Collection));
-            SpesePerUnita.FillMergeFields(new MergeFieldDefinition(parent, "SpesePerUnita", "Spese per Unita", MergeFieldType.Collection));
+            SpesePerUnita.FillMergeFields(new MergeFieldDefinition(parent, "SpeseUnita", "Spese per Unita", MergeFieldType.Collection));
             new MergeFieldDefinition(parent, "GestioniUtilizzate", "Gestioni utilizzate");
         }
 
