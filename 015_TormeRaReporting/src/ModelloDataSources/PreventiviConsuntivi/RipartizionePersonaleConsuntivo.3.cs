@@ -200,7 +200,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             // example, a balance of 500 with 120 extraordinary gives 380 ordinary.
             TotaleSaldoOrdinarioConsuntivo = TotaleSaldoOrdinarioConsuntivo - TotaleSaldoStraordinarioConsuntivo;
 
-            foreach (IProspettoIntestatario prospetto in preventivo.Prospetti.Where(x => x.Intestatario.IsSoggettoIntestatarioAttivo))
+            foreach (IProspettoIntestatario prospetto in preventivo?.Prospetti.Where(x => x.Intestatario.IsSoggettoIntestatarioAttivo) ?? Enumerable.Empty<IProspettoIntestatario>())
             {
                 // A non-zero previous-period balance is used when present. Otherwise the owner's
                 // current balance is used.
@@ -215,7 +215,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             }
 
             // Only active budget statements count toward the previous extraordinary balance.
-            TotaleSaldoStraordinarioPreventivo = preventivo.Prospetti.Where(x => x.Intestatario.IsSoggettoIntestatarioAttivo)?.Sum(x => x.SaldoStraordinario) ?? decimal.Zero;
+            TotaleSaldoStraordinarioPreventivo = preventivo?.Prospetti.Where(x => x.Intestatario.IsSoggettoIntestatarioAttivo)?.Sum(x => x.SaldoStraordinario) ?? decimal.Zero;
             // The extraordinary part is taken out of the previous balance in the same way as for
             // the closing balance.
             TotaleSaldoOrdinarioPreventivo = TotaleSaldoOrdinarioPreventivo - TotaleSaldoStraordinarioPreventivo;
