@@ -574,8 +574,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             cfgRiparto.SeparaVersamentiSaldo = cfg.SeparaVersamentiSaldo;
             cfgRiparto.AccorpamentoPerRuolo = cfg.AccorpamentoPerRuoloRiparto;
             cfgRiparto.TogliTabellaTrasferimentoSaldi = cfg.TogliTabellaTrasferimentoSaldi;
-            // This can return null. The XtraReport overload of Merge then leaves mainReport
-            // unchanged.
+            // This can return null. Merge then leaves mainReport unchanged.
             var subReport = CreaReportRiparto(consuntivo, cfgRiparto, filtroCorpi);
             mainReport = Merge(mainReport, subReport);
             return mainReport;
@@ -771,7 +770,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             }
             else
             {
-                return reportB;
+                return reportA ?? reportB;
             }
         }
 
