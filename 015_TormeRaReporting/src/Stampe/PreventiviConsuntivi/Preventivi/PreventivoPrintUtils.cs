@@ -526,7 +526,7 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Preventivi
                 return reportA;
             }
             else
-                return reportB;
+                return reportA ?? reportB;
         }
 
         /// <summary>
