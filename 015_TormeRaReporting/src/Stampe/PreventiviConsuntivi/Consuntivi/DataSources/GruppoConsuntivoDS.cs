@@ -109,13 +109,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi.DataSources
 
 
         /// <summary>
-        /// Raggruppamento and Categoria must not be null here, or hashing throws.
+        /// A null Raggruppamento or Categoria hashes as zero.
         /// </summary>
         public override int GetHashCode()
         {
             unchecked
             {
-                return ((((13 * 7) + Tipo.GetHashCode()) * 7) + Raggruppamento.GetHashCode()) * 7 + Categoria.GetHashCode();
+                return ((((13 * 7) + Tipo.GetHashCode()) * 7) + (Raggruppamento == null ? 0 : Raggruppamento.GetHashCode())) * 7 + (Categoria == null ? 0 : Categoria.GetHashCode());
             }
         }
 
