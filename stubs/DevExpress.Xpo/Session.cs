@@ -603,7 +603,7 @@ namespace DevExpress.Xpo
 
         public void BeginTransaction() { InTransaction = true; }
         public void CommitTransaction() { Flush(); InTransaction = false; }
-        public void RollbackTransaction() { DropChanges(); InTransaction = false; }
+        public void RollbackTransaction() { DropChanges(); InTransaction = this is UnitOfWork; }
 
         /// <summary>Forgets pending changes; changed objects are read again.</summary>
         protected void DropChanges()
