@@ -20,6 +20,7 @@ using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Gestioni.Rate;
+using TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi;
 using TormeRa.Reporting.Stampe.Etichette;
 using GestioneIncassiPrintUtils = TormeRa.Reporting.Stampe.GestioneIncassi.GestioneIncassiPrintUtils;
 using TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi;
@@ -150,6 +151,26 @@ namespace TormeRa.Tests.Reporting
                 {
                     Assert.Contains(p.Nome, riparto);
                     Assert.Contains(Euro(Conti.Sum(c => c.Consuntivo) * p.Quota), riparto);
+                }
+            }
+        }
+
+        /// <summary>A final statement printed with no budget: each owner's personal statement shows its final-account share only.</summary>
+        [Fact]
+        public void RE3_RipartizionePersonaleConsuntivoSenzaPreventivo()
+        {
+            using (var amb = new Ambiente())
+            {
+                var d = Crea(amb);
+
+                var ds = RipartizionePersonaleConsuntivo.GeneraDataSource(d.Consuntivo, null, d.Consuntivo.Prospetti.ToList(), false);
+
+                Assert.Equal(Proprietari.Select(p => p.Nome), ds.Select(x => x.Soggetto.Denominazione));
+                foreach (var (p, x) in Proprietari.Zip(ds, (p, x) => (p, x)))
+                {
+                    var mastro = Assert.Single(x.DataSource.Mastri);
+                    Assert.Equal(Conti.Sum(c => c.Consuntivo) * p.Quota, mastro.ImportoConsuntivo);
+                    Assert.Equal(0m, mastro.ImportoPreventivo);
                 }
             }
         }
