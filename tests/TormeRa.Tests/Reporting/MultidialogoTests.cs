@@ -99,6 +99,31 @@ namespace TormeRa.Tests.Reporting
             }
         }
 
+        /// <summary>Each SMS shipment is its own dispatch, to every number of each recipient to be texted.</summary>
+        [Fact]
+        public void Invia_SmsAOgniNumeroDiOgniSpedizione()
+        {
+            var item = new Postalizzazione { EmailNotifiche = "studio@studio.example" };
+            var sollecito = new PostalizzazioneSMS { SMSFrom = "Aurora", SMSCorpo = "Sollecito rata" };
+            sollecito.DESTINATARI.Add(new PostalizzazioneDestinatario { Cognome = "Rossi", InviaSMS = true, NumeriSMS = { "3331111111", "3332222222" } });
+            sollecito.DESTINATARI.Add(new PostalizzazioneDestinatario { Cognome = "Verdi", InviaSMS = false, NumeriSMS = { "3330000000" } });
+            sollecito.DESTINATARI.Add(new PostalizzazioneDestinatario { Cognome = "Bianchi", InviaSMS = true, NumeriSMS = { "3333333333" } });
+            var assemblea = new PostalizzazioneSMS { SMSFrom = "Aurora", SMSCorpo = "Assemblea il 10 giugno" };
+            assemblea.DESTINATARI.Add(new PostalizzazioneDestinatario { Cognome = "Verdi", InviaSMS = true, NumeriSMS = { "3330000000" } });
+            item.ELENCO_INVII.Add(sollecito);
+            item.ELENCO_INVII.Add(assemblea);
+
+            var ricevute = Outbox.Durante(() => new MultiSendSender("md-user", "md-pass").Invia(item));
+
+            Assert.True(item.Success, item.ResultMessage);
+            var body = (Newtonsoft.Json.Linq.JObject)Assert.Single(ricevute)["Body"];
+            Assert.Equal(new[] { "sendsms", "sendsms" }, Enumerable.Range(0, 2).Select(i => (string)body[$"sendlist[{i}][action]"]));
+            Assert.Equal(new[] { "3331111111", "3332222222", "3333333333" }, Enumerable.Range(0, 3).Select(i => (string)body[$"sendlist[0][dest][{i}][cellulare]"]));
+            Assert.Null(body["sendlist[0][dest][3][cellulare]"]);
+            Assert.Equal("Assemblea il 10 giugno", (string)body["sendlist[1][msg]"]);
+            Assert.Equal("3330000000", (string)body["sendlist[1][dest][0][cellulare]"]);
+        }
+
         /// <summary>The outcome comes back on the item (never thrown): success and dispatch code, or the error met.</summary>
         [Theory]
         [InlineData(true, false, null)]                          // no billing user: sent under the studio's account
