@@ -146,6 +146,20 @@ namespace TormeRa.Tests.Reporting
             Assert.Contains(configurazione.Id.ToString(), uow.Query<ConfigurazioneSollecitoRegistroAttivita>().Single().ConfigurazioneSollecito);
         }
 
+        /// <summary>Run without a logger (as the scheduler may), the batch still sends the reminders.</summary>
+        [Fact]
+        public void EseguiGenerazioneSolleciti_SenzaLogInviaISolleciti()
+        {
+            CreaCondominio();
+
+            System.Collections.Generic.List<Newtonsoft.Json.Linq.JObject> ricevute;
+            using (var uow = new UnitOfWork())
+                ricevute = Outbox.Durante(() => new SollecitiService().EseguiGenerazioneSolleciti(_uowConfig, _installazione, uow));
+
+            Assert.Equal("rossi@studio.example", (string)Assert.Single(ricevute)["Extra"]["Destinatari"].Single());
+            Assert.Equal(StatoSollecito.Inviato, new UnitOfWork().Query<Sollecito>().Single().Stato);
+        }
+
         /// <summary>A run not yet due does nothing; a recipient without a contact for reminders gets the reminder generated but not sent.</summary>
         [Theory]
         [InlineData(1, true, 0, 0)]
