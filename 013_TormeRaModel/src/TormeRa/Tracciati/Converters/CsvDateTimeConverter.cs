@@ -31,5 +31,13 @@ namespace TormeRa.Tracciati.Converters
             // No format matched, so conversion fails instead of yielding a default date.
             throw new FileHelpers.ConvertException(from, typeof(DateTime));
         }
+
+        public override string FieldToString(object from)
+        {
+            if (from == null)
+                return string.Empty;
+
+            return ((DateTime)from).ToString(_FormatStrings[0], CultureInfo.InvariantCulture);
+        }
     }
 }
