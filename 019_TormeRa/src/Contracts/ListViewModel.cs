@@ -357,18 +357,18 @@ namespace TormeRa.Contracts
 
                     // Rimuove l'oggetto anche dall'elenco
                     var itemInList = this.ListUoW.GetObjectByKey<TEntityType>(CurrentItem.Id);
-                    // Removed from the grid before the commit. The catch blocks revert ListUoW if
-                    // the commit fails.
-                    this.Elenco.Remove(itemInList);
-
                     // Cancella l'oggetto corrente
                     EditUoW.Delete(this.CurrentItem);
 
                     // Salva le modifiche
                     EditUoW.CommitChanges();
 
+                    // Removed from the grid only after the commit succeeds. The catch blocks revert
+                    // ListUoW if the commit fails.
+                    this.Elenco.Remove(itemInList);
+
                     if (ItemDeleted != null)
-                        ItemDeleted(this, null);
+                        ItemDeleted(this, CurrentItem);
 		    
                     RaiseWorkComplete("Eliminazione completata");
                     standardReturn = true;
