@@ -168,14 +168,11 @@ namespace TormeRa.Contracts
                 }
             }
 
-            // Once the user agrees, or when nothing was pending, the edit session is disposed
-            // here. Callers must therefore open a new EditUoW before editing again.
+            // Once the user agrees, or when nothing was pending, the current item is cleared and
+            // the edit session disposed here. Callers must therefore open a new EditUoW before
+            // editing again.
             if (canLooseChanges)
-                if (EditUoW != null)
-                {
-                    EditUoW.Dispose();
-                    EditUoW = null;
-                }
+                ClearCurrentItem();
 
             return canLooseChanges;
         }
