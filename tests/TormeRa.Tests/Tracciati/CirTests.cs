@@ -88,5 +88,30 @@ namespace TormeRa.Tests.Tracciati
 
             VerificaFileEJson(file, tracciato.GeneraJsonFile(), 1500);
         }
+
+        /// <summary>A unit code over 16 characters with no backslash keeps its first 16 characters.</summary>
+        [Fact]
+        public void CodiceUnitaLungoSenzaBarraTroncatoA16()
+        {
+            const string codice = "FOGLIO12PART345SUB6";
+            var c2021 = new CessioneCreditoRiqualificazioneEnergetica2021
+            {
+                TipologiaFornitore = "01", CodiceFiscaleCondominio = CfCondominio, TipologiaInterventoDetrazione = TipologiaInterventoDetrazione.TIPO_1, AnnoSostenimentoSpesa = 2023, PrimoAnnoSostenimentoSpesa = 2023,
+            };
+            c2021.Beneficiari.Add(new CessioneCreditoRiqualificazioneEnergetica2021Beneficiario(new CessioneCreditoRiqualificazioneEnergetica2021DatiCatastali { CodiceUnita = codice, CodiceComune = "L219" }) { CodiceFiscaleCondominoBeneficiario = CfRossi, TipologiaOpzione = "C", SpesaSostenuta = 18000, AmmontareCreditoCedutoOScontatoBeneficiario = 1500, CodiceFiscaleCessionarioOFornitoreSconto = CfBanca });
+            var c2023 = new CessioneCreditoRiqualificazioneEnergetica2023
+            {
+                TipologiaFornitore = "01", CodiceFiscaleCondominio = CfCondominio, TipologiaInterventoDetrazione = TipologiaInterventoDetrazione.TIPO_1, AnnoSostenimentoSpesa = 2023, PrimoAnnoSostenimentoSpesa = 2023,
+            };
+            c2023.Beneficiari.Add(new CessioneCreditoRiqualificazioneEnergetica2023Beneficiario(new CessioneCreditoRiqualificazioneEnergetica2023DatiCatastali { CodiceUnita = codice, CodiceComune = "L219" }) { CodiceFiscaleCondominoBeneficiario = CfRossi, TipologiaOpzione = "C", SpesaSostenuta = 18000, AmmontareCreditoCedutoOScontatoBeneficiario = 1500, CodiceFiscaleCessionarioOFornitoreSconto = CfBanca });
+            var t2021 = new TracciatoCIR2021();
+            var t2023 = new TracciatoCIR2023();
+
+            t2021.Compila(c2021);
+            t2023.Compila(c2023);
+
+            Assert.Equal(codice.Substring(0, 16), (string)JObject.Parse(t2021.GeneraJsonFile())["BB00100000000001"]);
+            Assert.Equal(codice.Substring(0, 16), (string)JObject.Parse(t2023.GeneraJsonFile())["BB00100000000001"]);
+        }
     }
 }
