@@ -92,5 +92,19 @@ namespace TormeRa.Tests.Tracciati
             Assert.Equal(Cent(70m + 80m), righe[3].Substring(89 + 6 * 42, 15));   // second record totals its own slice
             Assert.Equal(2, tracciato.RecordZ.NumeroRecordV);
         }
+
+        /// <summary>An other-entity line fills the other-entity amounts of record V, not the INAIL ones.</summary>
+        [Fact]
+        public void F24EntratelAltriEntiNeiCampiAltriEnti()
+        {
+            var modello = Modello(("1040", 300m, 0m));
+            modello.RigheAltriEnti.Add(new RigaAltriEnti(_uow) { CodiceEnte = "0003", CodiceSede = "TO", CausaleTributo = "CXX", CodicePosizione = "123456789", MeseInizio = "01", AnnoInizio = "2025", MeseFine = "05", AnnoFine = "2025", ImportoDebito = 80m, ImportoCredito = 5m });
+            var tracciato = new TracciatoF24Entratel();
+
+            tracciato.CreaF24(modello);
+
+            Assert.Equal((80m, 5m), (tracciato.RecordV.ImportoDebitoAltri1, tracciato.RecordV.ImportoCreditoAltri1));
+            Assert.Equal((0m, 0m), (tracciato.RecordV.ImportoDebitoInail1, tracciato.RecordV.ImportoCreditoInail1));
+        }
     }
 }
