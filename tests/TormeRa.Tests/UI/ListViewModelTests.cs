@@ -133,5 +133,31 @@ namespace TormeRa.Tests.UI
                 Assert.Equal(new[] { "Bianchi Anna" }, vm.Elenco.Select(x => x.Denominazione));
             }
         }
+
+        /// <summary>Leaving an unchanged record closes it, so asking again, or changing the selection, finds nothing open.</summary>
+        [Fact]
+        public void CanClose_ChiudeIlDettaglioSenzaModifiche()
+        {
+            using (var amb = new Ambiente())
+            {
+                Soggetti(amb);
+                var vm = new ElencoSoggetti(amb.IdStudio);
+                vm.Loadelenco();
+                vm.EditItem(vm.Elenco.Single(x => x.Denominazione == "Rossi Mario"));
+                Assert.True(vm.CanClose());
+                Assert.Null(vm.CurrentItem);
+                Assert.False(vm.CanSave);
+                Assert.True(vm.CanClose());
+                vm.SetListSelectedItem(vm.Elenco.First());
+
+                var v1 = new ElencoSoggettiV1();
+                v1.Loadelenco();
+                v1.EditItem(v1.Elenco.Single(x => x.Denominazione == "Rossi Mario"));
+                Assert.True(v1.CanClose());
+                Assert.Null(v1.CurrentItem);
+                Assert.True(v1.CanClose());
+                v1.SetListSelectedItem(v1.Elenco.First());
+            }
+        }
     }
 }
