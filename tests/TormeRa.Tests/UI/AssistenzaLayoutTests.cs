@@ -111,5 +111,16 @@ namespace TormeRa.Tests.UI
             var nonConfigurato = Esegui(() => FreshdeskIntegrationUtils.InviaRichiesta(new Form()), Ok);
             Assert.Equal("MessageBoxForm: Servizio assistenza non configurato", nonConfigurato.Single());
         }
+
+        /// <summary>Esc on the notices shown for confirmation answers no, as Annulla does.</summary>
+        [Fact]
+        public void Segnalazioni_EscInConfermaAnnulla()
+        {
+            var segnalazioni = new List<Segnalazione> { new Segnalazione("Anagrafica", "Codice fiscale mancante") };
+            bool confermato = true;
+            Esegui(() => confermato = SegnalazioniUtils.ShowSegnalazioni(segnalazioni, true),
+                f => typeof(Form).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { Keys.Escape }));
+            Assert.False(confermato);
+        }
     }
 }
