@@ -1210,11 +1210,14 @@ namespace TormeRa.Model.Condomini
             // renumbers it.
             if (IsNew && Session != null)
             {
-                // A new condominium takes one more than the highest IntId already stored, so the
-                // first one saved gets 1 when the stored maximum is 0, and later ones get 2, 3 and
-                // so on. The query and the assignment are two separate steps, so two sessions
-                // saving at the same moment can read the same maximum and produce the same value.
-                this.IntId = new XPQuery<Condominio>(this.Session).Max(x => x.IntId) + 1;
+                // A new condominium takes one more than the highest IntId already stored or being
+                // saved in the same unit of work, so the first one saved gets 1 on an empty table.
+                // The query and the assignment are two separate steps, so two sessions saving at
+                // the same moment can read the same maximum and produce the same value.
+                var maxSalvati = new XPQuery<Condominio>(this.Session).Select(x => (int?)x.IntId).Max() ?? 0;
+                var maxInSalvataggio = Session.GetObjectsToSave().OfType<Condominio>()
+                    .Where(x => x != this).Select(x => x.IntId).DefaultIfEmpty(0).Max();
+                this.IntId = Math.Max(maxSalvati, maxInSalvataggio) + 1;
             }
         }
     }
