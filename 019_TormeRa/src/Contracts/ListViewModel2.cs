@@ -168,14 +168,11 @@ namespace TormeRa.Contracts
                 }
             }
 
-            // Once the user agrees, or when nothing was pending, the edit session is disposed
-            // here. Callers must therefore open a new EditUoW before editing again.
+            // Once the user agrees, or when nothing was pending, the current item is cleared and
+            // the edit session disposed here. Callers must therefore open a new EditUoW before
+            // editing again.
             if (canLooseChanges)
-                if (EditUoW != null)
-                {
-                    EditUoW.Dispose();
-                    EditUoW = null;
-                }
+                ClearCurrentItem();
 
             return canLooseChanges;
         }
@@ -392,18 +389,18 @@ namespace TormeRa.Contracts
 
                     // Rimuove l'oggetto anche dall'elenco
                     var itemInList = this.ListUoW.GetObjectByKey<TEntityType>(CurrentItem.Id);
-                    // The row is removed from the grid before the commit. On failure,
-                    // ReloadChangedObjects in the catch blocks reverts the list session.
-                    this.Elenco.Remove(itemInList);
-
                     // Cancella l'oggetto corrente
                     EditUoW.Delete(this.CurrentItem);
 
                     // Salva le modifiche
                     EditUoW.CommitChanges();
 
+                    // The row is removed from the grid only after the commit succeeds. On failure,
+                    // ReloadChangedObjects in the catch blocks reverts the list session.
+                    this.Elenco.Remove(itemInList);
+
                     if (ItemDeleted != null)
-                        ItemDeleted(this, null);
+                        ItemDeleted(this, CurrentItem);
 		    
                     RaiseWorkComplete("Eliminazione completata");
                 }

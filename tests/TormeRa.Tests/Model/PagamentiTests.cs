@@ -115,6 +115,7 @@ namespace TormeRa.Tests.Model
         [InlineData(100, 3, "33.33,33.33,33.34")]
         [InlineData(0.05, 2, "0.02,0.03")]
         [InlineData(1000, 4, "250,250,250,250")]
+        [InlineData(-100, 3, "-33.33,-33.33,-33.34")]                           // credit note
         public void CreaScadenze_UltimaAssorbeArrotondamento(decimal netto, int rate, string attese)
         {
             using (var uow = new UnitOfWork(_dl))
@@ -212,6 +213,13 @@ namespace TormeRa.Tests.Model
         public void SanzioneRavvedimentoOperoso_Scaglioni(string pagamento, decimal attesa)
         {
             Assert.Equal(attesa, PagamentiUtils.CalcolaSanzioneRavvedimentoOperoso(new DateTime(2024, 1, 16), DateTime.Parse(pagamento), 1000m));
+        }
+
+        /// <summary>A due date in August to December, paid over 90 days late before the next 31 July, takes the 3.75% bracket.</summary>
+        [Fact]
+        public void SanzioneRavvedimentoOperoso_ScadenzaDopoLuglio()
+        {
+            Assert.Equal(37.50m, PagamentiUtils.CalcolaSanzioneRavvedimentoOperoso(new DateTime(2024, 8, 16), new DateTime(2024, 12, 16), 1000m));
         }
 
         /// <summary>Legal interest per calendar year on the days of delay (hard-coded rates 1999-2019).</summary>

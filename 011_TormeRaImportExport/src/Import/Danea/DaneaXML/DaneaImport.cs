@@ -59,7 +59,10 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     throw new Exception("Studio inesistente");
                 }
                 var xs = new XmlSerializer(typeof(Root));
-                _root = (Root)xs.Deserialize(new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read));
+                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                {
+                    _root = (Root)xs.Deserialize(fileStream);
+                }
                 if (tipoImportazione.HasFlag(TipoImportazioneDanea.Condominio))
                 {
                     bool datiNuovoCondominio = true;
@@ -1205,9 +1208,9 @@ namespace TormeRa.ImportExport.Import.Danea.DaneaXML
                     // Each related subject is created or updated through a recursive call without
                     // the multiple list. That inner call is therefore always a natural person and
                     // never recurses further.
-                    if (!sogg.SoggettiCollegati.Any(x => x.Destinazione.SOldId == altraAnagrafica.ANAGRID))
+                    var altroSog = GetSoggetto(altraAnagrafica.ANAGRID);
+                    if (!sogg.SoggettiCollegati.Any(x => x.Destinazione == altroSog))
                     {
-                        var altroSog = GetSoggetto(altraAnagrafica.ANAGRID);
                         var col = new SoggettoCollegato(uow);
                         col.Origine = sogg;
                         col.Destinazione = altroSog;
