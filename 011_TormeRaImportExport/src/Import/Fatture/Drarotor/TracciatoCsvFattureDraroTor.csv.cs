@@ -103,10 +103,10 @@ namespace TormeRa.ImportExport.Import.Fatture.Drarotor
         {
             var result = new List<DecodificaFatture>();
             // Rows arrive in file order; the header row has already been skipped.
-            var wells = TracciatoFattureCsv.LeggiFile(fileName);
-            for (var i = 0; i < wells.Length; i++)
+            var righe = TracciatoFattureCsv.LeggiFile(fileName);
+            for (var i = 0; i < righe.Length; i++)
             {
-                var item = wells[i];
+                var item = righe[i];
 
                 // cerco fornitore
                 var fornitore = result.FirstOrDefault(x => x.Fornitore.PartitaIva == item.FornitorePIVA);
