@@ -160,11 +160,11 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
 
             // Rate with the same gestione, due date, description and legal-case type are merged
             // into one row. For example, two 150.00 rate on the same date become one 300.00 row.
-            var team = rate.GroupBy(r => new { r.Intestatario.Gestione, r.DataScadenza, r.Descrizione, r.TipoPraticaLegaleInCorso }).Select(rG => new { rG.Key.Gestione, rG.Key.DataScadenza, rG.Key.Descrizione, rG.Key.TipoPraticaLegaleInCorso, TotaleRata = rG.Sum(x => x.TotaleRata), TotaleVersato = rG.Sum(x => x.TotaleVersato) }).ToList();
+            var rateRaggruppate = rate.GroupBy(r => new { r.Intestatario.Gestione, r.DataScadenza, r.Descrizione, r.TipoPraticaLegaleInCorso }).Select(rG => new { rG.Key.Gestione, rG.Key.DataScadenza, rG.Key.Descrizione, rG.Key.TipoPraticaLegaleInCorso, TotaleRata = rG.Sum(x => x.TotaleRata), TotaleVersato = rG.Sum(x => x.TotaleVersato) }).ToList();
 
             Gestioni = new List<InfoGestione>();
 
-            var test = team.GroupBy(r => r.Gestione).Select(rG => new { Gestione = rG.Key, Rate = rG.ToList() }).ToList();
+            var test = rateRaggruppate.GroupBy(r => r.Gestione).Select(rG => new { Gestione = rG.Key, Rate = rG.ToList() }).ToList();
 
             // Gestioni are listed by start date; rows inside each one are listed by due date.
             foreach (var g in test.OrderBy(x => x.Gestione.Inizio).ThenBy(x => x.Gestione))
