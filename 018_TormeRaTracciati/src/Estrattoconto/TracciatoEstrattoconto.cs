@@ -503,7 +503,7 @@ namespace TormeRa.Tracciati.Estrattoconto
                 }
             }
 
-            List<ContenitoreRendicontazioni> syvazaCollection = new List<ContenitoreRendicontazioni>();
+            List<ContenitoreRendicontazioni> contenitori = new List<ContenitoreRendicontazioni>();
             ContenitoreRendicontazioni contenitore = null;
             Rendicontazione currentRend = null;
             MovimentoRendicontazione currentMovimento = null;
@@ -518,7 +518,7 @@ namespace TormeRa.Tracciati.Estrattoconto
                 {
                     contenitore = new ContenitoreRendicontazioni();
                     contenitore.Testa = (BaseTestata)r;
-                    syvazaCollection.Add(contenitore);
+                    contenitori.Add(contenitore);
 
                     // A new header also closes any statement or transaction still open.
                     currentRend = null;
@@ -567,7 +567,7 @@ namespace TormeRa.Tracciati.Estrattoconto
                     }
                 }
             }
-            return syvazaCollection;
+            return contenitori;
         }
 
         private static readonly TormeRa.Core.Logging.ILog Log = TormeRa.Core.Logging.LogProvider.GetCurrentClassLogger();
