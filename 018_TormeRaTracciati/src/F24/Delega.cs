@@ -109,9 +109,9 @@ namespace TormeRa.Tracciati.F24
                 // Tax rows with the same tributo code, reference year and instalment are merged
                 // into one line with summed debit and credit, so this section can hold fewer lines
                 // than the form has rows, unlike the other sections.
-                var limitr = modello.RigheErario.GroupBy(r => new { r.CodiceTributo, r.AnnoRiferimento, r.Rateazione }).Select(rG => new { Riferimenti = rG.Key, Debito = rG.Sum(x => x.ImportoDebito), Credito = rG.Sum(x => x.ImportoCredito) }).ToList();
+                var righeErario = modello.RigheErario.GroupBy(r => new { r.CodiceTributo, r.AnnoRiferimento, r.Rateazione }).Select(rG => new { Riferimenti = rG.Key, Debito = rG.Sum(x => x.ImportoDebito), Credito = rG.Sum(x => x.ImportoCredito) }).ToList();
                 var cnt = 1;
-                foreach (var righ in limitr)
+                foreach (var righ in righeErario)
                 {
                     var riga = new Record4001();
                     riga.ProgressivoDelega = progressivo;
