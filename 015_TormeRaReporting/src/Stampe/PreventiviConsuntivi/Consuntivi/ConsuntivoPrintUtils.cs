@@ -42,19 +42,19 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             var dialog = new ConfiguraStampaDialog<PatrimonialePrintConfig>(cfg);
             if (dialog.ShowDialog() != DialogResult.OK) return;
 
-            SuiteReport ratioDocument;
+            SuiteReport report;
             // StampaFormatoTabella is set in the dialog and chooses between the list layout and
             // the table layout of the balance sheet.
             if (cfg.StampaFormatoTabella == false)
             {
-                ratioDocument = new Patrimoniale(consuntivo, cfg);
+                report = new Patrimoniale(consuntivo, cfg);
             }
             else
             {
-                ratioDocument = new PatrimonialeTable(consuntivo, cfg);
+                report = new PatrimonialeTable(consuntivo, cfg);
             }
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
 
         public static void StampaRiepilogoConsuntivo(Consuntivo consuntivo, bool Tabella = false)
@@ -67,9 +67,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             var dialog = new ConfiguraStampaDialog<RiepilogoConsuntivoPrintConfig>(cfg);
             if (dialog.ShowDialog() != DialogResult.OK) return;
             bool tabella = Tabella;
-            RiepilogoConsuntivo ratioDocument = new RiepilogoConsuntivo(consuntivo, cfg, tabella);
+            RiepilogoConsuntivo report = new RiepilogoConsuntivo(consuntivo, cfg, tabella);
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
         public static void StampaRiepilogoConsuntivoTABELLA(Consuntivo consuntivo, bool tabella = false)
         {
@@ -90,9 +90,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
                     return;
                 }
             }
-            RiepilogoConsuntivoTABELLA ratioDocument = new RiepilogoConsuntivoTABELLA(consuntivo, cfg, tabella);
+            RiepilogoConsuntivoTABELLA report = new RiepilogoConsuntivoTABELLA(consuntivo, cfg, tabella);
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
         public static void StampaDettaglioConsuntivoTABELLA(Consuntivo consuntivo, bool tabella = false)
         {
@@ -115,9 +115,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
                     return;
                 }
             }
-            DettaglioConsuntivoTABELLA ratioDocument = new DettaglioConsuntivoTABELLA(consuntivo, cfg, tabella);
+            DettaglioConsuntivoTABELLA report = new DettaglioConsuntivoTABELLA(consuntivo, cfg, tabella);
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
         public static void StampaDettaglioConsuntivo(Consuntivo consuntivo, bool Tabella = false)
         {
@@ -133,9 +133,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             var dialog = new ConfiguraStampaDialog<DettaglioConsuntivoPrintConfig>(cfg);
             if (dialog.ShowDialog() != DialogResult.OK) return;
 
-            DettaglioConsuntivo ratioDocument = new DettaglioConsuntivo(consuntivo, cfg, Tabella);
+            DettaglioConsuntivo report = new DettaglioConsuntivo(consuntivo, cfg, Tabella);
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
         public static void StampaDettaglioConsuntivoGriglia(Consuntivo consuntivo, bool Tabella = false)
         {
@@ -151,9 +151,9 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             var dialog = new ConfiguraStampaDialog<DettaglioConsuntivoGrigliaPrintConfig>(cfg);
             if (dialog.ShowDialog() != DialogResult.OK) return;
 
-            DettaglioConsuntivoGriglia ratioDocument = new DettaglioConsuntivoGriglia(consuntivo, cfg, Tabella);
+            DettaglioConsuntivoGriglia report = new DettaglioConsuntivoGriglia(consuntivo, cfg, Tabella);
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
         public static void StampaRiepilogoTrasferimentoSaldi(Consuntivo consuntivo)
         {
@@ -164,8 +164,8 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
             var dialog = new ConfiguraStampaDialog<GenericPrintConfig>(cfg);
             if (dialog.ShowDialog() != DialogResult.OK) return;
 
-            var ratioDocument = new RiepilogoTrasferimentoSaldi(consuntivo, cfg);
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            var report = new RiepilogoTrasferimentoSaldi(consuntivo, cfg);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
 
         public static void StampaProspettoRiparto(Consuntivo consuntivo)
@@ -220,13 +220,13 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi
                 if (dialogCorpi.ShowDialog() != DialogResult.OK) return;
                 filtroCorpi = dialogCorpi.GetElementiSelezionati();
             }
-            Ripartizione ratioDocument = CreaReportRiparto(consuntivo, cfg, filtroCorpi);
+            Ripartizione report = CreaReportRiparto(consuntivo, cfg, filtroCorpi);
             // CreaReportRiparto returns null when no slices are produced. Stop here, because there
             // is nothing to show.
-            if (ratioDocument == null) return;
-            ratioDocument.DisplayName = "Riparto Consuntivo";
+            if (report == null) return;
+            report.DisplayName = "Riparto Consuntivo";
 
-            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), ratioDocument);
+            GenericReportManager.ShowMergableReport(new SoggettoMergingInformation(consuntivo.Gestione), report);
         }
 
         /// <summary>
