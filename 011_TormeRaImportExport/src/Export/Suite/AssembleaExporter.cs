@@ -63,9 +63,9 @@ namespace TormeRa.ImportExport.Export.Suite
                 {
                     Assemblea assemblea = iUow.GetObjectByKey<Assemblea>(idAssemblea);
 
-                    // Throws if no meeting configuration exists, since block would be null.
-                    var block = TechnicalConfigurationsService.GetConfigs(CategoryTC.ASSEMBLEA_CODICI).FirstOrDefault();
-                    var codiciDelegati = block.Valore;
+                    // Throws if no meeting configuration exists, since configurazione would be null.
+                    var configurazione = TechnicalConfigurationsService.GetConfigs(CategoryTC.ASSEMBLEA_CODICI).FirstOrDefault();
+                    var codiciDelegati = configurazione.Valore;
                     // Set on the source object only so it travels into the copy; the source unit
                     // of work is never committed.
                     assemblea.CodiciDelegati = codiciDelegati;
