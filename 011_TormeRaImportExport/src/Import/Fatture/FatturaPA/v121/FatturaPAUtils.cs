@@ -77,7 +77,7 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                 // This is the sign factor: -1 for credit notes, 1 otherwise. It is reset for every
                 // body, so one credit note in a batch does not flip the sign of the bodies that
                 // follow it.
-                var moltiplicatortreDot = 1;
+                var moltiplicatore = 1;
                 var xml = Newtonsoft.Json.JsonConvert.SerializeObject(fatturaElettronicaV10.FatturaElettronicaHeader);
 
                 // A single file can hold several bodies. Each one becomes its own Fattura, and all
@@ -86,11 +86,11 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                 {
                     if (fatb.DatiGenerali.DatiGeneraliDocumento.TipoDocumento == v121S.TipoDocumentoType.TD08)
                     {
-                        moltiplicatortreDot = -1;
+                        moltiplicatore = -1;
                     }
                     else
                     {
-                        moltiplicatortreDot = 1;
+                        moltiplicatore = 1;
                     }
 
                     Fattura fattura = new Fattura();
@@ -225,34 +225,34 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
 
                     // Each amount is negated only when it is positive, so a value that is already
                     // negative keeps its sign. Zero stays zero.
-                    if (moltiplicatortreDot == -1 && fattura.Imponibile > 0)
+                    if (moltiplicatore == -1 && fattura.Imponibile > 0)
                     {
-                        fattura.Imponibile = fattura.Imponibile * moltiplicatortreDot;
+                        fattura.Imponibile = fattura.Imponibile * moltiplicatore;
                     }
 
-                    if (moltiplicatortreDot == -1 && fattura.RimborsiSenzaIva > 0)
+                    if (moltiplicatore == -1 && fattura.RimborsiSenzaIva > 0)
                     {
-                        fattura.RimborsiSenzaIva = fattura.RimborsiSenzaIva * moltiplicatortreDot;
+                        fattura.RimborsiSenzaIva = fattura.RimborsiSenzaIva * moltiplicatore;
                     }
 
-                    if (moltiplicatortreDot == -1 && fattura.SpeseSenzaIva > 0)
+                    if (moltiplicatore == -1 && fattura.SpeseSenzaIva > 0)
                     {
-                        fattura.SpeseSenzaIva = fattura.SpeseSenzaIva * moltiplicatortreDot;
+                        fattura.SpeseSenzaIva = fattura.SpeseSenzaIva * moltiplicatore;
                     }
 
-                    if (moltiplicatortreDot == -1 && fattura.TotaleIva > 0)
+                    if (moltiplicatore == -1 && fattura.TotaleIva > 0)
                     {
-                        fattura.TotaleIva = fattura.TotaleIva * moltiplicatortreDot;
+                        fattura.TotaleIva = fattura.TotaleIva * moltiplicatore;
                     }
 
-                    if (moltiplicatortreDot == -1 && fattura.TotaleImportoLordo > 0)
+                    if (moltiplicatore == -1 && fattura.TotaleImportoLordo > 0)
                     {
-                        fattura.TotaleImportoLordo = fattura.TotaleImportoLordo * moltiplicatortreDot;
+                        fattura.TotaleImportoLordo = fattura.TotaleImportoLordo * moltiplicatore;
                     }
 
-                    if (moltiplicatortreDot == -1 && fattura.Ritenute > 0)
+                    if (moltiplicatore == -1 && fattura.Ritenute > 0)
                     {
-                        fattura.Ritenute = fattura.Ritenute * moltiplicatortreDot;
+                        fattura.Ritenute = fattura.Ritenute * moltiplicatore;
                     }
 
 
@@ -301,7 +301,7 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                 .RegimeFiscale;
 
 
-            var moltiplicatortreDot = 1;
+            var moltiplicatore = 1;
             var xml = Newtonsoft.Json.JsonConvert.SerializeObject(fatturaElettronica.FatturaElettronicaHeader);
             foreach (var fatb in fatturaElettronica.FatturaElettronicaBody)
             {
@@ -309,11 +309,11 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                 // this body only.
                 if (fatb.DatiGenerali.DatiGeneraliDocumento.TipoDocumento == TipoDocumentoType.TD04)
                 {
-                    moltiplicatortreDot = -1;
+                    moltiplicatore = -1;
                 }
                 else
                 {
-                    moltiplicatortreDot = 1;
+                    moltiplicatore = 1;
                 }
 
                 Fattura fattura = new Fattura();
@@ -631,34 +631,34 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                     fattura.Scadenza = fattura.Data;
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.Imponibile > 0)
+                if (moltiplicatore == -1 && fattura.Imponibile > 0)
                 {
-                    fattura.Imponibile = fattura.Imponibile * moltiplicatortreDot;
+                    fattura.Imponibile = fattura.Imponibile * moltiplicatore;
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.SpeseConIva > 0)
+                if (moltiplicatore == -1 && fattura.SpeseConIva > 0)
                 {
-                    fattura.SpeseConIva = fattura.SpeseConIva * moltiplicatortreDot;
+                    fattura.SpeseConIva = fattura.SpeseConIva * moltiplicatore;
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.RimborsiSenzaIva > 0)
+                if (moltiplicatore == -1 && fattura.RimborsiSenzaIva > 0)
                 {
-                    fattura.RimborsiSenzaIva = fattura.RimborsiSenzaIva * moltiplicatortreDot;
+                    fattura.RimborsiSenzaIva = fattura.RimborsiSenzaIva * moltiplicatore;
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.SpeseSenzaIva > 0)
+                if (moltiplicatore == -1 && fattura.SpeseSenzaIva > 0)
                 {
-                    fattura.SpeseSenzaIva = fattura.SpeseSenzaIva * moltiplicatortreDot;
+                    fattura.SpeseSenzaIva = fattura.SpeseSenzaIva * moltiplicatore;
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.TotaleIva > 0)
+                if (moltiplicatore == -1 && fattura.TotaleIva > 0)
                 {
-                    fattura.TotaleIva = fattura.TotaleIva * moltiplicatortreDot;
+                    fattura.TotaleIva = fattura.TotaleIva * moltiplicatore;
                     
                 }
-                if (moltiplicatortreDot == -1 && fattura.TotaleImportoLordo > 0)
+                if (moltiplicatore == -1 && fattura.TotaleImportoLordo > 0)
                 {
-                    fattura.TotaleImportoLordo = fattura.TotaleImportoLordo * moltiplicatortreDot;
+                    fattura.TotaleImportoLordo = fattura.TotaleImportoLordo * moltiplicatore;
                 }
 
                 // This multiplies by the factor even for normal invoices, where the factor is 1
@@ -668,17 +668,17 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
                     fatb.DatiPagamento.Count() != 0 &&
                     fattura.NettoAPagare > 0)
                 {
-                    fattura.NettoAPagare = fattura.NettoAPagare * moltiplicatortreDot;                   
+                    fattura.NettoAPagare = fattura.NettoAPagare * moltiplicatore;                   
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.Ritenute > 0)
+                if (moltiplicatore == -1 && fattura.Ritenute > 0)
                 {
-                    fattura.Ritenute = fattura.Ritenute * moltiplicatortreDot;
+                    fattura.Ritenute = fattura.Ritenute * moltiplicatore;
                 }
 
-                if (moltiplicatortreDot == -1 && fattura.CassaPrevidenziale > 0)
+                if (moltiplicatore == -1 && fattura.CassaPrevidenziale > 0)
                 {
-                    fattura.CassaPrevidenziale = fattura.CassaPrevidenziale * moltiplicatortreDot;
+                    fattura.CassaPrevidenziale = fattura.CassaPrevidenziale * moltiplicatore;
                 }
 
                 // When the customer has no fiscal code, its VAT identifier is used instead.
