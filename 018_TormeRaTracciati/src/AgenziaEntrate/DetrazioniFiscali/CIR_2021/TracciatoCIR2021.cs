@@ -306,7 +306,7 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
             // duplicate keys.
             FillJsonObject();
 
-            var cessioneAnglueCount = 0;
+            var immobiliCounter = 0;
             var cessioneOffset = 0;
             var cessioneCount = 0;
             foreach (var ui in unitaImmobiliari)
@@ -367,17 +367,17 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
                     // Counts units from 1 to 10 within a JSON block. The 11th unit resets the
                     // counter to 1 and starts block 2. So its keys read "BB001xxx00000002", not
                     // "BB011...".
-                    if (cessioneAnglueCount == 10)
+                    if (immobiliCounter == 10)
                     {
                         blocchiCondomini++;
-                        cessioneAnglueCount = 1;
+                        immobiliCounter = 1;
                     }
                     else
                     {
-                        cessioneAnglueCount++;
+                        immobiliCounter++;
                     }
                     ;
-                    var progressivoMinore = cessioneAnglueCount.ToString().PadLeft(3, '0');
+                    var progressivoMinore = immobiliCounter.ToString().PadLeft(3, '0');
 
                     // JSON keys are the prefix, then a 3-digit position in the block, then a
                     // 3-character field code, then the block number padded to 8 digits. For
