@@ -107,9 +107,9 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.RiqualificazioneEnergetica
                 // with a group of up to four transferees. For example, 5 beneficiaries and 6
                 // transferees give skipBenf 1 and 5 and skipCess 1 and 5, so 2 × 2 = 4 pages. A
                 // unit with no beneficiaries or no transferees gets no certification page.
-                for (var skipBenf = 1; skipBenf <= uI.Beneficiari.Count(); skipBenf += 4)
+                for (var skipBenf = 1; skipBenf <= uI.Beneficiari.Count(); skipBenf += take)
                 {
-                    for (var skipCess = 1; skipCess <= uI.Cessionari.Count(); skipCess += 4)
+                    for (var skipCess = 1; skipCess <= uI.Cessionari.Count(); skipCess += take)
                     {
                         AddPage();
                         AddBackgroundImage(CERTIFICAZIONE);
