@@ -353,7 +353,7 @@ namespace TormeRa.Model.Studi
             set => SetPropertyValue(nameof(MessageHash), ref _MessageHash, value);
         }
 
-        #region Choir
+        #region CHCMail
 
         [DevExpress.Xpo.Nullable(false)]
         public bool TrasferitoSuCHCMail
