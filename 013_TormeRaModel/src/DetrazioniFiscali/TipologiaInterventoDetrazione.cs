@@ -53,7 +53,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             // Comma-separated parent type numbers. Parts that are not numbers are skipped, so "3,
             // x,4" gives [3] because " 4" with a space still parses but "x" does not. Each number
             // is cast to the enum without a range check.
-            var points = parentList.Split(',').Where(x => int.TryParse(x, out _)).Select(int.Parse).ToList();
+            var parents = parentList.Split(',').Where(x => int.TryParse(x, out _)).Select(int.Parse).ToList();
             Config = new TipologiaInterventoDetrazioneConfig
             {
                 IsEnabled = isEnabled,
@@ -62,12 +62,12 @@ namespace TormeRa.Model.DetrazioniFiscali
                 PercentualeDetrazioneSuperbonus = percentualeDetrazioneSuperbonus,
                 IsTrainante = isTrainante,
                 IsCessioneCreditoEnabled = isCessioneCreditoEnabled,
-                ParentList = points.Select(i => (TipologiaInterventoDetrazione)i).ToList()
+                ParentList = parents.Select(i => (TipologiaInterventoDetrazione)i).ToList()
             };
         }
         public TipologiaInterventoDetrazioneConfigAttribute(bool isEnabled, bool interventoSuperbonus, int percentualeDetrazione, int percentualeDetrazioneSuperbonus, bool isTrainante, bool isCessioneCreditoEnabled, string parentList, int order)
         {
-            var points = parentList.Split(',').Where(x => int.TryParse(x, out _)).Select(int.Parse).ToList();
+            var parents = parentList.Split(',').Where(x => int.TryParse(x, out _)).Select(int.Parse).ToList();
             Config = new TipologiaInterventoDetrazioneConfig
             {
                 IsEnabled = isEnabled,
@@ -76,7 +76,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                 PercentualeDetrazioneSuperbonus = percentualeDetrazioneSuperbonus,
                 IsTrainante = isTrainante,
                 IsCessioneCreditoEnabled = isCessioneCreditoEnabled,
-                ParentList = points.Select(i => (TipologiaInterventoDetrazione)i).ToList(),
+                ParentList = parents.Select(i => (TipologiaInterventoDetrazione)i).ToList(),
                 Order = order
             };
         }
