@@ -378,10 +378,10 @@ namespace TormeRa.Model.Fornitori.DTO
             Created = item.Created;
             Updated = item.Updated;
             ContattiGrigliaStuffed = item.ContattiGrigliaStuffed;
-            LastMyRaldaVikLogin = item.LastElneNorHouseLogin;
-            MyRaldaVikLoginNumber = item.ElneNorHouseLoginNumber;
+            LastMyRaldaVikLogin = item.LastMyRaldaVikLogin;
+            MyRaldaVikLoginNumber = item.MyRaldaVikLoginNumber;
             ElencoSettoriAttivita = item.ElencoSettoriAttivita;
-            MyRaldaVikPushEnabled = item.ElneNorHousePushEnabled;
+            MyRaldaVikPushEnabled = item.MyRaldaVikPushEnabled;
             IsPortiere = item.IsPortiere;
             SoggettoRegimeMinimiOLDART27NotNull = item.SoggettoRegimeMinimiOLDART27NotNull;
             LimiteInterventi = item.LimiteInterventi;

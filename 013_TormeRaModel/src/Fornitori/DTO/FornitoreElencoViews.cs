@@ -91,9 +91,9 @@ namespace TormeRa.Model.Fornitori.DTO
                     "                        ,F.SoggettoRegimeMinimi\r\n" +
                     "                        ,F.Created\r\n" +
                     "                        ,F.Updated\r\n" +
-                    "                        ,F.LastElneNorHouseLogin\r\n" +
-                    "                        ,F.ElneNorHouseLoginNumber\r\n" +
-                    "                        ,F.ElneNorHousePushEnabled\r\n" +
+                    "                        ,F.LastMyRaldaVikLogin\r\n" +
+                    "                        ,F.MyRaldaVikLoginNumber\r\n" +
+                    "                        ,F.MyRaldaVikPushEnabled\r\n" +
                     "                        ,ISNULL(F.SoggettoRegimeMinimiOLDART27, cast(0 as bit)) as SoggettoRegimeMinimiOLDART27NotNull\r\n" +
                     "                        ,IIF(F.Tipologia = 1, cast(1 as bit), cast(0 as bit)) as IsPortiere\r\n" +
                     "                        ,F.LimiteInterventi\r\n" +
@@ -174,9 +174,9 @@ namespace TormeRa.Model.Fornitori.DTO
         public Boolean? SoggettoRegimeMinimi { get; set; }
         public DateTime? Created { get; set; }
         public DateTime? Updated { get; set; }
-        public DateTime? LastElneNorHouseLogin { get; set; }
-        public Int32? ElneNorHouseLoginNumber { get; set; }
-        public Boolean? ElneNorHousePushEnabled { get; set; }
+        public DateTime? LastMyRaldaVikLogin { get; set; }
+        public Int32? MyRaldaVikLoginNumber { get; set; }
+        public Boolean? MyRaldaVikPushEnabled { get; set; }
         public Boolean? SoggettoRegimeMinimiOLDART27NotNull { get; set; }
         public Boolean? IsPortiere { get; set; }
         public Int32? LimiteInterventi { get; set; }
