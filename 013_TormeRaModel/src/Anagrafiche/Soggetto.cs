@@ -670,10 +670,10 @@ namespace TormeRa.Model.Anagrafiche
 
         public Soggetto(Session session) : base(session) { }
 
-        [Size(300)]
+        [Size(FieldSizes.WebUsername)]
         [DisplayName("WebUsername")]
         public string WebUsername { get { return _webUsername; } set { SetPropertyValue("WebUsername", ref _webUsername, value); } }
-        [Size(50)]
+        [Size(FieldSizes.WebPassword)]
         [DisplayName("WebPassword")]
         public string WebPassword { get { return _webPassword; } set { SetPropertyValue("WebPassword", ref _webPassword, value); } }
         [Size(500)]
@@ -684,7 +684,7 @@ namespace TormeRa.Model.Anagrafiche
         public string WebLinkedUsername { get { return _webLinkedUsername; } set { SetPropertyValue("WebLinkedUsername", ref _webLinkedUsername, value); } }
         [DisplayName("WebEnabled")]
         public bool WebEnabled { get { return _webEnabled; } set { SetPropertyValue("WebEnabled", ref _webEnabled, value); } }
-        [Size(400)]
+        [Size(FieldSizes.WebEmail)]
         [DisplayName("WebEmail")]
         public string WebEmail { get { return _webEmail; } set { SetPropertyValue("WebEmail", ref _webEmail, value); } }
         [DisplayName("WebActivationCode")]
@@ -702,13 +702,13 @@ namespace TormeRa.Model.Anagrafiche
         [DisplayName("Studio")]
         public StudioAmministratori Studio { get { return _studio; } set { SetPropertyValue("Studio", ref _studio, value); } }
 
-        [Size(30)]
+        [Size(FieldSizes.Titolo)]
         [DisplayName("Titolo")]
         public string Titolo { get { return _titolo; } set { SetPropertyValue("Titolo", ref _titolo, value); } }
-        [Size(300)]
+        [Size(FieldSizes.Denominazione)]
         [DisplayName("Denominazione")]
         public string Denominazione { get { return _denominazione; } set { SetPropertyValue("Denominazione", ref _denominazione, value); } }
-        [Size(50)]
+        [Size(FieldSizes.Presso)]
         [DisplayName("Presso")]
         public string Presso { get { return _presso; } set { SetPropertyValue("Presso", ref _presso, value); } }
         [DisplayName("ContrattoAttivo")]
