@@ -68,15 +68,15 @@ namespace TormeRa.Model.Condomini.Pratiche
         /// <summary>
         /// Sums over every linked instalment. With no instalments each total is 0.
         /// </summary>
-        public decimal TotaleRate => RateCollegate.Sum(x => (decimal)x.ImportoPratica);
+        public decimal TotaleRate => RateCollegate.Sum(x => x.ImportoPratica);
 
-        public decimal TotaleVersato => RateCollegate.Sum(x => (decimal)x.VersatoTotaleAttuale);
+        public decimal TotaleVersato => RateCollegate.Sum(x => x.VersatoTotaleAttuale);
 
         /// <summary>
         /// Equals TotaleRate minus TotaleVersato, because each instalment's Residuo is its amount
         /// minus what has been paid. For example, 500 due and 200 paid gives 300.
         /// </summary>
-        public decimal TotaleResiduo => RateCollegate.Sum(x => (decimal)x.Residuo);
+        public decimal TotaleResiduo => RateCollegate.Sum(x => x.Residuo);
 
         /// <summary>
         /// Free-text counterparties are listed first, then registered ones, each group sorted by
