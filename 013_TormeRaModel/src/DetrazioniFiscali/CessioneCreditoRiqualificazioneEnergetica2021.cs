@@ -42,7 +42,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             CodiceFiscaleCondominio = condominio.CodiceFiscale;
             // The explicit `.Value` throws when CondominioMinimo has no value, so a condominium
             // without that flag cannot be turned into a filing.
-            CondominioMinimo = (bool)condominio.CondominioMinimo.Value;
+            CondominioMinimo = condominio.CondominioMinimo.Value;
             CodiceFiscaleAmministratoreOIncaricato = model.CFAmministratoreCondominio;
             EMailAmministratoreOIncaricato = model.EmailAmministratoreCondominio;
             FirmaAmministratoreOIncaricato = model.FirmaAmministratoreOIncaricato;
