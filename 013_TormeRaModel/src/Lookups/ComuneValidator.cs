@@ -3,8 +3,8 @@ using FluentValidation;
 namespace TormeRa.Model.Lookups
 {
     /// <summary>
-    /// The validator of Comune.cs (left out of the build: Comune.2.cs is the fuller Comune), kept
-    /// here because Comune.2.cs names it. CodiceIstat is required and must be 1 to 6 characters.
+    /// The validator of Comune.AltraVersione.cs (left out of the build: Comune.cs is the fuller Comune), kept
+    /// here because Comune.cs names it. CodiceIstat is required and must be 1 to 6 characters.
     /// Denominazione must be 1 to 200 characters and SiglaProvincia 1 to 2.
     /// </summary>
     public class ComuneValidator : AbstractValidator<Comune>
