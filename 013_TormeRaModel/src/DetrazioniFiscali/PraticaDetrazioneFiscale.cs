@@ -203,7 +203,6 @@ namespace TormeRa.Model.DetrazioniFiscali
         /// </summary>
         void calcolaImportiPrecompilata2022(int annoRiferimento, bool forzareAggiornamento = false)
         {
-            //CR#8680
             var unitOfWork = this.Session as UnitOfWork;
             List<ProspettoDetrazioneImportiPrecompilata> colPrecompilata = new List<ProspettoDetrazioneImportiPrecompilata>();
             List<ProspettoDetrazioneImportiPrecompilata> daRimuovere = new List<ProspettoDetrazioneImportiPrecompilata>();
@@ -251,7 +250,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             // the grouping below, which uses them as keys.
             statoAll.ForEach(x => x.CompilaDatiComuni());
 
-            //CR#9080 - Raggruppo i soggetti che hanno presenti situazioni personali con stessi dati catastali 
+            // Raggruppo i soggetti che hanno presenti situazioni personali con stessi dati catastali 
             if (statoAll.Any(x => x.SituazioniParticolariBool))
             {
                 var gruppi = statoAll
@@ -282,7 +281,7 @@ namespace TormeRa.Model.DetrazioniFiscali
                 }
             }
 
-            //CR#8970 - Raggruppo i condomini che condividono CF e CU uguali e situazioni particolari.
+            // Raggruppo i condomini che condividono CF e CU uguali e situazioni particolari.
             var gruppisituazioni = statoAll
             .GroupBy(e => new
             {
