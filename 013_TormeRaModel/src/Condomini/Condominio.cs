@@ -119,7 +119,7 @@ namespace TormeRa.Model.Condomini
         public int Codice { get => _codice; set => SetPropertyValue(nameof(Codice), ref _codice, value); }
 
         private string _denominazione;
-        [Size(250)]
+        [Size(FieldSizes.Denominazione)]
         [DisplayName("Denominazione")]
         public string Denominazione { get => _denominazione; set => SetPropertyValue(nameof(Denominazione), ref _denominazione, value); }
 
@@ -145,7 +145,7 @@ namespace TormeRa.Model.Condomini
         }
 
         private string _dicitura;
-        [Size(50)]
+        [Size(FieldSizes.Dicitura)]
         [DisplayName("Dicitura")]
         public string Dicitura { get => _dicitura; set => SetPropertyValue(nameof(Dicitura), ref _dicitura, value); }
 
@@ -165,7 +165,7 @@ namespace TormeRa.Model.Condomini
         }
 
         private string _codiceFiscale;
-        [Size(16)]
+        [Size(FieldSizes.CodiceFiscale)]
         [DisplayName("Codice Fiscale")]
         public string CodiceFiscale { get => _codiceFiscale; set => SetPropertyValue(nameof(CodiceFiscale), ref _codiceFiscale, value); }
 
@@ -283,7 +283,7 @@ namespace TormeRa.Model.Condomini
         }
 
         private string _codiceSia;
-        [Size(5)]
+        [Size(FieldSizes.CodiceSia)]
         [DisplayName("Codice SIA")]
         public string CodiceSia { get => _codiceSia; set => SetPropertyValue(nameof(CodiceSia), ref _codiceSia, value); }
 
@@ -300,7 +300,7 @@ namespace TormeRa.Model.Condomini
         public int GiorniInteresseMora { get => _giorniInteresseMora; set => SetPropertyValue(nameof(GiorniInteresseMora), ref _giorniInteresseMora, value); }
 
         [Delayed]
-        [Size(-1)]
+        [Size(FieldSizes.Note)]
         [DisplayName("Note")]
         public string Note { get => GetDelayedPropertyValue<string>(nameof(Note)); set => SetDelayedPropertyValue(nameof(Note), value); }
 
@@ -337,12 +337,12 @@ namespace TormeRa.Model.Condomini
         public int RaldaVikId { get => _raldaVikId; set => SetPropertyValue(nameof(RaldaVikId), ref _raldaVikId, value); }
 
         private string _homeBankingAbi;
-        [Size(5)]
+        [Size(FieldSizes.HomeBankingAbi)]
         [DisplayName("HomeBankingAbi")]
         public string HomeBankingAbi { get => _homeBankingAbi; set => SetPropertyValue(nameof(HomeBankingAbi), ref _homeBankingAbi, value); }
 
         private string _homeBankingCab;
-        [Size(5)]
+        [Size(FieldSizes.HomeBankingCab)]
         [DisplayName("HomeBankingCab")]
         public string HomeBankingCab { get => _homeBankingCab; set => SetPropertyValue(nameof(HomeBankingCab), ref _homeBankingCab, value); }
 
@@ -355,7 +355,7 @@ namespace TormeRa.Model.Condomini
 
         private TitolarePagamentoF24 _titolarePagamentoF24;
         private string _incaricato;
-        [Size(250)]
+        [Size(FieldSizes.Incaricato)]
         [System.ComponentModel.DisplayName("Incaricato")]
         public string Incaricato { get => _incaricato; set => SetPropertyValue(nameof(Incaricato), ref _incaricato, value); }
 
