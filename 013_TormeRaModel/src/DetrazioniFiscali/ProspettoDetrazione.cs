@@ -527,7 +527,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             this.MassimoDeducibile = this.MassimoDeducibile > 0 ? this.MassimoDeducibile : 0;
 
             //se Check == 0 non viene calcolata nessuna QD, la segnaliamo come massimo deducibile
-            if ((int)this.Anno.MetodoCalcoloQuotaDeducibile == 0)
+            if (this.Anno.MetodoCalcoloQuotaDeducibile == MetodoCalcoloQuotaDeducibile.Pagato)
             {
                 this.QuotaDeducibile = this.MassimoDeducibile;
             }
@@ -612,7 +612,7 @@ namespace TormeRa.Model.DetrazioniFiscali
             this.MassimoDeducibile = this.MassimoDeducibile > 0 ? this.MassimoDeducibile : 0;
 
             //se Check == 0 non viene calcolata nessuna QD, la segnaliamo come massimo deducibile
-            if ((int)this.Anno.MetodoCalcoloQuotaDeducibile == 0)
+            if (this.Anno.MetodoCalcoloQuotaDeducibile == MetodoCalcoloQuotaDeducibile.Pagato)
             {
                 this.QuotaDeducibile = this.MassimoDeducibile;
             }
