@@ -155,7 +155,8 @@ namespace TormeRa.Tests.Reporting
             }
         }
 
-        /// <summary>A final statement printed with no budget: each owner's personal statement shows its final-account share only.</summary>
+        /// <summary>A final statement printed with no budget, per holding and merged per person: each owner's personal
+        /// statement shows only its own final-account share.</summary>
         [Fact]
         public void RE3_RipartizionePersonaleConsuntivoSenzaPreventivo()
         {
@@ -163,14 +164,17 @@ namespace TormeRa.Tests.Reporting
             {
                 var d = Crea(amb);
 
-                var ds = RipartizionePersonaleConsuntivo.GeneraDataSource(d.Consuntivo, null, d.Consuntivo.Prospetti.ToList(), false);
-
-                Assert.Equal(Proprietari.Select(p => p.Nome), ds.Select(x => x.Soggetto.Denominazione));
-                foreach (var (p, x) in Proprietari.Zip(ds, (p, x) => (p, x)))
+                foreach (var accorpata in new[] { false, true })
                 {
-                    var mastro = Assert.Single(x.DataSource.Mastri);
-                    Assert.Equal(Conti.Sum(c => c.Consuntivo) * p.Quota, mastro.ImportoConsuntivo);
-                    Assert.Equal(0m, mastro.ImportoPreventivo);
+                    var ds = RipartizionePersonaleConsuntivo.GeneraDataSource(d.Consuntivo, null, d.Consuntivo.Prospetti.ToList(), accorpata);
+
+                    Assert.Equal(Proprietari.Select(p => p.Nome), ds.Select(x => x.Soggetto.Denominazione));
+                    foreach (var (p, x) in Proprietari.Zip(ds, (p, x) => (p, x)))
+                    {
+                        var mastro = Assert.Single(x.DataSource.Mastri);
+                        Assert.Equal(Conti.Sum(c => c.Consuntivo) * p.Quota, mastro.ImportoConsuntivo);
+                        Assert.Equal(0m, mastro.ImportoPreventivo);
+                    }
                 }
             }
         }

@@ -69,7 +69,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
             TotaleRateStraordinarieAcconto = query.Where(x => x.Tipo == TormeRa.Model.Gestioni.TipoRata.Straordinaria ||
                                                               x.Tipo == TormeRa.Model.Gestioni.TipoRata.Acconto).ToList().Sum(x => x.TotaleVersato);
 
-            List<DettaglioRipartizione> ripartizioneIntestatario = ripartizioni.Where(x => x.Intestatario != null && x.Intestatario.Id == x.Intestatario.Id).ToList();
+            List<DettaglioRipartizione> ripartizioneIntestatario = ripartizioni.Where(x => x.Intestatario != null && prospetti.Any(p => p.Intestatario.Id == x.Intestatario.Id)).ToList();
 
             List<IGrouping<IMastroElaborazione, DettaglioRipartizione>> mastri = ripartizioneIntestatario.GroupBy(z => z.ContoElaborazione.Mastro)
                                                         .Select(z => z).OrderBy(x => x.Key.Id).ToList();
@@ -98,7 +98,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                         if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.Conto.Codice == conto.Key.Conto.Codice && x.Conto.Descrizione == conto.Key.Conto.Descrizione))
                         {
                             var ba = dettaglioRipartizioni.Where(x => x.ContoElaborazione.Mastro.Mastro.Id == conto.Key.Mastro.Mastro.Id && x.ContoElaborazione.Conto.Id == conto.Key.Conto.Id)
-                                                           .Where(x => x.Intestatario.Id == x.Intestatario.Id)
+                                                           .Where(x => prospetti.Any(p => p.Intestatario.Id == x.Intestatario.Id))
                                                            .Where(x => x.ContoElaborazione.Mastro.Mastro.Gestione.Tipo == TipoGestione.Straordinaria)
                                                            .Sum(x => x.Importo);
 
@@ -128,7 +128,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                         if (!ripartizioniPersonaleMastroConsuntivo.Conti.Any(x => x.Conto.Codice == contoPreventivo.Key.Conto.Codice && x.Conto.Descrizione == contoPreventivo.Key.Conto.Descrizione))
                         {
                             List<DettaglioRipartizione> contoPreventivoDaStampareStraordinario = dettaglioRipartizioni.Where(x => x.ContoElaborazione.Mastro.Mastro.Id == contoPreventivo.Key.Mastro.Mastro.Id && x.ContoElaborazione.Conto.Id == contoPreventivo.Key.Conto.Id)
-                                                                     .Where(x => x.Intestatario.Id == x.Intestatario.Id)
+                                                                     .Where(x => prospetti.Any(p => p.Intestatario.Id == x.Intestatario.Id))
                                                                      .Where(x => x.ContoElaborazione.Mastro.Mastro.Gestione.Tipo == TipoGestione.Straordinaria).ToList();
                             decimal bb = contoPreventivoDaStampareStraordinario.Sum(x => x.Importo);
 
@@ -172,7 +172,7 @@ namespace TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi
                             {
 
                                 var d = dettaglioRipartizioni.Where(x => x.ContoElaborazione.Mastro.Mastro.Id == contoPreventivo.Key.Mastro.Mastro.Id && x.ContoElaborazione.Conto.Id == contoPreventivo.Key.Conto.Id)
-                                                       .Where(x => x.Intestatario.Id == x.Intestatario.Id)
+                                                       .Where(x => prospetti.Any(p => p.Intestatario.Id == x.Intestatario.Id))
                                                        .Where(x => x.ContoElaborazione.Mastro.Mastro.Gestione.Tipo == TipoGestione.Straordinaria)
                                                        .Sum(x => x.Importo);
 
