@@ -89,6 +89,25 @@ namespace TormeRa.Tests.Tracciati
             VerificaFileEJson(file, tracciato.GeneraJsonFile(), 1500);
         }
 
+        /// <summary>A 2021 Superbonus intervention on a building with restrictions carries its ENEA code, upper-cased.</summary>
+        [Fact]
+        public void Cir2021SuperbonusConRestrizioniPortaCodiceEnea()
+        {
+            var cessione = new CessioneCreditoRiqualificazioneEnergetica2021
+            {
+                TipologiaFornitore = "01", CodiceFiscaleCondominio = CfCondominio, TipologiaInterventoDetrazione = TipologiaInterventoDetrazione.TIPO_5, AnnoSostenimentoSpesa = 2021, PrimoAnnoSostenimentoSpesa = 2021,
+                InterventoSuperbonus = true, ImmobileConRestrizioniEdilizie = true, CodiceIdentificativoENEA = "enea5sb",
+            };
+            cessione.Beneficiari.Add(new CessioneCreditoRiqualificazioneEnergetica2021Beneficiario(new CessioneCreditoRiqualificazioneEnergetica2021DatiCatastali { CodiceUnita = "A1", CodiceComune = "L219" }) { CodiceFiscaleCondominoBeneficiario = CfRossi, TipologiaOpzione = "C", SpesaSostenuta = 18000, AmmontareCreditoCedutoOScontatoBeneficiario = 1500, CodiceFiscaleCessionarioOFornitoreSconto = CfBanca });
+            var tracciato = new TracciatoCIR2021();
+
+            tracciato.Compila(cessione);
+
+            var j = JObject.Parse(tracciato.GeneraJsonFile());
+            Assert.Equal(("1", "1"), ((string)j["#B036"], (string)j["#B037"]));
+            Assert.Equal("ENEA5SB", (string)j["#B027"]);
+        }
+
         /// <summary>A unit code over 16 characters with no backslash keeps its first 16 characters.</summary>
         [Fact]
         public void CodiceUnitaLungoSenzaBarraTroncatoA16()

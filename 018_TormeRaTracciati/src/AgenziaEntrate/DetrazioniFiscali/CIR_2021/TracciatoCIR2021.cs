@@ -189,25 +189,6 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
                 }
             }
 
-            if (Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 1 ||
-                Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 2 ||
-                ((Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) >= 4 &&
-                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) <= 12 ||
-                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 16 ||
-                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) >= 19 &&
-                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) <= 21) &&
-                 RB.SuperbonusIntervento_CB == "1" && RB.SuperbonusIntervento_RestrizioniEdilizie_CB == "1") ||
-                ((Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 19 ||
-                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 20)))
-            {
-                //Codice ENEA
-                RB.CodiceRicevuta_ENEA = cessione.CodiceIdentificativoENEA.SafeUpper();
-                if (!string.IsNullOrWhiteSpace(RB.CodiceRicevuta_ENEA))
-                {
-                    RB.PolizzaAssicurativa_ENEA_CB = cessione.PolizzaAssicurativa ? "1" : "0";
-                }
-            }
-
             RB.IdentificatoAnnullamentoSostituzioneComunicazione = cessione.ProtocolloTelematicoIdentificativo;
             RB.ProgressivoAnnullamentoSostituzioneComunicazione = cessione.ProtocolloTelematicoProgressivo;
 
@@ -262,6 +243,25 @@ namespace TormeRa.Tracciati.AgenziaEntrate.DetrazioniFiscali.CIR_2021
                     RB.PrimaTrasmissioneProgressivo = int.Parse(cessione.ProtocolloTelematicoTrasmissionePrimaComunicazioneProgressivo).ToString().PadLeft(6, '0');
                 }
                 RB.PrimoAnnoSostenimentoSpesa_DA = cessione.PrimoAnnoSostenimentoSpesa.ToString();
+            }
+
+            if (Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 1 ||
+                Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 2 ||
+                ((Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) >= 4 &&
+                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) <= 12 ||
+                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 16 ||
+                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) >= 19 &&
+                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) <= 21) &&
+                 RB.SuperbonusIntervento_CB == "1" && RB.SuperbonusIntervento_RestrizioniEdilizie_CB == "1") ||
+                ((Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 19 ||
+                  Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString) == 20)))
+            {
+                //Codice ENEA
+                RB.CodiceRicevuta_ENEA = cessione.CodiceIdentificativoENEA.SafeUpper();
+                if (!string.IsNullOrWhiteSpace(RB.CodiceRicevuta_ENEA))
+                {
+                    RB.PolizzaAssicurativa_ENEA_CB = cessione.PolizzaAssicurativa ? "1" : "0";
+                }
             }
 
             if (((new List<int>() { 13, 14, 15, 26, 27 }).Contains(Convert.ToInt32(cessione.TipologiaInterventoDetrazioneString))) || RB.SuperbonusIntervento_CB == "1" || (RB.AnnoSostenimentoSpesa_DA == "2020" && RB.InterventoPeriodo2020 == 2 || RB.AnnoSostenimentoSpesa_DA == "2021"))
