@@ -730,10 +730,10 @@ namespace TormeRa.AssembleaOffline
                 return;
             }
 
-            // The dialog result is not checked. A cancelled input still marks the rows as proxy
-            // with whatever GetInputValue returns.
+            // A cancelled input leaves the rows as they were.
             var dlg = new DescrizioneInputDialog("Delega per assemblea", "Delegato");
-            dlg.ShowDialog();
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return;
 
             selectedRowsChecked.ForEach(x =>
             {

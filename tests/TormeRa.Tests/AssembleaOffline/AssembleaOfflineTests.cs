@@ -186,6 +186,11 @@ namespace TormeRa.Tests.AssembleaOffline
                             capi = new[] { "cmbPresidente", "cmbSegretario" }.Select(n => Ui.Trova<ComboBoxEdit>(a, n).Controls.OfType<ComboBox>().Single().Text).ToArray();
                             var g = Ui.Vista(a);
                             var rossi = Enumerable.Range(0, g.RowCount).Single(i => ((RigaAppello)g.GetRow(i)).Soggetto.Denominazione == "Rossi Mario");
+                            // A proxy whose delegate input is cancelled leaves Bianchi absent (the saved presences below).
+                            var bianchi = Enumerable.Range(0, g.RowCount).Single(i => i != rossi);
+                            g.SetRowCellValue(bianchi, g.Columns["CheckMarkSelection"], true);
+                            Ui.Premi(a, "bbDelega");
+                            g.SetRowCellValue(bianchi, g.Columns["CheckMarkSelection"], false);
                             g.SetRowCellValue(rossi, g.Columns["CheckMarkSelection"], true);
                             Ui.Premi(a, "bbPresenti");
                             Ui.Trova<ComboBoxEdit>(a, "cmbPresidente").Text = "Rossi Mario";
