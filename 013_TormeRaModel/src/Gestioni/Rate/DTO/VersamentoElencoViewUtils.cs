@@ -65,8 +65,8 @@ namespace TormeRa.Model.Gestioni.Rate.DTO
                             S.Denominazione,
                             S.Id AS SoggettoId,
 
-                            UI.Codice,
                             UI.Interno,
+                            UI.Codice,
 
                             CORPO.Codice,
 
