@@ -85,6 +85,7 @@ namespace TormeRa.Tests.Model
         [Theory]
         [InlineData(0, 100, 0, -5, null)]                                         // zero base amount: no state
         [InlineData(100, 0, 100, -5, StatoPagamentoRata.Pagata)]
+        [InlineData(100, 0, 120, -5, StatoPagamentoRata.Pagata)]                  // overpaid past due is paid, not overdue
         [InlineData(100, 0, 40, -1, StatoPagamentoRata.Scaduta)]
         [InlineData(100, 0, 40, 0, StatoPagamentoRata.DaPagare)]                  // due today is not yet overdue
         [InlineData(100, 0, 0, 29, StatoPagamentoRata.InScadenza)]

@@ -247,7 +247,8 @@ namespace TormeRa.Model.Gestioni.Rate
             }
             else
             {
-                if (this.Residuo == 0) return StatoPagamentoRata.Pagata;
+                // An overpaid instalment (negative balance) counts as paid.
+                if (this.Residuo <= 0) return StatoPagamentoRata.Pagata;
                 // Past due only when the due date is before today; the due date itself still
                 // counts as not overdue.
                 if (this.DataScadenza < DateTime.Today) return StatoPagamentoRata.Scaduta;
