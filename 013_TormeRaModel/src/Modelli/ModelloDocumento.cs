@@ -53,10 +53,9 @@ namespace TormeRa.Model.Modelli
         public StudioAmministratori Studio { get => _studio; set => SetPropertyValue(nameof(Studio), ref _studio, value); }
 
         /// <summary>
-        /// Aggregated: the linked Condominio objects are treated as parts of this template, so XPO
-        /// deletes them along with it.
+        /// Condominio objects that use this template as their cover (Copertina). They only refer to
+        /// it, so deleting the template clears their reference and keeps them.
         /// </summary>
-        [Aggregated]
         [Association("ModelloDocumento-Condominio")]
         [DevExpress.Xpo.DisplayName("Condomini")]
         public XPCollection<Condominio> Condomini => GetCollection<Condominio>(nameof(Condomini));

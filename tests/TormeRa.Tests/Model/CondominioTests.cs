@@ -13,6 +13,7 @@ using TormeRa.Model.Fatture;
 using TormeRa.Model.Gestioni;
 using TormeRa.Model.Gestioni.Intestatari;
 using TormeRa.Model.Lookups;
+using TormeRa.Model.Modelli;
 using TormeRa.Model.Pagamenti;
 using TormeRa.Model.Spese;
 using TormeRa.Model.Studi;
@@ -141,6 +142,23 @@ namespace TormeRa.Tests.Model
                 Assert.Null(uow.GetObjectByKey<Condominio>(idCondominio));
                 Assert.Null(uow.GetObjectByKey<ContoCorrenteCondominio>(idConto));
             }
+        }
+
+        /// <summary>Deleting a cover template keeps the condominium that uses it and clears its cover.</summary>
+        [Fact]
+        public void EliminaModelloDocumento_CondominioConservato()
+        {
+            Guid idCondominio;
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var modello = new ModelloDocumento(uow) { Descrizione = "Copertina standard" };
+                idCondominio = new Condominio(uow) { Denominazione = "Condominio Aurora", Copertina = modello }.Id;
+                uow.CommitChanges();
+                uow.Delete(modello);
+                uow.CommitChanges();
+            }
+            using (var uow = new UnitOfWork(_dl))
+                Assert.Null(Assert.IsType<Condominio>(uow.GetObjectByKey<Condominio>(idCondominio)).Copertina);
         }
 
         /// <summary>An owner registered from a given day in a 2024 management: gaps up to 24 hours are tolerated.</summary>
