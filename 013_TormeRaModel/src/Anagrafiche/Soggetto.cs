@@ -130,18 +130,16 @@ namespace TormeRa.Model.Anagrafiche
             //controllo e correggo:
             // - dall'intestatario deleziono i soggetti reali che non corrispondono più al soggetto fittizio
             // - dall'intestatario ridistribuisco le quote tra i soggetti
-            if (Tipo == TipoSoggetto.Virtuale)
+            // A fictitious subject with no links marked SoggettoReale cannot keep any
+            // real-subject shares, so every share on each of its intestatari is removed; any
+            // other subject has its shares checked and redistributed below.
+            if (Tipo == TipoSoggetto.Virtuale && SoggettiCollegati.All(x => !x.SoggettoReale))
             {
-                // A fictitious subject with no links marked SoggettoReale cannot keep any
-                // real-subject shares, so every share on each of its intestatari is removed.
-                if (SoggettiCollegati.All(x => !x.SoggettoReale))
-                {
-                    // Always removing the first element until the collection is empty avoids
-                    // changing the collection during a foreach.
-                    foreach (var intestatario in Intestatari)
-                        while (intestatario.QuoteSoggettiReali.Count > 0)
-                            intestatario.QuoteSoggettiReali.Remove(intestatario.QuoteSoggettiReali[0]);
-                }
+                // Always removing the first element until the collection is empty avoids
+                // changing the collection during a foreach.
+                foreach (var intestatario in Intestatari)
+                    while (intestatario.QuoteSoggettiReali.Count > 0)
+                        intestatario.QuoteSoggettiReali.Remove(intestatario.QuoteSoggettiReali[0]);
             }
             else
             {

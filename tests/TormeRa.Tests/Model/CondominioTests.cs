@@ -318,6 +318,32 @@ namespace TormeRa.Tests.Model
             }
         }
 
+        /// <summary>
+        /// Saving a virtual person whose real links changed drops the share of the subject no longer real and
+        /// gives the rest to the remaining one, so the owner's real-subject shares still sum to 100.
+        /// </summary>
+        [Fact]
+        public void SoggettoVirtuale_LegamiCambiati_QuoteRidistribuite()
+        {
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var c = new Condominio(uow) { Denominazione = "Condominio Aurora" };
+                var g = new Gestione(uow) { Condominio = c, Inizio = new DateTime(2024, 1, 1), Fine = new DateTime(2024, 12, 31) };
+                var eredi = new Soggetto(uow) { Denominazione = "Eredi Gialli", Tipo = TipoSoggetto.Virtuale };
+                new SoggettoCollegato(uow) { Origine = eredi, Destinazione = new Soggetto(uow) { Denominazione = "Gialli Anna" }, SoggettoReale = true };
+                var bruno = new SoggettoCollegato(uow) { Origine = eredi, Destinazione = new Soggetto(uow) { Denominazione = "Gialli Bruno" }, SoggettoReale = true };
+                var i = new IntestatarioUnitaImmobiliare(uow) { Gestione = g, UnitaImmobiliare = new UnitaImmobiliare(uow) { Condominio = c, Codice = "A1" }, Soggetto = eredi };
+                uow.CommitChanges();
+                Assert.Equal(new[] { 50m, 50m }, i.QuoteSoggettiReali.Select(q => q.Quota));
+
+                bruno.SoggettoReale = false;
+                eredi.Note = "Bruno rinuncia";
+                uow.CommitChanges();
+                Assert.Equal("Gialli Anna", Assert.Single(i.QuoteSoggettiReali).Soggetto.Denominazione);
+                Assert.Equal(100m, i.QuoteSoggettiReali.Sum(q => q.Quota));
+            }
+        }
+
         [Fact]
         public void AccorpaFornitori_SedeDoppia_SegnalazioneSenzaSalvare()
         {
