@@ -159,8 +159,8 @@ namespace TormeRa.Model.Assemblee
             }
         }
         /// <summary>
-        /// Share table used for this vote. The vote constructor in AssembleaVotazioneVoto reads the
-        /// meeting's Tabella instead, not this one.
+        /// Share table used for this vote; the vote constructor in AssembleaVotazioneVoto reads
+        /// each unit's shares from it.
         /// </summary>
         private TabellaMillesimale _TabellaVotazione;
         [DisplayName("TabellaVotazione")]

@@ -196,9 +196,9 @@ namespace TormeRa.Model.Assemblee
                         continue;
                     }
                     unitaContate.Add(ruoloUnita.Unita);
-                    // Reads the shares from the meeting's table, so votazione.Assemblea and its
-                    // Tabella must not be null.
-                    this.Millesimi += this.AssembleaVotazione.Assemblea.Tabella.GetMillesimiUnita(ruoloUnita.Unita);
+                    // Reads the shares from the vote's own table, so votazione.TabellaVotazione
+                    // must not be null.
+                    this.Millesimi += this.AssembleaVotazione.TabellaVotazione.GetMillesimiUnita(ruoloUnita.Unita);
                 }
             }
         }

@@ -112,6 +112,25 @@ namespace TormeRa.Tests.Model
         }
 
         [Fact]
+        public void Voto_MillesimiDallaTabellaDellaVotazione()
+        {
+            var id = CreaAssemblea();
+            using (var uow = new UnitOfWork(_dl))
+            {
+                var assemblea = uow.GetObjectByKey<Assemblea>(id);
+                var unita = assemblea.Presenze.Single().Unita.Select(r => r.Unita).ToList();
+                var u1 = unita.Single(u => u.Codice == "A1");
+                // A vote on the staircase table (700/300), not the meeting's property table (600/400).
+                var scale = new TabellaMillesimale(uow) { Gestione = assemblea.Gestione, Descrizione = "Scale" };
+                new MillesimiUnita(uow) { TabellaMillesimale = scale, UnitaImmobiliare = u1, Millesimi = 700 };
+                new MillesimiUnita(uow) { TabellaMillesimale = scale, UnitaImmobiliare = unita.Single(u => u.Codice == "A2"), Millesimi = 300 };
+                var votazione = new AssembleaVotazione(uow) { Assemblea = assemblea, OrdineDelGiorno = assemblea.RigheOrdineDelGiorno.Single(), TabellaVotazione = scale };
+                var voto = new AssembleaVotazioneVoto(uow, votazione, r => r.DelibereOrdinarie, unita, assemblea.Presenze.ToList());
+                Assert.Equal(700m, voto.Millesimi);
+            }
+        }
+
+        [Fact]
         public void Voto_PresenzeDiPiuSoggettiRifiutate()
         {
             var id = CreaAssemblea();
