@@ -40,14 +40,13 @@ namespace TormeRa.Model.FattWeb
         
 
         /// <summary>
-        /// The separatore argument is not used in building the result.
+        /// The description is the only part, so the separatore argument has nothing to separate.
         /// </summary>
         public string GetDescrizione(string separatore)
         {
-            var format = "{Descrizione}";
-            // With a non-blank description the template holds the placeholder twice, e.g. "Conto"
-            // becomes "Conto, Conto ".
-            if (!string.IsNullOrWhiteSpace(Descrizione)) format += ", {Descrizione} ";
+            var format = string.Empty;
+            // A non-blank description is shown once, e.g. "Conto" stays "Conto".
+            if (!string.IsNullOrWhiteSpace(Descrizione)) format += "{Descrizione}";
             return format.FormatWith(this);
         }
 

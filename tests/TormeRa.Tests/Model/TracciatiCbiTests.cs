@@ -129,6 +129,16 @@ namespace TormeRa.Tests.Model
         public void BonificoSenzaDistinteRifiutato() =>
             Assert.Equal("Nessun bonifico rilevato", Assert.Throws<Exception>(() => new CHATracciatoBonifico().CreaBonifico(new System.Collections.Generic.List<CHABonifico>())).Message);
 
+        /// <summary>An office statement type is shown by its description alone, once.</summary>
+        [Theory]
+        [InlineData("Conto studio", "Conto studio")]
+        [InlineData(null, "")]
+        public void EstrattoConto_DescrizioneUnaVolta(string descrizione, string attesa)
+        {
+            var estratto = new EstrattoConto(_uow) { Descrizione = descrizione };
+            Assert.Equal((attesa, attesa), (estratto.ScriviDescrizione, estratto.GetDescrizione(" - ")));
+        }
+
         [Fact]
         public void MO10_FileF24EntratelDelloStudio()
         {
