@@ -177,6 +177,14 @@ namespace TormeRa.Tests.Model
                 Assert.Same(consuntivo, copia.Consuntivo);
                 Assert.Equal(350m, copia.Quote.Single(q => q.Intestatario.Soggetto.Denominazione == "Verdi").QuotaProprieta);
                 Assert.Single(copia.VerificaMillesimi());
+
+                // A holder added after the budget gets a zero row in a new copy; the budget's table is left as it is.
+                var gialli = Intestatario(uow, g, quote.Single(q => q.Intestatario.Soggetto.Denominazione == "Verdi").Intestatario.UnitaImmobiliare, "Gialli", Inizio, 0m, 0m);
+                uow.CommitChanges();
+                var consuntivo2 = new Consuntivo(uow) { Gestione = g, Descrizione = "Consuntivo 2024 bis" };
+                GestioneTabelleRiparto.CopiaTabelle(consuntivo2, preventivo);
+                Assert.Equal(0m, consuntivo2.TabelleRiparto.Single(t => t.TipoRiparto == TipoTabellaRiparto.TabellaMillesimale).Quote.Single(q => q.Intestatario == gialli).QuotaProprieta);
+                Assert.DoesNotContain(quote, q => q.Intestatario == gialli);
             }
         }
 

@@ -122,10 +122,10 @@ namespace TormeRa.Model.Gestioni.PreventiviConsuntivi
                     }
                     tabella.LetturaCodiceVoce = t.LetturaCodiceVoce;
                     tabella.CopiaQuote(t);
-                    // AggiungiIntestatariMancanti is called on the source table t, not on the new
-                    // copy.
-                    t.AggiungiIntestatariMancanti();
                     destination.AssociaTabellaRiparto(tabella);
+                    // Holders missing from the source get a zero row in the copy, which reaches
+                    // its Gestione once it is associated with the destination.
+                    tabella.AggiungiIntestatariMancanti();
                     destination.TabelleRiparto.Add(tabella);
                 }
             }
