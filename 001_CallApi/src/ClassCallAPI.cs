@@ -212,11 +212,11 @@ namespace CallApi
                 HttpWebRequest httpWebRequest;
 
                 httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
-                string key = "ABC";
+                string key = ConfigurationManager.AppSettings["ScadenzeFattureKey"] ?? "ABC";
                 httpWebRequest.Method = "GET";
                 httpWebRequest.PreAuthenticate = true;
-                // The key is sent as a Bearer token on every request. PreAuthenticate has no
-                // effect on this manually added header.
+                // The key (setting ScadenzeFattureKey, "ABC" when it is missing) is sent as a Bearer
+                // token on every request. PreAuthenticate has no effect on this manually added header.
                 httpWebRequest.Headers.Add("Authorization", "Bearer " + key);
                 httpWebRequest.ContentType = "application/json";
 

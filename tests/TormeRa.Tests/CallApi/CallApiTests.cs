@@ -132,6 +132,34 @@ namespace TormeRa.Tests.CallApi
         }
 
         [Fact]
+        public void ScadenzeFatture_ChiaveDaImpostazioni()
+        {
+            // the bearer key comes from ScadenzeFattureKey in App.config
+            var porta = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            porta.Start();
+            var url = $"http://127.0.0.1:{((System.Net.IPEndPoint)porta.LocalEndpoint).Port}/scadenze/";
+            porta.Stop();
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add(url);
+                server.Start();
+                string autorizzazione = null;
+                var risposta = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var c = server.GetContext();
+                    autorizzazione = c.Request.Headers["Authorization"];
+                    var corpo = System.Text.Encoding.UTF8.GetBytes("{\"ClienteDto\":null,\"ElencoFattureAttiveDto\":[]}");
+                    c.Response.OutputStream.Write(corpo, 0, corpo.Length);
+                    c.Response.Close();
+                });
+
+                Assert.Empty(new ClassCallAPI().getScadenzeFatture(url).ElencoFattureAttiveDto);
+                risposta.Wait();
+                Assert.Equal("Bearer scadenze-key", autorizzazione);
+            }
+        }
+
+        [Fact]
         public void TokenRifiutato_NessunInvio()
         {
             // without SetToken the client sends an empty bearer: the API answers 401 and keeps nothing
