@@ -41,11 +41,10 @@ namespace TormeRa.ConfigModel
 
             if (IsNew)
             {
-                // Takes the highest stored IntId plus one, e.g. 7 after 1..6 exist. The read and
-                // the insert are separate steps, so two sessions saving at once can obtain the
-                // same number. Max() on an empty table throws or yields null depending on the
-                // query provider, so the first installation depends on that behaviour.
-                IntId = (from i in Session.Query<Installazione>() select i.IntId).Max() + 1;
+                // Takes the highest stored IntId plus one, e.g. 7 after 1..6 exist, and 1 on an
+                // empty table. The read and the insert are separate steps, so two sessions saving
+                // at once can obtain the same number.
+                IntId = ((from i in Session.Query<Installazione>() select (int?)i.IntId).Max() ?? 0) + 1;
             }
         }
 

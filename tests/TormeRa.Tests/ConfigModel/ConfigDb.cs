@@ -22,8 +22,7 @@ namespace TormeRa.Tests
         }
 
         /// <summary>
-        /// Installazione.OnSaving numbers a new installation as the highest stored IntId plus one,
-        /// which has no answer on an empty table, so the first one is written with plain SQL.
+        /// Writes an installation with IntId 1 in plain SQL, without going through Installazione.OnSaving.
         /// </summary>
         public Guid PrimaInstallazione(string identificativo)
         {
