@@ -107,6 +107,10 @@ namespace TormeRa.Tests.ImportExport
             var n = Assert.Single(nc.Fatture);
             Assert.Equal(("1.0", "7/Nc", new DateTime(2024, 5, 2)), (n.VersioneFattura, n.Numero, n.Scadenza.Value));
             Assert.Equal(-50m, n.Imponibile);
+            // customer with a VAT number and no fiscal code: the VAT number takes its place
+            var senzaCf = FatturaPAUtils.ReadXml(Scrivi(FatturaSemplificata.Replace("<CodiceFiscale>90000000001</CodiceFiscale>",
+                "<IdFiscaleIVA><IdPaese>IT</IdPaese><IdCodice>01234567891</IdCodice></IdFiscaleIVA>"), ".xml"));
+            Assert.Equal("01234567891", Assert.Single(senzaCf.Fatture).CodiceFiscale);
 
             var ef = EasyFattUtils.ReadXml(Scrivi(EasyFatt, ".xml"));
             Assert.Equal(("Giardini Neri", "01122334455"), (ef.Fornitore.Denominazione, ef.Fornitore.PartitaIva));

@@ -258,8 +258,8 @@ namespace TormeRa.ImportExport.Import.Fatture.FatturaPA.v121
 
                     if (fattura.CodiceFiscale == null)
                     {
-                        fattura.CodiceFiscale = fatturaElettronica.FatturaElettronicaHeader
-                           .CessionarioCommittente.DatiAnagrafici.IdFiscaleIVA.IdCodice;
+                        fattura.CodiceFiscale = fatturaElettronicaV10.FatturaElettronicaHeader
+                           .CessionarioCommittente.IdentificativiFiscali.IdFiscaleIVA.IdCodice;
                     }
 
                     ret.Fatture.Add(fattura);
