@@ -39,9 +39,7 @@ namespace TormeRa.ImportExport.Import.Pigc
         private List<Fornitore> _fornitori;
         private List<ClassificazioneUnita> _classificazioni;
         /// <summary>
-        /// Filled by no code in this class; CreaProprietario, CreaUsufruttuario and
-        /// CreaNudoProprietario look subjects up here, so while it stays empty they return before
-        /// creating anything.
+        /// Archive subjects already looked up by GetSoggetto, by ID_ANAGRAFICA.
         /// </summary>
         private Dictionary<int, Soggetto> _soggetti = new Dictionary<int, Soggetto>();
         private TipoImportazionePigc _tipoImport;
@@ -232,7 +230,7 @@ namespace TormeRa.ImportExport.Import.Pigc
             if (_soggetti.ContainsKey(id))
                 return _soggetti[id];
 
-            return null;
+            return _soggetti[id] = CreaSoggetto(GetSoggettoPigc(id));
         }
 
         private void CreaGestione()
@@ -324,8 +322,9 @@ namespace TormeRa.ImportExport.Import.Pigc
 
                             List<QuotaSoggetto> reali = new List<QuotaSoggetto>();
                             // The owner is first marked as a real-subject group so that
-                            // AggiungiSoggettoReale can link co-owners to it; it is switched back
-                            // to a natural person below if nobody was linked.
+                            // AggiungiSoggettoReale can link co-owners to it; it gets back the type
+                            // it had before if nobody was linked.
+                            var tipoPrecedente = sog.Tipo;
                             sog.Tipo = TipoSoggetto.Reale;
                             Accoda(reali, AggiungiSoggettoReale(sog, oldU.Comp01, oldU.Comp01Perc));
                             Accoda(reali, AggiungiSoggettoReale(sog, oldU.Comp02, oldU.Comp02Perc));
@@ -378,10 +377,10 @@ namespace TormeRa.ImportExport.Import.Pigc
                             r.Proprieta = new decimal(100);
                             i.RegistriPercentuali.Add(r);
 
-                            // No co-owner was linked, so the subject is kept as a plain natural
-                            // person with no quotas.
+                            // No co-owner was linked, so the subject keeps its previous type and
+                            // has no quotas.
                             if (!reali.Any())
-                                sog.Tipo = TipoSoggetto.Reale;
+                                sog.Tipo = tipoPrecedente;
                             else
                             {
                                 foreach (var q in reali)
@@ -420,7 +419,7 @@ namespace TormeRa.ImportExport.Import.Pigc
                                 i.RegistriPercentuali.Add(r);
                                 _gestione.Intestatari.Add(i);
 
-                                // Each slot with id 0 or with a subject that is not in _soggetti
+                                // Each slot with id 0 or with a subject that is not in the archive
                                 // is skipped inside the called method.
                                 CreaPropreitario(u, oldU.Comp01, oldU.Comp01Perc);
                                 CreaPropreitario(u, oldU.Comp02, oldU.Comp02Perc);
