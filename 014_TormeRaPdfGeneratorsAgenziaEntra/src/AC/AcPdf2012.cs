@@ -7,8 +7,8 @@ using System.Linq;
 namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
 {
     /// <summary>
-    /// This 2012 layout has no empty-list branch. With no payees it writes only the background,
-    /// without the building data.
+    /// Draws the AC form over the 2012 background, five payees per page. The building block is
+    /// repeated on every page, and written alone when there are no payees.
     /// </summary>
     public class AcPdf2012 : BasePDFGenerator, IAcPdfWriter
     {
@@ -18,6 +18,30 @@ namespace TormeRa.PdfGenerators.AgenziaEntrate.AC
         {
             CreateDocument();
             AddBackgroundImage(P01);
+            // With no payees, the building block is still written, so the form is not left blank.
+            if (mod.Righe.Count == 0)
+            {
+                WriteText(130, 170, mod.CodiceFiscale, true);
+                WriteText(270, 170, mod.Denominazione, true);
+                WriteText(130, 205, mod.ComuneDomicilio, true);
+                WriteText(325, 205, mod.ProvinciaDomicilio, true);
+                WriteText(355, 205, mod.Indirizzo, true);
+
+                WriteText(172, 245, mod.CodiceComune, true);
+                WriteText(222, 245, mod.TipoCatasto, true);
+                WriteText(245, 245, mod.TipoImmobile, true);
+                WriteText(265, 245, mod.DocumentoCatastale, true);
+                WriteText(315, 245, mod.Foglio, true);
+                WriteText(375, 245, mod.ParticellaA, true);
+                WriteText(445, 245, mod.ParticellaB, true);
+                WriteText(510, 245, mod.Subalterno, true);
+
+                WriteText(295, 280, $"{mod.DataDomandaAccatastamento:dd}", mod.DataDomandaAccatastamento.HasValue);
+                WriteText(318, 280, $"{mod.DataDomandaAccatastamento:MM}", mod.DataDomandaAccatastamento.HasValue);
+                WriteText(340, 280, $"{mod.DataDomandaAccatastamento:yyyy}", mod.DataDomandaAccatastamento.HasValue);
+                WriteText(418, 280, mod.NumeroDomandaAccatastamento, true);
+                WriteText(520, 280, mod.ProvinciaDomandaAccatastamento, true);
+            }
             // The sort order fixes the page and slot of each payee, five per page.
             var righe = mod.Righe.OrderBy(x => x.CognomeDenominazione).ThenBy(x => x.Nome).ToList();
             for (int i = 0; i < righe.Count; i++)

@@ -236,6 +236,14 @@ namespace TormeRa.Tests.PdfGenerators
             IAcPdfWriter writer2017 = AcPdfWriter.GetGeneratorePdf(2017);
             Assert.IsType<AcPdf2018>(writer2017);
             Assert.Equal(2, PdfText.Pages(writer2017.GeneraPdf(ac, ModelloAcTipoPdf.PF)).Count);
+
+            // A building with no payees still gets its own data on the 2012 layout (years 2010-2011).
+            var vuoto = new ModelloAc(_session) { Condominio = condominio, Anno = 2011, CodiceFiscale = "80012345678", Denominazione = "CONDOMINIO VIA ROMA 1", Foglio = "12" };
+            IAcPdfWriter writer2011 = AcPdfWriter.GetGeneratorePdf(2011);
+            Assert.IsType<AcPdf2012>(writer2011);
+            string vuotoText = Assert.Single(PdfText.Pages(writer2011.GeneraPdf(vuoto, ModelloAcTipoPdf.PF)));
+            Assert.Contains("80012345678", vuotoText);
+            Assert.Contains("CONDOMINIO VIA ROMA 1", vuotoText);
         }
 
         [Fact]
