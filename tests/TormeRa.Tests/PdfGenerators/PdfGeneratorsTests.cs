@@ -352,6 +352,14 @@ namespace TormeRa.Tests.PdfGenerators
             Assert.Equal(4, privacy.Count);
             Assert.Contains("STUDIO ROSSI", privacy[0]);
             Assert.Contains("Mario Rossi - Via Po 2 - RSSMRA80A01F205X", privacy[1]);
+
+            // Each data category has its own box on page 3: the special-category flag ticks one box only.
+            int Spunte() => PdfText.Placed(new QuestionarioAdeguamentoGiuridico().GeneraPdf(questionario), 2).Count(x => x.Text == "X");
+            int senzaCategorie = Spunte();
+            questionario.DatiParticolariChecked = true;
+            Assert.Equal(senzaCategorie + 1, Spunte());
+            questionario.DatiGiudiziariChecked = questionario.DatiMinoriChecked = true;
+            Assert.Equal(senzaCategorie + 3, Spunte());
         }
 
         [Fact]

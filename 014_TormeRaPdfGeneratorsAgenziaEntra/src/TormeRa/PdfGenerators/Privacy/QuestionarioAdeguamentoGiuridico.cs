@@ -251,12 +251,12 @@ namespace TormeRa.PdfGenerators.Privacy
                 WriteText(141, 302, "X");
             }
 
-            if (model.DatiParticolariChecked)
+            if (model.DatiGiudiziariChecked)
             {
                 WriteText(217, 302, "X");
             }
 
-            if (model.DatiParticolariChecked)
+            if (model.DatiMinoriChecked)
             {
                 WriteText(289, 302, "X");
             }
