@@ -175,11 +175,7 @@ namespace TormeRa.Reporting.MODELLI
         /// exactly, so the code must be copied as written.
         /// </summary>
         public static readonly DefinizioneModello REGISTROANAGRAFE_COMUNICAZIONE = new DefinizioneModello("REGISTROANAGRAFECOMUNICAZIONE", "Comunicazione da Registro Anagrafe", RegistroAnagrafeComunicazione.FillMergeFields, new RegistroAnagrafeCondominiale(0), CARTA_INTESTATA_CONDOMINIO);
-        /// <summary>
-        /// The data source comes from RegistroAmministratori, while the merge fields are loaded
-        /// with RegistroAnagrafeCondominiale.FillMergeFields.
-        /// </summary>
-        public static readonly DefinizioneModello REGISTROAMMINISTRATORI = new DefinizioneModello("REGISTROAMMINISTRATORI", "Registro Amministratori", RegistroAnagrafeCondominiale.FillMergeFields, new ModelloDataSources.RegistroAmministratori.RegistroAmministratori(0), CARTA_INTESTATA_CONDOMINIO);
+        public static readonly DefinizioneModello REGISTROAMMINISTRATORI = new DefinizioneModello("REGISTROAMMINISTRATORI", "Registro Amministratori", ModelloDataSources.RegistroAmministratori.RegistroAmministratori.FillMergeFields, new ModelloDataSources.RegistroAmministratori.RegistroAmministratori(0), CARTA_INTESTATA_CONDOMINIO);
 
         public static readonly DefinizioneModello INTESTATARI_DETRAZIONI_QUOTE = new DefinizioneModello("INTESTATARI\\DETRAZIONI", "Quote detrazione", TormeRa.Reporting.ModelloDataSources.Intestatari.Detrazioni.IntestatariQuoteDetrazione.FillMergeFields, new ModelloDataSources.Intestatari.Detrazioni.IntestatariQuoteDetrazione(0));
 

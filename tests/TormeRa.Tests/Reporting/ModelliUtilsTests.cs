@@ -179,5 +179,24 @@ namespace TormeRa.Tests.Reporting
             Assert.Equal("Gentile", Testo(File.ReadAllBytes(ModelliUtils.GeneraDocumento(modello, new ComunicazionePersonaleCondominio(_condominio, null)))).Trim());
             Assert.Null(ModelliUtils.GetModelloPredefinitoStudio(_studio, DefinizioneModello.COMUNICAZIONEGENERICA_STUDIO, null));
         }
+
+        /// <summary>Each field offered for a template is a path of its data: merged with the sample data, every tag is filled.</summary>
+        [Fact]
+        public void CampiDelModello_PercorsiDeiDati()
+        {
+            var registro = (TormeRa.Reporting.ModelloDataSources.RegistroAmministratori.RegistroAmministratori)DefinizioneModello.REGISTROAMMINISTRATORI.DataSource;
+            var gestione = new TormeRa.Reporting.ModelloDataSources.Rate.InfoGestione(0);
+            foreach (var (definizione, dati, atteso) in new (DefinizioneModello, BaseModelloDataSource, string)[]
+            {
+                (DefinizioneModello.REGISTROAMMINISTRATORI, registro, registro.Condominio.Descrizione),
+                (new DefinizioneModello("RATE", "Rate", TormeRa.Reporting.ModelloDataSources.Rate.InfoGestione.FillMergeFields, gestione), gestione, "messa in mora"),
+            })
+            {
+                var modello = File.ReadAllBytes(ModelliPredefiniti.Crea(_cartella, definizione));
+                var testo = Testo(File.ReadAllBytes(ModelliUtils.GeneraDocumento(modello, dati)));
+                Assert.Contains(atteso, testo);
+                Assert.DoesNotContain("[[", testo);
+            }
+        }
     }
 }

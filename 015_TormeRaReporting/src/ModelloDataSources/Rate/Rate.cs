@@ -36,9 +36,7 @@ namespace TormeRa.Reporting.ModelloDataSources.Rate
             // past-due instalment prints "scaduta" and the other case prints nothing.
             rataScaduta.FormatFunction = "bool";
             rataScaduta.FormatExpression = "scaduta/";
-            // Here the name is a literal, "PraticaLeale", while the property is PraticaLegale.
-            // Unlike the other fields it does not follow a rename.
-            MergeFieldDefinition praticaLeale = new MergeFieldDefinition(parent, "PraticaLeale", "Pratica Legale");
+            MergeFieldDefinition praticaLegale = new MergeFieldDefinition(parent, nameof(PraticaLegale), "Pratica Legale");
         }
 
         /// <summary>

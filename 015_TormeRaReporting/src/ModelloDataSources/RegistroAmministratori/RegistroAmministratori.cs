@@ -14,7 +14,7 @@ namespace TormeRa.Reporting.ModelloDataSources.RegistroAmministratori
     {
         public static void FillMergeFields(MergeFieldDefinition parent)
         {
-            Condominio.FillMergeFields(parent);
+            Condominio.FillMergeFields(new MergeFieldDefinition(parent, "Condominio", "Condominio", MergeFieldType.Complex));
 
             RigaRegistroAmministratori.FillMergeFields(
                 new MergeFieldDefinition(parent, "Righe", 
