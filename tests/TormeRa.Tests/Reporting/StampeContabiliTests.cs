@@ -20,6 +20,7 @@ using TormeRa.Model.Gestioni.PreventiviConsuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Consuntivi;
 using TormeRa.Model.Gestioni.PreventiviConsuntivi.Preventivi;
 using TormeRa.Model.Gestioni.Rate;
+using TormeRa.Model.Spese;
 using TormeRa.Reporting.ModelloDataSources.PreventiviConsuntivi;
 using TormeRa.Reporting.Stampe.Etichette;
 using GestioneIncassiPrintUtils = TormeRa.Reporting.Stampe.GestioneIncassi.GestioneIncassiPrintUtils;
@@ -175,6 +176,30 @@ namespace TormeRa.Tests.Reporting
                         Assert.Equal(Conti.Sum(c => c.Consuntivo) * p.Quota, mastro.ImportoConsuntivo);
                         Assert.Equal(0m, mastro.ImportoPreventivo);
                     }
+                }
+            }
+        }
+
+        /// <summary>The detailed final statement by table, asked with its default option: each account with its expenses' total.</summary>
+        [Fact]
+        public void RE3_DettaglioConsuntivoTabella_ContiConSpese()
+        {
+            using (var amb = new Ambiente())
+            {
+                Amministratore();
+                var d = Crea(amb);
+                foreach (var conto in d.Consuntivo.Mastri.SelectMany(m => m.ContiConsuntivo))
+                {
+                    var sg = new SpesaGestione(d.Uow) { Spesa = new SpesaManuale(d.Uow) { DataRiferimento = new DateTime(2024, 5, 2) }, Gestione = d.Gestione, Importo = conto.Importo };
+                    new RipartizioneSpesaGestione(d.Uow) { SpesaGestione = sg, Conto = conto.Conto, Importo = conto.Importo };
+                }
+                d.Uow.CommitChanges();
+
+                var dettaglio = string.Concat(Stampa(() => ConsuntivoPrintUtils.StampaDettaglioConsuntivoTABELLA(d.Consuntivo)));
+                foreach (var c in Conti)
+                {
+                    Assert.Contains(c.Conto, dettaglio);
+                    Assert.Contains(Euro(c.Consuntivo), dettaglio);
                 }
             }
         }

@@ -8,8 +8,8 @@ using System.Drawing;
 namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi {
 	public partial class DettaglioConsuntivoTABELLA : BaseReports.SuiteReport, DataSources.IDettaglioConsuntivoReport {
 		/// <summary>
-		/// Public state filled by the constructor: the gestione comes from the consuntivo, and _ds
-		/// stays unset unless the Tabella variant builds it.
+		/// Public state filled by the constructor: the gestione and the data set _ds both come from
+		/// the consuntivo.
 		/// </summary>
 		public Model.Gestioni.Gestione _gestione;
 		public DettaglioConsuntivoPrintConfig _config;
@@ -170,11 +170,8 @@ namespace TormeRa.Reporting.Stampe.PreventiviConsuntivi.Consuntivi {
 			// this step may widen lblFPC, which MaxSizeFornitore reads.
 			ConfiguraDataPagamento();
 
-			// Tabella defaults to false. Only when it is true does the constructor build _ds
-			// before binding it to src.
-			if (Tabella) {
-				_ds = new DettaglioConsuntivoTABELLADS(item, _config, this, Tabella);
-			}
+			// The data set is built for either value of Tabella, then bound to src.
+			_ds = new DettaglioConsuntivoTABELLADS(item, _config, this, Tabella);
 			src.DataSource = _ds;
 		}
 
