@@ -204,6 +204,23 @@ namespace TormeRa.Tests.Reporting
             }
         }
 
+        /// <summary>Payment slips ordered by unit follow the unit codes, ordered by subject the names.</summary>
+        [Fact]
+        public void RE3_BollettiniOrdinatiPerUnitaOSoggetto()
+        {
+            using (var amb = new Ambiente())
+            {
+                var d = Crea(amb);
+                d.Intestatari[0].CodiceUnitaInGestione = "B1";   // Rossi: first by name, second by unit
+                var rate = d.GruppoRate.Rate.ToList();
+                List<string> Ordine(TormeRa.Common.Enums.ModalitaGenerica ordinamento) =>
+                    TormeRa.Reporting.Stampe.Rate.DataSources.BollettinoDS.GetReportDs(d.Gestione.Condominio, rate, false, false, "", "", "", ordinamento).Select(b => b.Soggetto.Denominazione).ToList();
+
+                Assert.Equal(new[] { "Verdi Luca", "Rossi Mario" }, Ordine(TormeRa.Common.Enums.ModalitaGenerica.Unita));
+                Assert.Equal(new[] { "Rossi Mario", "Verdi Luca" }, Ordine(TormeRa.Common.Enums.ModalitaGenerica.Soggetto));
+            }
+        }
+
         [Fact]
         public void RE3_RataManualeEEtichette_UnaRigaPerIntestatario()
         {

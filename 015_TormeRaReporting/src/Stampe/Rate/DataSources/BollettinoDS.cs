@@ -54,9 +54,9 @@ namespace TormeRa.Reporting.Stampe.Rate.DataSources {
                 x.TitoloCopia3 = titolo3;
             });
 
-            // This branch sorts by name then latest due date; the other sorts by the lowest unit
-            // code first, with empty string when none.
-            if (ordinamento == Common.Enums.ModalitaGenerica.Unita) {
+            // Ordering by subject sorts by name then latest due date; ordering by unit sorts by the
+            // lowest unit code first, with empty string when none.
+            if (ordinamento == Common.Enums.ModalitaGenerica.Soggetto) {
                 lista = lista.OrderBy(x => x.Soggetto.Denominazione).ThenBy(x => x.DataUltimaRata).ToList();
             } else {
                 lista = lista.OrderBy(x => x.Rate.MinOrDefault(r => r.Intestatario.CodiceUnitaInGestione, "")).ThenBy(x => x.Soggetto.Denominazione).ThenBy(x => x.DataUltimaRata).ToList();
