@@ -498,7 +498,7 @@ namespace TormeRa.Model.Pagamenti
         /// </summary>
         public static bool IsRiconciliato(string tipo)
         {
-            if (new UnitOfWork().Query<CondizionePagamento>().Where(pagamento => pagamento.Descrizione.Contains(tipo)).FirstOrDefault().MantieniInElencoScadenzeSeNonRiconciliata)
+            if (new UnitOfWork().Query<CondizionePagamento>().Where(pagamento => pagamento.Descrizione.Contains(tipo)).FirstOrDefault()?.MantieniInElencoScadenzeSeNonRiconciliata == true)
             {
                 return true;
             }

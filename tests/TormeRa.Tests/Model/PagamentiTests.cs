@@ -22,6 +22,7 @@ namespace TormeRa.Tests.Model
     /// per management; collection batches, supplier transfer batches, late-payment penalty and
     /// interest.
     /// </summary>
+    [Collection("XpoDefault")]
     public class PagamentiTests
     {
         // One database per class: the tests of a class run one after another and use their own objects.
@@ -145,6 +146,23 @@ namespace TormeRa.Tests.Model
                 fattura.CondizionePagamento = new CondizionePagamento(uow);
                 var ex = Assert.Throws<Exception>(() => fattura.CreaScadenze());
                 Assert.Equal("Impossibile rigenerare le scadenze della fattura prima di averle eliminate", ex.Message);
+            }
+        }
+
+        [Fact]
+        public void IsRiconciliato_DalFlagDellaCondizione()
+        {
+            using (new TormeRa.Tests.ImportExport.Ambiente())
+            {
+                using (var uow = new UnitOfWork())
+                {
+                    new CondizionePagamento(uow) { Descrizione = "Bonifico 30 gg", MantieniInElencoScadenzeSeNonRiconciliata = true };
+                    uow.CommitChanges();
+                }
+
+                Assert.True(Pagamento.IsRiconciliato("Bonifico"));
+                // No condition of that type: not kept.
+                Assert.False(Pagamento.IsRiconciliato("Contanti"));
             }
         }
 
