@@ -354,12 +354,18 @@ namespace TormeRa.Tests.PdfGenerators
             Assert.Contains("Mario Rossi - Via Po 2 - RSSMRA80A01F205X", privacy[1]);
 
             // Each data category has its own box on page 3: the special-category flag ticks one box only.
-            int Spunte() => PdfText.Placed(new QuestionarioAdeguamentoGiuridico().GeneraPdf(questionario), 2).Count(x => x.Text == "X");
+            int Spunte(int pagina = 2) => PdfText.Placed(new QuestionarioAdeguamentoGiuridico().GeneraPdf(questionario), pagina).Count(x => x.Text == "X");
             int senzaCategorie = Spunte();
             questionario.DatiParticolariChecked = true;
             Assert.Equal(senzaCategorie + 1, Spunte());
             questionario.DatiGiudiziariChecked = questionario.DatiMinoriChecked = true;
             Assert.Equal(senzaCategorie + 3, Spunte());
+            // Electronic processing and surveillance tick their own box only (pages 3 and 4).
+            questionario.ElettronicaModalitaTrattamento = true;
+            Assert.Equal(senzaCategorie + 4, Spunte());
+            int senzaMisure = Spunte(3);
+            questionario.VigilanzaMisureGeneraliChecked = true;
+            Assert.Equal(senzaMisure + 1, Spunte(3));
         }
 
         [Fact]

@@ -328,7 +328,7 @@ namespace TormeRa.PdfGenerators.Privacy
                 WriteText(66, 433, "X");
             }
 
-            if (model.ElettronicaModalitaTrattamento)
+            if (model.CartaceaModalitaTrattamento)
             {
                 WriteText(126, 433, "X");
             }
@@ -541,7 +541,7 @@ namespace TormeRa.PdfGenerators.Privacy
                 WriteText(391, 249, "X");
             }
 
-            if (model.VigilanzaMisureGeneraliChecked)
+            if (model.GruppoContinuitaMisureGeneraliChecked)
             {
                 WriteText(487, 249, "X");
             }
