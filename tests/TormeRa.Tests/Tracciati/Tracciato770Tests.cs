@@ -46,6 +46,8 @@ namespace TormeRa.Tests.Tracciati
             var file = Path.GetTempFileName();
 
             tracciato.Compila(modello);
+            // A replacement of an earlier filing carries its 17-digit protocol identifier.
+            tracciato.Comunicazioni[0].RecordB.NuovoInvioIdentificativo = 12345678901234567;
             tracciato.GeneraFile(file);
 
             var righe = File.ReadAllLines(file).Where(r => r.Length > 0).ToArray();
@@ -59,6 +61,7 @@ namespace TormeRa.Tests.Tracciati
             Assert.Contains("ST003014" + "16042014".PadLeft(16), e);
             Assert.Contains("ST003007" + string.Format("{0,16}", 250.50m), e);
             Assert.Contains("SX001004" + string.Format("{0,16}", Math.Round(modello.ProspettoSX.SX1_4, 2)), righe[3]);
+            Assert.Contains("12345678901234567" + "000000", righe[1]);
             Assert.Equal("VRDLGU65B02L219P", righe[4].Substring(25, 16));
             Assert.Contains("AU001004" + string.Format("{0,16}", 1500.00m), righe[4]);
             Assert.Equal("000000001000000000000000001000000001000000000000000001000000001", righe[6].Substring(15, 63));

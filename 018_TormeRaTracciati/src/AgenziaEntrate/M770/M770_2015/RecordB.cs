@@ -452,13 +452,9 @@ namespace TormeRa.Tracciati.AgenziaEntrate.M770.M770_2015
 		[FieldAlign(AlignMode.Right, '0')]
 		public int NrComunicazioniLavoroAutonomo;
 
-		/// <summary>
-		/// The 17-character width is wider than any int can fill. The leading positions therefore
-		/// always stay '0'.
-		/// </summary>
 		[FieldFixedLength(17)]
 		[FieldAlign(AlignMode.Right, '0')]
-		public int NuovoInvioIdentificativo;
+		public long NuovoInvioIdentificativo;
 
 		[FieldFixedLength(6)]
 		[FieldAlign(AlignMode.Right, '0')]
