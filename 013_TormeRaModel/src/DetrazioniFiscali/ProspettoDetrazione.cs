@@ -840,9 +840,7 @@ namespace TormeRa.Model.DetrazioniFiscali
 
             foreach (var r in ripartizioni)
             {
-                // Guid.Parse throws when a row's reference code is not a Guid, unlike the TryParse
-                // used in the other overloads.
-                var spesaId = Guid.Parse(r.CodiceRiferimento);
+                if (!Guid.TryParse(r.CodiceRiferimento, out var spesaId)) continue;
                 var ripartizione = unitOfWork.Query<SpesaFattura>().FirstOrDefault(x => x.Id == spesaId);
                 if (ripartizione?.Fattura?.Fornitore?.CodiceFiscale == cfCessionario)
                     totale += r.Importo;
@@ -934,7 +932,7 @@ namespace TormeRa.Model.DetrazioniFiscali
 
             foreach (var r in ripartizioni)
             {
-                var spesaId = Guid.Parse(r.CodiceRiferimento);
+                if (!Guid.TryParse(r.CodiceRiferimento, out var spesaId)) continue;
                 var ripartizione = unitOfWork.Query<SpesaFattura>().FirstOrDefault(x => x.Id == spesaId);
                 if (ripartizione?.Fattura?.Fornitore?.CodiceFiscale == cfCessionario)
                     sconto += r.ContributoScontoImporto.GetValueOrDefault();

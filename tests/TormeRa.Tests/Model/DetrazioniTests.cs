@@ -96,6 +96,11 @@ namespace TormeRa.Tests.Model
                 Assert.Equal(QuotaRossi, dtRossi.Prospetti.Single().QuoteGestione.Single().Quote.Values.Single());
                 Assert.Equal("A1", dtRossi.CodiceUnita);
 
+                // A split row with no expense reference adds nothing and stops no total.
+                var riga = anno.Mastri.Single().ContiDetrazione.Single().Ripartizioni.Single();
+                new DettaglioRipartizione(uow) { CodiceRiferimento = "", ContoDetrazione = riga.ContoDetrazione, Intestatario = riga.Intestatario, Importo = 0m, TipologiaDetrazione = TipologiaInterventoDetrazione.TIPO_3 };
+                Assert.Equal(0m, rossi.GetSpeseGestionePerTipologiaDetrazionePerCessionario(riga.Intestatario.Gestione, TipologiaInterventoDetrazione.TIPO_3, "01234567890", riga.Intestatario.Id));
+
                 // CIR amounts: only the accepted transfer (Rossi) gives a row, scaled by ceded / (ceded + not ceded).
                 anno.CalcolaImportiTracciatoCir();
                 var cir = Assert.Single(anno.Prospetti.SelectMany(p => p.ImportiCir));
