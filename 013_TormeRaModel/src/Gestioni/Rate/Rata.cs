@@ -68,7 +68,7 @@ namespace TormeRa.Model.Gestioni.Rate
             // deleting the instalment keeps the money paid rather than losing it.
             while (Versamenti.Where(rv => !rv.IsDeleted).Count() > 0)
             {
-                foreach (RipartizioneVersamento rip in Versamenti)
+                foreach (RipartizioneVersamento rip in Versamenti.Where(rv => !rv.IsDeleted))
                 {
                     // Reuses an existing live advance entry of this payment whose holder is this
                     // instalment's holder; only when none exists is a new one created, so repeated
